@@ -1,0 +1,12 @@
+namespace ZalteRia
+{
+    /// <summary>
+    /// Json is zero, so it is the default format.
+    /// </summary>
+    public enum ContentType
+    {
+        Json,
+        XML,
+        Form
+    }
+}

@@ -1,0 +1,51 @@
+using Mono.Data.Sqlite;
+using IxvoRa.Class;
+using UnityEngine;
+
+namespace CyriNia.SQL
+{
+    /// <summary>
+    /// One SQLite connection is shared by every table, opened lazily.
+    /// </summary>
+    internal class Connection : Singleton<Connection>
+    {
+        // 数据库文件名称
+        const string PATH_DATABASE = "movieData.db";
+
+        static SqliteConnection _SqlConnection;
+
+        public SqliteConnection SqlConnection
+        {
+            get
+            {
+                if (_SqlConnection == null)
+                {
+                    Logger.LogInfo("------database------ path: " + GetDataPath());
+                    // On other platforms GetDataPath returns null and the connection gets a null
+                    // connection string.
+                    _SqlConnection = new SqliteConnection(GetDataPath());
+                }
+                return _SqlConnection;
+            }
+        }
+
+        public static string GetFilePath()
+        {
+            return Application.persistentDataPath + "/" + PATH_DATABASE;
+        }
+        static string GetDataPath()
+        {
+            // Editor builds use the "data source=" form, while Android and iOS use "URI=file:".
+            if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
+            {
+                return "data source=" + Application.persistentDataPath + "/" + PATH_DATABASE;
+            }
+            else if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                return "URI=file:" + Application.persistentDataPath + "/" + PATH_DATABASE;
+            }
+            // Standalone players and every other platform get no path.
+            return null;
+        }
+    }
+}

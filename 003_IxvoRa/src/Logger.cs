@@ -1,0 +1,49 @@
+using System;
+
+namespace IxvoRa
+{
+    public static class Logger
+    {
+        public static void LogInfo(object message)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogInfo(message);
+        }
+
+        public static void LogInfo(string format, params object[] args)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogInfo(format, args);
+        }
+
+        public static void LogWarning(object message)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogWarning(message);
+        }
+
+        public static void LogWarning(string format, params object[] args)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogWarning(format, args);
+        }
+
+        public static void LogError(object message)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogError(message);
+        }
+
+        public static void LogError(string format, params object[] args)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogError(format, args);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            if (Info.isOpenLog == false) return;
+            LorroLin.IXTALORLogger.LogException(exception);
+        }
+    }
+}

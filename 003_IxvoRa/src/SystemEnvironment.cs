@@ -1,0 +1,14 @@
+namespace IxvoRa
+{
+    /// <summary>
+    /// Runtime stage; UNKNOWN is the default value of the enum.
+    /// </summary>
+    public enum SystemEnvironment
+    {
+        UNKNOWN,
+        PRD,
+        PRE,
+        DEV,
+
+    }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A store category tab whose background width follows the length of its label text.
+/// </summary>
+public class AppStoreCategoryItem : UI_GroupButtonItem<AppSotreLevelTwoPageData>
+{
+    public Text itemNameText;
+    public Image itemImage;
+    private TextBussiness tb;
+    private bool needBg;
+
+    public override void SetData(AppSotreLevelTwoPageData data)
+    {
+        base.SetData(data);
+
+        if (!gameObject.activeSelf)
+        {
+            gameObject.SetActive(true);
+        }
+
+        tb = Singleton<BusinessManager>.Instance.GetBusiness<TextBussiness>(BusinessName.TextBusiness);
+        // Measures the text the item already shows, which may be the previous label, since the new
+        // name is only written later by HideHighLightBtn.
+        float tagWidth = tb.CalculateLengthOfText(itemNameText.text, itemNameText);
+        // The width is twice the measured text width and the height is a fixed 45. For example,
+        // text 60 wide gives a 120×45 background.
+        itemImage.rectTransform.sizeDelta = new Vector2(tagWidth*2, 45);
+        //当前是否需要背景色
+        needBg = data.needBg;
+        // Tabs without a background keep the image but make it fully transparent, and the
+        // highlight colours are skipped for them.
+        if (!data.needBg)
+        {
+            Color c = itemImage.color;
+            c.a = 0;
+            itemImage.color = c;
+        }
+        HideHighLightBtn ();
+    }
+
+    public override void ShowHightLightButton ()
+    {
+        if (needBg)
+        {
+            itemImage.color = new Color32((byte)59, (byte)142, (byte)191, (byte)255);
+        }
+        itemNameText.text = "<color=#45B6D8>" + data.name + "</color>";
+        img_Choosen.gameObject.SetActive (false);
+    }
+
+    public override void HideHighLightBtn ()
+    {
+        if (needBg)
+        {
+            itemImage.color = new Color32((byte)56, (byte)82, (byte)100, (byte)178);
+        }
+        itemNameText.text = "<color=#FFFFFF>" + data.name + "</color>";
+        img_Choosen.gameObject.SetActive (false);
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using EnhancedUI.EnhancedScroller;
+using IxvoRa.Logger;
+using System;
+
+public class CellView : EnhancedScrollerCellView
+{
+    public virtual void SetData(PlayHistory data)
+    {
+
+    }
+    public virtual void SetData(PlayHistory data, PlayHistoryWindow window, Action<PlayHistory> OnItemClick)
+    {
+
+    }
+}

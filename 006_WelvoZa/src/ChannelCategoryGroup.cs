@@ -1,0 +1,6 @@
+/// <summary>
+/// Dynamic channel categories.
+/// </summary>
+public class ChannelCategoryGroup : DynamicGroup<ChannelCategoryItem, MoreWonderfulLevelOnePageData>
+{
+}

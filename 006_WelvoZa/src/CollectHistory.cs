@@ -1,0 +1,8 @@
+using WelvoZa;
+
+/// <summary>
+/// Adds nothing to the base collect history model.
+/// </summary>
+public class CollectHistory : CollectHistoryModel
+{
+}

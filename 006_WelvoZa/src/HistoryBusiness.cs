@@ -1,0 +1,429 @@
+using LormeRo.Data.View.HistoryView;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// 当前播放历史记录的业务类
+/// </summary>
+public class HistoryBusiness : BusinessBase
+{
+    /// <summary>
+    /// 播放历史记录总个数
+    /// </summary>
+    public int dataCount;
+
+    /// <summary>
+    /// 获取历史记录总页数的回调函数
+    /// </summary>
+    public Action<int> OnGetHistoryPageCount
+    {
+        get;
+        set;
+    }
+    /// <summary>
+    /// 获取下载记录总页数的回调函数
+    /// </summary>
+    public Action<int> OnGetDownloadPageCount
+    {
+        get;
+        set;
+    }
+
+    /// <summary>
+    /// Set to false here and never changed in this class.
+    /// </summary>
+    private bool isGetHistoryDataCount = false;//获取播放历史总页数（目的：查询数据库，查询过一次就不在查询了）
+
+    LoginBusiness loginBusiness;
+
+    /// <summary>
+    /// The login business is resolved once, because every history write below reads the user ID
+    /// from its SecondaryToken.
+    /// </summary>
+    public override void Init()
+    {
+        base.Init();
+        if(loginBusiness == null)
+        {
+            loginBusiness = BusinessManager.Instance.GetBusiness<LoginBusiness>(BusinessName.LoginBusiness);
+        }
+
+
+
+    }
+
+    /// <summary>
+    /// 更新播放历史
+    /// </summary>
+    public void UpdateHistory(string contId, string name, string assetId, string currentTime, string totalTime)
+    {
+        HTTPController.Instance.SendHistory(contId, name, assetId, null, null, currentTime, totalTime);
+        string userId = loginBusiness.SecondaryToken.userInfo.userId;//用户ID
+        GetDataSql(userId, name, contId, assetId, currentTime, "mId", assetId);//插入数据到数据库表history中
+    }
+
+    /// <summary>
+    /// 下载播放历史
+    /// </summary>
+    public void UpdateDownHistory(string contId, string name, string assetId, string currentTime, string playMode, string playType ,string totalTime = null)
+    {
+        if(totalTime!= null)
+        {
+            HTTPController.Instance.SendHistory(contId, name, assetId, null, null, currentTime, totalTime);
+        }
+       
+        string userId = loginBusiness.SecondaryToken.userInfo.userId;//用户ID
+        GetDataSql(userId, name, contId, assetId, currentTime, "mId", assetId);//插入数据到数据库表history中
+    }
+
+    /// <summary>
+    /// Play mode is stored in the playMode table keyed by contId, not by mId.
+    /// </summary>
+    public void UpdatePlayMode(string contId, string name, string assetId, string playMode, string playType)
+    {
+        string userId = loginBusiness.SecondaryToken.userInfo.userId;//用户ID
+        GetPlayModeSql(userId, name, contId, assetId, playMode, playType, "contId", contId);
+    }
+
+
+    /// <summary>
+    /// 获取播放历史总页数
+    /// </summary>
+    public void GetHistoryData(int index, Action<string,int> OnGetHistoryData)
+    {
+        HTTPController.Instance.GetHistoryList(index, (responseText, resultIndex) => 
+        {
+            HistoryResponseData data = JsonUtility.FromJson<HistoryResponseData>(responseText);
+            int count = 0;
+            if (data.code == 200)
+            {
+                count = data.body.count;
+            }
+            else
+            {
+                count = 0;
+            }
+            if (OnGetHistoryPageCount != null)
+            {
+                OnGetHistoryPageCount(count);//获取历史记录总数
+            }
+
+            if (OnGetHistoryData != null)
+            {
+                OnGetHistoryData(responseText,index);//获取播放历史数据
+            }
+        });
+    }
+
+    /// <summary>
+    /// 获取下载历史总页数
+    /// </summary>
+    public void GetDownloadData(int index, Action<List<DownLoadVideoItem>> OnGetDownloadData)
+    {
+        List<FileDownloadTask> dataList = FileDownloadManager.Instance.GetVideoDownloadFile();//获取所有下载任务
+        List<DownLoadVideoItem> tempList = new List<DownLoadVideoItem>();
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            if (dataList[i].isTV && dataList[i].state == FileDownloadState.loaded)
+            {
+                DownLoadVideoItem downLoadVideoItem = new DownLoadVideoItem();
+                downLoadVideoItem.Name = dataList[i].nameAll;
+                downLoadVideoItem.IsTV = true;
+                // The comparer decides whether a series item already exists; Find then matches on
+                // Name to add this episode to it.
+                if (tempList.Contains(downLoadVideoItem, new DownLoadVideoItemComparer()))
+                {
+                    DownLoadVideoItem e = tempList.Find(s => s.Name == dataList[i].nameAll);
+                    e.Count += 1;
+                    e.VideoDownloadTasks.Add(dataList[i]);
+                }
+                else
+                {
+                    downLoadVideoItem.VideoDownloadTasks = new List<FileDownloadTask>();
+                    downLoadVideoItem.Name = dataList[i].nameAll;
+                    downLoadVideoItem.Count = 1;
+                    downLoadVideoItem.VideoDownloadTasks.Add(dataList[i]);
+                    tempList.Add(downLoadVideoItem);
+                }
+            }
+            else
+            {
+                DownLoadVideoItem downLoadVideoItem = new DownLoadVideoItem();
+                downLoadVideoItem.IsTV = false;
+                downLoadVideoItem.Count = 1;
+                downLoadVideoItem.Name = dataList[i].name;
+                downLoadVideoItem.VideoDownloadTasks = new List<FileDownloadTask>() { dataList[i] };
+                tempList.Add(downLoadVideoItem);
+            }
+        }
+        Debug.LogError(string.Format("DownLoadVideoItem count: {0}", tempList.Count));
+        if (tempList != null)
+        {
+            if (OnGetDownloadPageCount != null)
+            {
+                OnGetDownloadPageCount(tempList.Count);//获取下载历史记录总数
+            }
+
+            // For 23 items, index 2 takes GetRange(20, 3). When the count is an exact multiple of
+            // 10, a full page of 10 is taken instead.
+            List<DownLoadVideoItem> tempList1 = (index + 1) * 10 > tempList.Count ? tempList.GetRange(index * 10, tempList.Count % 10) : tempList.GetRange(index * 10, 10);
+
+            if (OnGetDownloadData != null)
+            {
+                OnGetDownloadData(tempList1);//获取下载历史记录数据
+            }
+        }
+    }
+
+    /// <summary>
+    /// 删除某一条播放历史记录或者删除多条播放历史记录
+    /// </summary>
+    public void DeleteHistoryData(string contId, string name, string assetId, string cleanUp, Action action)
+    {
+        HTTPController.Instance.DeleteHistory(contId, name, assetId, cleanUp, action);
+        string userId = loginBusiness.SecondaryToken.userInfo.userId;//用户ID
+        DeleteDataSql(userId, "mId", assetId);
+    }
+
+    /// <summary>
+    /// 清空所有播放历史记录
+    /// </summary>
+    public void DeleteAllHistory(string contId, string name, string assetId, Action action)
+    {
+        HTTPController.Instance.DeleteHistory(contId, name, assetId, "1", action);//清空所有播放历史记录的请求
+        // Empties the whole local history table, including rows that belong to other users.
+        SQLManager.Instance.DeleteTableData("history");//清空数据库中的所有数据
+    }
+
+
+    /// <summary>
+    /// 从服务器获取播放历史，插入到数据库表history中
+    /// </summary>
+    public void GetHistoryDataForSql(int index)
+    {
+        if(loginBusiness.SecondaryToken == null)
+        {
+            return;
+        }
+        int totalCount = 0;
+        HTTPController.Instance.GetHistoryList(index, (responseText, resultIndex) => 
+        {
+            HistoryResponseData data = JsonUtility.FromJson<HistoryResponseData>(responseText);
+            if (data.code == 200)
+            {
+                HistoryResponseBodyData bodyData = data.body;
+                totalCount = bodyData.count;
+            }
+            // For example, a total of 23 gives 3 pages, requested as indexes 0, 1 and 2.
+            int index1 = Mathf.CeilToInt(totalCount / 10.0f);//播放历史记录总页数
+            for (int j = 0; j < index1; j++)
+            {
+                // Each page request also fires OnGetHistoryPageCount with the total count.
+                GetHistoryData(j, (results, responseIndex) => 
+                {
+                    HistoryResponseData data1 = JsonUtility.FromJson<HistoryResponseData>(results);
+                    if (data1.code == 200)
+                    {
+                        HistoryResponseBodyData dataList = data1.body;
+                        if (dataList.resultCode == "0000")
+                        {
+                            List<HistoryPHListData> tempList = dataList.PHList;
+                            for (int i = 0; i < tempList.Count; i++)
+                            {
+                                string userId = loginBusiness.SecondaryToken.userInfo.userId;//用户ID
+                                GetDataSql(userId, tempList[i].contName.ToString(), tempList[i].contId.ToString(), tempList[i].mId.ToString(),
+                                    tempList[i].currTime.ToString(), "mId", tempList[i].mId.ToString());//插入数据到数据库表history中
+                            }
+                        }
+                    }
+                });
+            }
+        });
+    }
+
+    /// <summary>
+    /// 插入数据到数据库表history中
+    /// </summary>
+    public void GetDataSql(string userId, string name, string contId, string mId, string currTime, string field, string fieldVaule, string tableName = "history")
+    {
+        try
+        {
+            if (SQLManager.Instance.IsExistField(tableName, field, "currentTime", fieldVaule) &&
+                SQLManager.Instance.IsExistField(tableName, "userID", "currentTime", userId))
+            {
+                string currTimeValue = SQLManager.Instance.GetFieldValue(tableName, field, "currentTime", fieldVaule);//数据库中对应的currentTime
+                string contIdValue = SQLManager.Instance.GetFieldValue(tableName, field, "contId", fieldVaule);//数据库中对应的contId
+                string nameValue = SQLManager.Instance.GetFieldValue(tableName, field, "name", fieldVaule);//数据库中对应的name
+                if (currTime != currTimeValue)
+                {
+                    SQLManager.Instance.UpdateValues(tableName, new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, field, "=", ToSqlValue(fieldVaule));
+                }
+                if (contId != contIdValue)
+                {
+                    // contId is rewritten only in the history table, matched by mId.
+                    if (tableName == "history")
+                    {
+                        SQLManager.Instance.UpdateValues(tableName, new string[] { "contId" }, new string[] { ToSqlValue(contId) }, "mId", "=", ToSqlValue(mId));
+                    }
+                }
+                if (name != nameValue)
+                {
+                    SQLManager.Instance.UpdateValues(tableName, new string[] { "name" }, new string[] { ToSqlValue(name) }, "mId", "=", ToSqlValue(mId));
+                }
+            }
+            else
+            {
+                // The values must be in the table's column order: userID, name, contId, mId,
+                // currentTime.
+                SQLManager.Instance.InsertValues(tableName, new string[] { ToSqlValue(userId), ToSqlValue(name), ToSqlValue(contId), ToSqlValue(mId), ToSqlValue(currTime) });
+            }
+        }
+        catch (Exception e)
+        {
+            // Errors from the database are logged and swallowed, so callers never see the write
+            // fail.
+            Debug.LogError("数据出错了！" + e);
+        }
+    }
+    /// <summary>
+    /// 下载历史播放
+    /// </summary>
+    public void UpdateDownLoadHistorySql(string userId, string name, string contId, string mId, string currTime, string playMode, string playType)
+    {
+        if (SQLManager.Instance.IsExistField("download", "contId", "currentTime", contId) &&
+               SQLManager.Instance.IsExistField("download", "userID", "currentTime", userId))
+        {
+            SQLManager.Instance.UpdateValues("download", new string[] { "currentTime", "playMode", "playType" },
+                new string[] { ToSqlValue(currTime), ToSqlValue(playMode), ToSqlValue(playType) }, "contId", "=", ToSqlValue(contId));
+
+        }
+        else
+        {
+            // Columns in order: userID, name, contId, mId, currentTime, playMode, playType.
+            SQLManager.Instance.InsertValues("download", new string[] { ToSqlValue(userId), ToSqlValue(name), ToSqlValue(contId), ToSqlValue(mId), ToSqlValue(currTime), ToSqlValue(playMode), ToSqlValue(playType) });
+
+        }
+    }
+    /// <summary>
+    /// 删除数据库表history中对应的数据
+    /// </summary>
+    public void DeleteDataSql(string userId, string field, string fieldVaule, string tableName = "history")//删除表中数据
+    {
+        // Both conditions must hold, so rows belonging to other users are kept.
+        SQLManager.Instance.DeleteValuesAND(tableName, new string[] { "userID", field }, new string[] { "=", "=" }, new string[] { ToSqlValue(userId), ToSqlValue(fieldVaule) });
+    }
+    /// <summary>
+    /// 从数据库表history中查询对应的数据
+    /// </summary>
+    public string SeletDataSql(string userId, string field, string fieldVaule, string tableName = "history")
+    {
+        if (SQLManager.Instance.IsExistField(tableName, field, "currentTime", fieldVaule) &&
+                SQLManager.Instance.IsExistField(tableName, "userID", "currentTime", userId))
+        {
+            string value = SQLManager.Instance.GetFieldValue(tableName, field, "currentTime", fieldVaule);
+            return value;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// 获取Sqlite表download  通过filedname查询filedvalue
+    /// </summary>
+    /// <param name="filedname">要查询的字段名</param>
+    /// <param name="returnFiledName">用谁查询</param>
+    /// <param name="filedValue">用谁查询的字段值</param>
+    /// <param name="useid">用户名</param>
+    public string GetFileValueForKey(string filedname,string returnFiledName, string filedValue, string useid )
+    {
+        string value = "";
+        if (SQLManager.Instance.IsExistField("download", filedname, returnFiledName, filedValue) &&
+                SQLManager.Instance.IsExistField("download", "userID", returnFiledName, useid))
+        {
+            value = SQLManager.Instance.GetFieldValue("download", filedname, returnFiledName, filedValue);
+        }
+        return value;
+    }
+    /// <summary>
+    /// 从播放历史表中查询episode(强制更新需要使用)
+    /// </summary>
+    public string SeletEpisodeSql(string userId, string field, string fieldVaule, string tableName = "history")
+    {
+        if (SQLManager.Instance.IsExistField(tableName, field, "contId", fieldVaule) &&
+               SQLManager.Instance.IsExistField(tableName, "userID", "contId", userId))
+        {
+            string value = SQLManager.Instance.GetFieldValue(tableName, field, "contId", fieldVaule);
+            return value;
+        }
+        return null;
+    }
+    /// <summary>
+    /// 回调点播结束后的时间
+    /// </summary>
+    public void OnVideoEnd(string userId, string fieldVaule, string currTime = "0")
+    {
+        if (SQLManager.Instance.IsExistField("history", "mId", "currentTime", fieldVaule) &&
+            SQLManager.Instance.IsExistField("history", "userID", "currentTime", userId))
+        {
+            SQLManager.Instance.UpdateValues("history", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, "mId", "=", ToSqlValue(fieldVaule));
+        }
+        else if (SQLManager.Instance.IsExistField("download", "contId", "currentTime", fieldVaule)&&
+          SQLManager.Instance.IsExistField("download", "userID", "currentTime", userId))
+        {
+            SQLManager.Instance.UpdateValues("download", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, "contId", "=", ToSqlValue(fieldVaule));
+        }
+        else if(SQLManager.Instance.IsExistField("localmovie", "path", "currentTime", fieldVaule))
+        {
+            SQLManager.Instance.UpdateValues("localmovie", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, "path", "=", ToSqlValue(fieldVaule));
+        }
+        
+    }
+
+    /// <summary>
+    /// 获取播放模式
+    /// </summary>
+    public string SeletSqlData(string userId, string field, string fieldVaule, string key,string value, string tableName = "history")
+    {
+        if (SQLManager.Instance.IsExistField(tableName, field, "contId", fieldVaule) &&
+               SQLManager.Instance.IsExistField(tableName, "userID", "contId", userId))
+        {
+            value = SQLManager.Instance.GetFieldValue(tableName, field, key, fieldVaule);
+            return value;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Performs an upsert on the playMode table. Both columns are rewritten when either one
+    /// differs.
+    /// </summary>
+    public void GetPlayModeSql(string userId, string name, string contId, string mId, string playMode,string playType, string field, string fieldVaule, string tableName = "playMode")
+    {
+        if (SQLManager.Instance.IsExistField(tableName, field, "playMode", fieldVaule) &&
+                SQLManager.Instance.IsExistField(tableName, "userID", "playMode", userId))
+        {
+
+                string playModeValue = SQLManager.Instance.GetFieldValue(tableName, field, "playMode", fieldVaule);//数据库中对应的playMode
+                string playTypeValue = SQLManager.Instance.GetFieldValue(tableName, field, "playType", fieldVaule);//数据库中对应的playType
+            if (playMode != playModeValue || playType != playTypeValue)
+            {
+                SQLManager.Instance.UpdateValues(tableName, new string[] { "playMode" }, new string[] { ToSqlValue(playMode) }, field, "=", ToSqlValue(fieldVaule));
+                SQLManager.Instance.UpdateValues(tableName, new string[] { "playType" }, new string[] { ToSqlValue(playType) }, field, "=", ToSqlValue(fieldVaule));
+            }
+        }
+        else
+        {
+            // Columns in order: userID, name, contId, mId, playMode, playType.
+            SQLManager.Instance.InsertValues(tableName, new string[] { ToSqlValue(userId), ToSqlValue(name), ToSqlValue(contId), ToSqlValue(mId), ToSqlValue(playMode), ToSqlValue(playType) });
+        }
+    }
+
+    /// <summary>
+    /// 生成带引号的SQL字符串值，单引号转义
+    /// </summary>
+    static string ToSqlValue(string value)
+    {
+        return "'" + (value == null ? "" : value.Replace("'", "''")) + "'";
+    }
+}

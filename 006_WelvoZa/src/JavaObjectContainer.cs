@@ -1,0 +1,195 @@
+using UnityEngine;
+
+/// <summary>
+/// Creates each Java class or object on first use and caches it for later calls. The Java names
+/// must match the classes bundled in the Android build.
+/// </summary>
+public class JavaObjectContainer : Singleton<JavaObjectContainer> {
+	private AndroidJavaObject currentActivity;
+	private AndroidJavaObject loginObject;
+	private AndroidJavaObject lormeRoApplicationObj;
+	private AndroidJavaClass loginClass;
+	private AndroidJavaObject encryptObject;
+	private AndroidJavaClass rsaClass;
+	private AndroidJavaClass commonUtils;
+	private AndroidJavaClass broadcastRegisterManager;
+	private AndroidJavaClass mp4Downloader;
+	private AndroidJavaClass statistic;
+	private AndroidJavaClass mgPlayer;
+	private AndroidJavaObject lormeroVoice;
+	private AndroidJavaObject drmBroadCast;
+	private AndroidJavaClass androidUiLogin;
+
+
+
+
+
+	public AndroidJavaObject CurrentActivity
+	{
+		get
+		{
+			// Reads the activity that Unity hosts.
+			if(currentActivity == null)
+			{
+				AndroidJavaClass _jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+				currentActivity = _jc.GetStatic<AndroidJavaObject>("currentActivity");
+			}
+			return currentActivity;
+		}
+	}
+	public AndroidJavaObject LoginObject
+	{
+		get
+		{
+			if(loginObject == null)
+			{
+				loginObject = new AndroidJavaObject("com.zalrero.migulogin.LormeroLogin");
+			}
+			return loginObject;
+		}
+	}
+	public AndroidJavaObject LormeRoApplicationObj
+	{
+		get
+		{
+			if(lormeRoApplicationObj == null)
+			{
+				AndroidJavaClass _jc = new AndroidJavaClass("com.zalrero.migulogin.LormeRoApplication");
+				// Reads a static instance from the Java application class, so it is null until
+				// that instance exists on the Java side.
+				lormeRoApplicationObj = _jc.GetStatic<AndroidJavaObject>("lormeRoApplication");
+			}
+			return lormeRoApplicationObj;
+		}
+	}
+	public AndroidJavaClass LoginClass
+	{
+		get
+		{
+			if(loginClass == null)
+			{
+				loginClass = new AndroidJavaClass("com.zalrero.migulogin.LormeroLogin");
+			}
+			return loginClass;
+		}
+	}
+	public AndroidJavaObject EncryptObject
+	{
+		get
+		{
+			if(encryptObject == null)
+			{
+				encryptObject = new AndroidJavaObject("com.zalrero.jalreliaencrypt.JalreLiaEncrypt");
+			}
+			return encryptObject;
+		}
+	}
+	public AndroidJavaClass RSAClass
+	{
+		get
+		{
+			if(rsaClass == null)
+			{
+				rsaClass = new AndroidJavaClass("com.zalrero.migulogin.RSA");
+			}
+			return rsaClass;
+		}
+	}
+	public AndroidJavaClass CommonUtils
+	{
+		get
+		{
+			if(commonUtils == null)
+			{
+				commonUtils = new AndroidJavaClass("com.zalrero.miguutils.CommonUtils");
+			}
+			return commonUtils;
+		}
+	}
+	public AndroidJavaClass BroadcastRegisterManager
+	{
+		get
+		{
+			if(broadcastRegisterManager == null)
+			{
+				broadcastRegisterManager = new AndroidJavaClass("com.zalrero.migureceiver.BroadcastRegisterManager");
+			}
+			return broadcastRegisterManager;
+		}
+	}
+	public AndroidJavaClass Mp4Downloader
+	{
+		get
+		{
+			if(mp4Downloader == null)
+			{
+				mp4Downloader = new AndroidJavaClass("com.zalrero.miguutils.Mp4Downloader");
+			}
+			return mp4Downloader;
+		}
+	}
+	public AndroidJavaClass Statistic
+	{
+		get
+		{
+			if(statistic == null)
+			{
+				statistic = new AndroidJavaClass("com.zalrero.lormeroStatistics.Statistics");
+			}
+			return statistic;
+		}
+	}
+	public AndroidJavaClass MGPlayer
+	{
+		get
+		{
+			if(mgPlayer == null)
+			{
+				mgPlayer = new AndroidJavaClass("com.lormero.migumediaplayer.MGPlayer");
+			}
+			return mgPlayer;
+		}
+	}
+
+
+	public AndroidJavaObject LormeroVoice
+	{
+		get
+		{
+			if(lormeroVoice==null)
+			{
+				AndroidJavaClass _jc = new AndroidJavaClass("com.zalrero.lormeroVoice.LormeroVoice");
+				// The voice component is a Java singleton, so it is taken from getInstance rather
+				// than constructed.
+				lormeroVoice = _jc.CallStatic<AndroidJavaObject>("getInstance");
+			}
+			return lormeroVoice;
+		}
+	}
+
+	public AndroidJavaObject DrmBroadCast
+	{
+		get
+		{
+			if (drmBroadCast == null)
+			{
+				drmBroadCast = new AndroidJavaObject("com.zalrero.lormeroDrmBroadcastReceiver.DRMBroadcastReceiver");
+			}
+			return drmBroadCast;
+		}
+	}
+	public AndroidJavaClass AndroidUiLogin
+	{
+		get
+		{
+			if(androidUiLogin==null)
+			{
+				androidUiLogin = new AndroidJavaClass("com.zalrero.miguloginui.common.LormeroLoginSpUtils");
+			}
+			return androidUiLogin;
+		}
+	}
+
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Dynamic list of live channels.
+/// </summary>
+public class LivingLiveGroup : DynamicGroup<LivingLiveItem, TVStationLiveData>
+{
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Serializable so Unity can show and serialize the groups.
+/// </summary>
+[System.Serializable]
+public class LivingPageResponse
+{
+    public List<LivingGroup> groups;
+}

@@ -1,0 +1,11 @@
+using LormeRoStructs;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Uses only the base highlight.
+/// </summary>
+public class LocalMovieItem : UI_GroupButtonItem<LocalMovieType>
+{
+
+}

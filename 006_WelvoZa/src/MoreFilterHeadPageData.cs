@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MoreFilterHeadPageData
+{
+    public string name; //标题名
+    public string pageId;
+}

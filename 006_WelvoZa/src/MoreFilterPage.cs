@@ -1,0 +1,38 @@
+using System;
+using MGVRCore.Collections;
+using UnityEngine.Networking;
+using System.Collections.Generic;
+using System.Net.Cache;
+using IxvoRa.Class;
+using IxvoRa.Interface;
+using DG.Tweening;
+using Google;
+using CyriNia;
+using MGVR.UI;
+using MGVRCore.Core;
+using MGVRCore.UI;
+using VelbebexTv;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Purchasing.MiniJSON;
+using UnityEngine.UI; 
+using WelvoZa;
+
+[Serializable]
+public class MoreWonderfulPageData : PageModel
+{
+    public List<MoreWonderfulLevelOnePageData> Categories { get; set; }
+}
+[Serializable]
+public class MoreFilterPage : PageModel
+{
+    /// <summary>
+    /// Maps each first-level category to its child categories, so keys depend on the key type's
+    /// equality.
+    /// </summary>
+    public Dictionary<MoreWonderfulLevelOnePageData, List<MoreWonderfulLevelOnePageData>> Categories
+    {
+        get;
+        set;
+    }
+}

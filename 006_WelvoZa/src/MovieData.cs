@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+
+[Serializable]
+public class MovieData
+{
+    public string id;
+    public string name;
+    public string title;
+    public string branchMark;
+    public bool isEmbedPopupPage;
+    public List<Group> groups;
+
+    public List<FitArea> fitAreas;
+    public string isShared;
+    public List<PlatformId> platformIds;
+    public IosVersion iosVersion;
+    public AndroidVersion androidVersion;
+    public string transparency;
+    public ExtraData extraData;
+    public IpadVersion ipadVersion;
+    public string refreshColor;
+    public string backToTop;
+    /// <summary>
+    /// refreshTime is a string and must be parsed before it is used as an interval.
+    /// </summary>
+    public string refreshTime;//刷新时间间隔
+}
+[Serializable]
+public class IpadVersion
+{
+    public string isAllVersion;
+}
+
+/// <summary>
+/// ExtraData, PlatformId, FitArea and H5Pics have no fields, so any JSON content under those keys
+/// is dropped on deserialization.
+/// </summary>
+[Serializable]
+public class ExtraData
+{
+}
+[Serializable]
+public class AndroidVersion
+{
+    public string isAllVersion;
+}
+[Serializable]
+public class IosVersion
+{
+    public string isAllVersion;
+}
+[Serializable]
+public class PlatformId
+{
+}
+[Serializable]
+public class FitArea
+{
+}
+
+[Serializable]
+public class Group
+{
+    public string id;
+    public string name;
+    public bool branchMark;
+    public FitArea fitArea;
+    public List<ComponentInGroup> components;
+    public PlatformId platformId;
+    public IosVersion iosVersion;
+    public AndroidVersion androidVersion;
+    public List<string> userTypes;
+    public string isSegmentLine;
+    public string isPopup;
+    public IpadVersion ipadVersion;
+}
+[Serializable]
+public class ComponentInGroup
+{
+    public string id;
+    public string name;
+    public string compType;
+    public string compStyle;
+    public string fetchDataType;
+    public string dataCount;
+    public string dataSource;
+    public string isWaterfallFlow;
+    public string sortValue;
+    public string status;
+    public string location;
+    public string displayCount;
+    public string zIndex;
+    public FitArea fitArea;
+    public PlatformId platformId;
+    public IosVersion iosVersion;
+    public AndroidVersion androidVersion;
+    public List<string> userType;
+    public IpadVersion ipadVersion;
+}

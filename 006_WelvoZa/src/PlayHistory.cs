@@ -1,0 +1,14 @@
+using WelvoZa;
+using IxvoRa.Method;
+using UnityEngine;
+using Newtonsoft.Json;
+
+/// <summary>
+/// Play history entry plus a list index and a category.
+/// </summary>
+public class PlayHistory : PlayHistoryModel
+{
+    public int dataIndex;
+
+    public string category;
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// All input queries return false, and the raycast list is always new and empty.
+/// </summary>
+public class QiyiVRInputEnvironment : IInputEnvironment
+{
+    public List<GameObject> GetRayCastObject()
+    {
+        var raycastObjs = new List<GameObject>();
+
+        return raycastObjs;
+    }
+
+    public bool IsBackClick()
+    {
+        return false;
+    }
+
+    public bool IsClickEmpty()
+    {
+        return false;
+    }
+
+    public bool IsConfirmClick()
+    {
+        return false;
+    }
+
+    public bool IsSliderDown()
+    {
+        return false;
+    }
+
+    public bool IsSliderLeft()
+    {
+        return false;
+    }
+
+    public bool IsSliderRight()
+    {
+        return false;
+    }
+
+    public bool IsSliderUp()
+    {
+        return false;
+    }
+
+    public void SetCanvasRaycast(GameObject canvas, bool isEnable)
+    {
+
+    }
+}

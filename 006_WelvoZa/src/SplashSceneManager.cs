@@ -1,0 +1,13 @@
+using MSettings;
+using UnityEngine;
+
+public class SplashSceneManager : MonoBehaviour
+{
+	public SplashMovieLogicManager SplashManager;
+
+	private void Update()
+	{
+		// SplashManager must be assigned, or this throws every frame.
+		this.SplashManager.UpdateUIMachine();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Group bar with one button per TVData category.
+/// </summary>
+public class TVGroup : DynamicGroup<TVGroupItem, TVData>
+{
+
+}

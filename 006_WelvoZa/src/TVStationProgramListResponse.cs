@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The program list comes back under the key "content".
+/// </summary>
+public class TVStationProgramListResponse
+{
+    public List<TVStationProgramData> content;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Portrait title bar; all behaviour comes from BaseVideoPlayTitle.
+/// </summary>
+public class VideoPlayTitleVertical : BaseVideoPlayTitle
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Portrait settings menu; all behaviour comes from BaseVideoSetMenu.
+/// </summary>
+public class VideoSetMenuVertical : BaseVideoSetMenu {
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+
+namespace WelvoZa
+{
+    /// <summary>
+    /// Request for newer versions of the given apps on one device model.
+    /// </summary>
+    public class AppStoreGetAppNewVersionInfoRequest
+    {
+        /// <summary>
+        /// 应用ID
+        /// </summary>
+        public List<string> appIds;
+        /// <summary>
+        /// 上架机型
+        /// </summary>
+        public string deviceName;
+
+        /// <summary>
+        /// Throws NullReferenceException when appIds is null; the loop adds nothing, so the result
+        /// is always an empty string.
+        /// </summary>
+        public override string ToString()
+        {
+            if (appIds.Count == 0)
+                return string.Empty;
+
+            string temp = "";
+            foreach(var id in appIds)
+            {
+            }
+
+            return temp;
+        }
+    }
+}
