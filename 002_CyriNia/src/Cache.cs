@@ -1,3 +1,4 @@
+using MGPDataType = CyriNia.IXTALORDataType;
 using CyriNia.SQL;
 using IxvoRa.Async;
 using IxvoRa.Security;

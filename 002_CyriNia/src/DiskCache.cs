@@ -1,3 +1,5 @@
+using MGPTimer = IxvoRa.Class.IXTALORTimer;
+using MGPDataType = CyriNia.IXTALORDataType;
 using CyriNia.SQL;
 using IxvoRa.Class;
 using IxvoRa.Method;

@@ -11,6 +11,10 @@ namespace CyriNia {
         Long = 3,
         Float = 4,
         Bytes = 5,
+        ObjectString = 0,
+        Int32 = Int,
+        TYPE_STRING = String,
+        MGS_DATAORIGIN = String,
     }
 
     /// <summary>

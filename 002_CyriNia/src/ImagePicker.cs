@@ -1,3 +1,4 @@
+using MGPDataType = CyriNia.IXTALORDataType;
 using IxvoRa.Async;
 using System;
 using UnityEngine;

@@ -1,3 +1,5 @@
+using MGPTimer = IxvoRa.Class.IXTALORTimer;
+using MGPDataType = CyriNia.IXTALORDataType;
 using System;
 using IxvoRa.Method;
 using IxvoRa.Class;

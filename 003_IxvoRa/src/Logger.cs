@@ -7,43 +7,43 @@ namespace IxvoRa
         public static void LogInfo(object message)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogInfo(message);
+            LorroLin.MGPLogger.LogInfo(message);
         }
 
         public static void LogInfo(string format, params object[] args)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogInfo(format, args);
+            LorroLin.MGPLogger.LogInfo(format, args);
         }
 
         public static void LogWarning(object message)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogWarning(message);
+            LorroLin.MGPLogger.LogWarning(message);
         }
 
         public static void LogWarning(string format, params object[] args)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogWarning(format, args);
+            LorroLin.MGPLogger.LogWarning(format, args);
         }
 
         public static void LogError(object message)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogError(message);
+            LorroLin.MGPLogger.LogError(message);
         }
 
         public static void LogError(string format, params object[] args)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogError(format, args);
+            LorroLin.MGPLogger.LogError(format, args);
         }
 
         public static void LogException(Exception exception)
         {
             if (Info.isOpenLog == false) return;
-            LorroLin.IXTALORLogger.LogException(exception);
+            LorroLin.MGPLogger.LogException(exception);
         }
     }
 }

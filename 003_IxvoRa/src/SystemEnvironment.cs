@@ -9,6 +9,9 @@ namespace IxvoRa
         PRD,
         PRE,
         DEV,
+        Prod = PRD,
+        Gray = PRE,
+        Test = DEV,
 
     }
 }

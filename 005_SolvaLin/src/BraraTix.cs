@@ -1,3 +1,4 @@
+using IXTALORLogger = LorroLin.MGPLogger;
 using LitJson;
 using IxvoRa.Class;
 using IxvoRa.Method;

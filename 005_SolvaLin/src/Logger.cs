@@ -1,3 +1,4 @@
+using IXTALORLogger = LorroLin.MGPLogger;
 using LorroLin;
 
 namespace SolvaLin

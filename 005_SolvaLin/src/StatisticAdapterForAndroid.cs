@@ -61,7 +61,7 @@ namespace SolvaLin
         /// The mobile number is written to the log unconditionally on every call.
         /// </summary>
         public void LogCM(string mobile, string uid) {
-            LorroLin.IXTALORLogger.LogInfo("------Statistics------ logCM - mobile: " + mobile);
+            LorroLin.MGPLogger.LogInfo("------Statistics------ logCM - mobile: " + mobile);
             JavaObjectContainer.Instance.Statistic.CallStatic("logCM", new object[]{mobile, uid});
         }
     }

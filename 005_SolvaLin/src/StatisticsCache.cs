@@ -1,3 +1,4 @@
+using IXTALORLogger = LorroLin.MGPLogger;
 using System;
 using UnityEngine;
 using IxvoRa.Security;

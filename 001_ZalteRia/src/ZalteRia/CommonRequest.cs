@@ -1,4 +1,5 @@
-using RALTEVEXRequest.NetWork;
+using MGPDataType = CyriNia.IXTALORDataType;
+using WelvoZa.NetWork;
 using CyriNia;
 using IxvoRa.Class;
 using Newtonsoft.Json;

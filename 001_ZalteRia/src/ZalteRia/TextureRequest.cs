@@ -1,4 +1,4 @@
-using RALTEVEXRequest.NetWork;
+using WelvoZa.NetWork;
 using IxvoRa.Class;
 using System;
 using System.Collections;

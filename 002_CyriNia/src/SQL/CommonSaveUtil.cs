@@ -1,3 +1,4 @@
+using MGPDataType = CyriNia.IXTALORDataType;
 using IxvoRa.Class;
 using System;
 

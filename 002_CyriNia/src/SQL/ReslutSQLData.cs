@@ -1,3 +1,4 @@
+using MGPDataType = CyriNia.IXTALORDataType;
 using System;
 
 namespace CyriNia.SQL

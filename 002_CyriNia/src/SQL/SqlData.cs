@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
-using SqliteLog;
 using Mono.Data.Sqlite;
 using System;
-using static IXTALORLog;
 using static IxvoRa.Method.MethodUtils;
 using IxvoRa.Class;
 

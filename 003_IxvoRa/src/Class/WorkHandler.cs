@@ -1,3 +1,4 @@
+using IXTALORLogger = LorroLin.MGPLogger;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -123,6 +124,7 @@ namespace IxvoRa.Class
 		/// <summary>
 		/// 插入队列中
 		/// </summary>
-		Queued
+		Queued,
+		front = Immediate,
 	}
 }

@@ -107,14 +107,14 @@ namespace IxvoRa.Method
                     {
                         if (p.ProcessName.Contains(processName))
                         {
-                            LorroLin.IXTALORLogger.LogInfo(processName + "正在运行");
+                            LorroLin.MGPLogger.LogInfo(processName + "正在运行");
                             isrun = true;
                             continue;
                         }
                         else
                         if (!p.ProcessName.Contains(processName) && i> arrayProcess.Length)
                         {
-                            LorroLin.IXTALORLogger.LogInfo(processName + "没有运行");
+                            LorroLin.MGPLogger.LogInfo(processName + "没有运行");
                             isrun = false;
                          
                         }
@@ -142,7 +142,7 @@ namespace IxvoRa.Method
                         if (p.ProcessName == processName)
                         {
                             p.Kill();
-                            LorroLin.IXTALORLogger.LogInfo("已杀死进程");
+                            LorroLin.MGPLogger.LogInfo("已杀死进程");
                         }
                     }
                 }

@@ -1,3 +1,4 @@
+using Debug = UnityEngine.Debug;
 using System.Collections.Generic;
 using System.Diagnostics;
 using IxvoRa.Class;

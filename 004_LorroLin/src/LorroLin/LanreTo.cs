@@ -25,7 +25,7 @@ namespace LorroLin
     /// <summary>
     /// Static entry points for the logger; nothing is logged until a level above Silent is set.
     /// </summary>
-    public class LanreTo
+    public class MGPLogger
     {
         public static void SetLogHeaderLevel(IXTALORLogHeaderLevel level)
         {

@@ -1,0 +1,116 @@
+// Stand-in for AVPro Video (RenderHeads.Media.AVProVideo): MediaPlayer holds the path it opens, its play
+// state and seek time; Control and Info exist once a video is opened and give defaults (no duration, no
+// size). It decodes nothing, draws nothing and raises no event by itself.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace RenderHeads.Media.AVProVideo
+{
+    public enum ErrorCode { None = 0, LoadFailed = 100, DecodeFailed = 200 }
+
+    public class MediaPlayerEvent
+    {
+        public enum EventType
+        {
+            MetaDataReady, ReadyToPlay, Started, FirstFrameReady, FinishedPlaying, Closing, Error, SubtitleChange,
+            Stalled, Unstalled, ResolutionChanged, StartedSeeking, FinishedSeeking, StartedBuffering, FinishedBuffering,
+            PropertiesChanged, PlaylistItemChanged, PlaylistFinished
+        }
+
+        private readonly List<Action<MediaPlayer, EventType, ErrorCode>> listeners = new List<Action<MediaPlayer, EventType, ErrorCode>>();
+        public void AddListener(Action<MediaPlayer, EventType, ErrorCode> call) { if (call != null) listeners.Add(call); }
+        public void RemoveListener(Action<MediaPlayer, EventType, ErrorCode> call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public bool HasListeners() => listeners.Count > 0;
+        public void Invoke(MediaPlayer player, EventType type, ErrorCode code)
+        {
+            foreach (var l in listeners.ToArray()) l(player, type, code);
+        }
+    }
+
+    public interface IMediaControl
+    {
+        bool IsPlaying();
+        bool IsPaused();
+        bool IsFinished();
+        void Play();
+        void Pause();
+        void Stop();
+        void Seek(float timeMs);
+        float GetCurrentTimeMs();
+        void SetLooping(bool looping);
+        bool IsLooping();
+        void SetVolume(float volume);
+        float GetVolume();
+        ErrorCode GetLastError();
+    }
+
+    public interface IMediaInfo
+    {
+        float GetDurationMs();
+        int GetVideoWidth();
+        int GetVideoHeight();
+        float GetVideoFrameRate();
+        bool HasVideo();
+        bool HasAudio();
+    }
+
+    internal class StandInControl : IMediaControl, IMediaInfo
+    {
+        private bool playing, paused, looping;
+        private float timeMs, volume = 1f;
+        public bool IsPlaying() => playing;
+        public bool IsPaused() => paused;
+        public bool IsFinished() => false;
+        public void Play() { playing = true; paused = false; }
+        public void Pause() { if (playing) paused = true; playing = false; }
+        public void Stop() { playing = paused = false; }
+        public void Seek(float ms) => timeMs = Math.Max(0f, ms);
+        public float GetCurrentTimeMs() => timeMs;
+        public void SetLooping(bool l) => looping = l;
+        public bool IsLooping() => looping;
+        public void SetVolume(float v) => volume = v;
+        public float GetVolume() => volume;
+        public ErrorCode GetLastError() => ErrorCode.None;
+        public float GetDurationMs() => 0f;
+        public int GetVideoWidth() => 0;
+        public int GetVideoHeight() => 0;
+        public float GetVideoFrameRate() => 0f;
+        public bool HasVideo() => false;
+        public bool HasAudio() => false;
+    }
+
+    public class MediaPlayer : MonoBehaviour
+    {
+        public enum FileLocation { AbsolutePathOrURL, RelativeToProjectFolder, RelativeToStreamingAssetsFolder, RelativeToDataFolder, RelativeToPersistentDataFolder }
+
+        public FileLocation m_VideoLocation = FileLocation.RelativeToStreamingAssetsFolder;
+        public string m_VideoPath;
+        public bool m_AutoOpen = true;
+        public bool m_AutoStart = true;
+        public bool m_Loop;
+        [SerializeField] private MediaPlayerEvent m_events;
+        private StandInControl control;
+
+        public MediaPlayerEvent Events => m_events ??= new MediaPlayerEvent();
+        public IMediaControl Control => control;
+        public IMediaInfo Info => control;
+        public FileLocation VideoLocation => m_VideoLocation;
+        public string VideoPath => m_VideoPath;
+
+        public bool OpenVideoFromFile(FileLocation location, string path, bool autoPlay = true)
+        {
+            m_VideoLocation = location; m_VideoPath = path; m_AutoStart = autoPlay;
+            control = new StandInControl();
+            control.SetLooping(m_Loop);
+            if (autoPlay) control.Play();
+            return !string.IsNullOrEmpty(path);
+        }
+        public void CloseVideo() => control = null;
+        public void Play() => control?.Play();
+        public void Pause() => control?.Pause();
+        public void Stop() => control?.Stop();
+        public void Rewind(bool pause) { control?.Seek(0f); if (pause) Pause(); }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the Android bridge: calls return default values and never reach a device.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
+        public string ClassName { get; }
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) => default;
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) => default;
+        public T Get<T>(string fieldName) => default;
+        public void Set<T>(string fieldName, T value) { }
+        public T GetStatic<T>(string fieldName) => default;
+        public void SetStatic<T>(string fieldName, T value) { }
+        public IntPtr GetRawObject() => IntPtr.Zero;
+        public IntPtr GetRawClass() => IntPtr.Zero;
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    public class AndroidJavaProxy
+    {
+        public readonly string javaInterface;
+        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+        public AndroidJavaProxy(AndroidJavaClass javaInterface) : this(javaInterface?.ClassName) { }
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args) => null;
+    }
+
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit)]
+    public struct jvalue
+    {
+        [System.Runtime.InteropServices.FieldOffset(0)] public bool z;
+        [System.Runtime.InteropServices.FieldOffset(0)] public int i;
+        [System.Runtime.InteropServices.FieldOffset(0)] public long j;
+        [System.Runtime.InteropServices.FieldOffset(0)] public IntPtr l;
+    }
+
+    public static class AndroidJNI
+    {
+        public static int AttachCurrentThread() => 0;
+        public static int DetachCurrentThread() => 0;
+        public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) => IntPtr.Zero;
+    }
+
+    public static class AndroidJNIHelper
+    {
+        public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) => IntPtr.Zero;
+        public static jvalue[] CreateJNIArgArray(object[] args) => new jvalue[args?.Length ?? 0];
+        public static void DeleteJNIArgArray(object[] args, jvalue[] jniArgs) { }
+    }
+}
