@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using CyriNia;
 using IxvoRa.Security;
 using Xunit;
@@ -23,6 +24,10 @@ namespace Tests
             Assert.False(cache.ContainsObjectForKey("b"));
             Assert.True(cache.ContainsObjectForKey("a"));
             Assert.True(cache.ContainsObjectForKey("c"));
+
+            // Setting null removes the entry and stores nothing.
+            cache.SetObject("c", null, IXTALORDataType.String, 0);
+            Assert.False(cache.ContainsObjectForKey("c"));
         }
 
         [Fact]
@@ -57,6 +62,7 @@ namespace Tests
             Assert.False(disk.ContainsObjectForKey("s"));
             Assert.Null(disk.GetObject("s", IXTALORDataType.String));
             Assert.Equal(bytes.Length, disk.CacheSize());
+            Assert.True(File.Exists(Path.Combine(World.DataDir, "movieData.db")));
         }
 
         [Fact]

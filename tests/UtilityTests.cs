@@ -38,16 +38,17 @@ namespace Tests
         }
 
         [Fact]
-        public void JsonSerializerRoundTripsUnixDateAndNullableInt()
+        public void JsonSerializerRoundTripsUnixDateUrlAndNullableInt()
         {
             var json = Singleton<JsonObjectSerializer>.Instance;
-            var sent = new Payload { Expires = MyUnixDateTimeConverter.startTime.AddSeconds(1000), value = 5 };
+            var sent = new Payload { Expires = MyUnixDateTimeConverter.startTime.AddSeconds(1000), value = 5, videoUrl = "http://cdn.test/a b.mp4" };
             string text = json.Serialize(sent);
             Assert.Contains("\"expires\":1000000", text); // camelCase, milliseconds since the epoch
 
             Payload back = json.Deserialize<Payload>(text);
             Assert.Equal(sent.Expires, back.Expires);
             Assert.Equal(5, back.value);
+            Assert.Equal(sent.videoUrl, back.videoUrl);
         }
 
         [Fact]
@@ -66,13 +67,17 @@ namespace Tests
         }
 
         [Fact]
-        public void XmlSerializerRoundTripsTextWithByteOrderMark()
+        public void XmlSerializerRoundTripsTextWithAndWithoutByteOrderMark()
         {
             var xml = Singleton<XmlObjectSerializer>.Instance;
             string bom = Encoding.UTF8.GetString(Encoding.UTF8.GetPreamble());
-            Note back = xml.Deserialize<Note>(bom + xml.Serialize(new Note { Title = "a<b", Count = 3 }));
-            Assert.Equal("a<b", back.Title);
-            Assert.Equal(3, back.Count);
+            string text = xml.Serialize(new Note { Title = "a<b", Count = 3 });
+            foreach (string content in new[] { text, bom + text })
+            {
+                Note back = xml.Deserialize<Note>(content);
+                Assert.Equal("a<b", back.Title);
+                Assert.Equal(3, back.Count);
+            }
             Assert.Null(xml.Deserialize<Note>(""));
         }
 
@@ -111,10 +116,15 @@ namespace Tests
             center.PostNotification(new Message("nc.remove"));
             Assert.Equal((0, 1), (first, second));
 
+            // Removing a handler that was never added leaves the last one in place.
+            center.RemoveObsever("nc.remove", m => { });
+            center.PostNotification(new Message("nc.remove"));
+            Assert.Equal((0, 2), (first, second));
+
             center.RemoveObsever("nc.remove", b);
             center.PostNotification(new Message("nc.remove"), PostMessageType.Queued);
             PlayerLoop.Frame();
-            Assert.Equal((0, 1), (first, second));
+            Assert.Equal((0, 2), (first, second));
             Assert.False(center.hasEvent("nc.remove"));
         }
 

@@ -122,10 +122,10 @@ namespace CyriNia
                 return;
             }
 
-            // After the removal, execution continues and a node holding the null value is stored.
             if (value == null)
             {
                 RemoveObjectForKey(key);
+                return;
             }
             lock (_locker)
             {

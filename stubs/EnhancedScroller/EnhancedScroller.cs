@@ -1,5 +1,4 @@
-// Replacement for EnhancedScroller (EnhancedUI.EnhancedScroller): a recycling list over a ScrollRect. Cell places come from the delegate's sizes,
-// spacing and padding; only the cells inside the visible range (ScrollPosition + the scroller's own size) exist, the others are recycled.
+// Replacement for EnhancedScroller (EnhancedUI.EnhancedScroller): a recycling list over a ScrollRect; cells placed from the delegate's sizes, spacing and padding, only the visible range alive, the rest recycled.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -49,7 +49,7 @@ namespace UnityEngine
             }
         }
 
-        public static RuntimePlatform platform => RuntimePlatform.LinuxEditor;
+        public static RuntimePlatform platform => RuntimePlatform.WindowsEditor;
         public static bool isEditor => true;
         public static bool isMobilePlatform => false;
         public static bool isPlaying => true;

@@ -81,13 +81,10 @@ namespace IxvoRa.Class
         {
             if (this.messageDic.ContainsKey(messageName))
             {
-                // When only one handler is registered, the whole key is dropped and hasEvent then
+                // When the last handler is removed, the whole key is dropped and hasEvent then
                 // returns false.
-                if (this.messageDic[messageName].GetInvocationList().Length > 1)
-                {
-                    this.messageDic[messageName] -= handler;
-                }
-                else this.messageDic.Remove(messageName);
+                this.messageDic[messageName] -= handler;
+                if (this.messageDic[messageName] == null) this.messageDic.Remove(messageName);
             }
         }
 

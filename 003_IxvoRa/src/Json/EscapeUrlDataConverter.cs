@@ -29,12 +29,12 @@ namespace IxvoRa.Json
         {
             if (value == null)
             {
-                writer.WriteRawValue(null);
+                writer.WriteNull();
             }
             else
             {
                 string v = value.ToString();
-                writer.WriteRawValue(Uri.UnescapeDataString(v));
+                writer.WriteValue(Uri.UnescapeDataString(v));
             }
         }
     }

@@ -29,7 +29,7 @@ namespace IxvoRa.Json
                 // A UTF-8 byte order mark decoded into the string remains as a leading character
                 // ahead of the XML, which makes the read fail, so it is removed first.
                 string byteOrderMarkUtf8 = Encoding.UTF8.GetString(Encoding.UTF8.GetPreamble());
-                if (content.StartsWith(byteOrderMarkUtf8))
+                if (content.StartsWith(byteOrderMarkUtf8, StringComparison.Ordinal))
                 {
                     content = content.Remove(0, byteOrderMarkUtf8.Length);
                 }
