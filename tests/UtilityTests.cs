@@ -96,7 +96,7 @@ namespace Tests
             var later = new Message("nc.deliver");
             center.PostNotification(later, PostMessageType.Queued);
             Assert.Single(got);
-            PlayerLoop.Frame();
+            EngineLoop.Frame();
             Assert.Equal(new[] { now, later }, got);
 
             center.RemoveObsever("nc.deliver", handler);
@@ -123,7 +123,7 @@ namespace Tests
 
             center.RemoveObsever("nc.remove", b);
             center.PostNotification(new Message("nc.remove"), PostMessageType.Queued);
-            PlayerLoop.Frame();
+            EngineLoop.Frame();
             Assert.Equal((0, 2), (first, second));
             Assert.False(center.hasEvent("nc.remove"));
         }
@@ -137,17 +137,17 @@ namespace Tests
             timer.AddAction(n => fired.Add(n));
             timer.Start();
 
-            PlayerLoop.Frames(2);
+            EngineLoop.Frames(2);
             Assert.Empty(fired);
-            PlayerLoop.Frame();
+            EngineLoop.Frame();
             Assert.Equal(new long[] { 1 }, fired);
 
             timer.Pause();
-            PlayerLoop.Frames(10);
+            EngineLoop.Frames(10);
             Assert.Single(fired);
 
             timer.Start();
-            PlayerLoop.Frames(30);
+            EngineLoop.Frames(30);
             Assert.Equal(new long[] { 1, 2, 3 }, fired);
             Assert.False(timer.isValid);
         }

@@ -46,7 +46,7 @@ namespace Tests
         /// <summary>Runs frames until the condition holds; fails the test when it never does.</summary>
         public static void RunUntil(Func<bool> condition, int maxFrames = 600)
         {
-            Assert.True(PlayerLoop.RunUntil(condition, maxFrames), "condition not reached within " + maxFrames + " frames");
+            Assert.True(EngineLoop.RunUntil(condition, maxFrames), "condition not reached within " + maxFrames + " frames");
         }
     }
 }

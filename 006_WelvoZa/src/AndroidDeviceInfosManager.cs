@@ -1,7 +1,6 @@
 using IxvoRa.Class;
 using LorroLin;
 using UnityEngine;
-using UnityEngine.Android;
 
 /// <summary>
 /// Wraps Android helper calls for volume, battery, Wi-Fi and Bluetooth and owns the volume and

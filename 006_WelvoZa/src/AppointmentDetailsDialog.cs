@@ -6,7 +6,6 @@ using MGVR.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class AppointmentDetailsDialog : DialogBase
 {

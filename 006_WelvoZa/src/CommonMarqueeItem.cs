@@ -5,7 +5,6 @@ using MGPLegoCenter.Models.Page;
 using System.Collections.Generic;
 using LitJson;
 using OWCParaBean;
-using Protocol;
 using UnityEngine.EventSystems;
 
 /// <summary>

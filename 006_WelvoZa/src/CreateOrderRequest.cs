@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 // 请求体  #  	参数名	 字段类型	1	channelId	是	String	渠道号	Y	appName	是	String	应用名	Y	serviceInfo	是	硬件Object	服务信息	Y	goodsInfo	是	Object	商品信息 Y	rawPrice	否	Integer	原始价格	Y	salesPrice	是	Integer	实际价格	N	autoSubscription	是	Boolean	是否开启自动续订，默认为false	N		the package not enabled		promotions	否	String[]	不允许优惠,传空或不传	Y	needDeliver	是	Boolean	是否需要交付	Y	deliveryUserID	是	String	交付系统交付前用户唯一，交付后UserID	Y	userId	是	String	用户在iTV系统的ID,即UUID	Y	deviceId	否	String 终端设备ID	Y
 public class CreateOrderRequest

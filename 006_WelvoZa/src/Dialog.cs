@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using LitJson;
-using SubjectNerd.Utilities;
 
 /// <summary>
 /// 所有Dialog基类

@@ -2,7 +2,6 @@ using MGVRCore.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using SimpleJson;
 
 public class DialogButtonSelect : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {

@@ -1,5 +1,4 @@
 using System;
-using GTA.Core;
 using UnityEngine;
 
 /// <summary>

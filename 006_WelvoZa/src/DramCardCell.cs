@@ -1,5 +1,4 @@
 using UnityEngine;
-using ScrollSnap.UI;
 using UnityEngine.UI;
 using WelvoZa;
 using System;

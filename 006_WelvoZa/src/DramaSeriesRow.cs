@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using IxvoRa.Class;
 using WelvoZa;
-using Mopsicus.InfiniteScroll;
 using System;
 using DG.Tweening;
 using MGVR.UI;

@@ -1,5 +1,4 @@
 using EnhancedUI.EnhancedScroller;
-using Mopsicus.InfiniteScroll;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

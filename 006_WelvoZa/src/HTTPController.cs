@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using BestHTTP;
-using BestHTTP.WebSocket;
 using LitJson;
 using UnityEngine;
 

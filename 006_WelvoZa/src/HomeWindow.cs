@@ -9,7 +9,6 @@ using System;
 using WelvoZa;
 using System.Collections;
 using System.Collections.Generic;
-using Nibiru;
 using System.Reflection;
 using LorroLin;
 

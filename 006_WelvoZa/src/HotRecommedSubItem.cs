@@ -1,4 +1,3 @@
-using WSocketProtoBuffer;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using IxvoRa.Class;
-using MobileInput;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using IxvoRa.Class;
 using LorroLin;
 using UnityEngine;
-using UnityEngine.XR;
 
 /// <summary>
 /// Maps each key to a multicast delegate of callbacks, and only Escape is ever dispatched here.

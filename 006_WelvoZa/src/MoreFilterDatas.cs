@@ -2,7 +2,6 @@ using MGVRCore.UI;
 using MGVRCore.Collections;
 using WelvoZa;
 using DG.Tweening;
-using Kino;
 using CyriNia;
 using MGVR.UI;
 using MGVRCore.Config;

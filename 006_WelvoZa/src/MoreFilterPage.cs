@@ -6,7 +6,6 @@ using System.Net.Cache;
 using IxvoRa.Class;
 using IxvoRa.Interface;
 using DG.Tweening;
-using Google;
 using CyriNia;
 using MGVR.UI;
 using MGVRCore.Core;
@@ -14,7 +13,6 @@ using MGVRCore.UI;
 using VelbebexTv;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Purchasing.MiniJSON;
 using UnityEngine.UI; 
 using WelvoZa;
 

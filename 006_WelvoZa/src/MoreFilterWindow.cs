@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UdpLib;
 using UnityEngine;
 using UnityEngine.UI;
 

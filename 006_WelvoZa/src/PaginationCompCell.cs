@@ -18,8 +18,6 @@ using WelvoZa;
 using OWCParaBean;
 using MGPStatistics.Entitys;
 using ParserEngine.PlatfromParserEngin;
-using TMPro;
-using UnityEngine.Device;
 using UnityEngine.Events;
 using MGPLegoCenter.Models.Page;
 

@@ -1,5 +1,3 @@
-using iQIYI.VR.Controller;
-using iQIYI.VR.SimplePlayer;
 using UnityEngine;
 
 /// <summary>

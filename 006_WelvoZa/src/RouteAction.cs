@@ -8,10 +8,8 @@ using IxvoRa.Class;
 using IxvoRa.Method;
 
 using UnityEngine.Networking;
-using UnityEngine.Purchasing.Security;
 using LANMETO.Engine;
 
-using RSG;
 using LitJson;
 using static UnityEngine.UI.Image;
 using UnityEngine.UI;

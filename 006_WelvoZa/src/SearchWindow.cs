@@ -5,7 +5,6 @@ using System.IO;
 using CoreAPI.Data;
 using DG.Tweening;
 using LitJson;
-using Bradezo.ExUI.DmvQrCode;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using cool.jalrenor.vrplayer.Jalrizo.UI.Control;
 using cool.jalrenor.vrplayer.Jalrizo.utils;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// 大视频信息

@@ -4,7 +4,6 @@ using WelvoZa;
 using IxvoRa.Class;
 using System;
 using WelvoZa.NetWork;
-using ru.mopsicus.mobileinput;
 using System.Linq;
 using UnityEngine.UI;
 using MGPVRLogPlugin;

@@ -11,7 +11,6 @@ using MGVR.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.PlayerLoop;
 using UnityEngine.UI;
 
 public class SplashVideoItem : EnhancedScrollerCellView

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using Newtonsoft.Json;
-using MobaClient;
 using DG.Tweening;
 using UnityEngine;
 

@@ -12,7 +12,6 @@ using MGPBRequest.Constants.Path;
 using CyriNia;
 using LitJson;
 using MGVR;
-using NativeShare = IxvoRa.Class.NativeShare;
 
 /// <summary>
 /// Shown when a trial ends. The pay button either opens membership or buys the single title,

@@ -5,7 +5,6 @@ using IxvoRa.Class;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityEngine.XR;
 
 /// <summary>
 /// Vertical-layout player page: adds a title bar, share menu and video settings menu to the base

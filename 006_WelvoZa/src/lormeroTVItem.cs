@@ -1,4 +1,3 @@
-using WSocketProtoBuffer;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-// Replacement for DOTween (DG.Tweening): the DOTween entry class and the manager that steps every live tween once a frame (PlayerLoop.BeforeFrame, Time.deltaTime).
+// Replacement for DOTween (DG.Tweening): the DOTween entry class and the manager that steps every live tween once a frame (EngineLoop.BeforeFrame, Time.deltaTime).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -41,7 +41,7 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
-            if (!hooked) { hooked = true; PlayerLoop.BeforeFrame += Update; }
+            if (!hooked) { hooked = true; EngineLoop.BeforeFrame += Update; }
             active.Add(t);
         }
 

@@ -73,7 +73,7 @@ namespace UnityEngine
         {
             if (isQuitting) return;
             isQuitting = true;
-            PlayerLoop.Quit();
+            EngineLoop.Quit();
         }
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }

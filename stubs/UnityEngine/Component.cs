@@ -73,22 +73,22 @@ namespace UnityEngine
 
         internal void OnBecameActive()
         {
-            if (!awoken) { awoken = true; PlayerLoop.Register(this); PlayerLoop.Message(this, "Awake"); }
+            if (!awoken) { awoken = true; EngineLoop.Register(this); EngineLoop.Message(this, "Awake"); }
             if (enabledValue && !enabledCalled && !destroyed && gameObject.activeInHierarchy)
             {
                 enabledCalled = true;
-                PlayerLoop.Message(this, "OnEnable");
+                EngineLoop.Message(this, "OnEnable");
             }
         }
 
         internal void OnBecameInactive(bool destroying = false)
         {
-            if (enabledCalled) { enabledCalled = false; PlayerLoop.Message(this, "OnDisable"); }
+            if (enabledCalled) { enabledCalled = false; EngineLoop.Message(this, "OnDisable"); }
             if (this is MonoBehaviour m && (destroying || !gameObject.activeInHierarchy)) m.StopAllCoroutines();
             if (destroying)
             {
-                if (awoken) PlayerLoop.Message(this, "OnDestroy");
-                PlayerLoop.Unregister(this);
+                if (awoken) EngineLoop.Message(this, "OnDestroy");
+                EngineLoop.Unregister(this);
             }
         }
     }
@@ -116,7 +116,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            object r = PlayerLoop.Call(this, methodName, value);
+            object r = EngineLoop.Call(this, methodName, value);
             return r is IEnumerator e ? StartCoroutine(e) : null;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
@@ -133,12 +133,12 @@ namespace UnityEngine
             foreach (Coroutine c in routines.ToArray()) c.Stop();
         }
 
-        public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => PlayerLoop.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => PlayerLoop.CancelInvoke(this, methodName);
-        public bool IsInvoking() => PlayerLoop.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => PlayerLoop.IsInvoking(this, methodName);
+        public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
+        public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
+        public bool IsInvoking() => EngineLoop.IsInvoking(this, null);
+        public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
 
         internal override Component CloneComponent()
         {

@@ -117,7 +117,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string methodName, object value = null) => PlayerLoop.SendMessage(this, methodName, value);
+        public void SendMessage(string methodName, object value = null) => EngineLoop.SendMessage(this, methodName, value);
         public void BroadcastMessage(string methodName, object value = null)
         {
             foreach (GameObject g in Subtree(false)) g.SendMessage(methodName, value);
@@ -177,7 +177,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             if (activeInHierarchy) Activate(false);
-            PlayerLoop.Unregister(this);
+            EngineLoop.Unregister(this);
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             foreach (Component c in components.ToArray()) c.DestroyNow();
             transform.SetParentRaw(null);

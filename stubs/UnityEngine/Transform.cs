@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         internal List<Transform> children = new List<Transform>();
         private Transform parentValue;
-        public Vector3 localPosition { get; set; }
+        public virtual Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
@@ -163,15 +163,31 @@ namespace UnityEngine
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPosition.x, localPosition.y);
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
+        private Vector2 anchored;
+        private float z;
+
+        // The pivot's position relative to the anchor reference point in the parent's rect.
+        public Vector2 anchoredPosition { get => anchored; set => anchored = value; }
         public Vector3 anchoredPosition3D
         {
-            get => localPosition;
-            set => localPosition = value;
+            get => new Vector3(anchored.x, anchored.y, z);
+            set { anchored = new Vector2(value.x, value.y); z = value.z; }
+        }
+        private Vector2 AnchorReference
+        {
+            get
+            {
+                if (!(parent is RectTransform p)) return Vector2.zero;
+                Rect r = p.rect;
+                float ax = anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x;
+                float ay = anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y;
+                return new Vector2(r.x + ax * r.width, r.y + ay * r.height);
+            }
+        }
+        public override Vector3 localPosition
+        {
+            get { Vector2 a = AnchorReference; return new Vector3(anchored.x + a.x, anchored.y + a.y, z); }
+            set { Vector2 a = AnchorReference; anchored = new Vector2(value.x - a.x, value.y - a.y); z = value.z; }
         }
 
         // The size in the parent's space: the anchors' share of the parent's rect plus sizeDelta.

@@ -16,14 +16,14 @@ namespace WebP
         public static ScalingFunction ScaleBy(float scale) =>
             (ref int width, ref int height) => { width = (int)(width * scale); height = (int)(height * scale); };
 
-        public static Texture2D CreateTexture2DFromWebP(byte[] data, bool mipmaps, bool linear, ref Error error, ScalingFunction scaling)
+        public static Texture2D CreateTexture2DFromWebP(this byte[] data, bool mipmaps, bool linear, ref Error error, ScalingFunction scaling)
         {
             Texture2D t = Create(data, scaling, out Status status);
             error = (Error)status;
             return t;
         }
 
-        public static Texture2D CreateTexture2DFromWebP(byte[] data, bool mipmaps, bool linear, out Status status, ScalingFunction scaling = null) =>
+        public static Texture2D CreateTexture2DFromWebP(this byte[] data, bool mipmaps, bool linear, out Status status, ScalingFunction scaling = null) =>
             Create(data, scaling, out status);
 
         // Reads the canvas size from a RIFF/WEBP header (VP8, VP8L or VP8X chunk).

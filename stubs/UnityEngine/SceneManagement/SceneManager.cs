@@ -204,7 +204,7 @@ namespace UnityEngine.SceneManagement
         {
             var op = new SceneOperation { Work = work };
             pending.Add(op);
-            if (!hooked) { hooked = true; PlayerLoop.BeforeFrame += RunPending; }
+            if (!hooked) { hooked = true; EngineLoop.BeforeFrame += RunPending; }
             return op;
         }
 

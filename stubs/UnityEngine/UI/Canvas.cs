@@ -23,7 +23,7 @@ namespace UnityEngine
         private static readonly List<Canvas> canvases = new List<Canvas>();
         private bool overrideSortingValue;
 
-        static Canvas() { PlayerLoop.BeforeFrame += DriveScreenSpaceCanvases; }
+        static Canvas() { EngineLoop.BeforeFrame += DriveScreenSpaceCanvases; }
         public Canvas() { canvases.Add(this); }
         internal override void ResetIdentity() { base.ResetIdentity(); canvases.Add(this); }
 

@@ -55,7 +55,7 @@ namespace UnityEngine.UI
         {
             if (root == null || s_Instance.layoutRoots.Contains(root)) return;
             s_Instance.layoutRoots.Add(root);
-            if (!hooked) { hooked = true; PlayerLoop.BeforeFrame += PerformUpdate; }
+            if (!hooked) { hooked = true; EngineLoop.BeforeFrame += PerformUpdate; }
         }
 
         public static bool IsRebuildingLayout() => running;

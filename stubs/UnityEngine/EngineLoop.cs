@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class PlayerLoop
+    public static class EngineLoop
     {
         public const float FrameTime = 1f / 30f;
         private static readonly List<Behaviour> behaviours = new List<Behaviour>();
@@ -129,9 +129,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float deltaTime => PlayerLoop.FrameTime * timeScale;
+        public static float deltaTime => EngineLoop.FrameTime * timeScale;
         public static float unscaledTime => time;
-        public static float unscaledDeltaTime => PlayerLoop.FrameTime;
+        public static float unscaledDeltaTime => EngineLoop.FrameTime;
         public static float realtimeSinceStartup => time;
         public static float timeSinceLevelLoad => time;
         public static float fixedDeltaTime { get; set; } = 0.02f;
