@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class ItemBase<T> : MonoBehaviour where T : class
+public abstract class ItemBase<T> : MonoBehaviour
 {
     public T Data { get; set; }
     /// <summary>

@@ -10,7 +10,7 @@ public class MovieData
     public string title;
     public string branchMark;
     public bool isEmbedPopupPage;
-    public List<Group> groups;
+    public List<GroupModel> groups;
 
     public List<FitArea> fitAreas;
     public string isShared;
@@ -61,13 +61,13 @@ public class FitArea
 }
 
 [Serializable]
-public class Group
+public class GroupModel
 {
     public string id;
     public string name;
     public bool branchMark;
     public FitArea fitArea;
-    public List<ComponentInGroup> components;
+    public List<ComponentModel> components;
     public PlatformId platformId;
     public IosVersion iosVersion;
     public AndroidVersion androidVersion;
@@ -77,7 +77,7 @@ public class Group
     public IpadVersion ipadVersion;
 }
 [Serializable]
-public class ComponentInGroup
+public class ComponentModel
 {
     public string id;
     public string name;

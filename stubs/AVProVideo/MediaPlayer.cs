@@ -1,6 +1,6 @@
 // Stand-in for AVPro Video (RenderHeads.Media.AVProVideo): MediaPlayer holds the path it opens, its play
-// state and seek time; Control and Info exist once a video is opened and give defaults (no duration, no
-// size). It decodes nothing, draws nothing and raises no event by itself.
+// state and seek time; Control and Info exist once a video is opened. It decodes and draws nothing: an
+// opened video (see VideoClock) is ready on the next frame, plays as frames run and raises its events.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,26 +58,27 @@ namespace RenderHeads.Media.AVProVideo
 
     internal class StandInControl : IMediaControl, IMediaInfo
     {
-        private bool playing, paused, looping;
-        private float timeMs, volume = 1f;
-        public bool IsPlaying() => playing;
+        internal readonly VideoClock clock = new VideoClock();
+        private bool paused;
+        private float volume = 1f;
+        public bool IsPlaying() => clock.Playing;
         public bool IsPaused() => paused;
-        public bool IsFinished() => false;
-        public void Play() { playing = true; paused = false; }
-        public void Pause() { if (playing) paused = true; playing = false; }
-        public void Stop() { playing = paused = false; }
-        public void Seek(float ms) => timeMs = Math.Max(0f, ms);
-        public float GetCurrentTimeMs() => timeMs;
-        public void SetLooping(bool l) => looping = l;
-        public bool IsLooping() => looping;
+        public bool IsFinished() => clock.Ready && !clock.Playing && clock.PositionMs >= VideoClock.DurationMs;
+        public void Play() { if (IsFinished()) clock.Seek(0); clock.Playing = true; paused = false; }
+        public void Pause() { if (clock.Playing) paused = true; clock.Playing = false; }
+        public void Stop() { clock.Playing = paused = false; }
+        public void Seek(float ms) => clock.Seek((long)ms);
+        public float GetCurrentTimeMs() => clock.PositionMs;
+        public void SetLooping(bool l) => clock.Looping = l;
+        public bool IsLooping() => clock.Looping;
         public void SetVolume(float v) => volume = v;
         public float GetVolume() => volume;
         public ErrorCode GetLastError() => ErrorCode.None;
-        public float GetDurationMs() => 0f;
+        public float GetDurationMs() => clock.Ready ? VideoClock.DurationMs : 0f;
         public int GetVideoWidth() => 0;
         public int GetVideoHeight() => 0;
         public float GetVideoFrameRate() => 0f;
-        public bool HasVideo() => false;
+        public bool HasVideo() => clock.Ready;
         public bool HasAudio() => false;
     }
 
@@ -104,8 +105,22 @@ namespace RenderHeads.Media.AVProVideo
             m_VideoLocation = location; m_VideoPath = path; m_AutoStart = autoPlay;
             control = new StandInControl();
             control.SetLooping(m_Loop);
-            if (autoPlay) control.Play();
+            control.clock.Open();
             return !string.IsNullOrEmpty(path);
+        }
+
+        private void Update()
+        {
+            if (control == null) return;
+            var (ready, first, ended) = control.clock.Tick();
+            if (ready)
+            {
+                Events.Invoke(this, MediaPlayerEvent.EventType.MetaDataReady, ErrorCode.None);
+                Events.Invoke(this, MediaPlayerEvent.EventType.ReadyToPlay, ErrorCode.None);
+                if (m_AutoStart) { control.Play(); Events.Invoke(this, MediaPlayerEvent.EventType.Started, ErrorCode.None); }
+            }
+            if (first) Events.Invoke(this, MediaPlayerEvent.EventType.FirstFrameReady, ErrorCode.None);
+            if (ended) Events.Invoke(this, MediaPlayerEvent.EventType.FinishedPlaying, ErrorCode.None);
         }
         public void CloseVideo() => control = null;
         public void Play() => control?.Play();

@@ -1,5 +1,6 @@
 // Stand-in for Easy Movie Texture: MediaPlayerCtrl holds the file name, play state and seek position it is
-// given and returns defaults for the rest; it decodes nothing, draws nothing and raises no event by itself.
+// given; it decodes and draws nothing. A loaded video (see VideoClock) is ready on the next frame, then
+// plays as frames run and raises OnReady, OnVideoFirstFrameReady and OnEnd.
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -30,30 +31,55 @@ public class MediaPlayerCtrl : MonoBehaviour
     public GameObject[] m_TargetMaterial;
 
     private MEDIAPLAYER_STATE state = MEDIAPLAYER_STATE.NOT_READY;
-    private int seekPosition;
-    private float volume = 1f, speed = 1f;
+    private readonly VideoClock clock = new VideoClock();
+    private float volume = 1f;
+
+    private void Start()
+    {
+        if (!string.IsNullOrEmpty(m_strFileName) && !clock.Opened) Load(m_strFileName);
+    }
+
+    private void Update()
+    {
+        clock.Looping = m_bLoop;
+        var (ready, first, ended) = clock.Tick();
+        if (ready)
+        {
+            state = MEDIAPLAYER_STATE.READY;
+            OnReady?.Invoke();
+            if (m_bAutoPlay) Play();
+        }
+        if (first) OnVideoFirstFrameReady?.Invoke();
+        if (ended) { state = MEDIAPLAYER_STATE.END; OnEnd?.Invoke(); }
+    }
 
     public void Load(string strFileName)
     {
         m_strFileName = strFileName;
-        seekPosition = 0;
         state = MEDIAPLAYER_STATE.NOT_READY;
+        clock.Open();
     }
-    public void Play() => state = MEDIAPLAYER_STATE.PLAYING;
-    public void Pause() => state = MEDIAPLAYER_STATE.PAUSED;
-    public void Stop() { state = MEDIAPLAYER_STATE.STOPPED; seekPosition = 0; }
-    public void UnLoad() { state = MEDIAPLAYER_STATE.NOT_READY; seekPosition = 0; m_strFileName = null; }
-    public void SeekTo(int iSeek) => seekPosition = iSeek < 0 ? 0 : iSeek;
-    public int GetSeekPosition() => seekPosition;
-    public int GetDuration() => 0;
+    public void Play()
+    {
+        if (!clock.Ready) return;
+        if (state == MEDIAPLAYER_STATE.END || state == MEDIAPLAYER_STATE.STOPPED) clock.Seek(0);
+        clock.Playing = true;
+        state = MEDIAPLAYER_STATE.PLAYING;
+    }
+    public void Pause() { if (clock.Playing) { clock.Playing = false; state = MEDIAPLAYER_STATE.PAUSED; } }
+    public void Stop() { clock.Playing = false; clock.Seek(0); state = MEDIAPLAYER_STATE.STOPPED; }
+    public void UnLoad() { clock.Close(); state = MEDIAPLAYER_STATE.NOT_READY; m_strFileName = null; }
+    public void SeekTo(int iSeek) => clock.Seek(iSeek);
+    public int GetSeekPosition() => (int)clock.PositionMs;
+    public int GetDuration() => clock.Ready ? (int)VideoClock.DurationMs : 0;
     public int GetVideoWidth() => 0;
     public int GetVideoHeight() => 0;
-    public int GetCurrentSeekPercent() => 0;
+    public int GetCurrentSeekPercent() => clock.Ready ? 100 : 0;
     public MEDIAPLAYER_STATE GetCurrentState() => state;
     public void SetVolume(float fVolume) => volume = fVolume;
     public float GetVolume() => volume;
-    public void SetSpeed(float fSpeed) => speed = fSpeed;
-    public float GetSpeed() => speed;
+    public void SetSpeed(float fSpeed) => clock.Speed = fSpeed;
+    public float GetSpeed() => clock.Speed;
     public string GetTrafficDataStat() => null;
     public string GetStatisticsPeriodDownloadInfos() => null;
 }

@@ -1,6 +1,6 @@
 // Stand-in for the VRVIU BitVRPlayer SDK: BitVideoPlayer holds the video id or file, account, loop flag,
-// play state and seek position it is given and returns defaults for the rest; it decodes nothing, reaches
-// no device and raises no event by itself.
+// play state and seek position it is given; it decodes nothing and reaches no device. A set video (see
+// VideoClock) is prepared on the next frame, plays as frames run and raises its ready/first-frame/end events.
 using System;
 using UnityEngine;
 
@@ -35,19 +35,28 @@ namespace VRVIU.BitVRPlayer.BitVideo
         public Account CurrentAccount { get; private set; }
         public int LoopPlay { get; private set; }
         public PlayState State { get; private set; } = PlayState.Idle;
-        private long position;
+        private readonly VideoClock clock = new VideoClock();
 
-        public void SetVid(string vid, int definition, Account account) { Vid = vid; Definition = definition; CurrentAccount = account; LocalPath = null; position = 0; }
-        public void SetLocalVideoInfo(string path, Account account) { LocalPath = path; CurrentAccount = account; Vid = null; position = 0; }
+        private void Update()
+        {
+            clock.Looping = LoopPlay != 0;
+            var (ready, first, ended) = clock.Tick();
+            if (ready) { if (State == PlayState.Idle) State = PlayState.Prepared; OnVideoReady?.Invoke(); }
+            if (first) OnVideoFirstFrameReady?.Invoke();
+            if (ended) { State = PlayState.Stopped; OnVideoEnd?.Invoke(); }
+        }
+
+        public void SetVid(string vid, int definition, Account account) { Vid = vid; Definition = definition; CurrentAccount = account; LocalPath = null; State = PlayState.Idle; clock.Open(); }
+        public void SetLocalVideoInfo(string path, Account account) { LocalPath = path; CurrentAccount = account; Vid = null; State = PlayState.Idle; clock.Open(); }
         public void SetLoopPlay(int loop) => LoopPlay = loop;
-        public void Play() => State = PlayState.Playing;
-        public void Resume() { if (State == PlayState.Paused) State = PlayState.Playing; }
-        public void Pause() { if (State == PlayState.Playing) State = PlayState.Paused; }
-        public void Stop() { State = PlayState.Stopped; position = 0; }
-        public void Release() { State = PlayState.Released; position = 0; }
-        public void SeekTo(int ms) => position = Math.Max(0, ms);
-        public long GetPlayPosition() => position;
-        public long GetDuration() => 0;
+        public void Play() { State = PlayState.Playing; clock.Playing = true; }
+        public void Resume() { if (State == PlayState.Paused) { State = PlayState.Playing; clock.Playing = true; } }
+        public void Pause() { if (State == PlayState.Playing) { State = PlayState.Paused; clock.Playing = false; } }
+        public void Stop() { State = PlayState.Stopped; clock.Playing = false; clock.Seek(0); }
+        public void Release() { State = PlayState.Released; clock.Close(); }
+        public void SeekTo(int ms) => clock.Seek(ms);
+        public long GetPlayPosition() => clock.PositionMs;
+        public long GetDuration() => clock.Ready ? VideoClock.DurationMs : 0;
         public int GetVideoWidth() => 0;
         public int GetVideoHeight() => 0;
     }

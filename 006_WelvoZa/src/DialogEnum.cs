@@ -1,0 +1,22 @@
+/// <summary>
+/// 弹框枚举: DialogManager/WindowManager 以它为键取弹框预制体
+/// </summary>
+public enum DialogEnum
+{
+    LOGIN,
+    DOUBLE_BUTTON,
+    SINGLE_BUTTON,
+    PAYMENT,
+    DOUBLE_BUTTON_BLACK,
+    PROGRESS_DIALOG,
+    PROGRESS_CANCELABLE_DIALOG,
+    STORAGE_PERSSION_DIALOG,
+    AUDIO_PERSSION_DIALOG,
+    AGREEMENT_DIALOG,
+    SENDMSG_DIALOG,
+    FREETIP_DIALOG,
+    PURCHASEHISTORY,
+    DATEPICKER,
+    ACTIONSHEET,
+    APPOINTMENT,
+}
