@@ -12,6 +12,9 @@ namespace IxvoRa
         Prod = PRD,
         Gray = PRE,
         Test = DEV,
+        Production = PRD,
+        Release = PRE,
+        Development = DEV,
 
     }
 }

@@ -11,6 +11,11 @@ namespace SolvaLin
         HELP_CENTER = 4,
         SETTING = 5,
         PURCHASE_RECORD = 6,
+        UserInfo = PERSONAL_INFO,
+        ViewingRecord = WATCH_HISTORY,
+        Collection = MY_FAVORITE,
+        HelpCenter = HELP_CENTER,
+        Set = SETTING,
     }
 
     /// <summary>

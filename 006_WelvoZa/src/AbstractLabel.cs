@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using WelvoZa;
 using DG.Tweening;
-using MGPVR.UI;
 
 /// <summary>
 /// Base for label views; compType is the component type string these views handle.

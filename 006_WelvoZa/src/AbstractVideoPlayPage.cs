@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using CyriNia;
-using MGVR;
 using IxvoRa.Class;
 using LorroLin;
 
@@ -507,7 +506,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
     /// </summary>
     public void OnChangeVideoRateUrlSuccess(ResolutionType rateType)
     {
-        VideoResolutionItem videoResolutionItem = resolutionMenu.ResolutionItems.Find(a => a.Value == rateType);
+        RateSetItem videoResolutionItem = resolutionMenu.ResolutionItems.Find(a => a.Value == rateType);
         if (videoResolutionItem != null)
         {
             resolutionMenu.currentItem?.ChangeSelectState(false);
@@ -533,7 +532,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
     private void InitResolutionItem(VideoPlayUrlModel VideoUrlInfo)
     {
         resolutionMenu.mediaFiles = VideoUrlInfo.MediaFiles;
-        List<VideoResolutionItem> itemPools = resolutionMenu.ResolutionItems;
+        List<RateSetItem> itemPools = resolutionMenu.ResolutionItems;
 
         if (itemPools.Count < resolutionMenu.mediaFiles.Count)
         {
@@ -551,7 +550,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
 
         for (int i = 0; i < itemPools.Count; i++)
         {
-            VideoResolutionItem item = itemPools[i];
+            RateSetItem item = itemPools[i];
 
             if (i < resolutionMenu.mediaFiles.Count)
             {
@@ -649,7 +648,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
     //切码率传参
     private void ksLogRateChangeEvent(string rateType)
     {
-        SolvaLin.MGPStatistics.SendCustomEvent(new VideoRateChangeEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new VideoRateChangeEvent()
         {
             @params = new VideoRateChangeEvent.EventParams()
             {
@@ -670,7 +669,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
         {
             return;
         }
-        SolvaLin.MGPStatistics.SendCustomEvent(new AngleViewResetEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new AngleViewResetEvent()
         {
             @params = new AngleViewResetEvent.EventParams()
             {
@@ -682,7 +681,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
 
     protected void ksLogAddLike()
     {
-        SolvaLin.MGPStatistics.SendCustomEvent(new AddToFavouriteEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new AddToFavouriteEvent()
         {
             @params = new AddToFavouriteEvent.EventParams()
             {
@@ -694,7 +693,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
 
     protected void ksLogCancelLike()
     {
-        SolvaLin.MGPStatistics.SendCustomEvent(new DeleteToFavouriteEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new DeleteToFavouriteEvent()
         {
             @params = new DeleteToFavouriteEvent.EventParams()
             {

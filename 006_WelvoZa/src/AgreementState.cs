@@ -1,4 +1,3 @@
-using IPTV3.Publish.ANDROID.Common.Entity;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using WelvoZa;
 using IxvoRa.Class;
 using IxvoRa.Method;
-using MGPLogger;
-using MGPStatistics.Method;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

@@ -1,7 +1,5 @@
-using MGPLogger;
 using UnityEngine;
 using System;
-using IxvoRa.Constants;
 
 /// <summary>
 /// Login-module callback forwarding a type code and its content to the supplied delegate.

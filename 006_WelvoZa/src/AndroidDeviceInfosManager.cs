@@ -23,8 +23,8 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
             // The proxy is created once and reused across Init calls.
             volumeBroadcastReceiverCallbackListenerProxy = new VolumeBroadcastReceiverCallbackListenerProxy(OnGetVolumeCallback);
         }
-        commonUtilsClass = SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils;
-        context = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
+        commonUtilsClass = Singleton<JavaObjectContainer>.Instance.CommonUtils;
+        context = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
         RegistVolumeReceiver();
         RegistLoginCallBackReceiver();
     }
@@ -43,7 +43,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     /// </summary>
     public int GetBatteryLevel()
     {
-        var _unityActivityClass = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
+        var _unityActivityClass = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
         return commonUtilsClass.CallStatic<int>("GetBatteryLevel", _unityActivityClass);
     }
 
@@ -155,7 +155,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     /// <returns>0：关闭，1：打开</returns>
     public bool GetBluetoothState()
     {
-        var _unityActivityClass = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
+        var _unityActivityClass = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
         return commonUtilsClass.CallStatic<bool>("GetBluetoothState");
     }
 
@@ -170,7 +170,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     {
         // Receiver is registered on the activity context first, then the listener proxy is
         // attached.
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
         broadcastRegisterManager.CallStatic("RegistVolumeReceiver", context);
         broadcastRegisterManager.CallStatic("SetVolumeBroadcastListener", volumeBroadcastReceiverCallbackListenerProxy);
     }
@@ -178,7 +178,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     //取消音量广播回调
     private void UnRegistVolumeReceiver()
     {
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
         // Each call checks for a null manager, so unregistering is skipped once the container has
         // no manager.
         if (null != broadcastRegisterManager)
@@ -195,7 +195,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     //注册登录状态广播回调
     private void RegistLoginCallBackReceiver()
     {
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
 
         broadcastRegisterManager.CallStatic("RegistLoginCallBackReceiver", context);
     }
@@ -203,7 +203,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     //取消登录状态广播回调
     private void UnRegistLoginCallBackReceiver()
     {
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
 
         broadcastRegisterManager.CallStatic("UnRegistLoginCallBackReceiver", context);
     }
@@ -218,7 +218,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
     //取消电池电量广播回调
     private void UnRegistBatteryReceiver()
     {
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
         broadcastRegisterManager.CallStatic("UnRegistBatteryReceiver", context);
     }
 
@@ -231,7 +231,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
 
     private void UnRegistWifiRssiReceiver()
     {
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
         broadcastRegisterManager.CallStatic("UnRegistWifiReceiver", context);
     }
 
@@ -244,7 +244,7 @@ public class AndroidDeviceInfosManager : Singleton<AndroidDeviceInfosManager>
 
     private void UnRegistBluetoothReceiver()
     {
-        var broadcastRegisterManager = SingletonSuperMono<JavaObjectContainer>.Instance.BroadcastRegisterManager;
+        var broadcastRegisterManager = Singleton<JavaObjectContainer>.Instance.BroadcastRegisterManager;
         broadcastRegisterManager.CallStatic("UnRegistBluetoothReceiver", context);
     }
     #endregion

@@ -7,6 +7,7 @@ using LormeRo.live.data;
 using UnityEngine.EventSystems;
 using LormeRo.live.activeMode.scoreData;
 using LormeRo.live.controller;
+using IxvoRa.Class;
 
 /// <summary>
 /// One upcoming-event card; the click opens the appointment detail page for its data.

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using LormeRo.live;
 using LormeRo.live.data;
 using System.Linq;
+using IxvoRa.Class;
 
 /// <summary>
 /// Strip of up to MAX_COL_COUNT event cards with a change button that shows a random other set.

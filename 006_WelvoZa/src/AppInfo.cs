@@ -1,4 +1,4 @@
-using Assets.Scripts.Clients;
+using IxvoRa.Json;
 using Newtonsoft.Json;
 using System;
 

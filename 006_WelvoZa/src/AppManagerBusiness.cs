@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using LitJson;
 using UnityEngine;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 
 /// <summary>
 /// Keeps the installed app list in display order and compares it with the store's records to find
@@ -112,7 +114,7 @@ public class AppManagerBusiness : BusinessBase
                      });
                  Debug.Log("mzk : del loclpath : "+localpath);
                  Debug.Log("mzk file down load Task data = "+taskData );
-                 if (taskData != null && (taskData.fileType == DownloadFileType.downApk))
+                 if (taskData != null && (taskData.fileType == FileType.ApkFile))
                  {
                      Debug.Log("安装完成，请求删除安装包=====>"+localpath);
                      // A download still in progress is paused before it is deleted.

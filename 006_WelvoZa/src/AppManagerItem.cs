@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
+using StatisticEventType = StatisticName;
 
 /// <summary>
 /// One installed app row with open and uninstall buttons and a hover highlight.

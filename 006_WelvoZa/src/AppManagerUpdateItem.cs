@@ -5,6 +5,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 
 /// <summary>
 /// One row in the updatable-apps list. It mirrors a single APK download task found by its local

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 
 /// <summary>
 /// This is a marquee cell that builds one AppManagerUpdateItem for each record it is given.

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
+using StatisticEventType = StatisticName;
 /// <summary>
 /// Two-tab window (installed apps, updatable apps) whose two marquee groups share this one
 /// delegate; the tab flags choose which list answers.
@@ -51,7 +54,7 @@ public class AppManagerWindow : WindowBase, IMarqueeDelegate
     /// Unsubscribing here balances the += in InitWindow so hidden windows stop reloading on
     /// download failures.
     /// </summary>
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         m_AppStoreBusiness.OnApkDownloadFail -= OnCreateNewerAppList;
         gameObject.SetActive(false);
@@ -61,7 +64,7 @@ public class AppManagerWindow : WindowBase, IMarqueeDelegate
     /// InitWindow must run before the back key is bound and before GetAppStoreAllPage, since it
     /// sets the business callbacks those requests fire.
     /// </summary>
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         InitWindow();

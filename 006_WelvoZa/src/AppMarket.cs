@@ -1,5 +1,6 @@
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// The store shortcut. Its mascot animates only while the pointer is over it, and release launches

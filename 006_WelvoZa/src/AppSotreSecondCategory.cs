@@ -1,4 +1,5 @@
 using UnityEngine;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 
 /// <summary>
 /// A runtime-built group of second-level store category tabs.

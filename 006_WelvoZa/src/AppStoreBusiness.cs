@@ -4,6 +4,8 @@ using System.Diagnostics;
 using LitJson;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 /// <summary>
 /// Owns the server's preinstalled package list and the store request callbacks. It also deletes
 /// installer files when their download fails.
@@ -366,7 +368,7 @@ public class AppStoreBusiness : BusinessBase
     private void TaskStateChangedEvent(FileDownloadTask data)
     {
         // Only APK downloads are handled; other file types have their own handling.
-        if (data.fileType != DownloadFileType.downApk)
+        if (data.fileType != FileType.ApkFile)
             return;
         Debug.Log("下载状态更新: " + data.name); 
         FileDownloadState state = data.state;

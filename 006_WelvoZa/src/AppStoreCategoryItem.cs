@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 
 /// <summary>
 /// A store category tab whose background width follows the length of its label text.

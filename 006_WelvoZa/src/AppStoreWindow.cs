@@ -6,6 +6,9 @@ using DG.Tweening;
 using UnityEngine.EventSystems;
 using System;
 using LitJson;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
+using StatisticType = StatisticName;
 
 /// <summary>
 /// Store window. It builds the main category toggles from the type list and shows either the
@@ -270,7 +273,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
 
     #region WindowBase & WindowController
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         // Each unsubscribe here must match a subscribe in OnWindowShow. If one is missing, every
         // show adds another handler and callbacks run more than once.
@@ -290,7 +293,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
         this.gameObject.SetActive(false);
     }
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         // The RectTransform is looked up once and cached for ShowNoneApp. That method moves it
         // without a null check, so this must run before any ShowNoneApp call.

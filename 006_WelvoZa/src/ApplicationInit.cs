@@ -8,7 +8,8 @@ using IxvoRa.Class;
 using WelvoZa;
 using CyriNia;
 using IxvoRa.Json;
-using MGVR.UI;
+using MGPLogLevel = LorroLin.IXTALORLogLevel;
+using MGPLogHeaderLevel = LorroLin.IXTALORLogHeaderLevel;
 
 public class ApplicationInit : MonoBehaviour
 {

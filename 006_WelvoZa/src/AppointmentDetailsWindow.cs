@@ -2,8 +2,7 @@ using System.Collections;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LormeRo.input;
-using LormeRo.live.controller;
+using IxvoRa.Class;
 
 /// <summary>
 /// Detail page for a single event: shows title, time and description, counts down each second and
@@ -50,7 +49,7 @@ public class AppointmentDetailsWindow : WindowBase
     }
 
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         // Listeners are added once; later shows reuse them.
         if (!isInited)
@@ -71,7 +70,7 @@ public class AppointmentDetailsWindow : WindowBase
         });
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         // Stops the countdown so it cannot open the player after the page is hidden.
         if (m_timeCor != null)

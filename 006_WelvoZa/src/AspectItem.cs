@@ -171,7 +171,7 @@ public class AspectItem : MonoBehaviour
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
         dictionary.Add("mgdbID", VideoSourceAdapter.currentVideo.mgdbId);
 
-        MGPStatistics.SendCustomEvent(new JumpDetailPageEvent()
+        BraraTix.SendCustomEvent(new JumpDetailPageEvent()
         {
             @params = new JumpDetailPageEvent.EventParams()
             {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static GameCommon;
 
 public abstract class BaseMenu : MonoBehaviour
 {

@@ -1,7 +1,8 @@
-using JALRIRENGame;
 using IxvoRa.Class;
 using LorroLin;
 using SolvaLin;
+using IXTALORLogger = LorroLin.MGPLogger;
+using IXTALORStatistics = SolvaLin.BraraTix;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -119,7 +120,7 @@ public class BaseShareMenu : BaseMenu
 
         SingletonSuperMono<ShareManager>.Instance.OnWechatFavouriteShare(MGPVRShareTitle(), 
             MGPVRShareDetail(), GetShareLinkUrl(), true, MGPVRShareCoverImg());
-        ksLogShareEvent(SharePathEnum.WechatFriend);
+        ksLogShareEvent(SharePathEnum.WECHAT_FRIEND);
     }
 
     /// <summary>
@@ -130,7 +131,7 @@ public class BaseShareMenu : BaseMenu
 
         SingletonSuperMono<ShareManager>.Instance.OnWechatMomentShare(MGPVRShareTitle(), 
             MGPVRShareDetail(), GetShareLinkUrl(), true, MGPVRShareCoverImg());
-        ksLogShareEvent(SharePathEnum.WechatMoment);
+        ksLogShareEvent(SharePathEnum.MOMENTS);
     }
 
     /// <summary>
@@ -140,7 +141,7 @@ public class BaseShareMenu : BaseMenu
     {
         SingletonSuperMono<ShareManager>.Instance.OnSinaShare(MGPVRShareTitle(), 
             MGPVRShareDetail(), GetShareLinkUrl(), true, MGPVRShareCoverImg());
-        ksLogShareEvent(SharePathEnum.Weibo);
+        ksLogShareEvent(SharePathEnum.SINA_WEIBO);
     }
 
     /// <summary>
@@ -160,7 +161,7 @@ public class BaseShareMenu : BaseMenu
     {
         SingletonSuperMono<ShareManager>.Instance.OnQQZoneShare(MGPVRShareTitle(), 
             MGPVRShareDetail(), GetShareLinkUrl(), true, MGPVRShareCoverImg());
-        ksLogShareEvent(SharePathEnum.Qzone);
+        ksLogShareEvent(SharePathEnum.QZONE);
     }
 
     /// <summary>

@@ -15,4 +15,11 @@ public class BaseTextItem : MonoBehaviour
         {
         }
 
+        /// <summary>
+        /// For items whose click hands on the page and page size too; empty in this class.
+        /// </summary>
+        public virtual void SetDate(string str, Action<string, string, int> clickaction, Action<string, string> deleteaction)
+        {
+        }
+
     }

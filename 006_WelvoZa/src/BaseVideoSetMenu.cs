@@ -15,7 +15,7 @@ public class BaseVideoSetMenu : BaseMenu
     /// <summary>
     /// 循环方式
     /// </summary>
-    public List<VideoPlayTypeItem> PlayTypeItems;
+    public List<VideoPlayTypeSelectItem> PlayTypeItems;
 
     /// <summary>
     /// 播放倍速
@@ -23,7 +23,7 @@ public class BaseVideoSetMenu : BaseMenu
     public List<VideoPlaySpeedItem> PlaySpeedItems;
 
     private PictureSetItem CurPictureSetItem;
-    private VideoPlayTypeItem CurVideoPlayTypeItem;
+    private VideoPlayTypeSelectItem CurVideoPlayTypeItem;
     private VideoPlaySpeedItem CurVideoPlaySpeedItem;
 
     public override void Init()
@@ -55,12 +55,12 @@ public class BaseVideoSetMenu : BaseMenu
                         // other mode posts 0.
                         VideoWindowManager.Instance.CameraController.Relocation();
                         SingletonSuperMono<NotificationCenter>.Instance.PostNotification(
-                            new ChangeScreenRotationMessage(3), PostMessageType.LiveData);
+                            new ChangeScreenRotationMessage(3), PostMessageType.Immediate);
                     }
                     else
                     {
                         SingletonSuperMono<NotificationCenter>.Instance.PostNotification(
-                            new ChangeScreenRotationMessage(0), PostMessageType.LiveData);
+                            new ChangeScreenRotationMessage(0), PostMessageType.Immediate);
                     }
 
                     VideoWindowManager.Instance.SettingController.CurPictureSet = item.Value;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// All ids and names come from shared constants instead of inline literals, so change them in the
@@ -9,6 +10,10 @@ public class BrasatorSettingsEnvironment : ISettingsEnvironment
     AndroidJavaClass commonUtilsClass;
     AndroidJavaObject context;
 
+    /// <summary>
+    /// The Java handles are fetched once here, so JavaObjectContainer must be ready before this
+    /// constructor runs.
+    /// </summary>
     public BrasatorSettingsEnvironment()
     {
         commonUtilsClass = Singleton<JavaObjectContainer>.Instance.CommonUtils;
@@ -34,6 +39,9 @@ public class BrasatorSettingsEnvironment : ISettingsEnvironment
         commonUtilsClass.CallStatic("StartBrasatorControllerSettings", context);
     }
 
+    /// <summary>
+    /// Same Java method as StartAppSettings; both open the one settings screen.
+    /// </summary>
     public void StartSettings()
     {
         commonUtilsClass.CallStatic("StartBrasatorSettings", context);
@@ -48,11 +56,9 @@ public class BrasatorSettingsEnvironment : ISettingsEnvironment
     {
     }
 
-    /// <summary>
-    /// Silent install does nothing here, unlike the new Brasator handler.
-    /// </summary>
     public void SlientInstallPackage(string path)
     {
+        commonUtilsClass.CallStatic("InstallPackage", context, path, 1);
     }
 
     public string GetAppStoreName()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// 业务管理中心

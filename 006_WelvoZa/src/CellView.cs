@@ -1,6 +1,5 @@
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
-using IxvoRa.Logger;
 using System;
 
 public class CellView : EnhancedScrollerCellView

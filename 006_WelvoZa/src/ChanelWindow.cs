@@ -12,6 +12,10 @@ using SolvaLin;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using IXTALORLogger = LorroLin.MGPLogger;
+using IXTALORStatistics = SolvaLin.BraraTix;
+using MELMETIARouter = MGVRRouter;
+using MELMETIAAndroidRouter = MGVRAndroidRouter;
 
 public class ChanelWindow : WindowBase
 {
@@ -260,7 +264,7 @@ public class ChanelWindow : WindowBase
             {
                 if (ChanelWindowBusinessManager.Instance.TitleGroups[item] != null)
                 {
-                    Helper.UIDestroy(ChanelWindowBusinessManager.Instance.TitleGroups[item]);
+                    UiTools.UIDestroy(ChanelWindowBusinessManager.Instance.TitleGroups[item]);
                 }
             }
             ChanelWindowBusinessManager.Instance.TitleGroups.Clear();
@@ -452,7 +456,7 @@ public class ChanelWindow : WindowBase
         }
         else
         {
-            NotificationCenter.Instance.PostNotification(new PopToastTipsMessage("没有数据，无法分享", 4), PostMessageType.Immediately);
+            NotificationCenter.Instance.PostNotification(new PopToastTipsMessage("没有数据，无法分享", 4), PostMessageType.Immediate);
         }
 
         this.HideMainMenu();
@@ -473,7 +477,7 @@ public class ChanelWindow : WindowBase
         }
 
         ShareManager.Instance.OnWechatFavouriteShare(ShareTitle, ShareDescription, ShareLinkUrl, false, ShareImageUrl);
-        ksLogShareEvent(SharePathEnum.F);
+        ksLogShareEvent(SharePathEnum.WECHAT_FRIEND);
     }
 
     public void OnWechatPengyouquanButtonClick()
@@ -485,7 +489,7 @@ public class ChanelWindow : WindowBase
             return;
         }
         ShareManager.Instance.OnWechatMomentShare(ShareTitle, ShareDescription, ShareLinkUrl, false, ShareImageUrl);
-        ksLogShareEvent(SharePathEnum.W);
+        ksLogShareEvent(SharePathEnum.MOMENTS);
     }
 
     public void OnWeiBoButtonClick()
@@ -497,7 +501,7 @@ public class ChanelWindow : WindowBase
             return;
         }
         ShareManager.Instance.OnSinaShare(ShareTitle, ShareDescription, ShareLinkUrl, false, ShareImageUrl);
-        ksLogShareEvent(SharePathEnum.L);
+        ksLogShareEvent(SharePathEnum.SINA_WEIBO);
     }
 
     public void OnQQButtonClick()
@@ -509,7 +513,7 @@ public class ChanelWindow : WindowBase
             return;
         }
         ShareManager.Instance.OnQQShare(ShareTitle, ShareDescription, ShareLinkUrl, false,ShareImageUrl);
-        ksLogShareEvent(SharePathEnum.Q);
+        ksLogShareEvent(SharePathEnum.QQ);
     }
 
     public void OnQzoneButtonClick()
@@ -521,7 +525,7 @@ public class ChanelWindow : WindowBase
             return;
         }
         ShareManager.Instance.OnQQZoneShare(ShareTitle, ShareDescription, ShareLinkUrl, false, ShareImageUrl);
-        ksLogShareEvent(SharePathEnum.K);
+        ksLogShareEvent(SharePathEnum.QZONE);
     }
 
     public void OnCopyURLButtonClick()
@@ -561,17 +565,17 @@ public class ChanelWindow : WindowBase
             if (isSuccess == 1)
             {
                 //分享成功
-                NotificationCenter.Instance.PostNotification(new PopToastTipsMessage("分享成功", 3), PostMessageType.NextFrame);
+                NotificationCenter.Instance.PostNotification(new PopToastTipsMessage("分享成功", 3), PostMessageType.Queued);
             }
             else if (isSuccess == 0)
             {
                 //分享失败
-                NotificationCenter.Instance.PostNotification(new PopToastTipsMessage(LocalizationTextManager.GetInstance().Get("6"), 3), PostMessageType.NextFrame);
+                NotificationCenter.Instance.PostNotification(new PopToastTipsMessage(LocalizationTextManager.GetInstance().Get("6"), 3), PostMessageType.Queued);
             }
             else if (isSuccess == -1)
             {
                 //无客户端分享
-                NotificationCenter.Instance.PostNotification(new PopToastTipsMessage(string.Format(LocalizationTextManager.GetInstance().Get("5"), LocalizationTextManager.GetInstance().Get(NotSuccessPlatform), LocalizationTextManager.GetInstance().Get(NotSuccessPlatform)), 3), PostMessageType.NextFrame);
+                NotificationCenter.Instance.PostNotification(new PopToastTipsMessage(string.Format(LocalizationTextManager.GetInstance().Get("5"), LocalizationTextManager.GetInstance().Get(NotSuccessPlatform), LocalizationTextManager.GetInstance().Get(NotSuccessPlatform)), 3), PostMessageType.Queued);
             }
             IXTALORLogger.LogInfo("ShareManager.Instance.PlayerStatuBeforeSharing:" + ShareManager.Instance.PlayerStatuBeforeSharing);
         }
@@ -739,7 +743,7 @@ public class ChanelWindow : WindowBase
             {
                 if (ChanelWindowBusinessManager.Instance.TitleGroups[item] != null)
                 {
-                    Helper.UIDestroy(ChanelWindowBusinessManager.Instance.TitleGroups[item]);
+                    UiTools.UIDestroy(ChanelWindowBusinessManager.Instance.TitleGroups[item]);
                 }
             }
             ChanelWindowBusinessManager.Instance.TitleGroups.Clear();
@@ -1125,7 +1129,7 @@ public class ChanelWindow : WindowBase
                 removed = false;
                 return;
             }
-            int state = Helper.DateToTicks(Convert.ToDateTime(com.copyRightVo.beginDate)) - Helper.GetTimeStampMiliseconds() > 0 ? 2 : 3;
+            int state = Helper.DateToTicks(Convert.ToDateTime(com.copyRightVo.beginDate)) - CommonUtils.GetTimeStampMiliseconds() > 0 ? 2 : 3;
             if(state == 3)
             {
                 Action callback = () =>
@@ -1168,7 +1172,7 @@ public class ChanelWindow : WindowBase
                 return;
             }
 
-            long matchTimeStatus = pendantProgram.startTime - Helper.GetTimeStampMiliseconds();
+            long matchTimeStatus = pendantProgram.startTime - CommonUtils.GetTimeStampMiliseconds();
             Bundle matchInfo = new Bundle();
             matchInfo.Put("LIVE_MATCH_INFO_KEY", pendantProgram);
             // A start time that is now or already past opens live playback. A future start opens

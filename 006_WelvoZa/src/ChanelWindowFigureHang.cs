@@ -1,9 +1,6 @@
 using System;
 using DG.Tweening;
-using MGBApiPackage;
-using MGBApiPackage.Edition.V2;
 using IxvoRa.Class;
-using MGVR.UI;
 using Newtonsoft.Json;
 using Newtonsoft;
 using UnityEngine.UI;

@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using MGPStatistics = SolvaLin.BraraTix;
 
 /// <summary>
 /// One page of the paged window: lays out the cards of a single group, moves the group title in and
@@ -43,7 +44,7 @@ public class ChanelWindow_DetailsPage : MonoBehaviour
         this.CellNum = cellnum;
         if (link.childCount != 0)
         {
-            Helper.CleanChild(link);
+            UiTools.CleanChild(link);
             childRts.Clear();
         }
 

@@ -44,7 +44,7 @@ public class ChanelwindowCellManager : MonoBehaviour
         /*
          * 清理资源
          */
-        Helper.CleanChild(chanelwindow.TempRoot);
+        UiTools.CleanChild(chanelwindow.TempRoot);
         
         if(chanelwindow.GetNumberOfCells() == 0)
         {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using IxvoRa.Class;
 
 /// <summary>
 /// 渠道环境

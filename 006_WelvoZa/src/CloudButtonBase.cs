@@ -49,13 +49,13 @@ public class CloudButtonBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Any value except Highlight hides the highlight.
+    /// Any value except ShowHightLight hides the highlight.
     /// </summary>
     protected void ChangeButtonLightType(ButtonLightType lightType)
     {
         switch (lightType)
         {
-            case ButtonLightType.Highlight:
+            case ButtonLightType.ShowHightLight:
                 ShowHightLightButton();
                 break;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Video-on-demand window: lists cloud movies as marquee pages, one page per cell, and feeds
@@ -21,7 +22,7 @@ public class CloudMovieWindow : WindowBase, IMarqueeDelegate
     private LoginBusiness loginBusiness;
     private HistoryBusiness historyBusiness;
     private StatisticBusiness statisticBusiness;
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         if (null == cloudMovieDataBusiness)
@@ -74,7 +75,7 @@ public class CloudMovieWindow : WindowBase, IMarqueeDelegate
         }
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         cloudMovieDataBusiness.OnGetPageCount -= OnGetPageCount;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Shows and hides the two sub-buttons under the cloud-school button; both sub-buttons always

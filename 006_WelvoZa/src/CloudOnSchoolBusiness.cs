@@ -129,7 +129,7 @@ public class CloudOnSchoolBusiness : BusinessBase
     /// </summary>
     public void GetCategoryDataForPage(ChannelSearchCondition channelSearchCondition, System.Action<ChannelPageData> callback)
     {
-        if (currentCategoryType == CategoryType.firstLevelPage)
+        if (currentCategoryType == CategoryType.FirstLevel)
         {
             ChannelPageData channelPageData = new ChannelPageData();
             channelPageData.index = channelSearchCondition.pageStart;

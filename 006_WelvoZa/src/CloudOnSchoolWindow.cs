@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Category browser: main categories, then head categories, then paged carousel pages fetched per
@@ -24,7 +25,7 @@ public class CloudOnSchoolWindow : WindowBase, IMarqueeDelegate
     private HistoryBusiness historyBusiness;
     private StatisticBusiness statisticBusiness;
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         if (settingsBusiness == null)
@@ -76,7 +77,7 @@ public class CloudOnSchoolWindow : WindowBase, IMarqueeDelegate
             }
         }
     }
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         cloudOnSchoolBusiness.OnGetCategoryData -= OnGetCategoryData;

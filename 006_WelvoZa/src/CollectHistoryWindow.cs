@@ -7,11 +7,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using LorroLin;
 using IxvoRa.UI.PullRefresh;
+using LormeroHeader = SpecialAnimHeader;
 using WelvoZa;
 using WelvoZa.NetWork;
 using IxvoRa.Class;
-using MGVR.UI;
-using MGPTools;
 
 /// <summary>
 /// Favourites list window: fetches pages of 20, supports pull-to-refresh and load-more, and an edit

@@ -1,4 +1,5 @@
 using System;
+using LivingNarratorInfoModel = LivingNarratorInfo;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -170,7 +171,7 @@ public class CommentaryItem : MonoBehaviour
         }
         Dictionary<string, object> extra = new Dictionary<string, object>();
         extra.Add("mgdbID", VideoSourceAdapter.currentVideo.mgdbId);
-        MGPStatistics.SendCustomEvent(new JumpDetailPageEvent()
+        BraraTix.SendCustomEvent(new JumpDetailPageEvent()
         {
             @params = new JumpDetailPageEvent.EventParams()
             {

@@ -1,10 +1,8 @@
 using WelvoZa;
 using UnityEngine;
 using UnityEngine.UI;
-using MGPLegoCenter.Models.Page;
 using System.Collections.Generic;
 using LitJson;
-using OWCParaBean;
 using UnityEngine.EventSystems;
 
 /// <summary>

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// Static helpers shared by the client. pictureId and hostIpDic are process-wide and never reset,
@@ -47,6 +48,12 @@ public class CommonUtils {
     public static long GetTimeStampMiliseconds() {
         // Same as the seconds version, but keeps the millisecond part before truncation to long.
         return Convert.ToInt64((DateTime.Now - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalMilliseconds);
+    }
+    /// <summary>
+    /// 取得某一时刻的时间戳（单位：秒），与 GetTimeStampSeconds 同样按本地时区计算
+    /// </summary>
+    public static int GetTimeStamp(DateTime time) {
+        return Convert.ToInt32((time - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalSeconds);
     }
     /// <summary>
     /// 将毫秒类型的时间戳转换为DateTime类型
@@ -152,5 +159,23 @@ public class CommonUtils {
         }
 
         return totalLength;
+    }
+
+    public delegate string JoinSelector<T>(in T item);
+
+    /// <summary>
+    /// 拼接列表中每项选出的字符串；选出 null 或空串的项跳过，例如 id 列表 "a,b"
+    /// </summary>
+    public static string Join<T>(IEnumerable<T> items, string separator, JoinSelector<T> selector) {
+        List<string> values = new List<string>();
+        if (items != null) {
+            foreach (var item in items) {
+                string value = selector(in item);
+                if (!string.IsNullOrEmpty(value)) {
+                    values.Add(value);
+                }
+            }
+        }
+        return string.Join(separator, values);
     }
 }

@@ -1,16 +1,11 @@
 using DG.Tweening;
-using MGVRCore.Collections;
-using MGVRCore;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using WelvoZa;
 using IxvoRa.Class;
-using MGVR.UI;
 using Newtonsoft.Json;
-using VelbebexTv.ModularDataModel;
 using LitJson;
-using MGPStatistics;
 
 public abstract class CompMarqueeItem<T>:ExposableItem<T> where T:IExposable
 {

@@ -1,12 +1,13 @@
 using System;
 using LitJson;
+using Newtonsoft.Json;
+using WelvoZa;
 using UnityEngine;
 
 
 [Serializable]
 public class ContentData : ContentDataBase
 {
-    public string id;
     public string assetId;
 
     public string picture_H_high;
@@ -20,8 +21,46 @@ public class ContentData : ContentDataBase
     public string leftDownConnerText;
     public string leftDownLabType;
 
+    /// <summary>
+    /// Address handed to an outside app or page; it is the url of the card's extraData.
+    /// </summary>
+    public string extraUrl
+    {
+        get { return extraData != null ? extraData.url : null; }
+    }
+
     public ContentData()
     {
+    }
+
+    /// <summary>
+    /// Card of a lego component item: the component data is taken over field by field (a JSON
+    /// round trip, matched by JSON name), then the home-page fields are filled from it the way the
+    /// JsonData constructor fills them.
+    /// </summary>
+    public ContentData(ComponentDataModel data)
+    {
+        if (data == null)
+        {
+            return;
+        }
+
+        JsonConvert.PopulateObject(JsonConvert.SerializeObject(data), this);
+        assetId = data.assetID;
+        if (data.pics != null)
+        {
+            picture_H_low = data.pics.lowResolutionH;
+            picture_V_low = data.pics.lowResolutionV;
+            picture_H_high = data.pics.highResolutionH;
+            picture_V_high = data.pics.highResolutionV;
+        }
+
+        tip_code = data.tip != null ? data.tip.code : "";
+        tip_msg = data.tip != null ? data.tip.msg : "";
+        location = data.action != null && data.action.@params != null ? data.action.@params.location : "";
+        ContentType = data.extraData != null ? data.extraData.type : "";
+        leftDownConnerText = data.subTxt != null ? data.subTxt.txt : "";
+        leftDownLabType = data.subTxt != null ? data.subTxt.subTxtStyle : "";
     }
 
     /// <summary>

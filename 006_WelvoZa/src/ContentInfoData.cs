@@ -82,4 +82,19 @@ public class ContentInfoData : BaseData
     /// </summary>
     public string contDisplayType;
     public string contentType;
+
+    /// <summary>
+    /// 集数统计 (本地下载的内容没有)
+    /// </summary>
+    public ContentStat stat;
+
+    /// <summary>
+    /// 集数统计: episode 总集数，series_num 已更新集数
+    /// </summary>
+    [Serializable]
+    public class ContentStat
+    {
+        public int episode;
+        public int series_num;
+    }
 }

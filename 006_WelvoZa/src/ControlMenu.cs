@@ -6,6 +6,7 @@ using IxvoRa.Class;
 using WelvoZa;
 using SolvaLin;
 using LorroLin;
+using IXTALORLogger = LorroLin.MGPLogger;
 
 /// <summary>
 /// On-demand playback controls: play, pause, replay, seeking, likes and the resolution label.

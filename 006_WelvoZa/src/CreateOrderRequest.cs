@@ -130,6 +130,11 @@ public class GoodsInfo
     public string type { get; set; }
     [JsonProperty("properties")]
     public Properties properties { get; set; }
+    /// <summary>
+    /// 产品编码，由 PaymentBusiness.SetGoods 设置
+    /// </summary>
+    [JsonProperty("productCode")]
+    public string productCode { get; set; }
 }
 
 public class Properties

@@ -6,6 +6,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
 
 public class DetailsWindow : WindowBase
 {
@@ -1576,7 +1577,7 @@ public class DetailsWindow : WindowBase
                 List<FileDownloadTask> apks = FileDownloadManager.Instance.GetApkDownloadFile();
                 Data = apks.Find(p => p.videoPath == localpath);
 
-                if (Data != null && Data.fileType == FileDownloadType.apk)
+                if (Data != null && Data.fileType == FileType.ApkFile)
                 {
                     Debug.Log("断网，请求暂停下载安装包=====>" + localpath);
                     // Only loading tasks are paused. Queued or already paused ones are left alone
@@ -1606,7 +1607,7 @@ public class DetailsWindow : WindowBase
     /// Handlers are added on each show and removed in OnWindowHide. The two must stay paired, or
     /// repeated showing would run each handler several times.
     /// </summary>
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         // The store window is looked up once and kept for later shows.
@@ -1667,7 +1668,7 @@ public class DetailsWindow : WindowBase
     /// <summary>
     /// Clearing Data here means progress events are ignored until SetData finds the task again.
     /// </summary>
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         if (CurShowAppResponse != null)
         {

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using LitJson;
+using IxvoRa.Class;
 
 /// <summary>
 /// 所有Dialog基类
@@ -16,8 +17,26 @@ public abstract class DialogBase : MonoBehaviour
 {
     public abstract void InitDialog();
     public abstract void ReleaseDialog();
-    public abstract void OnDialogShow();
-    public abstract void OnDialogHide();
+    protected abstract void OnDialogShow();
+    protected abstract void OnDialogHide();
+
+    /// <summary>
+    /// 激活并显示弹框
+    /// </summary>
+    public void ShowDialog()
+    {
+        gameObject.SetActive(true);
+        OnDialogShow();
+    }
+
+    /// <summary>
+    /// 隐藏弹框
+    /// </summary>
+    public void HideDialog()
+    {
+        OnDialogHide();
+        gameObject.SetActive(false);
+    }
 }
 
 public class LoginDialog : DialogBase
@@ -44,12 +63,12 @@ public class LoginDialog : DialogBase
         loginComponent.onCancelLoginBtnClick -= OnCancelLoginBtnClick;
         loginComponent.ReleaseComponent();
     }
-    public override void OnDialogShow()
+    protected override void OnDialogShow()
     {
         gameObject.SetActive(true);
         loginComponent.Show();
     }
-    public override void OnDialogHide()
+    protected override void OnDialogHide()
     {
         gameObject.SetActive(false);
         // The hide callback fires after the object is deactivated, each time the dialog hides.
@@ -85,11 +104,14 @@ public class LoginDialog : DialogBase
 
 public class DoubleButtonDialog : DialogBase
 {
+    public Text titleText;
     public Text describeText;
     public Text confirmText;
     public Text cancelText;
     public Button confirm;
     public Button cancel;
+    public Transform customViewRoot;
+    public GameObject background;
 
     private Action onConfirmClick;
     private Action onCancelClick;
@@ -111,6 +133,36 @@ public class DoubleButtonDialog : DialogBase
         cancelText.text = cancelStr;
     }
 
+    /// <summary>
+    /// 带标题的初始化，标题为空时不显示标题
+    /// </summary>
+    public void Init(string title, string describeText, string confirmStr, Action onConfirmClick, string cancelStr, Action onCancelClick)
+    {
+        Init(describeText, confirmStr, onConfirmClick, cancelStr, onCancelClick);
+        if (titleText != null)
+        {
+            titleText.text = title;
+            titleText.gameObject.SetActive(!string.IsNullOrEmpty(title));
+        }
+    }
+
+    /// <summary>
+    /// 用调用者给的视图代替标题与文字；changeBackgroupAsCustomView 为 true 时由该视图充当背景
+    /// </summary>
+    public void Init(GameObject customView, string confirmStr, Action onConfirmClick, string cancelStr, Action onCancelClick, bool changeBackgroupAsCustomView)
+    {
+        Init(string.Empty, string.Empty, confirmStr, onConfirmClick, cancelStr, onCancelClick);
+        if (customView != null)
+        {
+            customView.transform.SetParent(customViewRoot != null ? customViewRoot : transform, false);
+            customView.SetActive(true);
+        }
+        if (background != null)
+        {
+            background.SetActive(!changeBackgroupAsCustomView);
+        }
+    }
+
     public override void InitDialog()
     {
         confirm.onClick.AddListener(OnConfirmClick);
@@ -123,13 +175,13 @@ public class DoubleButtonDialog : DialogBase
         cancel.onClick.RemoveListener(OnCancelClick);
     }
 
-    public override void OnDialogShow()
+    protected override void OnDialogShow()
     {
         gameObject.SetActive(true);
         // Registers Back on every show, so Back closes the dialog through WindowManager.
         SingletonMono<LormeroInputManager>.Instance.RegistBackKey(BackKeyCode.Back, HideDialog);
     }
-    public override void OnDialogHide()
+    protected override void OnDialogHide()
     {
         gameObject.SetActive(false);
         ClearText();
@@ -187,13 +239,13 @@ public class SingleButtonDialog : DialogBase
     {
         confirm.onClick.AddListener(OnConfirmClick);
     }
-    public override void OnDialogHide()
+    protected override void OnDialogHide()
     {
         gameObject.SetActive(false);
         ClearText();
     }
 
-    public override void OnDialogShow()
+    protected override void OnDialogShow()
     {
         gameObject.SetActive(true);
         SingletonMono<LormeroInputManager>.Instance.RegistBackKey(BackKeyCode.Back, HideDialog);

@@ -1,6 +1,7 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
+using IxvoRa.Class;
 
 
 /// <summary>
@@ -53,7 +54,7 @@ public class DownOnlineMoviePlayerSource : AbstractPlayerSource
         SingletonMono<GlobalSceneManager>.Instance.ChangeTheatreSkybox(TheatreSkyboxEnum.Theatre);
         SingletonMono<GlobalSceneManager>.Instance.SetTheatreSkyboxExposure(1f);
         SingletonMono<TheatreWindow>.Instance.CheckPosters(true);
-        SingletonMono<TheatreWindow>.Instance.miguTip.SetActive(false);
+        SingletonMono<TheatreWindow>.Instance.lormeroTip.SetActive(false);
         Transform tvTransform = Reference.tvScaleTransform;
         // The screen sits 6 units below the origin for this source, while the plain DownOnline
         // source keeps it at the origin.

@@ -1,6 +1,7 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
+using IxvoRa.Class;
 
 
 /// <summary>
@@ -51,7 +52,7 @@ public class DownOnlinePlayerSource : AbstractPlayerSource
         SingletonMono<GlobalSceneManager>.Instance.ChangeTheatreSkybox(TheatreSkyboxEnum.Theatre);
         SingletonMono<GlobalSceneManager>.Instance.SetTheatreSkyboxExposure(1f);
         SingletonMono<TheatreWindow>.Instance.CheckPosters(true);
-        SingletonMono<TheatreWindow>.Instance.miguTip.SetActive(false);
+        SingletonMono<TheatreWindow>.Instance.lormeroTip.SetActive(false);
         Transform tvTransform = Reference.tvScaleTransform;
         // The screen sits at the origin here, unlike the -6 offset used by the other sources in
         // this set.

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
 
 
 /// <summary>
@@ -50,7 +51,7 @@ public class DownOnlineTVPlayerSource : AbstractPlayerSource
         SingletonMono<GlobalSceneManager>.Instance.ChangeTheatreSkybox(TheatreSkyboxEnum.Theatre);
         SingletonMono<GlobalSceneManager>.Instance.SetTheatreSkyboxExposure(1f);
         SingletonMono<TheatreWindow>.Instance.CheckPosters(true);
-        SingletonMono<TheatreWindow>.Instance.miguTip.SetActive(false);
+        SingletonMono<TheatreWindow>.Instance.lormeroTip.SetActive(false);
         Transform tvTransform = Reference.tvScaleTransform;
         tvTransform.localPosition = new Vector3(0, -6f, 0);
         tvTransform.localScale = new Vector3(1, 1, 1);

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Shows one downloaded video: its cover, name, progress text and the pause, resume, play and

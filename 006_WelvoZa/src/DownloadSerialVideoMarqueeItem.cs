@@ -4,6 +4,7 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using IxvoRa.Class;
 
 /// <summary>
 /// 下载视频，单个选集 item

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// State for the downloaded-videos tab. It pages the list ten items per cell and handles edit,

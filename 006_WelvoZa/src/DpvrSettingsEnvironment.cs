@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Settings handler that forwards each request to a static Java helper, passing the current

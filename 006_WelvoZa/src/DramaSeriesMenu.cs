@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using JALRIRENGame;
 using IxvoRa.Class;
 using UnityEngine;
 using UnityEngine.UI; 
@@ -155,7 +154,7 @@ public class DramaSeriesMenu : BaseMenu,IEnhancedScrollerDelegate
         {
             return;
         }
-        IXTALORStatistics.SendCustomEvent(new SelectEpisodeEvent()
+        BraraTix.SendCustomEvent(new SelectEpisodeEvent()
         {
             @params = new SelectEpisodeEvent.EventParams()
             {

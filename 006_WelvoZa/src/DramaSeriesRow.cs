@@ -5,7 +5,6 @@ using IxvoRa.Class;
 using WelvoZa;
 using System;
 using DG.Tweening;
-using MGVR.UI;
 using IxvoRa.Method;
 using LorroLin;
 

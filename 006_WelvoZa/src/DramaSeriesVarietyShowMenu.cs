@@ -3,13 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MGPVRApi;
 using IxvoRa.Class;
 using WelvoZa;
 using IxvoRa.UI;
 using DG.Tweening;
 using IxvoRa.Method;
-using MGVR.UI;
 using System;
 using LorroLin;
 
@@ -263,7 +261,7 @@ public class DramaSeriesVarietyShowMenu : BaseMenu, IEnhancedScrollerDelegate
                 programId = programID
             }
         };
-        SolvaLin.MGPStatistics.SendCustomEvent(enterWebviewEvent);
+        SolvaLin.BraraTix.SendCustomEvent(enterWebviewEvent);
     }
 
     #endregion

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using IxvoRa.Class;
 
 /// <summary>
 /// Cloud button that highlights on hover and opens the cloud school page.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using MGVRCore.Collections;
 public abstract class ExposableItem<T> : ItemBase<T>,
     IPointerUpHandler, IPointerDownHandler,IExposableItem
     where T : WelvoZa.IExposable

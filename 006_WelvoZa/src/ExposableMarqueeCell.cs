@@ -1,11 +1,7 @@
 using System;
-using MGVRCore.UI;
 using WelvoZa;
 using UnityEngine; 
 using IxvoRa.Class;
-using MGVRCore.Collections;
-using MGVRCore.Res;
-using MGPStatistics;
 
 public abstract class ExposableMarqueeCell<D> : MarqueeCellBase where D : IExposable
 {

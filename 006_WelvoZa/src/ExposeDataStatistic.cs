@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LitJson;
+using IxvoRa.Class;
 
 /// <summary>
 /// 曝光数据统计数据类

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 
 /// <summary>

@@ -3,12 +3,11 @@ using System.IO;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
-using Miracle;
-using CYLEREX;
-using MTVRAPK;
 using UnityEngine;
 using UnityEngine.Networking;
 using BestHTTP;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 #if UNITY_ANDROID
 using KingdomIAP;
 #endif
@@ -211,6 +210,15 @@ public class FileDownloadManager : Singleton<FileDownloadManager>
         WriteDownloadedFile();
         DownloadNextFile();
         NetDelay(task);
+    }
+
+    /// <summary>
+    /// 用取得的下载数据开始下载视频；剧集按 nameAll 归组，index 为第几集
+    /// </summary>
+    public void LoadPlayData(DownLoadPlayData downloadData, string name, string assetId, int index = 0)
+    {
+        DownloadVideoFile(name, downloadData.playUrl, downloadData.picture, downloadData.playMode, downloadData.playType, downloadData.loadData,
+            assetId, downloadData.nameAll, downloadData.IsSerial, index);
     }
 
     //删除下载任务

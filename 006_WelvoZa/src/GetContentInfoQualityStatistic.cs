@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// 点播/回放获取节目信息统计类

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using IxvoRa.Class;
 
 /// <summary>
 /// 获取播放地址统计类

@@ -1,5 +1,6 @@
-using miguvr;
 using UnityEngine;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// Turns broadcasts from the licence service into dialogs and turns reachability changes into Wi-Fi

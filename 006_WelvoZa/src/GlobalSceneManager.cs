@@ -1,4 +1,3 @@
-using CALVODOR.Garrenor.Message;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,6 +5,8 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// 场景管理器（包括场景的切换/加载等）

@@ -2,6 +2,7 @@ using UnityEngine;
 using WebP;
 using System.Collections.Generic;
 using System;
+using IxvoRa.Class;
 
 /// <summary>
 /// Decoded WebP textures are cached in a static list, keyed by asset instance id and

@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// The Java helper and activity are read in the constructor but no method uses them; all actions

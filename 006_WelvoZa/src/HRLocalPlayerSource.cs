@@ -1,6 +1,7 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
+using IxvoRa.Class;
 
 
 /// <summary>
@@ -42,7 +43,7 @@ public class HRLocalPlayerSource : AbstractPlayerSource
         SingletonMono<GlobalSceneManager>.Instance.ChangeTheatreSkybox(TheatreSkyboxEnum.Theatre);
         SingletonMono<GlobalSceneManager>.Instance.SetTheatreSkyboxExposure(1f);
         SingletonMono<TheatreWindow>.Instance.CheckPosters(true);
-        SingletonMono<TheatreWindow>.Instance.miguTip.SetActive(false);
+        SingletonMono<TheatreWindow>.Instance.lormeroTip.SetActive(false);
         Transform tvTransform = Reference.tvScaleTransform;
         tvTransform.localPosition = new Vector3(0, -6f, 0);
         tvTransform.localScale = new Vector3(1, 1, 1);

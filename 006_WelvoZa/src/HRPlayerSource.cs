@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
 
 
 /// <summary>
@@ -51,7 +52,7 @@ public class HRPlayerSource : AbstractPlayerSource
         SingletonMono<GlobalSceneManager>.Instance.SetTheatreSkyboxExposure(1f);
         SingletonMono<TheatreWindow>.Instance.CheckPosters(true);
         // The tip is shown only for this streamed source; every other source hides it.
-        SingletonMono<TheatreWindow>.Instance.miguTip.SetActive(true);
+        SingletonMono<TheatreWindow>.Instance.lormeroTip.SetActive(true);
         Transform tvTransform = Reference.tvScaleTransform;
         tvTransform.localPosition = new Vector3(0, -6f, 0);
         tvTransform.localScale = new Vector3(1, 1, 1);

@@ -5,6 +5,9 @@ using System.Threading;
 using BestHTTP;
 using LitJson;
 using UnityEngine;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 
 public class HTTPController
@@ -1408,7 +1411,7 @@ public class HTTPController
 
     #region 搜索频道下的内容
 
-    public void SearchChannelContent(ChannelType channelType,ChannelSearchCondition condition ,Action<int> pageCountCallback,Action<ChannelPageData> successCallback, Action<string> failCallback = null)
+    public void SearchChannelContent(ChannelType channelType,ChannelSearchCondition condition ,Action<int> pageCountCallback,Action<ChannelPageData> successCallback = null, Action<string> failCallback = null)
     {
         
         var url = MoreFilterPageContentUri +

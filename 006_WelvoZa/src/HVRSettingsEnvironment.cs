@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Settings handler for headsets where system settings cannot be opened from the app; each settings

@@ -1,8 +1,11 @@
-using LormeRo.Data.View.HistoryView;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using IxvoRa.Class;
+using Newtonsoft.Json;
+using WelvoZa;
+using ZalteRia;
 
 /// <summary>
 /// 当前播放历史记录的业务类
@@ -91,7 +94,7 @@ public class HistoryBusiness : BusinessBase
     /// <summary>
     /// 获取播放历史总页数
     /// </summary>
-    public void GetHistoryData(int index, Action<string,int> OnGetHistoryData)
+    public void GetHistoryData(int index, Action<string,int> OnGetHistoryData = null)
     {
         HTTPController.Instance.GetHistoryList(index, (responseText, resultIndex) => 
         {
@@ -180,7 +183,7 @@ public class HistoryBusiness : BusinessBase
     /// <summary>
     /// 删除某一条播放历史记录或者删除多条播放历史记录
     /// </summary>
-    public void DeleteHistoryData(string contId, string name, string assetId, string cleanUp, Action action)
+    public void DeleteHistoryData(string contId, string name, string assetId, string cleanUp, Action action = null)
     {
         HTTPController.Instance.DeleteHistory(contId, name, assetId, cleanUp, action);
         string userId = loginBusiness.SecondaryToken.userInfo.userId;//用户ID
@@ -426,4 +429,205 @@ public class HistoryBusiness : BusinessBase
     {
         return "'" + (value == null ? "" : value.Replace("'", "''")) + "'";
     }
+
+    #region 播放历史、收藏列表（手机端页面）
+
+    /// <summary>
+    /// 分页获取播放历史：start 为偏移，limit 为条数。请求失败或返回失败时调用 failed
+    /// </summary>
+    public Coroutine GetPlayHistoryData(int start, int limit, Action<List<PlayHistory>> success, Action failed)
+    {
+        var getRequest = new GetPlayHistoryRequest(start.ToString(), limit.ToString());
+        string uri = Singleton<ClassFactory>.Instance.dataSetting.GetServerUrl() + "private/uic_new/user-play-history/" +
+                     getRequest.ToStringUri(getRequest);
+        var post = Singleton<ClassFactory>.Instance.restClient.BuildRequest<BaseResponseEntity<PlayHistoryResponseModel>>(RestMethod.Get, uri, RequestConfig.DefaultConfig(true));
+        post.Send((body) =>
+        {
+            var response = body?.Body;
+            if (response != null && response.isSuccess())
+            {
+                success?.Invoke(ToList<PlayHistory>(response.PlayHistoryList));
+            }
+            else
+            {
+                failed?.Invoke();
+            }
+        }, (error) =>
+        {
+            Debug.LogError("GetPlayHistoryData error:" + error);
+            failed?.Invoke();
+        });
+        return post?.coroutine;
+    }
+
+    /// <summary>
+    /// 取当前视频（按节目 mId，其次按 contId）的播放历史，没有或请求失败时回调 null
+    /// </summary>
+    public void GetPlayHistoryList(Action<PlayHistory> callback)
+    {
+        VideoSource video = VideoSourceAdapter.GetCurrentVideo();
+        if (video == null)
+        {
+            callback?.Invoke(null);
+            return;
+        }
+        LauncherRequest.GetPlayHistoryList(0, (list, index) =>
+        {
+            PlayHistoryModel history = null;
+            if (list != null)
+            {
+                history = list.Find(h => h != null && !string.IsNullOrEmpty(video.assetId) && h.mId.ToString() == video.assetId)
+                          ?? list.Find(h => h != null && !string.IsNullOrEmpty(video.contId) && h.contId == video.contId);
+            }
+            callback?.Invoke(history == null ? null : ToList<PlayHistory>(new List<PlayHistoryModel> { history })[0]);
+        }, (error) =>
+        {
+            Debug.LogError("GetPlayHistoryList error:" + error);
+            callback?.Invoke(null);
+        });
+    }
+
+    /// <summary>
+    /// 删除选中的播放历史（逐条请求），全部回来后回调是否都成功
+    /// </summary>
+    public void DeletePlayHistory(List<PlayHistory> histories, Action<bool> callback)
+    {
+        List<PlayHistory> list = histories == null ? new List<PlayHistory>() : new List<PlayHistory>(histories);
+        if (list.Count == 0)
+        {
+            callback?.Invoke(true);
+            return;
+        }
+        int pending = list.Count;
+        bool allSuccess = true;
+        Action<bool> onOne = (isSuccess) =>
+        {
+            allSuccess &= isSuccess;
+            pending--;
+            if (pending == 0)
+            {
+                callback?.Invoke(allSuccess);
+            }
+        };
+        string userId = loginBusiness?.SecondaryToken?.userInfo?.userId;
+        foreach (PlayHistory history in list)
+        {
+            string mId = history.mId.ToString();
+            HTTPController.Instance.DeleteHistory(history.contId, history.contName, mId, "0", () => onOne(true), (error) =>
+            {
+                Debug.LogError("DeletePlayHistory error:" + error);
+                onOne(false);
+            });
+            if (userId != null)
+            {
+                DeleteDataSql(userId, "mId", mId);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 清空播放历史
+    /// </summary>
+    public void DeleteAllPlayHistory(Action<bool> callback)
+    {
+        HTTPController.Instance.DeleteHistory(string.Empty, string.Empty, string.Empty, "1", () =>
+        {
+            SQLManager.Instance.DeleteTableData("history");
+            callback?.Invoke(true);
+        }, (error) =>
+        {
+            Debug.LogError("DeleteAllPlayHistory error:" + error);
+            callback?.Invoke(false);
+        });
+    }
+
+    /// <summary>
+    /// 分页获取收藏：start 为偏移，limit 为条数。请求失败或没有数据体时调用 failed
+    /// </summary>
+    public Coroutine GetCollectHistoryData(int start, int limit, Action<List<CollectHistory>> success, Action failed)
+    {
+        var getRequest = new GetUserFavoritesRequest();
+        getRequest.start = start.ToString();
+        getRequest.limit = limit.ToString();
+        string uri = Singleton<ClassFactory>.Instance.dataSetting.GetServerUrl() + "private/uic_new/user-favorites/" +
+                     getRequest.ToStringUri(getRequest);
+        var post = Singleton<ClassFactory>.Instance.restClient.BuildRequest<BaseResponseEntity<GetUserFavoriteModel>>(RestMethod.Get, uri, RequestConfig.DefaultConfig(true));
+        post.Send((body) =>
+        {
+            var response = body?.Body;
+            if (response != null && response.data != null)
+            {
+                success?.Invoke(ToList<CollectHistory>(response.data.PlayHistoryList));
+            }
+            else
+            {
+                failed?.Invoke();
+            }
+        }, (error) =>
+        {
+            Debug.LogError("GetCollectHistoryData error:" + error);
+            failed?.Invoke();
+        });
+        return post?.coroutine;
+    }
+
+    /// <summary>
+    /// 按收藏 id 删除选中的收藏
+    /// </summary>
+    public void DeletCollectHistory(List<CollectHistory> histories, Action<bool> callback)
+    {
+        List<string> ids = new List<string>();
+        if (histories != null)
+        {
+            foreach (CollectHistory history in histories)
+            {
+                if (history != null && !string.IsNullOrEmpty(history.favoriteid))
+                {
+                    ids.Add(history.favoriteid);
+                }
+            }
+        }
+        if (ids.Count == 0)
+        {
+            callback?.Invoke(true);
+            return;
+        }
+        SendDeleteFavorites(new DeleteUserFavoritesRequest(ids.ToArray()), callback);
+    }
+
+    /// <summary>
+    /// 清空收藏
+    /// </summary>
+    public void DeletAllCollectHistory(Action<bool> callback)
+    {
+        SendDeleteFavorites(new DeleteUserFavoritesRequest(), callback);
+    }
+
+    private void SendDeleteFavorites(DeleteUserFavoritesRequest request, Action<bool> callback)
+    {
+        string url = Singleton<ClassFactory>.Instance.dataSetting.GetServerUrl() + "private/uic_new/delete-user-favorites/";
+        var post = Singleton<ClassFactory>.Instance.restClient.BuildRequest<DeleteUserFavoritesRequest, BaseResponseEntity<StandardResponse>>(RestMethod.Post, url, request, RequestConfig.DefaultConfig(true));
+        post.Send((body) =>
+        {
+            callback?.Invoke(body?.Body?.isSuccess() == true);
+        }, (error) =>
+        {
+            Debug.LogError("DeleteUserFavorites error:" + error);
+            callback?.Invoke(false);
+        });
+    }
+
+    /// <summary>
+    /// 把返回的模型列表转成页面用的子类列表（同一份 JSON 字段）；null 转成空列表
+    /// </summary>
+    static List<T> ToList<T>(object models)
+    {
+        if (models == null)
+        {
+            return new List<T>();
+        }
+        return JsonConvert.DeserializeObject<List<T>>(JsonConvert.SerializeObject(models)) ?? new List<T>();
+    }
+
+    #endregion
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// One row of the watch-history list; shows title, last-watched day, seconds or minutes played and

@@ -6,6 +6,7 @@ using IxvoRa.Class;
 using LorroLin;
 using UnityEngine;
 using UnityEngine.UI;
+using IXTALORLogger = LorroLin.MGPLogger;
 
 /// <summary>
 /// Plays an auto-preview for one tile through the shared MediaPlayerManager. Once playback is

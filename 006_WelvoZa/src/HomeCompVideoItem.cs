@@ -2,6 +2,7 @@ using WelvoZa;
 using LorroLin;
 using UnityEngine;
 using UnityEngine.UI;
+using IXTALORLogger = LorroLin.MGPLogger;
 
 /// <summary>
 /// Home-page tile that either shows its static view or hands over to compController for an

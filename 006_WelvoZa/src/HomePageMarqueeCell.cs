@@ -2,14 +2,9 @@ using IxvoRa.Class;
 using UnityEngine;
 using WelvoZa;
 using System.Collections.Generic;
-using MGVRCore.Collections;
-using MGVRCore.UI;
 using UnityEngine.EventSystems;
 using Newtonsoft.Json;
-using VelbebexTv.ModularDataModel;
-using MGPStatistics;
 using LitJson;
-using MGVR.UI;
 
 public class HomePageMarqueeCell : MultiItemMarqueeCell<CommonMarqueeItem,ContentData>
 {
@@ -84,9 +79,32 @@ public class HomePageMarqueeCell : MultiItemMarqueeCell<CommonMarqueeItem,Conten
         OnSlidedToRight();
     }
 
+    /// <summary>
+    /// Alpha of the page while it sits beside the front page; the front page is opaque.
+    /// </summary>
+    private float unfocusAlpha = 1f;
+
+    public void SetUnfocusAlpha(float alpha)
+    {
+        unfocusAlpha = alpha;
+        SetAlpha(IsInFront() ? 1f : unfocusAlpha);
+    }
+
+    private void SetAlpha(float alpha)
+    {
+        CanvasGroup canvasGroup = GetComponent<CanvasGroup>();
+        if (canvasGroup == null)
+        {
+            canvasGroup = gameObject.AddComponent<CanvasGroup>();
+        }
+
+        canvasGroup.alpha = alpha;
+    }
+
     protected override void OnSlidedToFront()
     {
         LorroLin.MGPLogger.LogInfo("HomePageMarqueeCell OnSlidedToFront");
+        SetAlpha(1f);
         if (groupCompView != null)
         {
             groupCompView.SetCurrentStateView(GroupCompView.State.MAIN_VISUAL);
@@ -96,6 +114,7 @@ public class HomePageMarqueeCell : MultiItemMarqueeCell<CommonMarqueeItem,Conten
     protected override void OnSlidedToLeft()
     {
         LorroLin.MGPLogger.LogInfo("HomePageMarqueeCell OnSlidedToLeft");
+        SetAlpha(unfocusAlpha);
         if (groupCompView != null)
         {
             groupCompView.SetCurrentStateView(GroupCompView.State.NON_MAIN_VISUAL);
@@ -105,6 +124,7 @@ public class HomePageMarqueeCell : MultiItemMarqueeCell<CommonMarqueeItem,Conten
     protected override void OnSlidedToRight()
     {
         LorroLin.MGPLogger.LogInfo("HomePageMarqueeCell OnSlidedToRight");
+        SetAlpha(unfocusAlpha);
         if (groupCompView != null)
         {
             groupCompView.SetCurrentStateView(GroupCompView.State.NON_MAIN_VISUAL);

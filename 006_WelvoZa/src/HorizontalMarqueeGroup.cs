@@ -1,5 +1,3 @@
-using MGVRCore.Collections;
-using MGVRCore.Pagination;
 using WelvoZa;
 using UnityEngine;
 using UnityEngine.UI;

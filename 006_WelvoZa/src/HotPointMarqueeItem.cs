@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
+using IxvoRa.Class;
 #pragma warning disable CS0618
 using DG.Tweening;
 #pragma warning restore CS0618

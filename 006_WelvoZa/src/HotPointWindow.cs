@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Recommended-content screen: each carousel cell is one nav page whose tiles play video or launch
@@ -19,7 +20,7 @@ public class HotPointWindow : WindowBase, IMarqueeDelegate
     public string Location;
     public NoNetTip noNetTip;
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         if (movieDataBusiness == null)
@@ -72,7 +73,7 @@ public class HotPointWindow : WindowBase, IMarqueeDelegate
         SingletonMono<LormeroWindowsController>.Instance.EnterSearchPageId = PageID.HOT_POINT;
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         movieDataBusiness.OnGetNavPageCount -= OnGetNavPageCount;

@@ -1,3 +1,4 @@
+using LivingShowPostData = LivingNoticePostData;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using WelvoZa;
-using MGPBRequestForAKit;
 using IxvoRa.Class;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
+using ZalteRia;
 
 /// <summary>
 /// Runs an Apple in-app purchase through Unity IAP, reports each step to the server, then polls the

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
+using IxvoRa.Class;
 
 /// <summary>
 /// 互动下载上报统计

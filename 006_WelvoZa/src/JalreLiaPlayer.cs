@@ -32,10 +32,27 @@ public class JalreLiaPlayer : SingletonMono<JalreLiaPlayer>
 
     private long liveSeekTime;//直播的快进快退进度
 
+    //播放速度(倍速)
+    public float Speed = 1f;
+
+    //播放中每帧回调(当前时间, 总时间), 毫秒
+    public Action<float, float> PlayVideoTimeChangeAction;
+
+    //播放状态, 值同 MediaPlayerPlayState
+    private int playState = (int)MediaPlayerPlayState.Stopped;
+
 
     public void Init(IMediaPlayer player)
     {
+        if (this.currentMediaPlayer != null)
+        {
+            this.currentMediaPlayer.OnPrepare -= OnPlayerPrepare;
+            this.currentMediaPlayer.OnEnd -= OnPlayerEnd;
+        }
         this.currentMediaPlayer = player;
+        this.currentMediaPlayer.OnPrepare += OnPlayerPrepare;
+        this.currentMediaPlayer.OnEnd += OnPlayerEnd;
+        this.playState = (int)MediaPlayerPlayState.Stopped;
     }
 
     public IMediaPlayer GetCurrentMediaPlayer()
@@ -51,7 +68,20 @@ public class JalreLiaPlayer : SingletonMono<JalreLiaPlayer>
     {
         this.liveSeekTime = 0;
         this.mCurrentPlayUrl = uri;
+        this.playState = (int)MediaPlayerPlayState.Stopped;
         this.currentMediaPlayer.Load(uri);
+    }
+
+    /// <summary>
+    /// 从头重新播放当前地址(播放结束后播放器可能已释放, 所以重新加载)
+    /// </summary>
+    public void RePlay()
+    {
+        if (string.IsNullOrEmpty(this.mCurrentPlayUrl))
+        {
+            return;
+        }
+        Load(this.mCurrentPlayUrl);
     }
 
     /// <summary>
@@ -72,22 +102,31 @@ public class JalreLiaPlayer : SingletonMono<JalreLiaPlayer>
         // string; it is built from the stored base URL, so repeated seeks never stack parameters.
         string loadUrl = seekTime == 0 ? this.mCurrentPlayUrl : this.mCurrentPlayUrl + "&playseek=" + hour + min + sec;
         Debug.Log("loadLive url : " + loadUrl);
+        this.playState = (int)MediaPlayerPlayState.Stopped;
         this.currentMediaPlayer.Load(loadUrl);
     }
 
     public void Play()
     {
         this.currentMediaPlayer.Play();
+        this.playState = (int)MediaPlayerPlayState.Playing;
     }
 
     public void Pause()
     {
         this.currentMediaPlayer.Pause();
+        this.playState = (int)MediaPlayerPlayState.Paused;
     }
 
     public void Stop()
     {
         this.currentMediaPlayer.Stop();
+        this.playState = (int)MediaPlayerPlayState.Stopped;
+    }
+
+    public int GetPlayState()
+    {
+        return this.playState;
     }
 
     public void Seek(float time)
@@ -174,6 +213,24 @@ public class JalreLiaPlayer : SingletonMono<JalreLiaPlayer>
     public void UnRegistOnVideoErrorEvent(Action<MediaPlayerCtrl.MEDIAPLAYER_ERROR, MediaPlayerCtrl.MEDIAPLAYER_ERROR> action)
     {
         this.currentMediaPlayer.OnVideoError -= action;
+    }
+
+    private void OnPlayerPrepare()
+    {
+        this.playState = (int)MediaPlayerPlayState.Playing;
+    }
+
+    private void OnPlayerEnd()
+    {
+        this.playState = (int)MediaPlayerPlayState.Stopped;
+    }
+
+    private void Update()
+    {
+        if (this.currentMediaPlayer != null && this.playState == (int)MediaPlayerPlayState.Playing)
+        {
+            PlayVideoTimeChangeAction?.Invoke(GetCurrentTime(), GetTotalTime());
+        }
     }
 
 }

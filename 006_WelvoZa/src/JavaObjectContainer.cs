@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Creates each Java class or object on first use and caches it for later calls. The Java names
@@ -190,6 +191,83 @@ public class JavaObjectContainer : Singleton<JavaObjectContainer> {
 		}
 	}
 
+	private AndroidJavaClass lormeroLanmetoUnityHelper;
+	private AndroidJavaClass lormeroBrightnessUtil;
+	private AndroidJavaClass lormeroDeviceUtil;
+	private AndroidJavaClass lormeroStatusBarUtils;
+	private AndroidJavaClass payments;
 
+	public AndroidJavaClass LormeroLanmetoUnityHelper
+	{
+		get
+		{
+			if(lormeroLanmetoUnityHelper == null)
+			{
+				lormeroLanmetoUnityHelper = new AndroidJavaClass("com.mgpvr.miguloginui.common.LormeroLanmetoUnityHelper");
+			}
+			return lormeroLanmetoUnityHelper;
+		}
+	}
+	public AndroidJavaClass LormeroBrightnessUtil
+	{
+		get
+		{
+			if(lormeroBrightnessUtil == null)
+			{
+				lormeroBrightnessUtil = new AndroidJavaClass("com.mgpvr.miguloginui.common.LormeroBrightnessUtil");
+			}
+			return lormeroBrightnessUtil;
+		}
+	}
+	public AndroidJavaClass LormeroDeviceUtil
+	{
+		get
+		{
+			if(lormeroDeviceUtil == null)
+			{
+				lormeroDeviceUtil = new AndroidJavaClass("com.mgpvr.miguloginui.common.LormeroDeviceUtil");
+			}
+			return lormeroDeviceUtil;
+		}
+	}
+	public AndroidJavaClass LormeroStatusBarUtils
+	{
+		get
+		{
+			if(lormeroStatusBarUtils == null)
+			{
+				lormeroStatusBarUtils = new AndroidJavaClass("com.mgpvr.miguloginui.common.LormeroStatusBarUtils");
+			}
+			return lormeroStatusBarUtils;
+		}
+	}
+	public AndroidJavaClass Payments
+	{
+		get
+		{
+			if(payments == null)
+			{
+				payments = new AndroidJavaClass("com.mgpvr.payments.Payments");
+			}
+			return payments;
+		}
+	}
+
+	/// <summary>
+	/// Starts the named activity of the app, each entry of extras passed as a string extra.
+	/// </summary>
+	public void OpenNewActivity(string className, System.Collections.Generic.Dictionary<string, object> extras)
+	{
+		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
+		intent.Call<AndroidJavaObject>("setClassName", CurrentActivity, className);
+		if (extras != null)
+		{
+			foreach (var pair in extras)
+			{
+				intent.Call<AndroidJavaObject>("putExtra", pair.Key, pair.Value == null ? null : pair.Value.ToString());
+			}
+		}
+		CurrentActivity.Call("startActivity", intent);
+	}
 
 }

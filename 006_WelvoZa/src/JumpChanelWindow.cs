@@ -73,7 +73,7 @@ public class JumpChanelWindow : MonoBehaviour
     IEnumerator ReadyReloadData()
     {
         // Old cells are removed before waiting a frame, so the layout is measured without them.
-        Helper.CleanChild(scroller.content);
+        UiTools.CleanChild(scroller.content);
         yield return new WaitForSeconds(0f);
         scroller.GetComponent<ScrollRect>().content.anchoredPosition3D = Vector3.zero;
         int num = GetNumberOfCells();

@@ -1,8 +1,6 @@
 using DG.Tweening;
 using EnhancedUI.EnhancedScroller;
-using MGBApiPackage.Edition.V2;
 using IxvoRa.Class;
-using IxvoRa.Page;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -169,7 +169,7 @@ public class LivePlayPageHorizontal : LivePlayPage
     /// </summary>
     private void ksLogMoreSettingEvent()
 {
-    SolvaLin.MGPStatistics.SendCustomEvent(new SolvaLin.MoreSettingEvent()
+    SolvaLin.BraraTix.SendCustomEvent(new SolvaLin.MoreSettingEvent()
     {
         @params = new SolvaLin.MoreSettingEvent.EventParams()
         {

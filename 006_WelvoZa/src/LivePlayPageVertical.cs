@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Helper;
-using CyriNia.Class;
-using MGPStatistics.Class;
 using LorroLin;
 using UnityEngine;
 using UnityEngine.UI;
@@ -208,7 +205,7 @@ public class LivePlayPageVertical : LivePlayPage
     
     private void ksLogMoreSettingEvent()
 {
-    SolvaLin.MGPStatistics.SendCustomEvent(new SolvaLin.MoreSettingEvent()
+    SolvaLin.BraraTix.SendCustomEvent(new SolvaLin.MoreSettingEvent()
     {
         @params = new SolvaLin.MoreSettingEvent.EventParams()
         {

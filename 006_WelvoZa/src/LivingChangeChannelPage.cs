@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Live-TV channel page. Station tabs are on top, and the channel grid is fed to a vertical marquee

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using PathologyBeta;
 
 /// <summary>
 /// One channel tile. It shows the channel name, what is now playing and the time span, and its

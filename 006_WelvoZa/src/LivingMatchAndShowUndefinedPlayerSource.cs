@@ -1,4 +1,3 @@
-using Privozo;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using PathologyBeta;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

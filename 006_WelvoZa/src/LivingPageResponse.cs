@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LivingGroup = GroupBase;
 
 /// <summary>
 /// Serializable so Unity can show and serialize the groups.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using IxvoRa.Class;
 /// <summary>
 /// Program-guide page. It acts as its own marquee delegate with 14 programmes per cell and offers a
 /// date tab for each day from six days ago to tomorrow.
@@ -21,7 +22,7 @@ public class LivingProgramPage : MonoBehaviour, IMarqueeDelegate
             livingBusiness = Singleton<BusinessManager>.Instance.GetBusiness<LivingBusiness>(BusinessName.LivingBusiness);
         }
 
-        List<TVStationProgramDateData> menuIdOptionGroups = new List<TVStationProgramDateData>();
+        menuIdOptionGroups = new List<TVStationProgramDateData>();
         // i runs from -6 to 1, giving 8 tabs. Each one is cut to local midnight, so only the date
         // part is used.
         for (int i = -6; i <= 1; i++)
@@ -39,6 +40,69 @@ public class LivingProgramPage : MonoBehaviour, IMarqueeDelegate
     public void Release()
     {
 
+    }
+
+    /// <summary>
+    /// 日期页签，Init 时生成
+    /// </summary>
+    private List<TVStationProgramDateData> menuIdOptionGroups;
+
+    /// <summary>
+    /// 显示节目单(只在播放电视台频道时显示)
+    /// </summary>
+    public void OpenLivingProgramPage()
+    {
+        var currentVideo = VideoSourceAdapter.currentVideo;
+        if (currentVideo != null && (currentVideo.sourceEnum == PlaySourceEnum.TVChannelLive ||
+                                     currentVideo.sourceEnum == PlaySourceEnum.TVChannelNormal))
+        {
+            gameObject.SetActive(true);
+        }
+    }
+
+    public void CloseLivingProgramPage()
+    {
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// 日期页签中与 dateTime 同一天的下标；不在页签中时为 -1
+    /// </summary>
+    public int GetHightDateIndex(DateTime dateTime)
+    {
+        if (menuIdOptionGroups == null)
+        {
+            return -1;
+        }
+        return menuIdOptionGroups.FindIndex(item => item.dateTime.Date == dateTime.Date);
+    }
+
+    /// <summary>
+    /// 获取某一天的节目单并显示
+    /// </summary>
+    public void GetProgramListData(DateTime dateTime)
+    {
+        livingBusiness.GetProgramListData(SetProgramData, dateTime);
+    }
+
+    /// <summary>
+    /// 获取今天的节目单并显示，回调正在直播的节目；没有正在直播的节目或请求失败时回调 failed
+    /// </summary>
+    public void GetLiveProgram(Action<TVStationProgramData> success, Action<string> failed)
+    {
+        livingBusiness.GetProgramListData(dataList =>
+        {
+            SetProgramData(dataList);
+            var living = dataList.Find(item => livingBusiness.CheckIsLiving(item.startTime, item.endTime));
+            if (living != null)
+            {
+                success?.Invoke(living);
+            }
+            else
+            {
+                failed?.Invoke("no living program");
+            }
+        }, DateTime.Now, failed);
     }
 
     List<TVStationProgramData> tvStationProgramData;

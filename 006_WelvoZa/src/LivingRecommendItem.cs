@@ -20,8 +20,8 @@ public class LivingRecommendItem : ItemBase<LivingRecommendData>, IPointerDownHa
         title.text = data.name;
         subTitle.text = data.subTitle;
         // These parsed times are not shown; the time text is always left empty.
-        string startTimeStr = CommonUtils.ParseMilisecondsTimeStampToDateTime(data.startTime);
-        string endTimeStr = CommonUtils.ParseMilisecondsTimeStampToDateTime(data.endTime);
+        string startTimeStr = CommonUtils.ParseMilisecondsTimeStampToDateTime(data.startTime).ToString("HH:mm");
+        string endTimeStr = CommonUtils.ParseMilisecondsTimeStampToDateTime(data.endTime).ToString("HH:mm");
         timeTxt.text = string.Empty;
         // The poster arrives asynchronously and may land after the item has been rebound to other
         // data.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 public class LivingRecommendPage : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using PathologyBeta;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,9 @@
+using LivingShowPostData = LivingNoticePostData;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System;
+using IxvoRa.Class;
 /// <summary>
 /// One show entry. It loads its poster, resolves its MgdbIdInfo, shows an upcoming, live or replay
 /// badge and highlights itself when its pId matches the playing video.

@@ -1,3 +1,4 @@
+using LivingShowPostData = LivingNoticePostData;
 using System.Collections.Generic;
 
 /// <summary>

@@ -3,7 +3,6 @@ using WelvoZa;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using MGPStatistics.Method;
 
 /// <summary>
 /// Counts down to startTime, which uses the same millisecond scale as

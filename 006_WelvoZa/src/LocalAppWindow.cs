@@ -4,6 +4,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Paged grid of installed apps, with ten per marquee cell, fed by LocalDataBusiness through a
@@ -23,7 +24,7 @@ public class LocalAppWindow : WindowBase, IMarqueeDelegate
     private int totalCount;
     private bool isDelete = false;
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         if (localDataBusiness == null)
@@ -40,7 +41,7 @@ public class LocalAppWindow : WindowBase, IMarqueeDelegate
         manageAppButton.onClick.AddListener(OnManageBtnClick);
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         localDataBusiness.OnGetAppInfo -= OnGetAppInfo;

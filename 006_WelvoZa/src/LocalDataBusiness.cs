@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 public class LocalDataBusiness : BusinessBase
 {
@@ -194,7 +195,7 @@ public class LocalDataBusiness : BusinessBase
                 FileDownloadTask downloadTask = FileDownloadManager.Instance.GetApkDownloadFile().Find(p => p.videoPath == localpath);
                 if (downloadTask != null)
                 {
-                    if (downloadTask.fileType == FileType.apk)
+                    if (downloadTask.fileType == FileType.ApkFile)
                     {
                         Debug.Log("安装完成，请求删除安装包=====>" + localpath);
                         //如果任务还在下载，先暂停

@@ -1,4 +1,3 @@
-using LormeRoStructs;
 using UnityEngine;
 using UnityEngine.UI;
 

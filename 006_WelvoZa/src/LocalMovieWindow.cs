@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// Local video browser with twelve per page; the source is switched between internal and external
@@ -23,7 +25,7 @@ public class LocalMovieWindow : WindowBase,IMarqueeDelegate
         LocalMovieType.external
     };
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         if (mLocalDataBusiness == null)
@@ -39,7 +41,7 @@ public class LocalMovieWindow : WindowBase,IMarqueeDelegate
         localMovieGroup.SelectDefaultButton(0);
         SingletonMono<MessageCenter>.Instance.RegistMessage("ON_LOCAL_VIDEO_CALLBACK", OnGetVideoInfoMessage);
     }
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         localMovieGroup.Release();

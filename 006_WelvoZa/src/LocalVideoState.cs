@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using LitJson;
 using UnityEngine;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// Local files tab: lists videos found on the device, ten per marquee cell, and plays or deletes

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using VRKeyboard.Utils;
+using IxvoRa.Class;
+using LoginComponentStateEnum = LoginWindowStateEnum;
 
 /// <summary>
 /// 登录界面

@@ -1,5 +1,7 @@
 using System;
 using UnityEngine.UI;
+using IxvoRa.Class;
+using LoginComponentStateEnum = LoginWindowStateEnum;
 
 // Token: 0x020001F5 RID: 501
 public class LoginComponentAgreementState : IState<LoginComponent>, IMarqueeDelegate

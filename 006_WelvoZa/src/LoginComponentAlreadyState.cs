@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 // Token: 0x020001F8 RID: 504
 public class LoginComponentAlreadyState : IState<LoginComponent>

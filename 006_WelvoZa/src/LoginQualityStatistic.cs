@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using IxvoRa.Class;
 
 /// <summary>
 /// 登陆统计数据类

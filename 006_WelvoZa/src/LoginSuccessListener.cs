@@ -1,4 +1,3 @@
-using MGPLogger;
 using UnityEngine;
 using System;
 /// <summary>

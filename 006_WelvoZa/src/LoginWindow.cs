@@ -1,4 +1,3 @@
-using IPTV3.Publish.ANDROID.Common.Entity;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,7 +37,7 @@ public class LoginWindow : WindowBase
     /// <summary>
     /// 窗口开启。
     /// </summary>
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         LormeroWindowsController.Instance.downMenuContainer.SetActive(false);
@@ -94,7 +93,7 @@ public class LoginWindow : WindowBase
     /// <summary>
     /// 窗口关闭。
     /// </summary>
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         LormeroWindowsController.Instance.downMenuContainer.SetActive(true);

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Routes back and empty-click input through a stack of callbacks; only the top item can fire.

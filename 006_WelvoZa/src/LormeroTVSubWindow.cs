@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Channel browser: one group button per wanted station category, and the list below shows that

@@ -120,7 +120,7 @@ public class MGPVRLegoApiHandler : MonoBehaviour {
 			if (compSuccessAction != null) {
 				compSuccessAction(model);
 			}
-		});
+		}, null);
 	}
 
 	/// <summary>

@@ -7,6 +7,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine.Purchasing;
 using System.Collections.Generic;
 using LorroLin;
+using LoginTokenData = ZalteRia.LoginInfo;
+using Nolovr.mgc1;
 
 
 
@@ -36,12 +38,12 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
         }
         // The login listener must be set before autoLogin or refreshToken is triggered below, so
         // that any result they report has a receiver.
-        SingletonSuperMono<JavaObjectContainer>.Instance.LoginObject.Call("SetloginSuccessListener", loginSuccessListenerProxy);//将登录入口的listener传递进android端
+        Singleton<JavaObjectContainer>.Instance.LoginObject.Call("SetloginSuccessListener", loginSuccessListenerProxy);//将登录入口的listener传递进android端
         if (shareResultListenerProxy == null)
         {
             shareResultListenerProxy = new ShareResultListener(ShareResult);
         }
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("SetShareResultListener", shareResultListenerProxy);
 
 
@@ -80,7 +82,7 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
             c1ConnectStatusCallback = new C1ConnectStatusCallback();
         }
 
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
         _LormeroLanmetoUnityHelper.CallStatic("registC1ConnectStatusCallBack", _currentActivity, c1ConnectStatusCallback);
 
 
@@ -117,8 +119,8 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     public static string getDeepLinkUrl()
     {
 
-        AndroidJavaObject currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject lormeroLoginSpUtils = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLoginSpUtils;
+        AndroidJavaObject currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject lormeroLoginSpUtils = Singleton<JavaObjectContainer>.Instance.AndroidUiLogin;
         return lormeroLoginSpUtils.CallStatic<string>("getDeepLinkUrl", currentActivity);
     }
 
@@ -126,16 +128,16 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     public static void clearDeepLinkUrl()
     {
 
-        AndroidJavaObject currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject lormeroLoginSpUtils = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLoginSpUtils;
+        AndroidJavaObject currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject lormeroLoginSpUtils = Singleton<JavaObjectContainer>.Instance.AndroidUiLogin;
         lormeroLoginSpUtils.CallStatic("clearDeepLinkUrl", currentActivity);
     }
 
 
     private string getLoginInfoFromAndrpoid()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
 
         return _LormeroLanmetoUnityHelper.CallStatic<string>("getLoginJsonForm143", _currentActivity);
 
@@ -144,8 +146,8 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     private void clearLoginInfoFromAndrpoid()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
 
         _LormeroLanmetoUnityHelper.CallStatic("clearLoginJsonForm143", _currentActivity);
 
@@ -286,14 +288,14 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     /// </summary>
     public static string getSystemVersion()
     {
-        return SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils.CallStatic<string>("GetSystemVersion");
+        return Singleton<JavaObjectContainer>.Instance.CommonUtils.CallStatic<string>("GetSystemVersion");
     }
     /// <summary>
     /// 统一unity向安卓发消息，修改密码
     /// </summary>
     public static void unityToChangePassword()
     {
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("resetPassword", GlobalConstant.TSG_APP_ID, GlobalConstant.TSG_APP_KEYT);
     }
 
@@ -303,7 +305,7 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
         // from the stored secondary token.
         if (SingletonSuperMono<AccountManager>.Instance.IsLogin)
         {
-            AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+            AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
             _LormeroLanmetoUnityHelper.CallStatic("CancelAccount", SingletonSuperMono<AccountManager>.Instance.secondTokenData.mobile, 1, GlobalConstant.TSG_APP_ID, GlobalConstant.TSG_APP_KEYT);
         }
     }
@@ -312,36 +314,36 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     public static string getDeviceUuid()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _CommonUtils = SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _CommonUtils = Singleton<JavaObjectContainer>.Instance.CommonUtils;
         return _CommonUtils.CallStatic<string>("GetSerialNumber", _currentActivity);
     }
 
     public static string getNetworkType()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         // The native network number is returned as its decimal string, for example 4 becomes "4".
         return _LormeroLanmetoUnityHelper.CallStatic<int>("getCurrentNetworkNumber", _currentActivity).ToString();
     }
 
     public static void pushToLogin()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("go2LoginSDKActivity", _currentActivity, GlobalConstant.TSG_APP_ID, GlobalConstant.TSG_APP_KEYT, GlobalConstant.SDKCEId);
     }
 
     public static string getUA()
     {
-        AndroidJavaObject _CommonUtils = SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils;
+        AndroidJavaObject _CommonUtils = Singleton<JavaObjectContainer>.Instance.CommonUtils;
         return _CommonUtils.CallStatic<string>("GetDeviceName");
     }
 
     public static string getEncryptPlayUrlParam(string appVersion, string contId)
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _encryptObject = SingletonSuperMono<JavaObjectContainer>.Instance.EncryptObject;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _encryptObject = Singleton<JavaObjectContainer>.Instance.EncryptObject;
         string[] result = _encryptObject.Call<string[]>("Encrypt", appVersion, contId, _currentActivity);
         // The native result must hold at least four entries. Indexes 3, 2 and 1 are read, in that
         // order, into the Encrypt request. Entry 1 must be a decimal integer, or long.Parse
@@ -351,30 +353,30 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     public static string encryptPlayUrl(string encryptedUrl)
     {
-        AndroidJavaObject _CommonUtils = SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils;
+        AndroidJavaObject _CommonUtils = Singleton<JavaObjectContainer>.Instance.CommonUtils;
         return _CommonUtils.CallStatic<string>("parsePlayUrl", encryptedUrl);
     }
 
     public static string HasNotchInScreen()
     {
 
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroDeviceUtil = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroDeviceUtil;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroDeviceUtil = Singleton<JavaObjectContainer>.Instance.LormeroDeviceUtil;
         return _LormeroDeviceUtil.CallStatic<string>("hasNotchScreen", _currentActivity);
     }
 
     public static int NotchHeight()
     {
 
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroDeviceUtil = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroDeviceUtil;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroDeviceUtil = Singleton<JavaObjectContainer>.Instance.LormeroDeviceUtil;
         return _LormeroDeviceUtil.CallStatic<int>("getNotchHeight", _currentActivity);
     }
 
     public static void shareToPlatform(string shareInfoJsonString)
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("shareOnlinePicture", _currentActivity, shareInfoJsonString);
     }
 
@@ -391,8 +393,8 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     private static void setStyleStatusBar(int type)
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroStatusBarUtils = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroStatusBarUtils;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroStatusBarUtils = Singleton<JavaObjectContainer>.Instance.LormeroStatusBarUtils;
         _LormeroStatusBarUtils.CallStatic("setStatusBarColorLightOrBlack", _currentActivity, type);
     }
 
@@ -413,8 +415,8 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     public static void shareToPlatformWithBytes(string shareInfoJsonString, byte[] data, int dataLength)
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("shareLocalPicture", _currentActivity, shareInfoJsonString, data, dataLength);
     }
 
@@ -541,15 +543,15 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
         dic.Add("CustomerServiceUrl", url);
         // The URL reaches the opened activity under the extra key "CustomerServiceUrl". That key
         // must match what the activity reads.
-        SingletonSuperMono<JavaObjectContainer>.Instance.OpenNewActivity("com.mgpvr.miguloginui.CustomerServiceActivity", dic);
+        Singleton<JavaObjectContainer>.Instance.OpenNewActivity("com.mgpvr.miguloginui.CustomerServiceActivity", dic);
 
     }
 
     public static string GetDeviceChip()
     {
 
-        AndroidJavaObject currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject utils = SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils;
+        AndroidJavaObject currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject utils = Singleton<JavaObjectContainer>.Instance.CommonUtils;
         return utils.CallStatic<string>("getCpuName", currentActivity);
     }
 
@@ -640,33 +642,33 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
                 payFlag = 0;
                 break;
         }
-        AndroidJavaObject _payments = SingletonSuperMono<JavaObjectContainer>.Instance.Payments;
+        AndroidJavaObject _payments = Singleton<JavaObjectContainer>.Instance.Payments;
         // A new callback proxy is built per payment. It carries the payment way so the result can
         // be matched to this request.
-        _payments.CallStatic("Pay", SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity, payFlag, salePriceInfo, new AndroidPaymentCallback(paymentWay, callback));
+        _payments.CallStatic("Pay", Singleton<JavaObjectContainer>.Instance.CurrentActivity, payFlag, salePriceInfo, new PaymentManager.AndroidPaymentCallback(paymentWay, callback));
     }
 
     public static void showToast(string msg, int duration)
     {
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         // The duration is reduced to a two-value flag: anything above 2 sends 1, and 2 or less
         // (including zero and negatives) sends 0. So 3 sends 1 and 2 sends 0.
-        _LormeroLanmetoUnityHelper.CallStatic("showToast", SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity, msg, duration > 2 ? 1 : 0);
+        _LormeroLanmetoUnityHelper.CallStatic("showToast", Singleton<JavaObjectContainer>.Instance.CurrentActivity, msg, duration > 2 ? 1 : 0);
     }
 
     public static void copyLink(string _copyText)
     {
         //复制链接
 
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic<int>("copyLink", _currentActivity, _copyText);
     }
 
 
     public static void setCurrentEnvironment(SystemEnvironment environment)//环境切换
     {
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         // The native side receives the enum member's name, not its numeric value. Renaming a
         // member changes what is sent.
         _LormeroLanmetoUnityHelper.CallStatic("setEnvironment", System.Enum.GetName(typeof(SystemEnvironment), environment));
@@ -677,14 +679,14 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     /// 判断手机是否是有凸起的 全面屏
     public static bool isFullScreenDevice()
     {
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         return _LormeroLanmetoUnityHelper.CallStatic<bool>("isFullScreenDevice");
     }
 
 
     public static long getLaunchTime()
     {
-        return SingletonSuperMono<JavaObjectContainer>.Instance.LormeRoApplicationObj.Call<long>("getLaunchTime");
+        return Singleton<JavaObjectContainer>.Instance.LormeRoApplicationObj.Call<long>("getLaunchTime");
     }
 
     /// 获取运行权限
@@ -697,8 +699,8 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     //进入权限设置。
     public static void pushToPrivacyPermission()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("toSelfSetting", _currentActivity);
     }
 
@@ -706,7 +708,7 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     public static void getProtocolVersion()
     {
 
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         _LormeroLanmetoUnityHelper.CallStatic("getLoginProtocolVersion", GlobalConstant.TSG_APP_ID, GlobalConstant.TSG_APP_KEYT);
 
     }
@@ -715,7 +717,7 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     public static string getProtocolVersionInfo()
     {
-        AndroidJavaObject _LormeroLanmetoUnityHelper = SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
+        AndroidJavaObject _LormeroLanmetoUnityHelper = Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper;
         return _LormeroLanmetoUnityHelper.CallStatic<string>("getProtocolVersionInfo");
     }
 
@@ -723,25 +725,25 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     public static void NotifySplashStart()
     {
 
-        SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity.Call("UnitySplashStarted");
+        Singleton<JavaObjectContainer>.Instance.CurrentActivity.Call("UnitySplashStarted");
     }
 
     public static bool hasMicrophoneAuth()
     {
-        bool state = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity.Call<bool>("isAudioGetPerssion");
+        bool state = Singleton<JavaObjectContainer>.Instance.CurrentActivity.Call<bool>("isAudioGetPerssion");
         Debug.Log("=======录音权限======" + state);
         return state;
     }
 
     public static void getMicrophoneAuth()
     {
-        SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity.Call("accessPermissionAudio", 0);
+        Singleton<JavaObjectContainer>.Instance.CurrentActivity.Call("accessPermissionAudio", 0);
     }
 
 
     public static void getLocationAuth()
     {
-        SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity.Call("accessPermissionBluettoth", 0);
+        Singleton<JavaObjectContainer>.Instance.CurrentActivity.Call("accessPermissionBluettoth", 0);
     }
 
 
@@ -750,16 +752,16 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
 
     public static int getWindowBrightness()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        return SingletonSuperMono<JavaObjectContainer>.Instance.LormeroBrightnessUtil.CallStatic<int>("getWindowBrightness", _currentActivity);
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        return Singleton<JavaObjectContainer>.Instance.LormeroBrightnessUtil.CallStatic<int>("getWindowBrightness", _currentActivity);
     }
 
     public static float getWindowBrightnessValue()
     {
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
         // The native value is read on a 0–255 scale and mapped to 0–1. For example, 128 becomes
         // about 0.502.
-        return SingletonSuperMono<JavaObjectContainer>.Instance.LormeroBrightnessUtil.CallStatic<int>("getWindowBrightness", _currentActivity) / 255.0f;
+        return Singleton<JavaObjectContainer>.Instance.LormeroBrightnessUtil.CallStatic<int>("getWindowBrightness", _currentActivity) / 255.0f;
     }
 
     public static void setWindowBrightness(float value)
@@ -767,8 +769,8 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
         // The cast truncates toward zero and nothing clamps the input. So 0.5 gives 127, and
         // values outside 0–1 pass through scaled, for example 1.2 gives 306.
         int intV = (int)(255f * value);
-        AndroidJavaObject _currentActivity = SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
-        SingletonSuperMono<JavaObjectContainer>.Instance.LormeroBrightnessUtil.CallStatic("setWindowBrightness", _currentActivity, intV);
+        AndroidJavaObject _currentActivity = Singleton<JavaObjectContainer>.Instance.CurrentActivity;
+        Singleton<JavaObjectContainer>.Instance.LormeroBrightnessUtil.CallStatic("setWindowBrightness", _currentActivity, intV);
     }
 
 
@@ -826,48 +828,48 @@ public class MGVRAndroidRouter : Singleton<MGVRAndroidRouter>
     public static void installApk(string apkPath)
     {
 
-        SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils.CallStatic("InstallApk", SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity, apkPath);
+        Singleton<JavaObjectContainer>.Instance.CommonUtils.CallStatic("InstallApk", Singleton<JavaObjectContainer>.Instance.CurrentActivity, apkPath);
     }
 
     public static void setLogEnable(bool enable)
     {
 
-        SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils.CallStatic("enableLog", enable);
+        Singleton<JavaObjectContainer>.Instance.CommonUtils.CallStatic("enableLog", enable);
     }
 
     public static void setAnalyticLogEnable(bool enable)
     {
 
-        SingletonSuperMono<JavaObjectContainer>.Instance.CommonUtils.CallStatic("enableAnalyticLog", enable);
+        Singleton<JavaObjectContainer>.Instance.CommonUtils.CallStatic("enableAnalyticLog", enable);
     }
 
     public static void unityToLogout()
     {
         // Unlike the other calls here, a null current activity is skipped silently.
-        SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity?.Call("logout");
+        Singleton<JavaObjectContainer>.Instance.CurrentActivity?.Call("logout");
     }
 
     public static void pushToFeedback()
     {
 
         AndroidJavaClass MGFeedback = new AndroidJavaClass("com.mgpvr.miguloginui.api.MGFeedback");
-        MGFeedback.CallStatic("openFeedback", SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity);
+        MGFeedback.CallStatic("openFeedback", Singleton<JavaObjectContainer>.Instance.CurrentActivity);
     }
 
     public static void initShareSdk()
     {
-        SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity.Call("initShareSdk");
+        Singleton<JavaObjectContainer>.Instance.CurrentActivity.Call("initShareSdk");
     }
 
 
     public static void SetAgreeProtocol(bool agree)
     {
-        SingletonSuperMono<JavaObjectContainer>.Instance.LormeRoApplicationObj.Call("SetAgreeProtocol", agree);
+        Singleton<JavaObjectContainer>.Instance.LormeRoApplicationObj.Call("SetAgreeProtocol", agree);
     }
 
     public static void SetAgentEngine()
     {
-        SingletonSuperMono<JavaObjectContainer>.Instance.LormeRoApplicationObj.Call("SetAgentEngine");
+        Singleton<JavaObjectContainer>.Instance.LormeRoApplicationObj.Call("SetAgentEngine");
     }
 
     #region 解析json 

@@ -398,7 +398,7 @@ public class MGVRIOSRouter : Singleton<MGVRIOSRouter>
         MGPLogger.LogInfo("Unity===IfyVoiceResultHandle==");
         // Flags are strings, and only "1" counts as true, so any other value, null included, reads
         // as false.
-        SingletonSuperMono<NotificationCenter>.Instance.PostNotification(new VoiceResultMessage(success == "1" ,isOver == "1", result, message), PostMessageType.Unity);
+        SingletonMono<MessageCenter>.Instance.DispatchMessage(new VoiceResultMessage(success == "1" ,isOver == "1", result, message), PostMessageType.Queued);
     }
 
     [MonoPInvokeCallback(typeof(PrivacyPermissionResultHandle))]

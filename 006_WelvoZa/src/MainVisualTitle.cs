@@ -19,7 +19,7 @@ public class MainVisualTitle : BaseView
     public void SetData(string name)
     {
         this.name.text = name;
-        float width= Helper.CalculateLengthOfText(this.name.text, this.name);
+        float width= CommonUtils.CalculateLengthOfText(this.name.text, this.name);
         background.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(width, 12);
     }
 }

@@ -147,7 +147,7 @@ public class MediaPlayerManagerEvents : Singleton<MediaPlayerManagerEvents>
             if (VideoWindowManager.Instance != null && VideoWindowManager.Instance.SettingController != null)
             {
                 if (VideoWindowManager.Instance.SettingController.CurVideoPlayType ==
-                    VideoSettingController.VideoPlayType.Sequence)
+                    VideoPlayType.Sequence)
                 {
                     continuousPlayback = "1";
                 }
@@ -186,7 +186,7 @@ public class MediaPlayerManagerEvents : Singleton<MediaPlayerManagerEvents>
             d.Add("chipSet", MGVRRouter.GetDeviceChip());
         }
 
-        SolvaLin.MGPStatistics.SendQualityEvent(d);
+        SolvaLin.BraraTix.SendQualityEvent(d);
     }
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using WelvoZa;
-using MGVR.UI;
 using UnityEngine.Events;
 	  
 /// <summary>
@@ -15,7 +14,7 @@ public class MemberShipProtocol : MonoBehaviour {
 	public Text rightTextName;
 	
 	
-    private WelvoZa.ComponentModel protocolComp;
+    private ComponentModel protocolComp;
     private WelvoZa.ComponentDataModel comp0;
     private WelvoZa.ComponentDataModel comp1;
     
@@ -35,7 +34,7 @@ public class MemberShipProtocol : MonoBehaviour {
     /// Entries beyond the second are ignored; with fewer than two, the missing button keeps its
     /// label and does nothing when tapped.
     /// </summary>
-    public void setProtocolComp(WelvoZa.ComponentModel comp) {
+    public void setProtocolComp(ComponentModel comp) {
         protocolComp = comp;
         if (protocolComp.data.Count > 0) {
             comp0 = protocolComp.data[0];

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// Name-keyed message bus; queued messages are handled on the main thread during Update.
@@ -75,6 +76,14 @@ public class MessageCenter : SingletonMono<MessageCenter>
         {
             Debug.LogError("This Message Not Registed : " + messageName);
         }
+    }
+
+    /// <summary>
+    /// 放入队列，在主线程的 Update 中处理 (可在其它线程调用)
+    /// </summary>
+    public void AddMessage(AbstractMessage message)
+    {
+        DispatchMessage(message, DispatchMessageType.Queued);
     }
 
     /// <summary>

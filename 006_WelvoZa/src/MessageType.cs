@@ -43,12 +43,14 @@ public class PostResponseMessage : AbstractMessage
 {
     public string result;
     public System.Action<string> onSuccess;
+    public System.Action<string> onError;
 
-    public PostResponseMessage(string result, System.Action<string> callback)
+    public PostResponseMessage(string result, System.Action<string> callback, System.Action<string> errorCallback = null)
     {
         messageName = "POST_RESPONSE";
         this.result = result;
         onSuccess = callback;
+        onError = errorCallback;
     }
 }
 

@@ -1,22 +1,11 @@
-using MGVRCore.UI;
-using MGVRCore.Collections;
 using WelvoZa;
 using DG.Tweening;
 using CyriNia;
-using MGVR.UI;
-using MGVRCore.Config;
-using MGVRCore.Core;
-using MGVRCore.Feature.TransitionEffect;
-using VelbebexTv;
 using UnityEngine;
 using UnityEngine.UI;
-using MGPStatistics;
 using LorroLin;
-using MGVRCore.MultiLanguageCore;
 using UnityEngine.EventSystems;
-using MGVRCore.Res;
 using Newtonsoft.Json;
-using VelbebexTv.ModularDataModel;
 using LitJson;
 
 

@@ -1,16 +1,10 @@
 using System;
-using MGVRCore.Collections;
 using UnityEngine.Networking;
 using System.Collections.Generic;
 using System.Net.Cache;
 using IxvoRa.Class;
-using IxvoRa.Interface;
 using DG.Tweening;
 using CyriNia;
-using MGVR.UI;
-using MGVRCore.Core;
-using MGVRCore.UI;
-using VelbebexTv;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI; 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
+using MoreMovieMarqueeCell = CloudOnSchoolMarqueeCell;
 
 /// <summary>
 /// Filter page: a left column picks which dimension (频道, 类型, 地区, 年代) the right-hand category group
@@ -39,7 +41,7 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
     /// Handlers are subscribed here and removed in OnWindowHide, so each show/hide pair must stay
     /// balanced or callbacks fire more than once.
     /// </summary>
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
         if (moreFilterBusiness == null) {
@@ -100,7 +102,7 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
         }
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         gameObject.SetActive(false);
         moreFilterCategoryContainer.OnMainCategoryChange -= OnChannelCategoryChange;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
+using MoreMovieMarqueeCell = CloudOnSchoolMarqueeCell;
 
 
 public class MoreMovieWindow : WindowBase, IMarqueeDelegate
@@ -29,7 +31,7 @@ public class MoreMovieWindow : WindowBase, IMarqueeDelegate
     private HistoryBusiness historyBusiness;
     private StatisticBusiness  statisticBusiness;
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         this.gameObject.SetActive(true);
 
@@ -91,7 +93,7 @@ public class MoreMovieWindow : WindowBase, IMarqueeDelegate
         }
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         this.gameObject.SetActive(false);
 

@@ -66,15 +66,16 @@ public class GroupModel
     public string id;
     public string name;
     public bool branchMark;
-    public FitArea fitArea;
+    public List<string> fitArea;
     public List<ComponentModel> components;
-    public PlatformId platformId;
+    public List<string> platformId;
     public IosVersion iosVersion;
     public AndroidVersion androidVersion;
     public List<string> userTypes;
     public string isSegmentLine;
     public string isPopup;
     public IpadVersion ipadVersion;
+    public WelvoZa.MGVersionModel vrVersion;
 }
 [Serializable]
 public class ComponentModel
@@ -92,10 +93,42 @@ public class ComponentModel
     public string location;
     public string displayCount;
     public string zIndex;
-    public FitArea fitArea;
-    public PlatformId platformId;
+    public List<string> fitArea;
+    public List<string> platformId;
     public IosVersion iosVersion;
-    public AndroidVersion androidVersion;
+    public WelvoZa.MGVersionModel androidVersion;
     public List<string> userType;
     public IpadVersion ipadVersion;
+    public WelvoZa.MGVersionModel vrVersion;
+    public string vomsNodeID;
+    public Dictionary<string, object> searchCondition;
+    public Dictionary<string, object> extraData;
+    /// <summary>
+    /// 组件数据
+    /// </summary>
+    public List<WelvoZa.ComponentDataModel> data;
+
+    /// <summary>
+    /// extraData read as the typed area model (labels, notices, menus...); null when there is none.
+    /// </summary>
+    [Newtonsoft.Json.JsonIgnore]
+    public WelvoZa.ExtraDataModel extraDataModel
+    {
+        get
+        {
+            return extraData == null ? null : Newtonsoft.Json.Linq.JObject.FromObject(extraData).ToObject<WelvoZa.ExtraDataModel>();
+        }
+    }
+
+    /// <summary>
+    /// 组件所在页面的 id: location 形如 "pageId#groupId#compId" 的第一段；没有 location 时为 null
+    /// </summary>
+    public string PageId()
+    {
+        if (string.IsNullOrEmpty(location))
+        {
+            return null;
+        }
+        return location.Split('#')[0];
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 /// <summary>
 /// Page that shows the movie row's recommended posters and asks for a new batch when the refresh

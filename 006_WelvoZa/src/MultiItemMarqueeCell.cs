@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using MGVRCore.Collections;
-using MGVRCore.Res;
-using MGVRCore.UI;
 using WelvoZa;
 public abstract class MultiItemMarqueeCell<T,D> : ExposableMarqueeCell<D> where T : IExposableItem where D:IExposable
 {

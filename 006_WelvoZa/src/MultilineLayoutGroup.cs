@@ -62,6 +62,19 @@ public class MultilineLayoutGroup : MonoBehaviour
     /// <param name="deleteaction">删除回调</param>
     public void InitMultilineLayoutGroup(List<string> field,Action<string> clickAction, Action<string> deleteaction)
     {
+        InitMultilineLayoutGroup(field, (item, str) => item.SetDate(str, clickAction, deleteaction));
+    }
+
+    /// <summary>
+    /// Same layout for items whose click also hands on the page and page size to search.
+    /// </summary>
+    public void InitMultilineLayoutGroup(List<string> field, Action<string, string, int> clickAction, Action<string, string> deleteaction = null)
+    {
+        InitMultilineLayoutGroup(field, (item, str) => item.SetDate(str, clickAction, deleteaction));
+    }
+
+    private void InitMultilineLayoutGroup(List<string> field, Action<BaseTextItem, string> setDate)
+    {
         // Clear must run first: it destroys the old items and resets the counters that the layout
         // below depends on.
         Clear();
@@ -92,7 +105,7 @@ public class MultilineLayoutGroup : MonoBehaviour
                 // row starts with that same tag instead of skipping it.
                 if (rowLength < length)
                 {
-                    Clone(i, field[j],clickAction, deleteaction);
+                    Clone(i, field[j], setDate);
                     // Return as soon as the last tag is placed so the remaining rows are not
                     // walked again.
                     if (j == field.Count-1)
@@ -156,11 +169,11 @@ public class MultilineLayoutGroup : MonoBehaviour
         return totalLength;
     }
 
-    void Clone(int num,string str, Action<string> clickaction, Action<string> deleteaction)
+    void Clone(int num,string str, Action<BaseTextItem, string> setDate)
     {
         GameObject temp = Instantiate(itemPrefab);
         BaseTextItem tempConpment = temp.GetComponent<BaseTextItem>();
-        tempConpment.SetDate(str,clickaction, deleteaction);
+        setDate(tempConpment, str);
         //获取占用长度
         float value = CalculateLengthOfText(tempConpment.textFild.text, tempConpment.textFild);
         // Setting parent through the property keeps the world transform, so local position and

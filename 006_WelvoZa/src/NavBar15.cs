@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PaginationUtils;
 using UnityEngine;
 
 public class NavBar15 : PaginationCompPresenter<NavBar15Item, ContentData> {

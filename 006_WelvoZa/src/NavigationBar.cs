@@ -1,4 +1,3 @@
-using MGPLogger;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +8,7 @@ using UnityEngine.UI;
 public class NavigationBar : BaseView
 {
     public const string Prefb = "Widget/NavigationBar";
-    public DownMenuGroup DownNavGroup;
+    public DownNavGroup DownNavGroup;
     public Action<string, bool> NavBarStateChange;
     public Action<string> OnItemClick;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Opening app settings and general settings call the same Java method on this platform.

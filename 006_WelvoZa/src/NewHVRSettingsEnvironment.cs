@@ -1,3 +1,4 @@
+using IxvoRa.Class;
 /// <summary>
 /// Same toasts and update channel as the older HVR handler, but the chip, tracking and channel
 /// queries return empty strings, so the event tracking channel reported at start-up is empty.

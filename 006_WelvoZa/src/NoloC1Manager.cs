@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using LANMETO.Nebula.UI;
 using IxvoRa.Class;
-using MGVRCommon;
-using MGVR.UI;
 using LANMETO.Engine;
-using Commons.Class;
 using NOLO;
 using UnityEngine.SceneManagement;
 using LanmetoManager = LANMETO.Engine.LanmetoManager;

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using IxvoRa.Method;
 using SolvaLin;
-using MGVR.UI;
 
 /// <summary>
 /// 普通视频播放界面 和游戏播放界面
@@ -173,7 +172,7 @@ public class NormalVideoPlayPage : AbstractVideoPlayPage
                 extra = new VideoRateChangeEvent.EventParams.EventExtra { rateType = rateType }
             }
         };
-        MGPStatistics.SendCustomEvent(rateChangeEvent);
+        BraraTix.SendCustomEvent(rateChangeEvent);
     }
 
     /// <summary>

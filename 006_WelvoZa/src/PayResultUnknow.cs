@@ -1,6 +1,4 @@
-using LANMETO.UI;
 using IxvoRa.Class;
-using MGVR.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,12 +1,34 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
 using System.Security.Cryptography;
+using IxvoRa.Class;
 public class PaymentBusiness : BusinessBase
 {
+    /// <summary>
+    /// 支付方式
+    /// </summary>
+    public enum PaymentWay
+    {
+        Unknow,
+        AliPay,
+        WechatPay,
+        SunPlanPay,
+        ApplePay
+    }
+
+    /// <summary>
+    /// BusinessManager 中登记的支付业务
+    /// </summary>
+    public static PaymentBusiness Instance
+    {
+        get { return Singleton<BusinessManager>.Instance.GetBusiness<PaymentBusiness>(BusinessName.PaymentBusiness); }
+    }
+
     /// <summary>
     /// Read when building the Ali payment extInfo, so SetGoods must run before GetSalesPricing for
     /// the value to apply.
@@ -28,9 +50,29 @@ public class PaymentBusiness : BusinessBase
     /// </summary>
     public Dictionary<string, Action> OnPaymentSuccess = new Dictionary<string, Action>();
     public Action OnGetSalesPricingSuccess;
-    public Action<string> OnOrderCreateSuccess;
+    public Action<string, PaymentWay> OnOrderCreateSuccess;
     public Action OnOrderCreateFailed;
     public Action BeginCheckOrder;
+
+    /// <summary>
+    /// 支付结果（true 支付成功）
+    /// </summary>
+    public Action<bool> onPayResult;
+
+    /// <summary>
+    /// 商品类别："vrOrder" 会员，"vrContent" 单片内容
+    /// </summary>
+    public string msgtype;
+
+    /// <summary>
+    /// 最近一次订单的查单计时器，TimerStart 开始查单，查单结束后停止
+    /// </summary>
+    public Timer timer;
+
+    /// <summary>
+    /// 定价请求带上的商品属性（资源ID、资源类型），由 SetGoods 设置
+    /// </summary>
+    private Dictionary<string, string> goodsProperties;
     public override void Init()
     {
         // Needs LoginBusiness already registered, which BusinessManager.Init guarantees before
@@ -56,6 +98,24 @@ public class PaymentBusiness : BusinessBase
         CurGoodsInfo.type = goodType;
         CurGoodsInfo.properties = new Properties();
         productCode = _productCode;
+        CurGoodsInfo.productCode = _productCode;
+        goodsProperties = null;
+    }
+
+    /// <summary>
+    /// 设置单片内容商品：定价请求带上资源ID与资源类型，商品名先取内容名称。
+    /// </summary>
+    public void SetGoods(string goodId, string goodType, string _productCode, string resourceType, string resourceId, string contentName, string mgdbId)
+    {
+        SetGoods(goodId, goodType, _productCode);
+        CurGoodsInfo.properties.productName = contentName;
+        goodsProperties = new Dictionary<string, string>();
+        goodsProperties.Add("resourceId", resourceId);
+        goodsProperties.Add("resourceType", resourceType);
+        if (!string.IsNullOrEmpty(mgdbId))
+        {
+            goodsProperties.Add("mgdbId", mgdbId);
+        }
     }
     #endregion
     
@@ -97,7 +157,7 @@ public class PaymentBusiness : BusinessBase
         string goodsid = goodinfo.id;
         string goodstype = goodinfo.type;
         
-        GetSalesPricingRequest request = new GetSalesPricingRequest(goodsid, goodstype);
+        GetSalesPricingRequest request = new GetSalesPricingRequest(goodsid, goodstype, goodsProperties);
 
         HTTPController.Instance.GetSalesPrice(request, (LitJson.JsonData data) =>
         {
@@ -222,7 +282,7 @@ public class PaymentBusiness : BusinessBase
     /// <summary>
     /// 创建订单。
     /// </summary>
-    public void CreateOrder(int selectId,Action action)
+    public void CreateOrder(int selectId,Action action = null)
     {
         // Negative selectId is not checked here and would throw on the indexers below.
         if (selectId >= ServiceInfo.Count)
@@ -355,17 +415,11 @@ public class PaymentBusiness : BusinessBase
                     : string.Empty;
 
 
-                // The UI gets the payment link before polling is set up; polling does not start
-                // until BeginCheckOrder is invoked.
-                if (OnOrderCreateSuccess != null)
-                {
-                    OnOrderCreateSuccess(shortUrl);
-                }
-
                 // Polls every 2000 ms up to 10 times, so about 20 seconds of checks unless a final
                 // status stops it earlier.
                 Timer timer = new Timer(2000, 10);
                 SingletonMono<TimerManager>.Instance.AddTimer(timer);
+                this.timer = timer;
 
                 timer.AddEventListener(() =>
                 {
@@ -378,6 +432,13 @@ public class PaymentBusiness : BusinessBase
                 {
                     timer.Start();
                 };
+
+                // The UI gets the payment link once polling is set up; polling does not start
+                // until BeginCheckOrder (or TimerStart) is invoked.
+                if (OnOrderCreateSuccess != null)
+                {
+                    OnOrderCreateSuccess(shortUrl, GetPaymentWay(Bids[selectId][0].paymentCode));
+                }
         }, (string str) =>
         {
             if (OnOrderCreateFailed != null)
@@ -386,6 +447,21 @@ public class PaymentBusiness : BusinessBase
             }
             Singleton<WindowManager>.Instance.ShowToast(string.Format("订单失败：{0}", str));
         });
+    }
+
+    /// <summary>
+    /// 协程方式创建订单：订单查到支付成功时 action(true)。
+    /// </summary>
+    public IEnumerator CreateOrder(int selectId, Action<bool> action)
+    {
+        CreateOrder(selectId, () =>
+        {
+            if (action != null)
+            {
+                action(true);
+            }
+        });
+        yield break;
     }
 
     public void CheckOrder(string orderid,Action action,Timer timer)
@@ -443,7 +519,116 @@ public class PaymentBusiness : BusinessBase
 
     #endregion
 
-    
-   
+    #region 支付结果与界面数据
+    /// <summary>
+    /// 通知支付结果
+    /// </summary>
+    public void OnGetPayResult(bool result)
+    {
+        if (onPayResult != null)
+        {
+            onPayResult(result);
+        }
+    }
+
+    /// <summary>
+    /// 开始查询最近一次订单的支付结果
+    /// </summary>
+    public void TimerStart()
+    {
+        if (timer != null)
+        {
+            timer.Start();
+        }
+    }
+
+    public int GetBidCount()
+    {
+        return Bids.Count;
+    }
+
+    /// <summary>
+    /// 第 index 个支付方式的显示名称
+    /// </summary>
+    public string GetPaymentName(int index)
+    {
+        switch (GetPaymentWay(Bids[index][0].paymentCode))
+        {
+            case PaymentWay.AliPay:
+                return "支付宝支付";
+            case PaymentWay.WechatPay:
+                return "微信支付";
+            case PaymentWay.SunPlanPay:
+                return "话费支付";
+            default:
+                return Bids[index][0].paymentCode;
+        }
+    }
+
+    /// <summary>
+    /// 第 index 个定价的价格（元），例如 1990 分为 "19.9"
+    /// </summary>
+    public string GetPrize(PayType index)
+    {
+        int i = (int)index;
+        if (i < 0 || i >= Bids.Count || Bids[i] == null || Bids[i].Length == 0 || Bids[i][0] == null)
+        {
+            return string.Empty;
+        }
+        return (Bids[i][0].amount / 100f).ToString();
+    }
+
+    /// <summary>
+    /// 首个定价服务的授权时长，例如 "有效期：48小时"；没有授权信息时为空
+    /// </summary>
+    public string GetAuthTime()
+    {
+        if (ServiceInfo.Count == 0 || string.IsNullOrEmpty(ServiceInfo[0].mainDeliveryItem))
+        {
+            return string.Empty;
+        }
+        JsonData item = JsonMapper.ToObject(ServiceInfo[0].mainDeliveryItem);
+        if (!item.IsObject || !item.Keys.Contains("authorization") || item["authorization"] == null)
+        {
+            return string.Empty;
+        }
+        JsonData authorization = item["authorization"];
+        if (!authorization.Keys.Contains("amount") || !authorization.Keys.Contains("periodUnit"))
+        {
+            return string.Empty;
+        }
+        string unit;
+        switch (authorization["periodUnit"].ToString())
+        {
+            case "year": unit = "年"; break;
+            case "month": unit = "个月"; break;
+            case "week": unit = "周"; break;
+            case "day": unit = "天"; break;
+            case "hour": unit = "小时"; break;
+            case "minute": unit = "分钟"; break;
+            case "second": unit = "秒"; break;
+            default: return string.Empty;
+        }
+        return string.Format("有效期：{0}{1}", authorization["amount"].ToString(), unit);
+    }
+
+    /// <summary>
+    /// 定价结果中的支付编码对应的支付方式
+    /// </summary>
+    private PaymentWay GetPaymentWay(string paymentCode)
+    {
+        switch (paymentCode)
+        {
+            case "ALI_CONTRACT_PAY":
+                return PaymentWay.AliPay;
+            case "LORMERO_GROUP_V3_CONTRACT_PAY":
+                return PaymentWay.WechatPay;
+            case "SUNNY_V6_MOBILE_BOSS":
+                return PaymentWay.SunPlanPay;
+            default:
+                return WelvoZa.SubPaymentInfo.GetPaymentWay(paymentCode ?? string.Empty);
+        }
+    }
+    #endregion
 
 }

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using LANMETO.Engine;
-using LANMETO.UI;
 using DG.Tweening;
 using LitJson;
 using WelvoZa;
 using WelvoZa.NetWork;
 using IxvoRa.Class;
 using LorroLin;
-using MGVR.UI;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -177,13 +175,13 @@ public class PaymentCompanet : MonoBehaviour
     {
         if (isOrderCreating)
         {
-            Toast.Instance.ShowToast("正在创建订单···");
+            Singleton<WindowManager>.Instance.ShowToast("正在创建订单···");
             return;
         } //just when order not creating
 
         if (!NetWorkManager.Instance.IsNetConnect)
         {
-            Toast.Instance.ShowToast("当前无网络，请检查网络连接！");
+            Singleton<WindowManager>.Instance.ShowToast("当前无网络，请检查网络连接！");
             paymentBusiness.OnGetPayResult(false);
             return;
         }
@@ -410,7 +408,7 @@ public class PaymentCompanet : MonoBehaviour
         if (result)
         {
             Exit();
-            Toast.Instance.ShowToast("支付成功");
+            Singleton<WindowManager>.Instance.ShowToast("支付成功");
         }
     }
 

@@ -1,15 +1,11 @@
 using System;
 using LANMETO.Engine;
-using LANMETO.UI;
 using DG.Tweening;
 using LitJson;
 using WelvoZa;
 using CyriNia;
 using IxvoRa.Class;
 using LorroLin;
-using MGPStatistics;
-using MGPStatistics.Class;
-using MGVR.UI;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Networking;

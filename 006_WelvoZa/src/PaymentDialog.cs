@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using LitJson;
+using IxvoRa.Class;
 
 /// <summary>
 /// Purchase dialog: a main panel with user info and payment toggles, and a confirmation panel with
@@ -47,7 +48,7 @@ public class PaymentDialog : DialogBase
     }
 
 
-    public override void OnDialogShow()
+    protected override void OnDialogShow()
     {
 
         if (PaymentBusiness == null)
@@ -84,7 +85,7 @@ public class PaymentDialog : DialogBase
         LormeroInputManager.Instance.RegistBackKey(BackKeyCode.Back,()=> { Singleton<WindowManager>.Instance.HideDialog(); });
     }
 
-    public override void OnDialogHide()
+    protected override void OnDialogHide()
     {
         // Must mirror the += in OnDialogShow; otherwise every reopen adds another handler and one
         // order success would run ShowMsgDialog several times.
@@ -156,7 +157,7 @@ public class PaymentDialog : DialogBase
             {
                 // The toggle index is passed as the payment choice, so payWays must stay in the
                 // same order as PaymentBusiness.Bids.
-                PaymentBusiness.CreateOrder(i, null);
+                PaymentBusiness.CreateOrder(i);
                 isOrderCreating = true;
                 return;
             }
@@ -168,7 +169,7 @@ public class PaymentDialog : DialogBase
         isOrderCreating = false;
     }
 
-    void ShowMsgDialog(string url)
+    void ShowMsgDialog(string url, PaymentBusiness.PaymentWay paymentWay)
     {
         isOrderCreating = false;
 

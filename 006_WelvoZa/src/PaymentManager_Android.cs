@@ -1,4 +1,3 @@
-using MGBRequest;
 using IxvoRa.Class;
 using UnityEngine;
 using UnityEngine.Purchasing;

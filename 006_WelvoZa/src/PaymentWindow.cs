@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Payment window: shows the signed-in user, the product price and payment methods, creates an
@@ -35,7 +36,7 @@ public class PaymentWindow : WindowBase
 
     public Text SmsText;
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         // Unsubscribes exactly what OnWindowShow subscribed, so a second show does not run
         // ShowMsgDialog or RecoverCreatOrderBtn twice per event.
@@ -50,7 +51,7 @@ public class PaymentWindow : WindowBase
         gameObject.SetActive(false);
     }
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         if (PaymentBusiness == null)
         {
@@ -176,7 +177,7 @@ public class PaymentWindow : WindowBase
     /// Order success: switches from the main panel to the message dialog and shows the masked
     /// ordering phone number.
     /// </summary>
-    private void ShowMsgDialog(string url)
+    private void ShowMsgDialog(string url, PaymentBusiness.PaymentWay paymentWay)
     {
         isOrderCreating = false;
         goMain.SetActive(false);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using reco.ui.client;
 using DG.Tweening;
 using IxvoRa.Class;
 

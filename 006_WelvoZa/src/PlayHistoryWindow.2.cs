@@ -2,8 +2,8 @@ using WelvoZa;
 using WelvoZa.NetWork;
 using IxvoRa.Class;
 using IxvoRa.UI.PullRefresh;
+using LormeroHeader = SpecialAnimHeader;
 using LorroLin;
-using MGPVRStatistic.CodeBlock;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-public class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistoryWindow, IPullRefreshEvent, ILoadMoreEvent
+public partial class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistoryWindow, IPullRefreshEvent, ILoadMoreEvent
 {
     // API分页偏移，规避重复数据。
     private int lastStart = 0;
@@ -204,7 +204,7 @@ public class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistoryWindow,
         {
             return 32;
         }
-        return cellViewPrefab.GetComponent<HistoryMarqueeItem>().Icon.GetComponent<RectTransform>().rect.height;
+        return cellViewPrefab.GetComponent<PlayHistoryMarqueeItem>().Icon.GetComponent<RectTransform>().rect.height;
     }
 
     public override EnhancedUI.EnhancedScroller.EnhancedScrollerCellView GetCellView(EnhancedUI.EnhancedScroller.EnhancedScroller scroller, int dataIndex, int cellIndex)
@@ -223,7 +223,7 @@ public class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistoryWindow,
             EnhancedUI.EnhancedScroller.EnhancedScrollerCellView itemView = scroller.GetCellView(cellViewPrefab);
             if (itemView != null)
             {
-                cellView = itemView as HistoryMarqueeItem;
+                cellView = itemView as PlayHistoryMarqueeItem;
                 cellView.name = "[PlayHistoryMarqueeItem]" + dataIndex;
                 cellView.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
             }
@@ -243,7 +243,7 @@ public class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistoryWindow,
     /// <param name="cellView"></param>
     protected override void CellViewWillRecycle(EnhancedUI.EnhancedScroller.EnhancedScrollerCellView cellView)
     {
-        HistoryMarqueeItem item = cellView as HistoryMarqueeItem;
+        PlayHistoryMarqueeItem item = cellView as PlayHistoryMarqueeItem;
         if (item)
         {
             item.Reset();
@@ -578,7 +578,7 @@ public class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistoryWindow,
         EditorGroup?.gameObject.SetActive(true);
         selectAllBtn.transform.GetChild(0).GetComponent<Text>().text = "全选";
         SetScrollRectTransform(true);
-        scroller.RefreshActiveCellViews((int)editor);
+        RefreshMarqueeItemState((int)editor);
         PullRefreshControl(false);
     }
 

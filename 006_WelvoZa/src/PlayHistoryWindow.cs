@@ -1,6 +1,5 @@
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
-using IxvoRa.Logger;
 using UnityEngine.UI;
 using DG.Tweening;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// 底部tab页面跳转详情页统计类

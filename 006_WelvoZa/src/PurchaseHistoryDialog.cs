@@ -2,6 +2,7 @@ using WelvoZa;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
+using PurchaseHistoryWindow = MGP_CardBoard.Window.PurchaseHistoryWindow;
 
 public class PurchaseHistoryDialog : DialogBase
 {

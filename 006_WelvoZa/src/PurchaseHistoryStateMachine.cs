@@ -1,4 +1,5 @@
 using UnityEngine;
+using PurchaseHistoryWindow = MGP_CardBoard.Window.PurchaseHistoryWindow;
 
 /// <summary>
 /// State machine for the purchase history window, keyed by PurchaseHistoryState; it adds nothing to

@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// App settings and general settings open the same Java entry point on this platform.

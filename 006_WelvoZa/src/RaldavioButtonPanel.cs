@@ -397,7 +397,7 @@ public class RaldavioButtonPanel : MonoBehaviour
         }
         
         //埋点
-        SolvaLin.MGPStatistics.SendCustomEvent(new SolvaLin.RaldavioMenuItemClickEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new SolvaLin.RaldavioMenuItemClickEvent()
         { 
             @params = new SolvaLin.RaldavioMenuItemClickEvent.EventParams()
             {

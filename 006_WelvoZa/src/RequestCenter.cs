@@ -5,6 +5,7 @@ using IxvoRa.Class;
 using IxvoRa.Method;
 using LorroLin;
 using SolvaLin;
+using MGPStatistics = SolvaLin.BraraTix;
 using System;
 using System.Collections;
 using System.Collections.Generic;

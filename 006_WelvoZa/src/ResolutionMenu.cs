@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class ResolutionMenu : BaseMenu
 {
-    public List<VideoResolutionItem> ResolutionItems;
+    public List<RateSetItem> ResolutionItems;
     public List<MediaFileModel> mediaFiles;
-    public VideoResolutionItem currentItem;
+    public RateSetItem currentItem;
 
     private GameObject ItemPrefab;
     private Transform Parent;
@@ -30,7 +30,7 @@ public class ResolutionMenu : BaseMenu
         sizeFitter = this.transform.GetComponentInChildren<UnityEngine.UI.ContentSizeFitter>();
     }
 
-    public VideoResolutionItem InstantiateItem()
+    public RateSetItem InstantiateItem()
     {
         GameObject go = GameObject.Instantiate<GameObject>(ItemPrefab);
         go.SetActive(false);
@@ -39,7 +39,7 @@ public class ResolutionMenu : BaseMenu
 
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
-        return go.GetComponent<VideoResolutionItem>();
+        return go.GetComponent<RateSetItem>();
     }
 
     public override void Release()

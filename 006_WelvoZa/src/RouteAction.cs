@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using WelvoZa;
 using WelvoZa.NetWork;
-using MGVR.UI;
 using IxvoRa.Class;
 using IxvoRa.Method;
 
@@ -320,7 +319,7 @@ public class RouteAction : Singleton<RouteAction>
                 .SetContId(_action.@params.contentID)
                 .SetAssetId(_action.@params.contentID)
                 .SetDataAction(_action)
-                .SetStartTime(isTVStationLivingPrograme(data) ? Helper.GetTimeStampMiliseconds() : long.Parse(data.startTime))
+                .SetStartTime(isTVStationLivingPrograme(data) ? CommonUtils.GetTimeStampMiliseconds() : long.Parse(data.startTime))
                 .SetSourceEnum(isTVStationLivingPrograme(data) ? PlaySourceEnum.LiveTVStation : PlaySourceEnum.LiveTVp2p)
                 .Save();
             };
@@ -763,7 +762,7 @@ public class RouteAction : Singleton<RouteAction>
 
                 // A programme that has started, or starts now, plays at once. A future one opens
                 // the booking page in 2D but still plays in VR.
-                if (programModel.startTime - Helper.GetTimeStampMiliseconds() <= 0L)
+                if (programModel.startTime - CommonUtils.GetTimeStampMiliseconds() <= 0L)
                 {
                     ToDoPlay(programModel, _playaction);
                 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Holds one handler per concern for the detected headset platform; every getter returns null and

@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 public class SearchBusiness : BusinessBase
 {
@@ -30,7 +32,7 @@ public class SearchBusiness : BusinessBase
         request.ct = "vr";
         request.appName = Application.productName;
 
-        HTTPController.Instance.SearchHotWord(request, callback);
+        HTTPController.Instance.SearchHotWord(request, callback, null);
     }
 
     public void AssociateSearch(SuggestRequest suggestRequest, Action<string> callback)
@@ -48,7 +50,7 @@ public class SearchBusiness : BusinessBase
       
         string jsonStr = JsonUtility.ToJson(suggestRequest);
        Debug.LogError(jsonStr);
-        HTTPController.Instance.AssociateSearch(jsonStr, callback);
+        HTTPController.Instance.AssociateSearch(jsonStr, callback, null);
     }
 
 
@@ -80,6 +82,6 @@ public class SearchBusiness : BusinessBase
             {
                 onGetPageResult?.Invoke(result);
             }
-        });
+        }, null);
     }
 }

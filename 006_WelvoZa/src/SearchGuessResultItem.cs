@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using ButtonHeadState = VRButtonSelect;
 
 //猜你想搜索的选项item
 public class SearchGuessResultItem : MonoBehaviour

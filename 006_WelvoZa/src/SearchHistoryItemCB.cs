@@ -10,6 +10,8 @@ public class SearchHistoryItemCB : BaseTextItem
 
     public Button SearchHistoryItemButton;
     private bool isDelete = false;//记录是否进入删除模式
+    private new Action<string, string, int> clickAction;
+    private new Action<string, string> deleteAction;
     private void Start()
     {
         SearchHistoryItemButton.onClick.AddListener(SearchHistoryClick);

@@ -5,7 +5,6 @@ using WelvoZa.NetWork;
 using WelvoZa;
 using IxvoRa;
 using IxvoRa.Class;
-using MGVR.UI;
 public class SearchInputState : SearchState
 {
     public SearchWindow searchWindow;                   //搜索界面
@@ -28,7 +27,7 @@ public class SearchInputState : SearchState
     {       
         base.OpenCurrentPanel();
        //判断网络是否连接
-        if(SingletonSuperMono<NetWorkManager>.Instance.CurrentNetState == NetState.NoInternet)
+        if(SingletonSuperMono<NetWorkManager>.Instance.CurrentNetState == NetState.notconnect)
         {
             this.gameObject.SetActive(false);
             return;

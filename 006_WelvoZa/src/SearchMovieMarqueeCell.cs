@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 /// <summary>
 /// Marquee cell that fills its container with search result tiles, one at a time.
 /// </summary>

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System;
+using IxvoRa.Class;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 /// <summary>
 /// Search result tile: corner badge, cover image, subtitle label and name, with highlight on hover

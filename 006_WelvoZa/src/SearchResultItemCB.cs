@@ -1,7 +1,6 @@
 using UnityEngine;
 using IxvoRa.Class;
 using System;
-using MGPStatisticsManager;
 using UnityEngine.UI;
 using WelvoZa;
 using LorroLin;

@@ -2,7 +2,6 @@ using EnhancedUI.EnhancedScroller;
 using WelvoZa;
 using WelvoZa.NetWork;
 using IxvoRa.Class;
-using MGPStatisticsManager;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

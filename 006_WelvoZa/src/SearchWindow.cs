@@ -2,13 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using CoreAPI.Data;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 using DG.Tweening;
 using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using VRKeyboard.Utils;
+using IxvoRa.Class;
 
 public class SearchWindow : WindowBase
 {
@@ -60,8 +61,17 @@ private LoginBusiness loginBusiness;
 private SearchWindowStateMachine stateMachine;
 private Dictionary<SearchWindowStateEnum, IState<SearchWindow>> stateDic;
 public SearchWindowStateEnum CurrentState;
+
+//搜索面板 (the phone layout: input, results and no-result panels)
+public InputField SearchInputField;
+public SearchInputState searchInputState;
+public SearchResultState searchResultState;
+public SearchNoResultState searchNoResultState;
+public string currentSearchContent;
+private SearchState currentSearchPanel;
+private Coroutine randomTextCoroutine;
 #region 生命周期
-public override void OnWindowShow()
+protected override void OnWindowShow()
 {
     gameObject.SetActive(true);
 
@@ -82,7 +92,7 @@ public override void OnWindowShow()
     // reuse the same state objects, so the fields they cache persist.
     if(stateDic == null){
         stateDic = new Dictionary<SearchWindowStateEnum, IState<SearchWindow>>();
-        stateDic.Add(SearchWindowStateEnum.SearchState, new SearchState());
+        stateDic.Add(SearchWindowStateEnum.SearchState, new SearchPanelState());
         stateDic.Add(SearchWindowStateEnum.SearchResourceState, new SearchResourceState());
 
         stateMachine.Init(this, stateDic, SearchWindowStateEnum.SearchState);
@@ -107,7 +117,7 @@ public void CreateHotWordSearch()
 /// Releases the voice component and the state machine and shows the bottom menu again. It undoes
 /// what OnWindowShow set up.
 /// </summary>
-public override void OnWindowHide()
+protected override void OnWindowHide()
 {
     gameObject.SetActive(false);
     VoiceComponent.ReleaseComponent();
@@ -385,6 +395,72 @@ public void SetExitButtonPos(){
 }
 
 /// <summary>
+/// Closes the shown panel and opens the given one; asking for the shown panel does nothing.
+/// </summary>
+public void ChangeCurrenState(SearchState state)
+{
+    if (currentSearchPanel == state)
+    {
+        return;
+    }
+    if (currentSearchPanel != null)
+    {
+        currentSearchPanel.CloseCurrentPanel();
+        currentSearchPanel.DestroyUIItem();
+    }
+    currentSearchPanel = state;
+    currentSearchPanel.Init();
+    currentSearchPanel.OpenCurrentPanel();
+}
+
+/// <summary>
+/// Fills the results panel from a search reply: the first page starts a new result list and later
+/// pages are added to it. A reply without results shows the no-result panel.
+/// </summary>
+public void ParseSearchResponse(WelvoZa.SearchModel searchModel)
+{
+    if (searchModel == null || searchModel.contentInfoList == null || searchModel.totalCount == 0)
+    {
+        ChangeCurrenState(searchNoResultState);
+        return;
+    }
+    if (searchModel.currentPage <= 1)
+    {
+        searchResultState.ChangeNewSearchContent(currentSearchContent, searchModel.totalPage, searchModel.totalCount);
+        searchResultState.contentInfoList.AddRange(searchModel.contentInfoList);
+        searchResultState.AddSearchRequstItems();
+    }
+    else
+    {
+        searchResultState.contentInfoList.AddRange(searchModel.contentInfoList);
+        searchResultState.scroller.RefreshActiveCellViews();
+    }
+}
+
+/// <summary>
+/// Shows the input panel's recommended words as the input hint, a random one every 5 seconds.
+/// </summary>
+public void StartRandomText()
+{
+    if (randomTextCoroutine != null)
+    {
+        StopCoroutine(randomTextCoroutine);
+    }
+    randomTextCoroutine = StartCoroutine(ShowRandomText());
+}
+
+private IEnumerator ShowRandomText()
+{
+    Text placeholder = SearchInputField.placeholder.GetComponent<Text>();
+    while (searchInputState.inputListCount > 0)
+    {
+        placeholder.text = searchInputState.InputRecommendList[UnityEngine.Random.Range(0, searchInputState.inputListCount)];
+        yield return new WaitForSeconds(5);
+    }
+    randomTextCoroutine = null;
+}
+
+/// <summary>
 /// Drives the current state's per-frame work.
 /// </summary>
 public void Update()
@@ -418,6 +494,24 @@ public class HotSearchItem:MonoBehaviour
         int i = hotWord.rankChange >= 0 ? 0 : 1;
         RankImage.sprite=RankSprites[i];
         HotSearchBtn.onClick.AddListener(HotSearchClick);
+    }
+
+    /// <summary>
+    /// A hot word of the phone layout; index is the zero-based rank.
+    /// </summary>
+    public void SetData(WelvoZa.NoticesModel notice, SearchWindow searchWindow, int index)
+    {
+        SearchWindow = searchWindow;
+        RankText.text = (index + 1).ToString();
+        SetRankIndexColor(index + 1);
+        HotSearchName.text = notice.title;
+        HotSearchStr = notice.title;
+        HotSearchBtn.onClick.AddListener(HotwordContentClick);
+    }
+
+    void HotwordContentClick(){
+        SearchWindow.currentSearchContent = HotSearchStr;
+        Singleton<SearchBusinessManager>.Instance.SearchContentRequest(HotSearchStr);
     }
 
     void HotSearchClick(){
@@ -751,7 +845,7 @@ public class SearchResourceState: IState<SearchWindow>, IMarqueeDelegate{
 
 }
 
-public class SearchState :IState<SearchWindow>{
+public class SearchPanelState :IState<SearchWindow>{
     public SearchWindow StateReference
     {
         set;get;

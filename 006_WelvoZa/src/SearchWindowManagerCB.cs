@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MGPStatisticsManager;
 using VRKeyboard.Utils;
 using IxvoRa.Class;
-using ZalteRia.Rest;
 using System.Collections.Generic;
 using WelvoZa.NetWork;
 using WelvoZa;
@@ -33,7 +31,7 @@ public class SearchWindowManagerCB : WindowBase
 	public Button VoiceBtn;
 	void Start()
 	{
-		Singleton<VoiceManager>.Instance.Init();
+		SingletonMono<VoiceManager>.Instance.Init();
 	}
 	protected override void OnWindowShow()
 	{
@@ -67,7 +65,7 @@ public class SearchWindowManagerCB : WindowBase
 		VoicePanel.InitComponent();
 		VoiceBtn.onClick.AddListener(OnVoiceBtn);
 		GuessPanelButton.onClick.AddListener(CloseSearchGuessWordPanel);
-		VoicePanel.SetListener(OnVoiceResultSuccessCallback, OnCloseVoiceButtonClick, OnVoiceTimeOut);
+		VoicePanel.SetListener(OnVoiceResultSuccessCallback, null, OnCloseVoiceButtonClick, OnVoiceTimeOut);
 	}
 
 	private void OnInputFinishAction(string str)
@@ -223,10 +221,10 @@ public class SearchWindowManagerCB : WindowBase
 				{
 					NoWifiPanel.SetActive(false);
 				}
-				// C_NetState is read once, when the window is shown. If it was NONE then, the
+				// C_NetState is read once, when the window is shown. If it was notconnect then, the
 				// state was never fully shown, so Show() runs now instead of only reactivating the
 				// object.
-				if (C_NetState == NetState.NONE)
+				if (C_NetState == NetState.notconnect)
 				{
 					CurrentState.Show();
 				}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// While pointed at, this hides the gaze cursor without a controller or the controller model with

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
+using IxvoRa.Class;
 
 /// <summary>
 /// One row of the downloads list: shows download state, plays with resume, pauses, resumes,

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Common.Model;
-using Common.Video.Downloader;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Paged panel of downloaded episodes that feeds its VerticalMarqueeGroup, with count episodes per

@@ -1,6 +1,4 @@
 using System;
-using cool.jalrenor.vrplayer.Jalrizo.UI.Control;
-using cool.jalrenor.vrplayer.Jalrizo.utils;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using cool.jalrenor.vrplayer.Jalrizo.utils;
 using UnityEngine;
 
 /// <summary>

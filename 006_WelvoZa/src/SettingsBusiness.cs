@@ -2,6 +2,9 @@ using LitJson;
 using System;
 using UnityEngine;
 using UnityEngine.Networking;
+using IxvoRa.Class;
+using cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// 设备设置的具体实现

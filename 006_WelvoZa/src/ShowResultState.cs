@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LANMETO.UI;
 
 public class ShowResultState:IState<PaymentCompanet>
 {

@@ -1,9 +1,7 @@
 using System;
-using MGVRCore.UI;
 using UnityEngine.EventSystems;
 using UnityEngine;
 using WelvoZa;
-using MGVRCore.Collections;
 public class SingleItemMarqueeCell<D> : ExposableMarqueeCell<D>, 
     IPointerUpHandler where D : IExposable
 {

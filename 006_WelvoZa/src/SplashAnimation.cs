@@ -468,7 +468,7 @@ public class SplashAnimation : MonoBehaviour
         // The splash image and consent panel are hidden at once, and the object is destroyed at
         // the end of the frame.
         this.GetComponent<Image>().enabled = false;
-        Helper.getTransformRecursively(transform, "ProtocolPanel").gameObject.SetActive(false);
+        UiTools.getTransformRecursively(transform, "ProtocolPanel").gameObject.SetActive(false);
         
         StartCoroutine(CloseWindow());
     }

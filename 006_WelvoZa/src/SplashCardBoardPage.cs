@@ -3,9 +3,11 @@ using DG.Tweening;
 using WelvoZa;
 using IxvoRa.Class;
 using LorroLin;
+using IXTALORLogger = LorroLin.MGPLogger;
+using MELMETIARouter = MGVRRouter;
+using VideoSourceEnum = PlaySourceEnum;
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions.NoloC1;
 using UnityEngine.EventSystems;
 
 /// <summary>

@@ -4,6 +4,7 @@ using DG.Tweening;
 using WelvoZa;
 using UnityEngine.UI;
 using LorroLin;
+using IXTALORLogger = LorroLin.MGPLogger;
 
 /// <summary>
 /// splash场景播放播放按钮控制菜单

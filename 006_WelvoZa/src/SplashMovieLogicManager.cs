@@ -6,11 +6,11 @@ using System;
 using WelvoZa.NetWork;
 using System.Linq;
 using UnityEngine.UI;
-using MGPVRLogPlugin;
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using LorroLin;
 using SolvaLin;
+using MGPStatistics = SolvaLin.BraraTix;
 using LANMETO.Engine;
 using IxvoRa.Method;
 
@@ -230,7 +230,7 @@ public partial class SplashMovieLogicManager : MonoBehaviour, IEnhancedScrollerD
 	private void CheckNet()
 	{
 		EnterNetState = NetWorkManager.Instance.CurrentNetState;
-		if (EnterNetState == NetState.CELLULAR)
+		if (EnterNetState == NetState.localNet)
 		{
 			Toast.Instance.ShowToast("正在移动网络观看，请注意流量消耗", 2f);
 		}

@@ -1,4 +1,3 @@
-using MSettings;
 using UnityEngine;
 
 public class SplashSceneManager : MonoBehaviour

@@ -5,9 +5,8 @@ using EnhancedUI.EnhancedScroller;
 using WelvoZa;
 using WelvoZa.NetWork;
 using IxvoRa.Class;
-using MGPMediaPlayer;
+using MGPTimer = IxvoRa.Class.IXTALORTimer;
 using SolvaLin;
-using MGVR.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -423,7 +422,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
             _splashMovieLogic.VideoContent.Pics?.lowResolutionV != null
                 ? _splashMovieLogic.VideoContent.Pics?.lowResolutionV
                 : _splashMovieLogic.VideoContent.Pics?.highResolutionV);
-        ksLogShareEvent(SharePathEnum.WeiXin);
+        ksLogShareEvent(SharePathEnum.WECHAT_FRIEND);
         HideShareMenu();
     }
 
@@ -438,7 +437,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
             _splashMovieLogic.VideoContent.Pics?.lowResolutionV != null
                 ? _splashMovieLogic.VideoContent.Pics?.lowResolutionV
                 : _splashMovieLogic.VideoContent.Pics?.highResolutionV);
-        ksLogShareEvent(SharePathEnum.FriendsCircle);
+        ksLogShareEvent(SharePathEnum.MOMENTS);
         HideShareMenu();
     }
 
@@ -454,7 +453,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
             _splashMovieLogic.VideoContent.Pics?.lowResolutionV != null
                 ? _splashMovieLogic.VideoContent.Pics?.lowResolutionV
                 : _splashMovieLogic.VideoContent.Pics?.highResolutionV);
-        ksLogShareEvent(SharePathEnum.WeiBo);
+        ksLogShareEvent(SharePathEnum.SINA_WEIBO);
         HideShareMenu();
     }
 
@@ -487,7 +486,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
             _splashMovieLogic.VideoContent.Pics?.lowResolutionV != null
                 ? _splashMovieLogic.VideoContent.Pics?.lowResolutionV
                 : _splashMovieLogic.VideoContent.Pics?.highResolutionV);
-        ksLogShareEvent(SharePathEnum.QZone);
+        ksLogShareEvent(SharePathEnum.QZONE);
         HideShareMenu();
     }
 
@@ -693,7 +692,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
         {
             return;
         }
-        SolvaLin.MGPStatistics.SendCustomEvent(new AngleViewResetEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new AngleViewResetEvent()
         {
             @params = new AngleViewResetEvent.EventParams()
             {
@@ -711,7 +710,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
         {
             return;
         }
-        SolvaLin.MGPStatistics.SendCustomEvent(new AddToFavouriteEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new AddToFavouriteEvent()
         {
             @params = new AddToFavouriteEvent.EventParams()
             {
@@ -729,7 +728,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
         {
             return;
         }
-        SolvaLin.MGPStatistics.SendCustomEvent(new DeleteToFavouriteEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new DeleteToFavouriteEvent()
         {
             @params = new DeleteToFavouriteEvent.EventParams()
             {
@@ -751,7 +750,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
             return;
         }
         LorroLin.MGPLogger.LogInfo("------share------ SplashVideoItem");
-        SolvaLin.MGPStatistics.SendCustomEvent(new ShareClickEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new ShareClickEvent()
         {
             @params = new ShareClickEvent.EventParams
             {

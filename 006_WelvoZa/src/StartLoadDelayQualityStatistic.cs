@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// 播放首帧时长统计（首帧加载延迟统计）

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
+using IxvoRa.Class;
 
 public class StatisticBusiness : BusinessBase
 {
@@ -54,6 +55,40 @@ public class StatisticBusiness : BusinessBase
     {
         AndroidJavaClass logClass = Singleton<JavaObjectContainer>.Instance.Statistic;
         logClass.CallStatic("logUserLogout");
+    }
+    #endregion
+
+    #region 下载埋点
+    /// <summary>
+    /// 开始下载剧集 (is3D: 3D 片源)
+    /// </summary>
+    public void SetStatisticSeriesLoadEvent(bool is3D)
+    {
+        LogDownloadLoadEvent("TV_PLAY", is3D);
+    }
+
+    /// <summary>
+    /// 开始下载电影 (is3D: 3D 片源)
+    /// </summary>
+    public void SetStatisticMovieLoadEvent(bool is3D)
+    {
+        LogDownloadLoadEvent("MOVIE", is3D);
+    }
+
+    /// <summary>
+    /// Sent as a custom event the way InteractionDownloadStatistic sends its events.
+    /// </summary>
+    private void LogDownloadLoadEvent(string programType, bool is3D)
+    {
+        Dictionary<string, string> eventParams = new Dictionary<string, string>();
+        eventParams.Add("programType", programType);
+        eventParams.Add("videoType", is3D ? "3D" : "2D");
+        Dictionary<string, string> unifyparams = new Dictionary<string, string>();
+        unifyparams.Add("type", "INTERACTION_DOWNLOAD_LOAD");
+        unifyparams.Add("eventTs", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+        unifyparams.Add("params", JsonMapper.ToJson(eventParams).Replace("\"", "\\\""));
+        AndroidJavaClass logClass = Singleton<JavaObjectContainer>.Instance.Statistic;
+        logClass.CallStatic("logCustomEvent", "native_action_vr", JsonMapper.ToJson(unifyparams));
     }
     #endregion
 

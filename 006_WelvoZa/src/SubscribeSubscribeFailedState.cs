@@ -1,6 +1,7 @@
 using LorroLin;
 using WelvoZa;
 using UnityEngine;
+using IxvoRa.Class;
 /// <summary>
 /// 直播预约失败状态
 /// </summary>
@@ -15,7 +16,7 @@ public class SubscribeSubscribeFailedState : IState<SubscribeWindow>
     public void OnStateEnter()
     {
         // Shows a toast for 3 seconds and shows the booking button again so the user can retry.
-        Toast.Instance.ShowToast("预约失败", 3);
+        Singleton<WindowManager>.Instance.ShowToast("预约失败", 3);
 
         StateReference.SubscribeButton.gameObject.SetActive(true);
     }

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using IxvoRa.Class;
 using WelvoZa;
-using MGPStatistics;
 using LorroLin;
 using System;
 using System.Collections;
@@ -140,7 +139,7 @@ public class SubscribeWindow : WindowBase
         {
             BackButton.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(BackButton.transform.GetComponent<RectTransform>().anchoredPosition.x, -60f);
             shareButton.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(shareButton.transform.GetComponent<RectTransform>().anchoredPosition.x, -60f);
-            RectTransform rt = Helper.getTransformRecursively(this.transform, "LeftBottomAnchor").GetComponent<RectTransform>();
+            RectTransform rt = UiTools.getTransformRecursively(this.transform, "LeftBottomAnchor").GetComponent<RectTransform>();
             
             rt.anchoredPosition = new Vector2(rt.anchoredPosition.x,
                 -68f);
@@ -392,7 +391,7 @@ public class SubscribeWindow : WindowBase
     }
     void SubscribeDoneToast()
     {
-        Toast.Instance.ShowToast("预约成功，请耐心等待", 3);
+        Singleton<WindowManager>.Instance.ShowToast("预约成功，请耐心等待", 3);
     }
     void AddSubscribeDoneCallBack(bool done)
     {
@@ -462,7 +461,7 @@ public class SubscribeWindow : WindowBase
 
     public void ShowStartTime(long timeStamp)
     {
-        string timeStr = Helper.ParseMilisecondsTimeStampToDateTime(timeStamp).ToString("MM月dd日 HH:mm");
+        string timeStr = CommonUtils.ParseMilisecondsTimeStampToDateTime(timeStamp).ToString("MM月dd日 HH:mm");
         StartTimeText.text = timeStr;
     }
     
@@ -477,7 +476,7 @@ public class SubscribeWindow : WindowBase
     {
         while (true)
         {
-            long ms = timestamp - Helper.GetTimeStampMiliseconds() ;
+            long ms = timestamp - CommonUtils.GetTimeStampMiliseconds() ;
             if (ms <= 0)
             {
                 DatText.text = "0";
@@ -569,7 +568,7 @@ public class SubscribeWindow_tag : ItemBase<SubscribeWindowTag>
         LayoutRebuilder.ForceRebuildLayoutImmediate(Name.rectTransform);
         // The layout is rebuilt first so the text measurement uses the new string. The background
         // is 80 units wider than the text, as padding.
-        float width = Helper.CalculateLengthOfText(Name.text, Name);
+        float width = CommonUtils.CalculateLengthOfText(Name.text, Name);
         bg.sizeDelta = new Vector3(width+80,bg.sizeDelta.y);
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Networking;
-using cn.lormero.jalrelia_vr_lib.Scripts.Util;
 using LorroLin;
-using MGVR.UI;
 using sunshine;
 
 public class SunPlanPay : MonoBehaviour, AppSunshineCallback

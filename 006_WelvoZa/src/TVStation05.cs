@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DefaultNamespace;
 using WelvoZa;
 using IxvoRa.Class;
-using MGPStatistics.Class;
-using MGVR.UI;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -155,7 +152,7 @@ public class TVStation05 : PaginationCompPresenter<TVStation05Item, TVStationCha
     private void GetNowPlayingBills(List<TVStationChannelDataModel> channels)
     {
         var ids = CommonUtils.Join(channels, ",", (in TVStationChannelDataModel it) => it?.pID);
-        Singleton<BusinessManager>.Instance.GetBusiness<LivingBusiness>()?.GetNowPlayingBills(ids, bills => { OnGetNowPlayingBills( channels, bills); SetData(channels); }, err =>
+        Singleton<BusinessManager>.Instance.GetBusiness<LivingBusiness>(BusinessName.LivingBusiness)?.GetNowPlayingBills(ids, bills => { OnGetNowPlayingBills( channels, bills); SetData(channels); }, err =>
         {
             LorroLin.MGPLogger.LogInfo("Failed to get now and next playing bills with error: {0}", err);
             SetData( channels);

@@ -1,9 +1,6 @@
 using LitJson;
-using MGVRCore.Collections;
 using WelvoZa;
-using MGVR.UI;
 using Newtonsoft.Json;
-using VelbebexTv;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using CompletedListener = sunshine.SunshineSDK.CompletedListener;
 using Log = LorroLin.MGPLogger;
 
 

@@ -7,6 +7,8 @@ using UnityEngine;
 
 using Debug = UnityEngine.Debug;
 using System.Linq;
+using IxvoRa.Class;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 /// <summary>
 /// 戏院业务逻辑脚本 戏院相关基本的请求处理 戏院公共数据的部分处理 都可以写在这里
@@ -174,10 +176,10 @@ public class TheatreBusiness : BusinessBase
         HTTPController.Instance.GetDownloadUri(contId, rateType, (data) =>
         {
             var play = new DownLoadPlayData();
-            play.playUrl = data.data.url;
-            play.loadData = data.data.id;
-            play.nickName = data.body.data.nickName;
-            play.userId = data.body.data.userId;
+            play.playUrl = data.url;
+            play.loadData = data.contId;
+            play.nickName = AccountManager.Instance.DetailUserInfo?.sname;
+            play.userId = AccountManager.Instance.DetailUserInfo?.userId;
             play.name = name;
             play.picture = picture;
             play.nameAll = nameAll;

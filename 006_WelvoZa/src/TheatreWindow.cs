@@ -1,3 +1,4 @@
+using LivingShowPostData = LivingNoticePostData;
 using UnityEngine;
 using System;
 using System.Linq;
@@ -5,6 +6,8 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
+using IxvoRa.Class;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 public class TheatreWindow : SingletonMono<TheatreWindow>
 {

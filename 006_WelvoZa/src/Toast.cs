@@ -13,6 +13,73 @@ public class Toast : MonoBehaviour
     Tween tween;
     public Action OnToastDestroy;
     public Action OnPlayTypeToastDestroy;
+
+    #region 全局 Toast
+    private static Toast instance;
+    private Toast currentToast;
+    private ToastCB currentToastCB;
+
+    /// <summary>
+    /// 全局 Toast: 同一时间只显示一条，新的替换旧的
+    /// </summary>
+    public static Toast Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new GameObject("Toast").AddComponent<Toast>();
+                DontDestroyOnLoad(instance.gameObject);
+            }
+            return instance;
+        }
+    }
+
+    /// <summary>
+    /// 在对话框画布(没有时在 UI 画布)上显示 Toast，time 秒后淡出
+    /// </summary>
+    public void ShowToast(string text, float time = 2f)
+    {
+        Hide();
+        Toast toast = Resources.Load<Toast>("Notification/Toast");
+        currentToast = Instantiate(toast, GetToastRoot(), false);
+        currentToast.SetText(text, time);
+    }
+
+    /// <summary>
+    /// VR(CardBoard)模式的 Toast
+    /// </summary>
+    public void ShowToastCB(string text, float time = 2f)
+    {
+        Hide();
+        ToastCB toast = Resources.Load<ToastCB>("Notification/ToastCB");
+        currentToastCB = Instantiate(toast, GetToastRoot(), false);
+        currentToastCB.SetText(text, time);
+    }
+
+    /// <summary>
+    /// 立刻关掉正在显示的 Toast
+    /// </summary>
+    public void Hide()
+    {
+        if (currentToast != null)
+        {
+            currentToast.Destroy();
+        }
+        if (currentToastCB != null)
+        {
+            currentToastCB.Destroy();
+        }
+        currentToast = null;
+        currentToastCB = null;
+    }
+
+    private static Transform GetToastRoot()
+    {
+        GameObject canvas = GameObject.Find("DialogCanvas") ?? GameObject.Find("UICanvas");
+        return canvas != null ? canvas.transform : null;
+    }
+    #endregion
     public void SetText(string text,float time)
     {
         canvasGroup = GetComponent<CanvasGroup>();

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
+using IxvoRa.Class;
 
 public class TopBarBehaviour : MonoBehaviour
 {

@@ -1,17 +1,11 @@
 using System;
 using WelvoZa;
-using MGPBRequest.Constants;
 using IxvoRa;
-using IxvoRa.Constant;
-using MGPPay;
 using UnityEngine;
 using UnityEngine.UI;
-using MGPNetwork.Http;
 using IxvoRa.Class;
-using MGPBRequest.Constants.Path;
 using CyriNia;
 using LitJson;
-using MGVR;
 
 /// <summary>
 /// Shown when a trial ends. The pay button either opens membership or buys the single title,

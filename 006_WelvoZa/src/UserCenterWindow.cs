@@ -6,6 +6,7 @@ using IxvoRa.Class;
 using WelvoZa;
 using LorroLin;
 using SolvaLin;
+using MGPStatistics = SolvaLin.BraraTix;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -90,7 +91,7 @@ public class UserCenterWindow : WindowBase
         //添加登录结果回调
         SingletonSuperMono<NotificationCenter>.Instance.AddObsever("login_callback_message", LoginCallBack);
         SingletonSuperMono<NotificationCenter>.Instance.AddObsever("pay_callback_message", userCenterIAPPayCallBack);
-        SingletonSuperMono<PaymentBusiness>.Instance.onPayResult += payResultDidAcion;
+        PaymentBusiness.Instance.onPayResult += payResultDidAcion;
         SingletonSuperMono<AccountManager>.Instance.OnGetCanCheckBackInfoCallback += OnGetCanCheckBackInfoCallback;
         // Draws the initial state from the cached account data. A later auto-renewal result
         // arrives through OnGetCanCheckBackInfoCallback and redraws the header.

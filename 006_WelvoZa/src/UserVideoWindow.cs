@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 /// <summary>
 /// Window for the user's videos: switches between download, local, other-device and history views
@@ -45,7 +46,7 @@ public class UserVideoWindow : WindowBase
 
     public UserPlayInfoStateMachine stateMachine;
 
-    public override void OnWindowShow()
+    protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
 
@@ -105,7 +106,7 @@ public class UserVideoWindow : WindowBase
         }
     }
 
-    public override void OnWindowHide()
+    protected override void OnWindowHide()
     {
         recordGroup.Release();
         gameObject.SetActive(false);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// Settings handler that sends each settings request to its own Velbebex-named static Java method,

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using MGVR.UI;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 public class VerticalMarqueeGroup : MarqueeGroup
 {
@@ -77,7 +78,7 @@ public class VerticalMarqueeGroup : MarqueeGroup
             TurnNext();
         }
     }
-    protected override void TurnNext()
+    public override void TurnNext()
     {
         // The ends do not wrap: paging stops at the first and last cell.
         if (currentIndex == marqueeTotalCount - 1)
@@ -87,7 +88,7 @@ public class VerticalMarqueeGroup : MarqueeGroup
 
         base.TurnNext();
     }
-    protected override void TurnPrevious()
+    public override void TurnPrevious()
     {
         if (currentIndex == 0)
         {

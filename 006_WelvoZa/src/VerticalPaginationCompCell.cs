@@ -1,25 +1,15 @@
 using System;
 using System.Collections;
-using Base.WindowAnimation;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using IxvoRa.Class;
-using IxvoRa.Log.Logger;
-using MGPLogger;
-using MGPRequestCore;
-using MGPLegoCenter;
 using CyriNia;
 using IxvoRa;
-using ParserEngine.PageParserEntitys;
 using WelvoZa;
-using OWCParaBean;
-using MGPStatistics.Entitys;
-using ParserEngine.PlatfromParserEngin;
 using UnityEngine.Events;
-using MGPLegoCenter.Models.Page;
 
 /// <summary>
 /// One page of a vertical paged panel. Unlike the horizontal cell, it binds every card in the same

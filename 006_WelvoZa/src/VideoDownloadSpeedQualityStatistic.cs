@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
 
 /// <summary>
 /// 视频下载速度统计类

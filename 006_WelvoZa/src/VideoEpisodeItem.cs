@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 // Token: 0x02000173 RID: 371
 public class VideoEpisodeItem : UI_GroupButtonItem<IndexSeriesData>, IPointerEnterHandler, IEventSystemHandler, IPointerExitHandler

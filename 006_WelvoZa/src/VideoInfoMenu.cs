@@ -1,12 +1,10 @@
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
-using MGPAccountDataController.Package;
 using WelvoZa;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Veact_VRPlayer;
 
 /// <summary>
 /// Video details panel; the actor list is drawn through EnhancedScroller, which calls the three

@@ -1,6 +1,6 @@
+using VideoPlayTitleHorizontal = LivePlayTitleHorizontal;
 using IxvoRa.Class;
 using LorroLin;
-using Assets.Scripts.PlayVideo.Menus;
 using UnityEngine;
 using WelvoZa;
 using SolvaLin;
@@ -190,7 +190,7 @@ public class VideoPlayPageHorizontal : NormalVideoPlayPage
     }
     public void OnFeedBackButtonClick()
     {
-        MGVR.UI.MGVRRouter.PushToHelpCenter();
+        MGVRRouter.PushToHelpCenter();
     }
 
     private void ksLogMoreSettingEvent()
@@ -203,6 +203,6 @@ public class VideoPlayPageHorizontal : NormalVideoPlayPage
                 programId = VideoSourceAdapter.currentVideo.contId
             }
         };
-        MGPStatistics.SendCustomEvent(moreSettingEven);
+        BraraTix.SendCustomEvent(moreSettingEven);
     }
 }

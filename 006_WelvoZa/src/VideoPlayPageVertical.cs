@@ -223,7 +223,7 @@ public class VideoPlayPageVertical : NormalVideoPlayPage
 
     private void ksLogMoreSettingEvent()
     {
-        SolvaLin.MGPStatistics.SendCustomEvent(new SolvaLin.MoreSettingEvent()
+        SolvaLin.BraraTix.SendCustomEvent(new SolvaLin.MoreSettingEvent()
         {
             @params = new SolvaLin.MoreSettingEvent.EventParams()
             {

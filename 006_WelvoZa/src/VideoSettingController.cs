@@ -1,3 +1,4 @@
+using PlayType = SeriesPlayData.PlayType;
 using WelvoZa;
 using UnityEngine;
 using UnityEngine.UI;
@@ -84,45 +85,45 @@ public class VideoSettingController
     /// Splits one PlayType into a projection (Normal, Panorama or HalfPanorama) and a stereo layout
     /// (2D, left-right or top-bottom).
     /// </summary>
-    public void SetPlayModeType(WelvoZa.PlayType type)
+    public void SetPlayModeType(PlayType type)
     {
         switch (type)
         {
-            case WelvoZa.PlayType._2D:
+            case PlayType._2D:
                 CurPlayModeEnum = PlayModeEnum.Normal;
                 CurPlayTypeEnum = PlayTypeEnum.TwoD;
                 break;
-            case WelvoZa.PlayType._3DLeftRight:
+            case PlayType._3DLeftRight:
                 CurPlayModeEnum = PlayModeEnum.Normal;
                 CurPlayTypeEnum = PlayTypeEnum.ThreeD_LeftRight;
                 break;
-            case WelvoZa.PlayType._3DTopBottom:
+            case PlayType._3DTopBottom:
                 CurPlayModeEnum = PlayModeEnum.Normal;
                 CurPlayTypeEnum = PlayTypeEnum.ThreeD_TopBottom;
                 break;
 
-            case WelvoZa.PlayType._Pano:
+            case PlayType._Pano:
                 CurPlayModeEnum = PlayModeEnum.Panorama;
                 CurPlayTypeEnum = PlayTypeEnum.TwoD;
                 break;
-            case WelvoZa.PlayType._PanoLeftRight:
+            case PlayType._PanoLeftRight:
                 CurPlayModeEnum = PlayModeEnum.Panorama;
                 CurPlayTypeEnum = PlayTypeEnum.ThreeD_LeftRight;
                 break;
-            case WelvoZa.PlayType._PanoTopBottom:
+            case PlayType._PanoTopBottom:
                 CurPlayModeEnum = PlayModeEnum.Panorama;
                 CurPlayTypeEnum = PlayTypeEnum.ThreeD_TopBottom;
                 break;
 
-            case WelvoZa.PlayType._HalfPano:
+            case PlayType._HalfPano:
                 CurPlayModeEnum = PlayModeEnum.HalfPanorama;
                 CurPlayTypeEnum = PlayTypeEnum.TwoD;
                 break;
-            case WelvoZa.PlayType._HalfPanoLeftRight:
+            case PlayType._HalfPanoLeftRight:
                 CurPlayModeEnum = PlayModeEnum.HalfPanorama;
                 CurPlayTypeEnum = PlayTypeEnum.ThreeD_LeftRight;
                 break;
-            case WelvoZa.PlayType._HalfPanoTopBottom:
+            case PlayType._HalfPanoTopBottom:
                 CurPlayModeEnum = PlayModeEnum.HalfPanorama;
                 CurPlayTypeEnum = PlayTypeEnum.ThreeD_TopBottom;
                 break;

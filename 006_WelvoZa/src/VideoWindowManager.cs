@@ -178,7 +178,7 @@ public class VideoWindowManager : MonoBehaviour
         // in OnNaturalSizeDidChange.
         logoScale = MediaPlayerManager.Instance.LormeroLogo.transform.localScale;
         MGCardBoardNative.OnExitVRmodeAction += OnNativeLANMETOCallBack;
-        IxvoRa.Class.SingletonSuperMono<PaymentBusiness>.Instance.onPayResult += MGVRAndroidRouter.PayResult;
+        PaymentBusiness.Instance.onPayResult += MGVRAndroidRouter.PayResult;
         SettingController.IsShowVideoPrepareImage = true;
         SettingController.EnterVrMode = LanmetoManager.SDK.IsVRMode;
 
@@ -446,8 +446,8 @@ public class VideoWindowManager : MonoBehaviour
 
         MGVRRouter.SetDarkStyleStatusBar();
 
-        if (IxvoRa.Class.SingletonSuperMono<PaymentBusiness>.Instance != null) { 
-            IxvoRa.Class.SingletonSuperMono<PaymentBusiness>.Instance.onPayResult -= MGVRAndroidRouter.PayResult;
+        if (PaymentBusiness.Instance != null) { 
+            PaymentBusiness.Instance.onPayResult -= MGVRAndroidRouter.PayResult;
         }
         CameraController.SwitchLockGyroControl(false);
         CameraController.needTouch = false;
@@ -577,7 +577,7 @@ public class VideoWindowManager : MonoBehaviour
         // ChangeNetState 0 means no switch has been announced yet.
         EnterNetState = SingletonSuperMono<NetWorkManager>.Instance.CurrentNetState;
         ChangeNetState = 0;
-        if (EnterNetState == NetState.Mobile)
+        if (EnterNetState == NetState.localNet)
         {
             HintManager.INSTANCE.ShowContinuationTips("正在移动网络观看，请注意流量消耗");
         }
@@ -1098,7 +1098,7 @@ public class VideoWindowManager : MonoBehaviour
                 // mobile network and 1 means WiFi again, shown once per switch.
                 switch (EnterNetState)
                 {
-                    case NetState.WiFi:
+                    case NetState.wifi:
                         // ChangeNetState toggles between 0 and 1, so each direction is announced
                         // only once until the network switches back.
                         if (message.value == 2 && ChangeNetState == 0)
@@ -1148,20 +1148,20 @@ public class VideoWindowManager : MonoBehaviour
 
             string goodsType = string.IsNullOrEmpty(VideoSourceAdapter.currentVideo.EpsID) ? GoodsTypeProgram : GoodsTypeSHELL;
             string resType = string.IsNullOrEmpty(VideoSourceAdapter.currentVideo.EpsID) ? ResourceTypeMovie : ResourceTypeShell;
-            SingletonSuperMono<PaymentBusiness>.Instance.SetGoods(contId, goodsType, "102", resType, contId, VideoSourceAdapter.currentVideo.name, VideoSourceAdapter.currentVideo.mgdbId);
-            SingletonSuperMono<PaymentBusiness>.Instance.msgtype = "vrContent";
-            SingletonSuperMono<PaymentBusiness>.Instance.GetSalesPricing(SingletonSuperMono<PaymentBusiness>.Instance.CurGoodsInfo);
+            PaymentBusiness.Instance.SetGoods(contId, goodsType, "102", resType, contId, VideoSourceAdapter.currentVideo.name, VideoSourceAdapter.currentVideo.mgdbId);
+            PaymentBusiness.Instance.msgtype = "vrContent";
+            PaymentBusiness.Instance.GetSalesPricing(PaymentBusiness.Instance.CurGoodsInfo);
             // The handler is added after the request is sent and is removed only on success. A
             // failed pricing call leaves it attached for the next success.
-            SingletonSuperMono<PaymentBusiness>.Instance.OnGetSalesPricingSuccess += OnSalesPricingSuccess;
+            PaymentBusiness.Instance.OnGetSalesPricingSuccess += OnSalesPricingSuccess;
         }
     }
 
     void OnSalesPricingSuccess()
     {
-        SingletonSuperMono<PaymentBusiness>.Instance.OnGetSalesPricingSuccess -= OnSalesPricingSuccess;
+        PaymentBusiness.Instance.OnGetSalesPricingSuccess -= OnSalesPricingSuccess;
         // The first price entry is shown.
-        string priceValue = SingletonSuperMono<PaymentBusiness>.Instance.GetPrize(0);
+        string priceValue = PaymentBusiness.Instance.GetPrize(0);
         ShowPayHintAction(priceValue);
     }
 
@@ -2008,7 +2008,7 @@ public class VideoWindowManager : MonoBehaviour
         }
         IxvoRa.Method.MethodUtils.GetLocalIP(localIP =>
         {
-            MGPStatistics.SendQualityEvent(new VideoDetailPageLoadTimeEvent()
+            SolvaLin.BraraTix.SendQualityEvent(new VideoDetailPageLoadTimeEvent()
             {
                 result = result,
                 loadTime = loadTimeInterval.ToString(),
@@ -2030,7 +2030,7 @@ public class VideoWindowManager : MonoBehaviour
         string networkType = IxvoRa.Method.MethodUtils.GetCurrentNetworkType();
         IxvoRa.Method.MethodUtils.GetLocalIP(ipAddress =>
         {
-            MGPStatistics.SendQualityEvent(new GetPlayUrlEvent
+            SolvaLin.BraraTix.SendQualityEvent(new GetPlayUrlEvent
             {
                 ContentID = videoPlayUrlContId,
                 playSessionID = VideoSourceAdapter.currentVideo.PlaySession,

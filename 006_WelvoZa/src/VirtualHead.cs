@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxvoRa.Class;
 
 public class VirtualHead : MonoBehaviour
 {

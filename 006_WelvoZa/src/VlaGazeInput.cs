@@ -10,7 +10,7 @@ public class VlaGazeInput : MonoBehaviour
 	/// <summary>
 	/// Seconds of gaze before a click; the ring fill reaches 1 at this point.
 	/// </summary>
-	public const float GAZE_TIME = 3f;
+	public float GAZE_TIME = 3f;
 	private float currentGazeTime = 0f;	
 	private bool isGazeClick = false;
     public bool IsGazeClick

@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using IxvoRa.Class;
+using DispatchMessageType = IxvoRa.Class.PostMessageType;
 
 /// <summary>
 /// Bridges the native speech recognizer to Unity listeners through MessageCenter.

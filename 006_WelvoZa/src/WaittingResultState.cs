@@ -1,7 +1,5 @@
 using IxvoRa.Class;
 using LorroLin;
-using MGPStatistics;
-using MGPStatistics.Class;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

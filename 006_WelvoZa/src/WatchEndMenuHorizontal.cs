@@ -1,4 +1,4 @@
-using Assets.Scripts.PlayVideo.Menus;
+using VideoPlayTitleHorizontal = LivePlayTitleHorizontal;
 using EnhancedUI.EnhancedScroller;
 using WelvoZa;
 using IxvoRa.Class;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using IxvoRa.Class;
 
 /// <summary>
 /// UI Window Manager 页面管理
@@ -20,12 +21,15 @@ public class WindowManager : Singleton<WindowManager>
     private Dictionary<DialogEnum, DialogBase> cachedDialog;//缓存当前的Dialog
     private SettingsBusiness settingsBusiness;
     private DialogBase currentDialog;//当前显示的Dialog
+    private bool launcherMode;//由 Init() 初始化的学习机(Launcher)窗口；Init(Transform) 为应用窗口
 
     /// <summary>
     /// 构造初始化
     /// </summary>
     public void Init()
     {
+        launcherMode = true;
+
         // Collections are created only once, but the Add calls below throw on a duplicate key, so
         // Init can run only once per instance.
         if (this.windowStack == null)
@@ -97,6 +101,54 @@ public class WindowManager : Singleton<WindowManager>
         SDKEnvironment.Instance.GetHeadEnvironment().SetCanvasEventCamera();
     }
 
+    /// <summary>
+    /// 应用窗口初始化: 窗口挂在 uiRoot 下；页面都可回退，出栈的页面 OnWindowDestory，回到栈顶的页面 OnWindowResume
+    /// </summary>
+    /// <param name="uiRoot">窗口根节点</param>
+    public void Init(Transform uiRoot)
+    {
+        launcherMode = false;
+        this.windowStack = this.windowStack ?? new Stack<PageID>();
+        this.windowNameDic = this.windowNameDic ?? new Dictionary<PageID, string>();
+        this.cachedWindow = this.cachedWindow ?? new Dictionary<PageID, WindowBase>();
+        this.returnablePage = this.returnablePage ?? new List<PageID>();
+        this.dialogNameDic = this.dialogNameDic ?? new Dictionary<DialogEnum, string>();
+        this.cachedDialog = this.cachedDialog ?? new Dictionary<DialogEnum, DialogBase>();
+
+        this.uiRoot = uiRoot;
+        GameObject headCanvas = GameObject.Find("HeadCanvas");
+        headRoot = headCanvas != null ? headCanvas.transform : uiRoot;
+        GameObject dialogCanvas = GameObject.Find("DialogCanvas");
+        dialogRoot = dialogCanvas != null ? dialogCanvas.transform : uiRoot;
+
+        windowNameDic[PageID.ChanelWindow] = "ChanelWindow";
+        windowNameDic[PageID.HomeWindow] = "HomeWindow";
+        windowNameDic[PageID.VideoPlayWindow] = "VideoPlayWindow";
+        windowNameDic[PageID.H5ContentSupportWindow] = "ChanelWindowH5ContentSupportWindow";
+        windowNameDic[PageID.SubscribeWindow] = "SubscribeWindow";
+        windowNameDic[PageID.MemberShipWindow] = "MemberShipWindow";
+        windowNameDic[PageID.PurchaseHistoryWindow] = "PurchaseHistoryWindow";
+        windowNameDic[PageID.IOSPayMentWindow] = "IOSPayMentWindow";
+        windowNameDic[PageID.UserCenterWindow] = "UserCenterWindow";
+        windowNameDic[PageID.UserInfoWindow] = "UserInfoWindow";
+        windowNameDic[PageID.SettingWindow] = "SettingWindow";
+        windowNameDic[PageID.PermissionWindow] = "PermissionWindow";
+        windowNameDic[PageID.NoloControllerGuideWindow] = "NoloControllerGuideWindow";
+        windowNameDic[PageID.WebViewWindow] = "WebViewWindow";
+        windowNameDic[PageID.SearchWindow] = "SearchWindow";
+        windowNameDic[PageID.CardBoardSearchWindow] = "SearchWindowManagerCB";
+        windowNameDic[PageID.CollectHistoryWindow] = "CollectHistoryWindow";
+        windowNameDic[PageID.PlayHistoryWindow] = "PlayHistoryWindow";
+        windowNameDic[PageID.SpecialWindow] = "SpecialSubjectWindow";
+        windowNameDic[PageID.SpecialSubjectWindow] = "SpecialSubjectWindow";
+        windowNameDic[PageID.MoreFilterWindow] = "MoreFilterWindow";
+        windowNameDic[PageID.ALL_VIDEO] = "AllVideoWindow";
+        windowNameDic[PageID.APPOINTMENT] = "AppointmentDetailsWindow";
+
+        // 返回键先交给栈顶页面处理
+        InputManager.Instance.RegistKeyLisetner(KeyCode.Escape, OnBackKey);
+    }
+
     public void ShowPage(PageID pageID)
     {
         ShowPage(pageID, Vector3.zero, Quaternion.identity, Vector3.one);
@@ -108,6 +160,12 @@ public class WindowManager : Singleton<WindowManager>
     /// <param name="pageId"></param>
     public void ShowPage(PageID pageId, Vector3 localPosition, Quaternion localRotation, Vector3 localScale)
     {
+        if (!launcherMode)
+        {
+            ShowPage(pageId, null, null, null, localPosition, localRotation, localScale);
+            return;
+        }
+
         //当前页面不能压进压栈
         if (windowStack.Count != 0 && windowStack.Peek() == pageId)
         {
@@ -118,7 +176,7 @@ public class WindowManager : Singleton<WindowManager>
         {
             // The current top is hidden before the stack may be cleared below, so the page being
             // left is always sent OnWindowHide.
-            this.GetWindowFromPageID(windowStack.Peek()).OnWindowHide();
+            this.GetWindowFromPageID(windowStack.Peek()).HideWindow();
             this.PreviousPageID = windowStack.Peek();
         }
 
@@ -136,6 +194,181 @@ public class WindowManager : Singleton<WindowManager>
         this.ShowWindow(windowStack.Peek(), localPosition, localRotation, localScale);
     }
 
+    /// <summary>
+    /// 带参数打开页面 (应用窗口)。inAnim 播放在打开的页面上，outAnim 播放在被盖住的页面上
+    /// </summary>
+    public void ShowPage(PageID pageId, Bundle bundle, IAnimation inAnim = null, IAnimation outAnim = null)
+    {
+        if (launcherMode)
+        {
+            ShowPage(pageId);
+            return;
+        }
+
+        ShowPage(pageId, bundle, inAnim, outAnim, Vector3.zero, Quaternion.identity, Vector3.one);
+    }
+
+    private void ShowPage(PageID pageId, Bundle bundle, IAnimation inAnim, IAnimation outAnim, Vector3 localPosition, Quaternion localRotation, Vector3 localScale)
+    {
+        //当前页面不能压进压栈
+        if (windowStack.Count != 0 && windowStack.Peek() == pageId)
+        {
+            return;
+        }
+
+        if (this.windowStack.Count != 0)
+        {
+            WindowBase coveredWindow = this.GetWindowFromPageID(windowStack.Peek());
+            this.PreviousPageID = windowStack.Peek();
+            if (coveredWindow != null)
+            {
+                coveredWindow.HideWindow();
+                CoverWindow(coveredWindow, outAnim);
+            }
+        }
+
+        // 页面已在栈中: 关掉它上面的页面，让它回到栈顶
+        if (windowStack.Contains(pageId))
+        {
+            while (windowStack.Peek() != pageId)
+            {
+                WindowBase closedWindow = this.GetWindowFromPageID(windowStack.Pop());
+                if (closedWindow != null)
+                {
+                    closedWindow.OnWindowDestory();
+                }
+            }
+
+            WindowBase resumedWindow = this.GetWindowFromPageID(pageId);
+            resumedWindow.param = bundle;
+            resumedWindow.gameObject.SetActive(true);
+            resumedWindow.ResumeWindow();
+            return;
+        }
+
+        this.windowStack.Push(pageId);
+
+        var window = this.GetWindowFromPageID(pageId);
+        if (window == null)
+        {
+            windowStack.Pop();
+            return;
+        }
+
+        window.windowLocalPosition = localPosition;
+        window.windowLocalRotation = localRotation;
+        window.windowLocalScale = localScale;
+        window.param = bundle;
+
+        Transform transform = window.GetComponent<Transform>();
+        transform.SetParent(this.uiRoot);
+        transform.localPosition = window.windowLocalPosition;
+        transform.localRotation = window.windowLocalRotation;
+        transform.localScale = window.windowLocalScale;
+        transform.SetAsLastSibling();
+
+        window.gameObject.SetActive(true);
+        window.ShowWindow();
+        if (inAnim != null)
+        {
+            inAnim.Start(window.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// 被盖住的应用窗口在 outAnim 播完后(没有动画时立刻)隐藏
+    /// </summary>
+    private void CoverWindow(WindowBase window, IAnimation outAnim)
+    {
+        if (outAnim == null)
+        {
+            window.gameObject.SetActive(false);
+            return;
+        }
+
+        outAnim.SetCompleteListener(state =>
+        {
+            // The page may be on top again, or destroyed, by the time the fade ends.
+            if (window != null && GetCurrentWindow() != window)
+            {
+                window.gameObject.SetActive(false);
+            }
+        }).Start(window.gameObject);
+    }
+
+    /// <summary>
+    /// 栈顶页面
+    /// </summary>
+    public WindowBase GetCurrentWindow()
+    {
+        if (windowStack == null || windowStack.Count == 0)
+        {
+            return null;
+        }
+
+        return GetWindowFromPageID(windowStack.Peek());
+    }
+
+    /// <summary>
+    /// 栈顶页面ID (栈空时为默认值)
+    /// </summary>
+    public PageID GetCurrentPageId()
+    {
+        if (windowStack == null || windowStack.Count == 0)
+        {
+            return default(PageID);
+        }
+
+        return windowStack.Peek();
+    }
+
+    /// <summary>
+    /// 关掉频道页(ChanelWindow)与栈顶页面之间的所有页面；栈中没有频道页时关掉栈顶以下的所有页面
+    /// </summary>
+    public void ClearWindowToChanel()
+    {
+        if (windowStack == null || windowStack.Count < 2)
+        {
+            return;
+        }
+
+        PageID topPageID = windowStack.Pop();
+        while (windowStack.Count != 0 && windowStack.Peek() != PageID.ChanelWindow)
+        {
+            WindowBase closedWindow = this.GetWindowFromPageID(windowStack.Pop());
+            if (closedWindow != null)
+            {
+                closedWindow.OnWindowDestory();
+            }
+        }
+
+        windowStack.Push(topPageID);
+    }
+
+    /// <summary>
+    /// 返回键: 栈顶页面不处理时返回上一页面
+    /// </summary>
+    private void OnBackKey()
+    {
+        WindowBase window = GetCurrentWindow();
+        if (window == null)
+        {
+            return;
+        }
+
+        // 有弹框时返回键先关闭弹框
+        if (DialogManager.Instance.HasActiveDialog())
+        {
+            DialogManager.Instance.HideDialog();
+            return;
+        }
+
+        if (!window.OnBackPressed())
+        {
+            ReturnToPrevious();
+        }
+    }
+
     public T ShowDialog<T>(DialogEnum dialogEnum) where T : DialogBase
     {
         return ShowDialog<T>(dialogEnum, Vector3.zero, Quaternion.identity, Vector3.one);
@@ -149,7 +382,7 @@ public class WindowManager : Singleton<WindowManager>
 
         if (currentDialog != null)
         {
-            this.currentDialog.OnDialogHide();
+            this.currentDialog.HideDialog();
             this.currentDialog = null;
         }
 
@@ -162,7 +395,7 @@ public class WindowManager : Singleton<WindowManager>
         // Drawn last so it sits above other children of the dialog canvas.
         tran.SetAsLastSibling();
 
-        dialog.OnDialogShow();
+        dialog.ShowDialog();
         this.currentDialog = dialog;
         // The "as" cast gives null if T does not match the type stored for this enum.
         return this.currentDialog as T;
@@ -203,7 +436,7 @@ public class WindowManager : Singleton<WindowManager>
 
         if (this.currentDialog != null)
         {
-            this.currentDialog.OnDialogHide();
+            this.currentDialog.HideDialog();
             this.currentDialog = null;
         }
     }
@@ -222,8 +455,18 @@ public class WindowManager : Singleton<WindowManager>
         }
 
         PageID currentPageID = this.windowStack.Pop();
-        this.GetWindowFromPageID(currentPageID).OnWindowHide();
+        this.GetWindowFromPageID(currentPageID).HideWindow();
         this.PreviousPageID = currentPageID;
+
+        if (!launcherMode)
+        {
+            // 应用窗口: 出栈的页面销毁，下面的页面恢复
+            this.GetWindowFromPageID(currentPageID).OnWindowDestory();
+            WindowBase resumedWindow = this.GetWindowFromPageID(windowStack.Peek());
+            resumedWindow.gameObject.SetActive(true);
+            resumedWindow.ResumeWindow();
+            return;
+        }
 
         // The restored page reuses the position, rotation and scale saved when it was last shown,
         // not the defaults.
@@ -262,7 +505,7 @@ public class WindowManager : Singleton<WindowManager>
 
         ChannelsEnvironment.Instance.GetVersionEnvironment().IsShowTopMenuBar(pageId);
         ChannelsEnvironment.Instance.GetVersionEnvironment().IsShowSetExit(pageId);
-        window.OnWindowShow();
+        window.ShowWindow();
     }
 
     #region Toast
@@ -271,7 +514,7 @@ public class WindowManager : Singleton<WindowManager>
     /// 当前显示的Toast
     /// </summary>
     private Toast currentToast;
-    public void ShowToast(string text, float time, float height = -20, Transform head = null, float scale = 1.0f)
+    public void ShowToast(string text, float time = 2f, float height = -20, Transform head = null, float scale = 1.0f)
     {
         if (currentToast != null)
         {
@@ -310,7 +553,7 @@ public class WindowManager : Singleton<WindowManager>
 
     #region 画质切换Toast
     private Toast currentPlayTypeToast;
-    public void ShowPlayTypeToast(string text, float time)
+    public void ShowPlayTypeToast(string text, float time = 2f)
     {
         if (currentPlayTypeToast != null)
         {

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 
 /// <summary>
 /// One recommended-movie poster. It shows the tip badge and the category label with score or update

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
+using IxvoRa.Class;
 
 public class testWbepFunc : MonoBehaviour
 {

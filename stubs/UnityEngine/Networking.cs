@@ -144,6 +144,7 @@ namespace UnityEngine.Networking
         }
 
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
+        public static string EscapeURL(string s, Encoding e) => EscapeURL(s);
         public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace('+', ' '));
 
         public void SetRequestHeader(string name, string value) => requestHeaders[name] = value;

@@ -9,7 +9,11 @@ namespace ZalteRia
     public enum APPType
     {
         Mobile,
-        Launcher
+        Launcher,
+        /// <summary>
+        /// The phone VR app: the mobile settings.
+        /// </summary>
+        VRMarket = Mobile,
     }
 
 }

@@ -126,5 +126,15 @@ namespace IxvoRa.Class
 		/// </summary>
 		Queued,
 		front = Immediate,
+		PostImmediately = Immediate,
+		Async = Queued,
+		NextFrame = Queued,
+		/// <summary>
+		/// Native callbacks (may come off the main thread): queued for the Unity thread.
+		/// </summary>
+		Unity = Queued,
+		Message = Queued,
+		ToAll = Queued,
+		Business = Immediate,
 	}
 }

@@ -19,7 +19,11 @@ namespace LorroLin
         ClassName,
         MethodName,
         ClassAndMethodName,
-        All
+        All,
+        /// <summary>
+        /// The header used while debugging: every part.
+        /// </summary>
+        Debug = All
     };
 
     /// <summary>

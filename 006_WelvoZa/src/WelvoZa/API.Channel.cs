@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
 using ZalteRia;
-using MGVR.Exposure;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
 

@@ -1,10 +1,7 @@
-using MGVR.UI;
-using MGXR.Role;
 using CyriNia;
 using IxvoRa.Class;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using IxvoRa.UI;
 
 namespace WelvoZa
 {

@@ -1,4 +1,3 @@
-using MGVR.UMonitor;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;

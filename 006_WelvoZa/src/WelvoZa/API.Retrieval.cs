@@ -107,7 +107,7 @@ namespace WelvoZa
     /// <summary>
     /// One search hit. Which of the nested members is filled depends on the result kind.
     /// </summary>
-    public class PortalContentInfoModel
+    public class PortalContentInfoModel : IStatisticable
     {
         public int contentType = 0;
         public PortalContentVOModel shortMediaAsset;

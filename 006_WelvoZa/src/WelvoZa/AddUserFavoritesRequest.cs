@@ -10,15 +10,15 @@ namespace WelvoZa
     /// </summary>
     public class AddUserFavoritesRequest
     {
-        [JsonProperty]
+        [Newtonsoft.Json.JsonProperty]
         internal string ContentId;
-        [JsonProperty]
+        [Newtonsoft.Json.JsonProperty]
         internal string MId;
         /// <summary>
         /// Read from the current data setting when the object is built, so a later settings change
         /// does not affect an existing request.
         /// </summary>
-        [JsonProperty]
+        [Newtonsoft.Json.JsonProperty]
         internal string Platform = Singleton<ClassFactory>.Instance.dataSetting.CurrentDataSetting().UIC_PLATFORM;
         /// <summary>
         /// 收藏类型，1-频道  3 - 节目单 5-活动页节目单

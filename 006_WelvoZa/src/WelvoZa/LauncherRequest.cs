@@ -6,6 +6,10 @@ using IxvoRa.Class;
 using IxvoRa.Json;
 using UnityEngine;
 using UnityEngine.Networking;
+using VRRequest = WelvoZa.MobileRequest;
+using LivingShowPostDataModel = LivingNoticePostData;
+using CheckOrderRequest = CheckOrderInfoRequest;
+using PlayerTypeDataModel = WelvoZa.PlayerCfgModel;
 
 namespace WelvoZa
 {
@@ -319,7 +323,7 @@ namespace WelvoZa
                          getRequest.ToStringUri(getRequest);
             // History is per user, so the default config here requires login; a caller-supplied
             // config replaces this default, including its login setting.
-            config = config == null ? RequestConfig.DefaultConfig(needLogin: true) : config;
+            config = config == null ? RequestConfig.DefaultConfig(true) : config;
             var post = (CommonRequest<string, BaseResponseEntity<PlayHistoryResponseModel>>)Singleton<ClassFactory>.Instance.restClient.BuildRequest<BaseResponseEntity<PlayHistoryResponseModel>>(RestMethod.Get, uri, config);
             post.Send((body) =>
             {
@@ -351,7 +355,7 @@ namespace WelvoZa
             var getRequest = new GetPlayHistoryRequest((indexer * maxIndex).ToString(), maxIndex.ToString());
             string uri = Singleton<ClassFactory>.Instance.dataSetting.GetServerUrl() + "private/uic_new/user-play-history/" +
                          getRequest.ToStringUri(getRequest);
-            config = config == null ? RequestConfig.DefaultConfig(needLogin: true) : config;
+            config = config == null ? RequestConfig.DefaultConfig(true) : config;
             var post = (CommonRequest<string, BaseResponseEntity<PlayHistoryResponseModel>>)Singleton<ClassFactory>.Instance.restClient.BuildRequest<BaseResponseEntity<PlayHistoryResponseModel>>(RestMethod.Get, uri, config);
             post.Send((body) =>
             {
@@ -835,7 +839,7 @@ namespace WelvoZa
             request.Send((body) =>
                 {
                     // Only a business code of 200 counts as success; any other code, or a null
-                    // body, is turned into a ServerFail RestException carrying the raw response
+                    // body, is turned into a ServerError RestException carrying the raw response
                     // JSON so the caller can still inspect what the server returned.
                     if (body != null && body != null && body.Code == 200)
                     {
@@ -844,7 +848,7 @@ namespace WelvoZa
                     else
                     {
                         var sale_restException = new RestException("error", null)
-                            {ErrorType = RestErrorType.ServerFail, Body = request.ResponseJson};
+                            {ErrorType = RestErrorType.ServerError, Body = request.ResponseJson};
                         failed?.Invoke(sale_restException);
                     }
                 },
@@ -874,7 +878,7 @@ namespace WelvoZa
             var uri = Singleton<ClassFactory>.Instance.dataSetting.GetServerUrl() + "morder/v2/order-info" +
                       $"?sendmsg={sendmsg}&msgtype={msgtype}";
             // Orders belong to a user, so the default config requires login.
-            config = config == null ? RequestConfig.DefaultConfig(needLogin: true) : config;
+            config = config == null ? RequestConfig.DefaultConfig(true) : config;
             var post = Singleton<ClassFactory>.Instance.restClient.BuildRequest<CreateOrderRequest, BaseResponseEntity<CreateOrderModel>>(RestMethod.Post, uri, req, config);
             post.Send((body) =>
             {
@@ -906,7 +910,7 @@ namespace WelvoZa
             string uri = Singleton<ClassFactory>.Instance.dataSetting.GetServerUrl() + "order/v1/order-info/" + "?request=" + a;
 
             // Order lookups are per user, so the default config requires login.
-            config = config == null ? RequestConfig.DefaultConfig(needLogin: true) : config;
+            config = config == null ? RequestConfig.DefaultConfig(true) : config;
             var post = (CommonRequest<string, BaseResponseEntity<OrderModel>>)Singleton<ClassFactory>.Instance.restClient.BuildRequest<BaseResponseEntity<OrderModel>>(RestMethod.Get, uri, config);
             post.Send((body) =>
             {

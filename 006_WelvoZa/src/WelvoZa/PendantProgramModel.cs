@@ -226,7 +226,7 @@ namespace WelvoZa
     /// 专家讲解直播数据
     /// </summary>
     [Serializable]
-    public class ExplanationModel
+    public class LivingRecommendDataModel
     {
         /// <summary>
         /// Field names here use their own casing (prdpack_id, imgage, pID) and must match the
@@ -246,6 +246,14 @@ namespace WelvoZa
         public string replayIsShare;
         public string liveIsShare;
         public PicsModel h5pic;
+        public string subTitle;
+        /// <summary>
+        /// 时移开始/结束时间；为 0 时用 startTime/endTime
+        /// </summary>
+        public long soltStartTime;
+        public long soltEndTime;
+        public List<LivingNarratorInfo> narratorInfo;
+        public ActionModel action;
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace WelvoZa
     /// and returns the request's coroutine. Success callbacks get the unwrapped Body, which may be
     /// null when the response or its Body is null.
     /// </summary>
-    internal static class VRRequest
+    internal static partial class MobileRequest
     {
         public static Coroutine GetPageData(string pageId, Action<PageModel> success, Action<RestException> failed,
             RequestConfig config = null, bool isDynamic = false)
@@ -238,7 +238,7 @@ namespace WelvoZa
         }
 
         public static Coroutine GetVideoDetailData(string contentId, Action<VideoDetailModel> success,
-            Action<RestException> failed, RequestConfig config = null)
+            Action<RestException> failed = null, RequestConfig config = null)
         {
             string Url = string.Format("{0}{1}{2}", ClassFactory.Instance.dataSetting.GetServerUrl(),
                 "program/v2/cont/content-info/",
@@ -323,7 +323,7 @@ namespace WelvoZa
             {
                 RestException restException = new RestException("error")
                 {
-                    ErrorType = RestErrorType.Exception,
+                    ErrorType = RestErrorType.Other,
                     Body = "输入参数有误",
                 };
                 failed?.Invoke(restException);
@@ -486,7 +486,7 @@ namespace WelvoZa
             // not wait on a callback here.
             if (string.IsNullOrEmpty(mgdbid))
             {
-                LorroLin.IXTALORLogger.LogError("MgdbId is NULL");
+                LorroLin.MGPLogger.LogError("MgdbId is NULL");
                 return null;
             }
 
@@ -573,7 +573,7 @@ namespace WelvoZa
         }
 
         public static Coroutine GetProgramByPendantId(string pendantId, Action<PendantProgramModel> success,
-            Action<RestException> failed, RequestConfig config = null)
+            Action<RestException> failed = null, RequestConfig config = null)
         {
             // Segments are the pendant id, then APP_ID, TerminalId and APP_VERSION_CODE from the
             // current settings, each separated by '/'. For example, pendant p1 with values a, t

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Picker;
+using Object = System.Object;
 
 namespace sunshine
 {

@@ -39,7 +39,7 @@ namespace LANMETO.Engine
 		private IEnumerator Start()
 		{
 			// Only Android client mode runs the end-of-frame loop.
-			if (LanmetoSdkConfig.sdkUseMode == LanmetoSdkConfig.SDK_MODE.LANMETO_UNITY_CLIENT_MODE && LanmetoSdkConfig.LANMETO_PLATFORM == LanmetoSdkConfig.Platform.Android)
+			if (LanmetoSdkConfig.sdkUseMode == LanmetoSdkConfig.SDK_MODE.LANMETO_UNITY_CLIENT_MODE && LanmetoSdkConfig.LANMETO_PLATFORM == LanmetoSdkConfig.PLATFORM.LANMETO_UNITY_ANDROID)
 			{
 				if (lastLeftTextureWidth != -1)
 					CreateRenderTextureAndPassToPlugin();
@@ -126,7 +126,7 @@ namespace LANMETO.Engine
 		}
 		private void OnRenderImage(RenderTexture sourceTexture, RenderTexture destTexture)
 		{
-			if (LanmetoSdkConfig.sdkUseMode == LanmetoSdkConfig.SDK_MODE.LANMETO_UNITY_CLIENT_MODE && LanmetoSdkConfig.LANMETO_PLATFORM == LanmetoSdkConfig.Platform.Android)
+			if (LanmetoSdkConfig.sdkUseMode == LanmetoSdkConfig.SDK_MODE.LANMETO_UNITY_CLIENT_MODE && LanmetoSdkConfig.LANMETO_PLATFORM == LanmetoSdkConfig.PLATFORM.LANMETO_UNITY_ANDROID)
 			{
 				// With a null destination nothing is copied.
 				if (null != destTexture)

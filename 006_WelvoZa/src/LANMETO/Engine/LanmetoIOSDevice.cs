@@ -1,6 +1,3 @@
-using Assets.LANMETOScripts.Engine;
-using LANMETO.Core;
-using LANMETO.ValrevioEnum;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -55,7 +52,7 @@ namespace LANMETO.Engine
 
         public override void switchMode(bool isVR)
         {
-            LANMETO.Core.LANMETOGazeHelper.SwitchVRMode(isVR);
+            global::LANMETOGazeHelper.SwitchVRMode(isVR);
             // Each call looks the camera up by name, so a scene without "LanmetoCamera" makes this
             // throw.
             Camera cam = GameObject.Find("LanmetoCamera").GetComponent<Camera>();

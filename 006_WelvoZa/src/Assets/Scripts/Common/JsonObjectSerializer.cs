@@ -1,5 +1,6 @@
 using System;
 using IxvoRa.Class;
+using IxvoRa.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.Xml.Serialization;

@@ -1,0 +1,9 @@
+/// <summary>
+/// 应用市场界面状态。
+/// </summary>
+public enum AppStoreStateEnum
+{
+    none,
+    notready,
+    ready
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Highlight state of a cloud button while the pointer is on it.
+/// </summary>
+public enum ButtonLightType
+{
+    ShowHightLight,
+    HideHighLight,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a cloud button is shown or hidden.
+/// </summary>
+public enum ButtonShowType
+{
+    Show,
+    Hide,
+}

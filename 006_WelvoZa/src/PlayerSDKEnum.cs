@@ -1,0 +1,9 @@
+/// <summary>
+/// 播放器SDK
+/// </summary>
+public enum PlayerSDKEnum
+{
+    EasyMovieTexturePlayer,
+    BitPlayer,
+    Svr8KPlayer,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 触摸类型
+/// </summary>
+public enum TriggerType
+{
+    None,
+}

@@ -1,0 +1,10 @@
+namespace WelvoZa
+{
+    /// <summary>
+    /// Body of the "Pay" settings group; Pay holds the pay type config.
+    /// </summary>
+    public class PayInfoModel
+    {
+        public PayInfo Pay;
+    }
+}
