@@ -10,6 +10,10 @@ public abstract class AbstractPlayType : IVideoPlayType, IReference<TheatreWindo
         Reference = reference;
     }
 
+    public abstract void SetNormal();
+
+    public abstract void SetPanorama();
+
     public abstract void SetHalfPanorama();
 
     public abstract void SetFishEye();

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LormeRo.live.data;
 using UnityEngine.EventSystems;
-using LormeRo.live.activeMode.scoreData;
-using LormeRo.live.controller;
 using IxvoRa.Class;
 
 /// <summary>

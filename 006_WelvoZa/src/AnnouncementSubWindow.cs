@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using LormeRo.live;
-using LormeRo.live.data;
 using System.Linq;
 using IxvoRa.Class;
 

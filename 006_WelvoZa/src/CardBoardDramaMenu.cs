@@ -277,7 +277,7 @@ public class CardBoardDramaMenu : BaseMenu
         }
         else
         {
-            SolvaLin.MGPStatistics.SendCustomEvent(new SolvaLin.SelectEpisodeEvent
+            SolvaLin.BraraTix.SendCustomEvent(new SolvaLin.SelectEpisodeEvent
             {
                 @params = new SolvaLin.SelectEpisodeEvent.EventParams()
                 {

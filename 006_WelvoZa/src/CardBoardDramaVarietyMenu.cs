@@ -339,7 +339,7 @@ public class CardBoardDramaVarietyMenu : BaseMenu, IEnhancedScrollerDelegate
         evt.@params = new SelectEpisodeEvent.EventParams();
         evt.@params.location = VideoSourceAdapter.currentVideo.CurrentPlayerPageID();
         evt.@params.programId = programID;
-        SolvaLin.MGPStatistics.SendCustomEvent(evt);
+        SolvaLin.BraraTix.SendCustomEvent(evt);
     }
 
     /// <summary>

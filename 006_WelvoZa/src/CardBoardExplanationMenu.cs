@@ -1,5 +1,4 @@
 using EnhancedUI.EnhancedScroller;
-using MGBRequestCore;
 using LorroLin;
 using System.Collections.Generic;
 using UnityEngine;
@@ -157,7 +156,7 @@ public class CardBoardExplanationMenu : MonoBehaviour, IEnhancedScrollerDelegate
 
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex)
     {
-        LivingExplainationItem cellView = scroller.GetCellView(cellViewPrefab) as LivingExplainationItem;
+        CardBoardExplanationItem cellView = scroller.GetCellView(cellViewPrefab) as CardBoardExplanationItem;
 
         // currentType tells the cell which of the three categories it is showing.
         cellView.SetData(currentDataModels[dataIndex], currentType);
@@ -184,7 +183,7 @@ public class CardBoardExplanationMenu : MonoBehaviour, IEnhancedScrollerDelegate
 
     private void CellViewWillRecycle(EnhancedScrollerCellView cellView)
     {
-        LivingExplainationItem im = cellView as LivingExplainationItem;
+        CardBoardExplanationItem im = cellView as CardBoardExplanationItem;
         if (im)
         {
             im.ResetCellView();

@@ -1,4 +1,4 @@
-using MGBRequestCore;
+using MGPStatistics = SolvaLin.BraraTix;
 using SolvaLin;
 using LorroLin;
 using System;

@@ -1,26 +1,17 @@
 using System;
 using System.Globalization;
 using LANMETO.Engine;
-using LANMETO.UI;
 using WelvoZa;
-using MGPBRequest.Request;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using MGPStatistics;
 using LorroLin;
 using IxvoRa;
 using IxvoRa.Method;
 using IxvoRa.Class;
-using MGPVR.Framework.LoadingControl;
-using MGVR;
-using MGVR.Commons;
-using MGVR.Controller.Event;
-using MGVR.Framework.Common.UI;
-using MGVR.Hypervisor.ControllerEvent.DomainData;
-using MGVR.Routers;
+using VideoPlayerMediaPlayerState = MediaPlayerPlayState;
 
 
 

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using IxvoRa.Class;
+using Nolovr.mgc1;
 
 /// <summary>
 /// Dialog that switches the handheld controller over Bluetooth and reports the result by toast.
@@ -50,28 +51,28 @@ public class ChangeHandle : MonoBehaviour
             return;
         }
 
-        bool IsBiprotocol = IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsBiprotocolC1Device");
-        AndroidJavaObject activity = IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.CurrentActivity;
+        bool IsBiprotocol = IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsBiprotocolC1Device");
+        AndroidJavaObject activity = IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.CurrentActivity;
 
         // Dual-protocol devices that are already connected switch protocol directly, unconnected
         // ones only go through the checks; other devices need Bluetooth on and permission before a
         // scan.
         if (IsBiprotocol)
         {
-            if (IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsC1DeviceConnect"))
+            if (IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsC1DeviceConnect"))
             {
-                if (!IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("checkPermissionAllGranted", activity))
+                if (!IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("checkPermissionAllGranted", activity))
                 {
                     Toast.Instance.ShowToastCB("请先开启定位权限", 2);
                     gameObject.SetActive(false);
                     return;
                 }
-                IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic("switchProveteProtocol", activity, null, c1SwitchListener);
+                IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic("switchProveteProtocol", activity, null, c1SwitchListener);
             }
             else
             {
 
-                if (!IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsBluetoothOpen"))
+                if (!IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsBluetoothOpen"))
                 {
                     Toast.Instance.ShowToastCB("蓝牙未开启", 2);
                     gameObject.SetActive(false);
@@ -79,7 +80,7 @@ public class ChangeHandle : MonoBehaviour
                 }
 
                 // Only a negative count stops here; zero devices still proceeds.
-                if (IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<int>("GetBTCDeviceNum") < 0)
+                if (IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<int>("GetBTCDeviceNum") < 0)
                 {
                     Toast.Instance.ShowToastCB("未发现可用设备", 2);
                     gameObject.SetActive(false);
@@ -89,21 +90,21 @@ public class ChangeHandle : MonoBehaviour
         }
         else
         {
-            if (!IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsBluetoothOpen"))
+            if (!IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("IsBluetoothOpen"))
             {
                 Toast.Instance.ShowToastCB("蓝牙未开启", 2);
                 gameObject.SetActive(false);
                 return;
             }
 
-            if (!IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("checkPermissionAllGranted", activity))
+            if (!IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic<bool>("checkPermissionAllGranted", activity))
             {
                 Toast.Instance.ShowToastCB("请先开启定位权限", 2);
                 gameObject.SetActive(false);
                 return;
             }
 
-            IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic("scan", activity);
+            IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.LormeroLanmetoUnityHelper.CallStatic("scan", activity);
         }
 
 

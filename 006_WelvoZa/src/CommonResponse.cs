@@ -1,4 +1,4 @@
-using Assets.Scripts.Clients;
+using IxvoRa.Json;
 using Newtonsoft.Json;
 using System;
 
@@ -24,7 +24,7 @@ public class CommonResponse
     /// <summary>
     /// Maps the JSON key "v"; a null value becomes 0.
     /// </summary>
-    [JsonProperty(PropertyName = "v")]
+    [Newtonsoft.Json.JsonProperty(PropertyName = "v")]
     [JsonConverter(typeof(ValueTypeNullToDefaultConverter))]
     public int value = 0;
 }

@@ -1,4 +1,3 @@
-using MGVRCore.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

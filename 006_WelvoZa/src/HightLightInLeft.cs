@@ -1,10 +1,8 @@
-using MGVRCore.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 using WelvoZa;
 using UnityEngine.UI;
-using VelbebexTv;
 
 public class HightLightInLeft : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {

@@ -85,7 +85,7 @@ public class HttpRequestTest : MonoBehaviour
             {
                 MGPLogger.LogInfo("搜索内容：" + info.shortMediaAsset.name);
             }
-        });
+        }, null);
     }
 
     private void GetVideoContentData(string contentID)

@@ -3,6 +3,10 @@
 /// </summary>
 public interface IVideoPlayType
 {
+    void SetNormal();
+
+    void SetPanorama();
+
     void SetHalfPanorama();
 
     void SetFishEye();

@@ -1,5 +1,6 @@
 using IxvoRa.Class;
 using LorroLin;
+using MGPLogLevel = LorroLin.IXTALORLogLevel;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,14 +50,14 @@ public class LogSwitchWindow : WindowBase
     }
 
     /// <summary>
-    /// Turns Unity logging, the log file and the log level on or off together; DEBUG when on, None
+    /// Turns Unity logging, the log file and the log level on or off together; Debug when on, Silent
     /// when off.
     /// </summary>
     void EnableUnityLog(bool enable)
     {
         Debug.unityLogger.logEnabled = enable;
         MGPLogger.SetLogFileOn(enable);
-        MGPLogger.SetLogLevel(enable ? MGPLogLevel.DEBUG : MGPLogLevel.None);
+        MGPLogger.SetLogLevel(enable ? MGPLogLevel.Debug : MGPLogLevel.Silent);
     }
     void OnClickBackButton()
     {

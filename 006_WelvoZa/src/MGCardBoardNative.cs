@@ -83,7 +83,7 @@ public class MGCardBoardNative:MonoBehaviour {
         {
             Instance.Invoke("AddButtonTopView", 0.1f);
         }
-        SingletonSuperMono<NotificationCenter>.Instance.PostNotification(new ChangeScreenRotationMessage(ScreenRotationType.Portrait_UpsideDown));
+        SingletonSuperMono<NotificationCenter>.Instance.PostNotification(new ChangeScreenRotationMessage((int)ScreenRotationType.Portrait_UpsideDown));
         LANMETO.Engine.LanmetoManager.SDK.SwitchMode(true);
     }
 

@@ -241,7 +241,8 @@ public class MarqueeGroup : MonoBehaviour
     }
 
     /// <summary>
-    /// 每帧检查滑动方向: 左滑(或左方向键)下一页，右滑(或右方向键)上一页
+    /// 检查滑动方向: 左滑(或左方向键)下一页，右滑(或右方向键)上一页。
+    /// 学习机窗口下每帧检查；应用窗口由页面自己翻页
     /// </summary>
     public virtual void CheckSliderDirection()
     {
@@ -258,7 +259,7 @@ public class MarqueeGroup : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (isEmpty())
+        if (isEmpty() || !WindowManager.Instance.IsLauncherMode)
         {
             return;
         }

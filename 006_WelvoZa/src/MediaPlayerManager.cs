@@ -86,11 +86,11 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
         }
         if (mediaPlayer.GetCurrentMediaPlayer() == null)
         {
-            // 手机播放使用 Easy Movie Texture 渲染, 它的 MediaPlayerCtrl 在播放网格上
+            // 手机播放使用 Easy Movie Texture 渲染; 场景中没有它的 MediaPlayerCtrl 时加在本物体上
             mediaPlayerCtrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
             if (mediaPlayerCtrl == null)
             {
-                mediaPlayerCtrl = (planeCenter != null ? planeCenter : gameObject).AddComponent<MediaPlayerCtrl>();
+                mediaPlayerCtrl = gameObject.AddComponent<MediaPlayerCtrl>();
             }
             mediaPlayer.Init(new EasyMoviePlayer());
         }
@@ -101,7 +101,10 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
         mediaPlayer.RegistOnPreareEvent(OnPlayerPrepare);
         mediaPlayer.RegistOnEndEvent(OnPlayerEnd);
         mediaPlayer.RegistOnVideoErrorEvent(OnPlayerError);
-        mediaPlayer.SetPlayerMaterialShader();
+        if (mediaPlayer.centerMaterial != null && mediaPlayer.leftMaterial != null && mediaPlayer.rightMaterial != null)
+        {
+            mediaPlayer.SetPlayerMaterialShader();
+        }
     }
 
     /// <summary>

@@ -85,6 +85,7 @@ public class PaymentBusiness : BusinessBase
         CurGoodsInfo.type = "LORMERO_PMS";
         CurGoodsInfo.properties = new Properties();
         productCode = "066";
+        CurGoodsInfo.productCode = productCode;
     }
     #region 调用方设置商品
     /// <summary>
@@ -579,7 +580,8 @@ public class PaymentBusiness : BusinessBase
     }
 
     /// <summary>
-    /// 首个定价服务的授权时长，例如 "有效期：48小时"；没有授权信息时为空
+    /// 首个定价服务的授权时长，写法同 IOSPayDataManager：例如 "购买后有效期：48小时"（未知的周期单位按小时）；
+    /// 没有授权信息时为空
     /// </summary>
     public string GetAuthTime()
     {
@@ -593,23 +595,16 @@ public class PaymentBusiness : BusinessBase
             return string.Empty;
         }
         JsonData authorization = item["authorization"];
-        if (!authorization.Keys.Contains("amount") || !authorization.Keys.Contains("periodUnit"))
+        string amount = authorization.Keys.Contains("amount") && authorization["amount"] != null ? authorization["amount"].ToString() : string.Empty;
+        string periodUnit = authorization.Keys.Contains("periodUnit") && authorization["periodUnit"] != null ? authorization["periodUnit"].ToString() : string.Empty;
+        var augustName = "小时";
+        switch (periodUnit)
         {
-            return string.Empty;
+            case "HOUR": augustName = "小时"; break;
+            case "DAY": augustName = "天"; break;
+            case "MONTH": augustName = "月"; break;
         }
-        string unit;
-        switch (authorization["periodUnit"].ToString())
-        {
-            case "year": unit = "年"; break;
-            case "month": unit = "个月"; break;
-            case "week": unit = "周"; break;
-            case "day": unit = "天"; break;
-            case "hour": unit = "小时"; break;
-            case "minute": unit = "分钟"; break;
-            case "second": unit = "秒"; break;
-            default: return string.Empty;
-        }
-        return string.Format("有效期：{0}{1}", authorization["amount"].ToString(), unit);
+        return $"购买后有效期：{amount}{augustName}";
     }
 
     /// <summary>

@@ -64,37 +64,37 @@ public class InitPayState : IState<PaymentCompanet>
 /// </summary>
 public class PayDataBean
 {
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string bankCode;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string transactionCode;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string token;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string idValue;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string returnUrl;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string productInfo;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string sePay;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public int? totalPrice;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string holdpay;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string isShowCashier;
 
-    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+    [Newtonsoft.Json.JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     public string transactionId;
 
     public string version = "V1.0";

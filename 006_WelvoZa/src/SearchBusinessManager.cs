@@ -151,7 +151,7 @@ public class SearchBusinessManager : Singleton<SearchBusinessManager>
     public void SQLInsertSearchContent(string searchContent)
     {
         SingletonSuperMono<SQLManager>.Instance.InsertValues("searchhistory",
-            "'" + CommonUtils.GetTimeStampMiliseconds() + "'", "'" + searchContent?.Replace("'", "''") + "'");
+            new string[] { "'" + CommonUtils.GetTimeStampMiliseconds() + "'", "'" + searchContent?.Replace("'", "''") + "'" });
     }
 
     /// <summary> 超过指定个数时向前约束 </summary>

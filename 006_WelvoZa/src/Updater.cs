@@ -20,11 +20,6 @@ public static class Updater
     /// </summary>
     public static bool IsShowUpdateTps { get; private set; }
 
-    /// <summary>
-    /// The answer of the last check.
-    /// </summary>
-    public static UpdateModel UpdateInfo { get; private set; }
-
     /// <param name="isAuto">checked by the app itself (not asked by the user): a prompt the server
     /// marks as not to pop up is then skipped</param>
     /// <param name="showLatestTips">tell the user when the app is already the latest</param>
@@ -35,7 +30,6 @@ public static class Updater
         long.TryParse(GlobalConstant.APP_VERSION_CODE, out currentVersion);
         MobileRequest.GetUpdateInfo(currentVersion.ToString(), model =>
         {
-            UpdateInfo = model;
             bool hasUpdate = model != null && !model.latestVersion;
             bool force = hasUpdate && model.ForceUpdate(currentVersion);
             IsShowUpdateTps = hasUpdate && (force || !isAuto || model.popupPrompt);

@@ -24,6 +24,14 @@ public class WindowManager : Singleton<WindowManager>
     private bool launcherMode;//由 Init() 初始化的学习机(Launcher)窗口；Init(Transform) 为应用窗口
 
     /// <summary>
+    /// 是否为学习机(Launcher)窗口: 头显输入(SDKEnvironment)只在此模式下初始化
+    /// </summary>
+    public bool IsLauncherMode
+    {
+        get { return launcherMode; }
+    }
+
+    /// <summary>
     /// 构造初始化
     /// </summary>
     public void Init()

@@ -1,4 +1,3 @@
-using MGPStatistics.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -141,7 +140,7 @@ public class TestPlay : MonoBehaviour
             videoCallbackListenerProxy.handleSQMEvent = HandleMediaSQMEvent;
         }
         LorroLin.MGPLogger.LogError("SetSqmListener");
-        IxvoRa.Class.SingletonSuperMono<JavaObjectContainer>.Instance.MGPlayer.CallStatic("SetMGPlayerListener", videoCallbackListenerProxy);
+        IxvoRa.Class.Singleton<JavaObjectContainer>.Instance.MGPlayer.CallStatic("SetMGPlayerListener", videoCallbackListenerProxy);
     }
 
     /** 

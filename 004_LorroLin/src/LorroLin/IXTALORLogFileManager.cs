@@ -29,7 +29,7 @@ namespace LorroLin
         private DateTime m_pCurCreateTime;
         private long m_iCurFileSize;
 
-        private Timer m_pLruTimer;
+        private System.Threading.Timer m_pLruTimer;
         private int m_iLruPeriod;
 
         public IXTALORLogFileManager(string dirPath)
@@ -180,7 +180,7 @@ namespace LorroLin
             {
                 // Due time 0 runs the LRU pass at once, then every 30 minutes on a thread-pool
                 // thread; false never stops an existing timer.
-                m_pLruTimer = new Timer(ExcuteLru, null, 0, m_iLruPeriod);
+                m_pLruTimer = new System.Threading.Timer(ExcuteLru, null, 0, m_iLruPeriod);
             }
         }
 

@@ -15,20 +15,20 @@ namespace WelvoZa
     [System.Serializable]
     public class PayOrderRequest
     {
-        [JsonProperty] internal string phone;
-        [JsonProperty] internal string appVersion;
-        [JsonProperty] internal string channelId;
-        [JsonProperty] internal string contentId;
-        [JsonProperty] internal string copyrightTerminal;
-        [JsonProperty] internal string deviceType;
-        [JsonProperty] internal string merchandiseId;
-        [JsonProperty] internal string merchandiseType;
-        [JsonProperty] internal string operatorId;
-        [JsonProperty] internal string osName;
-        [JsonProperty] internal string payMethod;
-        [JsonProperty] internal string reqType;
-        [JsonProperty] internal string resultUrl;
-        [JsonProperty] internal string userId;
+        [Newtonsoft.Json.JsonProperty] internal string phone;
+        [Newtonsoft.Json.JsonProperty] internal string appVersion;
+        [Newtonsoft.Json.JsonProperty] internal string channelId;
+        [Newtonsoft.Json.JsonProperty] internal string contentId;
+        [Newtonsoft.Json.JsonProperty] internal string copyrightTerminal;
+        [Newtonsoft.Json.JsonProperty] internal string deviceType;
+        [Newtonsoft.Json.JsonProperty] internal string merchandiseId;
+        [Newtonsoft.Json.JsonProperty] internal string merchandiseType;
+        [Newtonsoft.Json.JsonProperty] internal string operatorId;
+        [Newtonsoft.Json.JsonProperty] internal string osName;
+        [Newtonsoft.Json.JsonProperty] internal string payMethod;
+        [Newtonsoft.Json.JsonProperty] internal string reqType;
+        [Newtonsoft.Json.JsonProperty] internal string resultUrl;
+        [Newtonsoft.Json.JsonProperty] internal string userId;
 
         public string finalPagUrl;
         public string orderId;
@@ -546,7 +546,7 @@ namespace WelvoZa
         /// <summary>
         /// params is a C# keyword, so the member is named Params and mapped back to "params".
         /// </summary>
-        [JsonProperty(PropertyName ="params")]
+        [Newtonsoft.Json.JsonProperty(PropertyName ="params")]
         public BottonParamsModel Params;
     }
 

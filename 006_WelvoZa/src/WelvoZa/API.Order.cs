@@ -72,9 +72,9 @@ namespace WelvoZa
         public string channelId = GlobalConstant.GetChannelId();
         public int count = 1;
         public string GoodsId;
-        [JsonProperty]
+        [Newtonsoft.Json.JsonProperty]
         internal string GoodsType;
-        [JsonProperty]
+        [Newtonsoft.Json.JsonProperty]
         internal Dictionary<string, string> GoodsProperties;
         public int? price;
         public string serviceCode;
@@ -420,26 +420,26 @@ namespace WelvoZa
         /// <summary>
         /// 定价接口返回的payments.amount
         /// </summary>
-        [JsonProperty("amount")]
+        [Newtonsoft.Json.JsonProperty("amount")]
         public int amount { get; set; }
         /// <summary>
         /// 定价接口返回的payments.code
         /// </summary>
-        [JsonProperty("paymentCode")]
+        [Newtonsoft.Json.JsonProperty("paymentCode")]
         public string paymentCode { get; set; }
-        [JsonProperty("extInfo")]
+        [Newtonsoft.Json.JsonProperty("extInfo")]
         public object extInfo { get; set; }
     }
 
     public class BidExtInfoALI_PAYModel
     {
-        [JsonProperty("appName")]
+        [Newtonsoft.Json.JsonProperty("appName")]
         public string appName;
-        [JsonProperty("phoneNum")]
+        [Newtonsoft.Json.JsonProperty("phoneNum")]
         public string phoneNum;
-        [JsonProperty("productCode")]
+        [Newtonsoft.Json.JsonProperty("productCode")]
         public string productCode;
-        [JsonProperty("userId")]
+        [Newtonsoft.Json.JsonProperty("userId")]
         public string userId { get; set; }
     }
 
@@ -449,7 +449,7 @@ namespace WelvoZa
         /// 测试传false
         /// 1接口传true
         /// </summary>
-        [JsonProperty("isWebSDK")]
+        [Newtonsoft.Json.JsonProperty("isWebSDK")]
         public bool isWebSDK;
         public string phoneNum;
         public string appName;
@@ -589,7 +589,7 @@ namespace WelvoZa
     {
         public string appVersion = UnityEngine.Application.version;
         public string copyrightTerminal = "2-ios-11.4.1";
-        [JsonProperty("ct")]
+        [Newtonsoft.Json.JsonProperty("ct")]
         public string channeltype = "vr";
         public string appName = UnityEngine.Application.productName;
         public string sid;

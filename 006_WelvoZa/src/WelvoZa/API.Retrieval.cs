@@ -18,24 +18,24 @@ namespace WelvoZa
         /// <summary>
         /// Read once when the request is built, not when it is serialized.
         /// </summary>
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string appVersion = UnityEngine.Application.version;
         /// <summary>
         /// Written under the JSON key "ct", not "channeltype".
         /// </summary>
-        [JsonProperty("ct")] 
+        [Newtonsoft.Json.JsonProperty("ct")] 
         internal string channeltype = "vr";
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string contDisplayType;
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string copyrightArea;
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string keyword;
 
         public string mediaClusterPerPageSize;
         public string mediaShape;
         public string pid;
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string pageNum;
         public string starId;
         public string userId;
@@ -44,12 +44,12 @@ namespace WelvoZa
         public string isCorrectWord = "1";
         public string isTonkenSearch = "0";
         public string msisdn = "123456789";
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string packId = Singleton<ClassFactory>.Instance.dataSetting.CurrentDataSetting().PACKID;
         public string type = "0";
         public string perPageSize = "10";
         public string searchScene = "1";
-        [JsonProperty] 
+        [Newtonsoft.Json.JsonProperty] 
         internal string sid = Guid.NewGuid().ToString();
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace WelvoZa
         /// <summary>
         /// Sent as "k" in JSON.
         /// </summary>
-        [JsonProperty (PropertyName = "k")]
+        [Newtonsoft.Json.JsonProperty (PropertyName = "k")]
         public string SuggestWords;
         public string msisdn;
         public string packId;
@@ -286,7 +286,7 @@ namespace WelvoZa
     /// </summary>
     public class AddSubscribeRequest
     {
-        [JsonProperty]
+        [Newtonsoft.Json.JsonProperty]
         internal string SourceId;
         public string Title;
         public string SubTitle;

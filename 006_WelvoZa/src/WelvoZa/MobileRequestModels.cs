@@ -19,9 +19,7 @@ namespace WelvoZa
     [Serializable]
     public class LegaoGetShareLink
     {
-        public string paramKey;
         public string paramValue;
-        public string desc;
     }
 
     /// <summary>
@@ -55,13 +53,19 @@ namespace WelvoZa
     [Serializable]
     public class OrderItemModel
     {
-        public string orderId;
-        public string goodsName;
         /// <summary>
         /// 5, 7 and 12 are the states the purchase list shows.
         /// </summary>
         public int orderStatus;
+        public string orderId;
+        public string goodsName;
+        /// <summary>
+        /// 订购时间，毫秒时间戳
+        /// </summary>
         public long createTime;
+        /// <summary>
+        /// 金额，单位分
+        /// </summary>
         public long amount;
     }
 
@@ -94,7 +98,6 @@ namespace WelvoZa
     public class IOSResverOrderResponseModel
     {
         public string resultCode;
-        public string resultDesc;
     }
 
     /// <summary>
@@ -117,7 +120,6 @@ namespace WelvoZa
     [Serializable]
     public class IOSReceiptRecordModel
     {
-        public string transactionId;
         public string status;
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using IxvoRa;
+using ZalteRia;
 
 using System;
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using IxvoRa.Class;
+using IxvoRa.Json;
 
 
 namespace Assets.Scripts.Common

@@ -1,0 +1,10 @@
+/// <summary>
+/// 正在进行的直播
+/// </summary>
+public class LivePlayerSource : LiveStreamPlayerSource
+{
+    public override PlaySourceEnum GetSourceEnum()
+    {
+        return PlaySourceEnum.Live;
+    }
+}
