@@ -133,7 +133,7 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
     }
 
     /// <summary>
-    /// 按当前视频选择播放源并请求播放
+    /// 按当前视频选择播放源, 按视频的播放模式与格式设置网格, 再由播放源请求播放
     /// </summary>
     public void AnalizeVideo()
     {
@@ -156,6 +156,7 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
         {
             mediaPlayer.nextSeekTime = videoSource.seekTime;
         }
+        SetPlayVideoMeshType(videoSource.mode, videoSource.playType);
         currentPlayerSource.RequestCurrentSource();
     }
 

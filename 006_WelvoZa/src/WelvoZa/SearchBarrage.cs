@@ -51,7 +51,7 @@ namespace WelvoZa
         /// <summary>
         /// 弹幕列表
         /// </summary>
-        [JsonProperty("result")]
+        [Newtonsoft.Json.JsonProperty("result")]
         public List<SearchBarrageItem> SearchBarrageItems;
         /// <summary>
         /// 每条弹幕由“,”取真,假
