@@ -1,4 +1,5 @@
-// Stand-in for the Android bridge: calls return default values and never reach a device.
+// Stand-in for the Android bridge: calls return default values and never reach a device; a call that
+// returns a Java object gives a blank stand-in object, so calls can be chained on it.
 using System;
 
 namespace UnityEngine
@@ -8,12 +9,15 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
         public string ClassName { get; }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => default;
+        public T Call<T>(string methodName, params object[] args) => Blank<T>(methodName);
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) => default;
-        public T Get<T>(string fieldName) => default;
+        public T CallStatic<T>(string methodName, params object[] args) => Blank<T>(methodName);
+        public T Get<T>(string fieldName) => Blank<T>(fieldName);
         public void Set<T>(string fieldName, T value) { }
-        public T GetStatic<T>(string fieldName) => default;
+        public T GetStatic<T>(string fieldName) => Blank<T>(fieldName);
+        private static T Blank<T>(string name) =>
+            typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) :
+            typeof(T) == typeof(AndroidJavaClass) ? (T)(object)new AndroidJavaClass(name) : default;
         public void SetStatic<T>(string fieldName, T value) { }
         public IntPtr GetRawObject() => IntPtr.Zero;
         public IntPtr GetRawClass() => IntPtr.Zero;

@@ -197,7 +197,10 @@ namespace UnityEngine
                 if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters || IsSingleton(type)) return null;
                 GameObject child = Child(name, parent);
                 if (typeof(Transform).IsAssignableFrom(type)) return type.IsInstanceOfType(child.transform) ? child.transform : null;
+                // A button, toggle or other selectable is drawn by an Image on its object, as the UI menu makes it.
+                if (typeof(UnityEngine.UI.Selectable).IsAssignableFrom(type)) child.AddComponent<UnityEngine.UI.Image>();
                 Component c = child.AddComponent(type);
+                if (c is UnityEngine.UI.Selectable s) s.targetGraphic = child.GetComponent<UnityEngine.UI.Image>();
                 if (!IsEngineType(type) && depth < FillDepth && !chain.Contains(type))
                     Fill(c, depth + 1, new HashSet<Type>(chain) { type });
                 return c;
