@@ -1,6 +1,7 @@
 // The start example: plays Unity's part for the start scene. It builds the scene's objects that the
-// code looks up (the canvases, the event system, the timer manager, the splash), adds ApplicationInit,
-// runs the engine stand-in's player loop and reads typed commands, one a line:
+// code looks up (the canvases, the event system, the timer manager, the splash and the splash page),
+// the prefab content the blank placeholders lack, and the main scene's objects when the code loads it;
+// adds ApplicationInit, runs the engine stand-in's player loop and reads typed commands, one a line:
 //   frames N | show | click PATH | text PATH VALUE | quit
 using System;
 using System.Text;
@@ -13,19 +14,18 @@ public static class StartScene
     /// <summary>Builds the start scene and adds ApplicationInit, as the scene file does in Unity.</summary>
     public static ApplicationInit Build()
     {
-        foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
+        SceneObjects();
+        ChanelWindowPrefab();
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
-            new GameObject(canvas, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
-        }
-        new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
-        new GameObject("TimerManager", typeof(TimerManager));
-        new GameObject("MessageCenter", typeof(MessageCenter));
+            if (scene.name == "MainScene") MainScene();
+        };
 
-        // The splash (the LogoControl prefab): its backdrop image, its animation frames, its two
-        // protocol scroll views, and the consent panels that start hidden.
+        // The splash (the LogoControl prefab): its backdrop image, its animation frames (24: about
+        // 1.8 s at its 13 fps), its two protocol scroll views, and the consent panels that start hidden.
         SplashAnimation prefab = Resources.Load<SplashAnimation>("LogoControl");
         prefab.gameObject.AddComponent<Image>();
-        prefab.texList = new Sprite[3];
+        prefab.texList = new Sprite[24];
         for (int i = 0; i < prefab.texList.Length; i++)
         {
             prefab.texList[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
@@ -46,7 +46,84 @@ public static class StartScene
 
         ApplicationInit init = new GameObject("ApplicationInit").AddComponent<ApplicationInit>();
         init.sa = splash;
+
+        SplashPage(splash);
         return init;
+    }
+
+    /// <summary>The splash page under the logo (the scene's SplashMovieLogicManager, its guide UserGuideManager on
+    /// the same object): page, guide and mascot menu share one mascot, whose talk bubble is an image; the
+    /// menu (five button slots), the guide's buttons and the headset page (under its canvas, four screen
+    /// sizes) start hidden; the picture pager is a scroll view of button pictures; the cells are video
+    /// items; the page's splash is the logo above it. The player manager stands in the scene too.</summary>
+    private static void SplashPage(SplashAnimation splash)
+    {
+        UnityEngine.Object.Instantiate(Resources.Load<MediaPlayerManager>("MediaPlayerManager")).name = "MediaPlayerManager";
+        SplashMovieLogicManager prefab = Resources.Load<SplashMovieLogicManager>("SplashMovieLogicManager");
+        UserGuideManager guide = Resources.Load<UserGuideManager>("SplashMovieLogicManager");
+        RaldavioButtonPanel menu = prefab.RaldavioMenuPanel;
+        foreach (Component spare in new Component[] { guide.raldavioManager, menu.raldavioManager, prefab.cellViewPrefab, prefab.cellview })
+            UnityEngine.Object.DestroyImmediate(spare.gameObject, true);
+        guide.raldavioManager = menu.raldavioManager = prefab.raldavioManager;
+        prefab.raldavioManager.talkDialogAnimation.gameObject.AddComponent<Image>();
+        for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
+        prefab.CardboardPage.transform.SetParent(prefab.CardboardCanvas.transform, false);
+        for (int i = 0; i < 4; i++) prefab.CardboardPage.ScreenSetMenu.screenSetItems.Add(UnityEngine.Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), prefab.CardboardPage.ScreenSetMenu.transform));
+        foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, guide.GuaideButtonObj, guide.GuideUIObj, prefab.CardboardCanvas.gameObject, prefab.splashAni.gameObject })
+            hidden.SetActive(false);
+        prefab.scrollRectHelper.gameObject.AddComponent<ScrollRect>();
+        prefab.scrollRectHelper.rawImagePrefab.gameObject.AddComponent<Button>();
+        prefab.cellViewPrefab = Resources.Load<SplashVideoItem>("SplashVideoItem");
+        SplashMovieLogicManager page = UnityEngine.Object.Instantiate(prefab, ApplicationInit.UIroot);
+        page.name = "SplashPage";
+        page.splashAni = splash;
+        page.transform.SetAsFirstSibling();
+    }
+
+    /// <summary>What every scene holds: the canvases the code finds by name, the event system, the timer
+    /// manager and the message center.</summary>
+    private static void SceneObjects()
+    {
+        foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
+        {
+            new GameObject(canvas, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
+        }
+        new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
+        new GameObject("TimerManager", typeof(TimerManager));
+        new GameObject("MessageCenter", typeof(MessageCenter));
+    }
+
+    /// <summary>The main scene, loaded from the splash page's menu: its own objects and the mode manager,
+    /// whose Start shows the first window.</summary>
+    private static void MainScene()
+    {
+        SceneObjects();
+        UnityEngine.Object.Instantiate(Resources.Load<MainScenceModeManager>("MainScenceModeManager")).name = "MainScenceModeManager";
+    }
+
+    /// <summary>The channel window prefab's content that the blank placeholder lacks: one mascot (its talk
+    /// bubble an image) with its bottom menu (five button slots, hidden); the pager on the scroll area;
+    /// the page and card prefabs (picture and play icon are buttons); the channel list, the pop-up, the
+    /// share menu and its mask start hidden.</summary>
+    private static void ChanelWindowPrefab()
+    {
+        ChanelWindow window = Resources.Load<ChanelWindow>("Window/ChanelWindow");
+        RaldavioButtonPanel menu = window.raldavioBtnPanel;
+        UnityEngine.Object.DestroyImmediate(menu.raldavioManager.gameObject, true);
+        menu.raldavioManager = window.raldaVioManager;
+        menu.CurrentNaviType = RaldavioNavigationType.ChanelNavi;
+        for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
+        window.raldaVioManager.talkDialogAnimation.gameObject.AddComponent<Image>();
+        window.scrollerRt.gameObject.AddComponent<ChanelwindowCellManager>().chanelwindow = window;
+        UnityEngine.Object.DestroyImmediate(window.cellViewPrefab, true);
+        window.cellViewPrefab = Resources.Load<ChanelWindow_DetailsPage>("ChanelWindow_DetailsPage").gameObject;
+        ChanelWindow_DetailsItem card = Resources.Load<ChanelWindow_DetailsItem>("ChanelWindow_DetailsItem");
+        window.cellViewPrefab.GetComponent<ChanelWindow_DetailsPage>().DetailsItem = card.gameObject;
+        card.ItemRawImage.gameObject.AddComponent<Button>();
+        card.PlayButton.AddComponent<Button>();
+        window.popChanelWindow.AddComponent<Image>();
+        foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, window.jumpChanelWindow.gameObject, window.popChanelWindow, window.ShareMenu.gameObject, window.Share_Mask.gameObject })
+            hidden.SetActive(false);
     }
 
     /// <summary>The active object tree, one object a line, with each Text's text.</summary>
@@ -132,5 +209,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null && StartScene.Command(line, Console.WriteLine))
         {
         }
+        // As the player does, quitting ends the process, whatever threads the scripts left running.
+        Environment.Exit(0);
     }
 }

@@ -2462,6 +2462,7 @@ public class HTTPController
                 if (errorCode.ToString()!="200")
                 {
                     failCallback?.Invoke(errorCode.ToString());
+                    return;
                 }
                 if (!json.Keys.Contains("body"))
                 {

@@ -134,20 +134,22 @@ public class HomeWindowBusinessManger : Singleton<HomeWindowBusinessManger>
     }
 
     /// <summary>
-    /// Copies component data by position into the page's groups; extra components on either side
-    /// are left as they are.
+    /// Copies component data into the page's groups, matched by component id (the parsed page has
+    /// dropped the components this version does not show); components without a match are left as
+    /// they are.
     /// </summary>
     private void MergeGroupData(GroupModel group, GroupModel groupData)
     {
         for (int i = 0; i < group.components.Count; i++)
         {
-            if (i < groupData.components.Count)
+            ComponentModel source = groupData.components.Find(c => c.id != null && c.id == group.components[i].id);
+            if (source != null)
             {
-                if (groupData.components[i].data != null)
+                if (source.data != null)
                 {
                     //replace with real data
                     List<ComponentDataModel> listGroup = new List<ComponentDataModel>();
-                    foreach (ComponentDataModel cdm in groupData.components[i].data)
+                    foreach (ComponentDataModel cdm in source.data)
                     {
                         listGroup.Add(cdm);
                     }

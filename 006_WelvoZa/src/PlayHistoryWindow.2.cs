@@ -522,7 +522,6 @@ public partial class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistor
     {
         isSelectAllForward = false;
         noTips.SetActive(false);
-        deleteAllBtn?.gameObject.SetActive(false);
         selectAllBtn?.gameObject.SetActive(false);
         EditorGroup?.gameObject.SetActive(false);
         deleteAllBtn.GetComponentInChildren<Text>().text = "删除";
@@ -530,6 +529,8 @@ public partial class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistor
         // states of the delete button both come from the same base color.
         defaulColor = deleteAllBtn.GetComponentInChildren<Text>().color;
         deleteAllBtn.GetComponentInChildren<Text>().color = new Color(defaulColor.r, defaulColor.g, defaulColor.b, 0.4f);
+        // Hidden only after its text is set: GetComponentInChildren finds nothing under a hidden object.
+        deleteAllBtn?.gameObject.SetActive(false);
         selectAllBtn.transform.GetChild(0).GetComponent<Text>().text = "全选";
     }
 

@@ -20,7 +20,7 @@ public enum raldavioplaymode
 }
 
 /// <summary>
-/// 溪酱(吉祥物)管理: 跳出并说话、跳回、待机状态、显示隐藏模型；跳出与跳回开始时通知监听者
+/// 溪酱(吉祥物)管理: 点击时跳出并说话或跳回、待机状态、显示隐藏模型；跳出与跳回开始时通知监听者
 /// </summary>
 public class RaldaVioManager : MonoBehaviour
 {
@@ -51,6 +51,33 @@ public class RaldaVioManager : MonoBehaviour
     {
         defaultLocalPosition = transform.localPosition;
         defaultLocalRotation = transform.localRotation;
+        if (RaldavioEvent != null)
+        {
+            RaldavioEvent.RaldavioClick += OnRaldavioClick;
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (RaldavioEvent != null)
+        {
+            RaldavioEvent.RaldavioClick -= OnRaldavioClick;
+        }
+    }
+
+    /// <summary>
+    /// 点击溪酱: 收起时跳出并问想做什么(监听者随即打开菜单), 跳出时跳回
+    /// </summary>
+    private void OnRaldavioClick()
+    {
+        if (isOpened)
+        {
+            OnCloseRaldavio();
+        }
+        else
+        {
+            OnOpenRaldavio(currentPlayMode, "想要做什么呢？");
+        }
     }
 
     public void SetAnimatorBool(string paramName, float value)

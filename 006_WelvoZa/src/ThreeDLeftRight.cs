@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class ThreeDLeftRight : AbstractPlayType
 {
-    private static readonly Vector2 HalfScale = new Vector2(0.5f, 1f);
-    private static readonly Vector2 LeftOffset = new Vector2(0f, 0f);
-    private static readonly Vector2 RightOffset = new Vector2(0.5f, 0f);
+    protected virtual Vector2 HalfScale => new Vector2(0.5f, 1f);
+    protected virtual Vector2 LeftOffset => new Vector2(0f, 0f);
+    protected virtual Vector2 RightOffset => new Vector2(0.5f, 0f);
 
     public override void SetNormal()
     {

@@ -4,53 +4,10 @@ using UnityEngine;
 /// 3D top and bottom: the left eye mesh shows the top half of the picture and the right eye mesh
 /// the bottom half; the centre mesh is hidden.
 /// </summary>
-public class ThreeDTopBottom : AbstractPlayType
+public class ThreeDTopBottom : ThreeDLeftRight
 {
-    private static readonly Vector2 HalfScale = new Vector2(1f, 0.5f);
+    protected override Vector2 HalfScale => new Vector2(1f, 0.5f);
     // Texture v runs upward, so the top half starts at 0.5.
-    private static readonly Vector2 LeftOffset = new Vector2(0f, 0.5f);
-    private static readonly Vector2 RightOffset = new Vector2(0f, 0f);
-
-    public override void SetNormal()
-    {
-        ShowEyes(Reference.planeLeft, Reference.planeRight, Reference.planeCenter);
-    }
-
-    public override void SetPanorama()
-    {
-        ShowEyes(Reference.sphereLeft, Reference.sphereRight, Reference.sphereCenter);
-    }
-
-    public override void SetHalfPanorama()
-    {
-        ShowEyes(Reference.halfLeft, Reference.halftRight, Reference.halfCenter);
-    }
-
-    public override void SetFishEye()
-    {
-        ShowEyes(Reference.fisheyeLeft, Reference.fishEyeRight, Reference.fishEyeCenter);
-    }
-
-    public override void Set8K()
-    {
-        ShowEyes(Reference._8kLeft, Reference._8kRight, null);
-    }
-
-    /// <summary>
-    /// The cube map mesh (slot 5) has no eye meshes.
-    /// </summary>
-    public override void SetCubemap()
-    {
-    }
-
-    private void ShowEyes(GameObject left, GameObject right, GameObject center)
-    {
-        if (center != null)
-        {
-            center.SetActive(false);
-        }
-        left.SetActive(true);
-        right.SetActive(true);
-        Reference.SetShader(LeftOffset, HalfScale, RightOffset, HalfScale, left, right);
-    }
+    protected override Vector2 LeftOffset => new Vector2(0f, 0.5f);
+    protected override Vector2 RightOffset => new Vector2(0f, 0f);
 }

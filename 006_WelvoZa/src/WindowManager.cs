@@ -123,11 +123,7 @@ public class WindowManager : Singleton<WindowManager>
         this.dialogNameDic = this.dialogNameDic ?? new Dictionary<DialogEnum, string>();
         this.cachedDialog = this.cachedDialog ?? new Dictionary<DialogEnum, DialogBase>();
 
-        this.uiRoot = uiRoot;
-        GameObject headCanvas = GameObject.Find("HeadCanvas");
-        headRoot = headCanvas != null ? headCanvas.transform : uiRoot;
-        GameObject dialogCanvas = GameObject.Find("DialogCanvas");
-        dialogRoot = dialogCanvas != null ? dialogCanvas.transform : uiRoot;
+        SetRoots(uiRoot);
 
         windowNameDic[PageID.ChanelWindow] = "ChanelWindow";
         windowNameDic[PageID.HomeWindow] = "HomeWindow";
@@ -155,6 +151,18 @@ public class WindowManager : Singleton<WindowManager>
 
         // 返回键先交给栈顶页面处理
         InputManager.Instance.RegistKeyLisetner(KeyCode.Escape, OnBackKey);
+    }
+
+    /// <summary>
+    /// 应用窗口的根节点: uiRoot 与同场景的 HeadCanvas、DialogCanvas(没有时用 uiRoot)
+    /// </summary>
+    private void SetRoots(Transform uiRoot)
+    {
+        this.uiRoot = uiRoot;
+        GameObject headCanvas = GameObject.Find("HeadCanvas");
+        headRoot = headCanvas != null ? headCanvas.transform : uiRoot;
+        GameObject dialogCanvas = GameObject.Find("DialogCanvas");
+        dialogRoot = dialogCanvas != null ? dialogCanvas.transform : uiRoot;
     }
 
     public void ShowPage(PageID pageID)
@@ -269,6 +277,11 @@ public class WindowManager : Singleton<WindowManager>
         window.param = bundle;
 
         Transform transform = window.GetComponent<Transform>();
+        if (this.uiRoot == null)
+        {
+            // 画布随场景切换销毁后，应用窗口挂到新场景的画布下
+            SetRoots(GameObject.Find("UICanvas").transform);
+        }
         transform.SetParent(this.uiRoot);
         transform.localPosition = window.windowLocalPosition;
         transform.localRotation = window.windowLocalRotation;

@@ -50,13 +50,19 @@ namespace UnityEngine
             Type type = systemTypeInstance ?? typeof(Object);
             string name = path.TrimEnd('/').Split('/').Last();
             string file = TextFile(path);
-            bool prefab = file == null && (type == typeof(Object) || type == typeof(GameObject)) || typeof(Component).IsAssignableFrom(type);
+            // Loaded with no type, a path that names no project class and no file is a blank text asset.
+            bool prefab = file == null && (type == typeof(Object) && PrefabClass(path, name, null) != null || type == typeof(GameObject)) || typeof(Component).IsAssignableFrom(type);
             // One prefab object a path, whatever type it is loaded as (as in Unity).
             string key = prefab ? path : path + "|" + type.FullName;
             loaded.TryGetValue(key, out Object cached);
             if (prefab)
             {
                 var go = cached as GameObject;
+                if (go != null && typeof(Component).IsAssignableFrom(type) && go.GetComponent(type) == null && !type.IsAbstract && !type.ContainsGenericParameters)
+                {
+                    // Loaded as another class too, the one prefab of the path holds that class as well.
+                    Fill(go.AddComponent(type), 0, new HashSet<Type> { type });
+                }
                 if (go == null || (typeof(Component).IsAssignableFrom(type) && go.GetComponent(type) == null))
                 {
                     GameObject made = Prefab(path, name, typeof(Component).IsAssignableFrom(type) ? type : null);

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using IxvoRa.Class;
+using UnityEngine;
+using Xunit;
+
+namespace Tests;
+
+// The start scene's parts these tests need, made as the starts make them.
+public static class AppParts
+{
+    static bool started;
+
+    public static void Ensure()
+    {
+        _ = World.DataDir;
+        foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
+            if (GameObject.Find(canvas) == null) new GameObject(canvas, typeof(RectTransform), typeof(Canvas));
+        foreach (Type t in new[] { typeof(MessageCenter), typeof(TimerManager) })
+            if (UnityEngine.Object.FindObjectOfType(t) == null) new GameObject(t.Name, t);
+        if (started) return;
+        started = true;
+        ZalteRia.Info.InitSDK(ZalteRia.APPType.VRMarket, MGVRRouter.GetCurrentVREnviroment());
+        SDKEnvironment.Instance.Init();
+        try { Get<LoginBusiness>(BusinessName.LoginBusiness); }
+        catch (NullReferenceException) { Singleton<BusinessManager>.Instance.Init(); }
+        Singleton<WindowManager>.Instance.Init(ApplicationInit.UIroot);
+    }
+
+    public static T Get<T>(BusinessName name) where T : BusinessBase => Singleton<BusinessManager>.Instance.GetBusiness<T>(name);
+
+    // Frames 2 ms apart: answers come in real time, the order checks tick on frame time.
+    public static void RunUntil(Func<bool> condition, int maxFrames = 600) =>
+        World.RunUntil(() => { Thread.Sleep(2); return condition(); }, maxFrames);
+}
+
+public class AccountPaymentTests : IDisposable
+{
+    const string Key = "SECONDARY_TOKEN_KEY";
+    readonly List<string> logs = new();
+    readonly List<bool> paid = new();
+    bool priced, created;
+    static LoginBusiness Login => AppParts.Get<LoginBusiness>(BusinessName.LoginBusiness);
+    static PaymentBusiness Pay => PaymentBusiness.Instance;
+    static bool AccountIn => SingletonSuperMono<AccountManager>.Instance.IsLogin;
+
+    public AccountPaymentTests()
+    {
+        AppParts.Ensure();
+        Application.logMessageReceived += OnLog;
+        Pay.onPayResult += paid.Add;
+        Pay.OnGetSalesPricingSuccess += OnPriced;
+        Pay.OnOrderCreateSuccess += OnCreated;
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        Pay.onPayResult -= paid.Add;
+        Pay.OnGetSalesPricingSuccess -= OnPriced;
+        Pay.OnOrderCreateSuccess -= OnCreated;
+        PlayerPrefs.DeleteKey(Key);
+    }
+
+    void OnLog(string message, string stack, LogType type) { lock (logs) logs.Add(message); }
+    void OnPriced() => priced = true;
+    // As the payment dialog's waiting state, start the order checks.
+    void OnCreated(string url, PaymentBusiness.PaymentWay way) { created = true; Pay.TimerStart(); }
+    static string Token(string user, string token) => "{\"userId\":\"" + user + "\",\"userToken\":\"" + token + "\"}";
+    static string Order(string status) => "{\"code\":\"200\",\"body\":{\"order\":{\"status\":\"" + status + "\"}}}";
+
+    void SignIn(string user)
+    {
+        PlayerPrefs.SetString(Key, Token(user, "tok-" + user));
+        World.Serve("user/v1/user-info", "{\"code\":200,\"body\":{\"data\":{\"sname\":\"Ann\",\"userId\":\"" + user + "\"}}}");
+        Login.CheckLogin();
+        AppParts.RunUntil(() => Login.DetailUserInfo?.body.data.userId == user);
+    }
+
+    [Fact]
+    public void StoredTokenSignsInReachesTheSdkHeadersAndFetchesTheUser()
+    {
+        SignIn("u-acct-1");
+        Assert.True(AccountIn);
+        Assert.Equal("u-acct-1", Login.SecondaryToken.userInfo.userId);
+        Assert.Equal("tok-u-acct-1", ZalteRia.ClassFactory.Instance.httpHeader.GetCommonHeader()["userToken"]);
+        Assert.Equal("Ann", Login.DetailUserInfo.body.data.sname);
+    }
+
+    [Fact]
+    public void SignOutABadTokenAndTheDeviceSignInLeaveNobodySignedIn()
+    {
+        PlayerPrefs.SetString(Key, Token("u-acct-2", "tok-2"));
+        Assert.True(AccountIn);
+        Login.Logout();
+        Assert.False(AccountIn || Login.IsLogin);
+        Assert.False(ZalteRia.ClassFactory.Instance.httpHeader.GetCommonHeader().ContainsKey("userToken"));
+        PlayerPrefs.SetString(Key, "{not a token");
+        Assert.False(AccountIn);
+        PlayerPrefs.SetString(Key, Token("u-acct-3", ""));
+        Assert.False(AccountIn || Login.IsLogin);
+
+        // The passport SDK is behind the Android bridge, which never calls back.
+        PlayerPrefs.DeleteKey(Key);
+        bool? signedIn = null;
+        Action<bool, int> onResult = (ok, code) => signedIn = ok;
+        Login.OnGetSecondaryTokenResult += onResult;
+        Login.Login("13800001111", "1234");
+        EngineLoop.Frames(60);
+        Login.OnGetSecondaryTokenResult -= onResult;
+        Assert.Equal((null, false), (signedIn, Login.IsLogin));
+    }
+
+    // Prices a goods, then orders it as the payment dialog does.
+    void PlaceOrder(string orderId, string checkAnswer)
+    {
+        Pay.SetGoods("g-" + orderId, "LORMERO_PMS", "066");
+        World.Serve("order/v1/sales-pricing", "{\"code\":\"200\",\"body\":{\"pricing\":{\"g-" + orderId + "\":[{\"serviceInfo\":{\"price\":1990}," +
+            "\"payments\":[{\"code\":\"ALI_CONTRACT_PAY\"}],\"mainDeliveryItem\":{},\"extDeliveryItems\":[]}]}}}");
+        World.Serve("morder/v2/order-info", "{\"code\":\"200\",\"body\":{\"resultCode\":\"SUCCESS\",\"tsgResult\":{\"order\":{\"orderId\":\"" + orderId + "\"}}}}");
+        World.Serve("order/v1/order-info", Order(checkAnswer));
+        Pay.GetSalesPricing(Pay.CurGoodsInfo);
+        AppParts.RunUntil(() => priced);
+        Pay.CreateOrder(0, new Action<bool>(Pay.OnGetPayResult)).MoveNext();
+        AppParts.RunUntil(() => created);
+    }
+
+    [Fact]
+    public void OrderIsReportedPaidOnlyWhenTheOrderCheckAnswersSuccess()
+    {
+        SignIn("u-pay-1");
+        PlaceOrder("o-pay-1", "WAIT2PAY");
+        AppParts.RunUntil(() => { lock (logs) return logs.Exists(l => l.Contains("orderid:o-pay-1 result : WAIT2PAY")); });
+        Assert.Empty(paid);
+
+        World.Serve("order/v1/order-info", Order("SUCCESS"));
+        AppParts.RunUntil(() => paid.Count > 0);
+        Assert.True(paid[0]);
+        Assert.DoesNotContain(false, paid);
+    }
+
+    [Fact]
+    public void AClosedOrderAndTheBillingStandInNeverReportPaid()
+    {
+        SignIn("u-pay-2");
+        PlaceOrder("o-pay-2", "CLOSED");
+        // The first check (2 s) stops the checks, long before their 10 tries run out.
+        AppParts.RunUntil(() => !Pay.timer.IsRunning, 300);
+
+        // Apple purchase window: billing (stand-in) fails to initialise, so the purchase fails.
+        var results = new List<bool>();
+        var center = SingletonSuperMono<NotificationCenter>.Instance;
+        Action<AbstractNotificationMessage> onResult = m => results.Add(((PayCallbaclMessage)m).isSuccess);
+        center.AddObsever("pay_callback_message", onResult);
+        Singleton<IOSPayDataManager>.Instance.ShowIOSPay(IOSPayType.OTHER);
+        EngineLoop.Frames(60);
+        center.RemoveObsever("pay_callback_message", onResult);
+        Assert.Equal(new[] { false }, results);
+        Assert.Empty(paid);
+        WindowManager windows = Singleton<WindowManager>.Instance;
+        windows.GetCurrentWindow().OnWindowDestory();
+        windows.windowStack.Pop();
+    }
+}

@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using IxvoRa.Class;
+using UnityEngine;
+using UnityEngine.UI;
+using WelvoZa.NetWork;
+using ZalteRia;
+using Xunit;
+
+namespace Tests;
+
+/// <summary>The parts of the start (ApplicationInit, LormeroWindowsController) used here.</summary>
+static class AppStart
+{
+    static bool started;
+
+    public static void Run()
+    {
+        _ = World.DataDir;
+        if (started) return;
+        started = true;
+        ZalteRia.Info.InitSDK(APPType.VRMarket, MGVRRouter.GetCurrentVREnviroment());
+        if (MessageCenter.Instance == null) new GameObject("MessageCenter", typeof(MessageCenter));
+        if (SQLManager.Instance == null) { SingletonSuperMono<SQLManager>.Create(); SQLManager.Instance.InitSQL(); }
+        SingletonSuperMono<AccountManager>.Create();
+        SDKEnvironment.Instance.Init();
+        try { Singleton<BusinessManager>.Instance.GetBusiness<LoginBusiness>(BusinessName.LoginBusiness); }
+        catch (NullReferenceException) { Singleton<BusinessManager>.Instance.Init(); } // not started yet
+        Toast toast = Resources.Load<Toast>("Notification/Toast"); // the prefab parts Toast.SetText finds
+        toast.gameObject.AddComponent<CanvasGroup>();
+        new GameObject("ToastBG", typeof(RectTransform)).transform.SetParent(toast.transform, false);
+        new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
+        Singleton<FileDownloadManager>.Instance.Init();
+        World.RunUntil(() => SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect);
+    }
+}
+
+public class HistoryDownloadTests
+{
+    const string Played = "private/uic_new/user-play-history", Favs = "private/uic_new/user-favorites";
+    const string DelFavs = "private/uic_new/delete-user-favorites", Cdn = "https://cdn/";
+    static HistoryBusiness History => Singleton<BusinessManager>.Instance.GetBusiness<HistoryBusiness>(BusinessName.HistoryBusiness);
+    static FileDownloadManager Downloads => Singleton<FileDownloadManager>.Instance;
+
+    public HistoryDownloadTests() { AppStart.Run(); }
+
+    static string NewId(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
+    static void Serve(string path, string json) => World.Serve(path, json.Replace('\'', '"'));
+    static List<CollectHistory> Fav(string id) => new List<CollectHistory> { new CollectHistory { favoriteid = id } };
+
+    [Fact]
+    public void PlayHistoryAndFavouritesFromTheServerReachTheCallbacks()
+    {
+        Serve(Played, "{'body':{'resultCode':'0000','count':2,'PHList':[{'mId':11,'contName':'Sea','currTime':60},{'contName':'Hill'}]}}");
+        Serve(Favs, "{'body':{'data':{'count':1,'collections':[{'favoriteid':'f9'}]}}}");
+        List<PlayHistory> played = null;
+        List<CollectHistory> favourites = null;
+        History.GetPlayHistoryData(0, 20, list => played = list, null);
+        History.GetCollectHistoryData(0, 20, list => favourites = list, null);
+        World.RunUntil(() => played != null && favourites != null);
+
+        Assert.Equal(new[] { "Sea", "Hill" }, played.ConvertAll(h => h.contName));
+        Assert.Equal((11L, 60), (played[0].mId, played[0].currTime));
+        Assert.Equal("f9", Assert.Single(favourites).favoriteid);
+    }
+
+    [Fact]
+    public void SignedInAddAndDeleteKeepTheLocalHistoryRow()
+    {
+        string user = NewId("u"), mId = NewId("m");
+        var token = new LoginInfo { userId = user, userToken = "t", sign = "s", mobile = "1", areaId = "a", clientCityId = "c" };
+        PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", JsonUtility.ToJson(token)); // as the sign-in side stores it
+        try
+        {
+            Serve(Played, "{'body':{'resultCode':'0000'}}");
+            Serve("private/uic_new/add-user-play-history", "{'body':{'resultCode':'0000'}}");
+            Serve(DelFavs, "{'body':{'resultCode':'SUCCESS'}}");
+            History.UpdateHistory("c1", "It's", mId, "60", "600");
+            History.UpdateHistory("c1", "It's", mId, "90", "600");
+            Assert.Equal("90", History.SeletDataSql(user, "mId", mId));
+
+            bool deleted = false, favouriteDeleted = false;
+            History.DeleteHistoryData("c1", "It's", mId, "0", () => deleted = true);
+            History.DeletCollectHistory(Fav("f9"), ok => favouriteDeleted = ok);
+            Assert.Null(History.SeletDataSql(user, "mId", mId));
+            // HTTPController sends on a thread: give it real time between frames.
+            World.RunUntil(() => { Thread.Sleep(1); return deleted && favouriteDeleted; });
+        }
+        finally
+        {
+            PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
+            _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData; // hands the sign-out to the SDK
+        }
+    }
+
+    [Fact]
+    public void FailedAnswersAndSignedOutDeletesFail()
+    {
+        Serve(Played, "{'body':{'resultCode':'failed'}}");
+        Serve(Favs, "{'body':{'count':0}}"); // no data
+        Serve(DelFavs, "{'body':{'resultCode':'failed'}}");
+        bool historyFailed = false, favouritesFailed = false;
+        bool? deleteFavourite = null, deletePlayed = null;
+        History.GetPlayHistoryData(0, 20, _ => { }, () => historyFailed = true);
+        History.GetCollectHistoryData(0, 20, _ => { }, () => favouritesFailed = true);
+        History.DeletCollectHistory(Fav("f9"), ok => deleteFavourite = ok);
+        History.DeletePlayHistory(new List<PlayHistory> { new PlayHistory() }, ok => deletePlayed = ok);
+        World.RunUntil(() => historyFailed && favouritesFailed && deleteFavourite != null);
+        Assert.False(deleteFavourite);
+        Assert.False(deletePlayed); // signed out: refused before any request
+    }
+
+    [Fact]
+    public void WindowGroupsEntriesIntoTodaySevenDaysAndOlder()
+    {
+        var window = UnityEngine.Object.Instantiate(Resources.Load<PlayHistoryWindow>("Window/PlayHistoryWindow"));
+        string Bucket(DateTime at)
+        {
+            int stamp = CommonUtils.GetTimeStamp(Convert.ToDateTime(at.ToString("yyyy-MM-dd HH:mm:ss"))); // as CloneItem reads createTime
+            return (window.IsTodayDateHistory(stamp) ? "today" : "") + (window.IsSevenDateHistory(stamp) ? "seven" : "") +
+                   (window.IsMoreDateHistory(stamp) ? "older" : "");
+        }
+        DateTime today = DateTime.Today;
+        Assert.Equal(new[] { "today", "seven", "seven", "older" },
+            new[] { Bucket(today.AddHours(12)), Bucket(today.AddSeconds(-1)), Bucket(today.AddDays(-6)), Bucket(today.AddDays(-8)) });
+        UnityEngine.Object.Destroy(window.gameObject);
+    }
+
+    [Fact]
+    public void DownloadFetchesTheCoverAndFollowsTheDownloader()
+    {
+        string name = NewId("film");
+        World.Serve("covers/" + name + ".jpg", "COVER");
+        var states = new List<FileDownloadState>();
+        Downloads.TaskStateChangedEvent += t => { if (t.name == name) states.Add(t.state); };
+        Downloads.DownloadVideoFile(name, Cdn + "v.mp4", Cdn + "covers/" + name + ".jpg", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c1");
+        FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
+        World.RunUntil(() => task.picPath != "" && states.Count == 2);
+
+        Assert.Equal("COVER", File.ReadAllText(Path.Combine(World.DataDir, name + ".jpg")));
+        // The stand-in device reports no free disk space, so the started download is paused.
+        Assert.Equal(new[] { FileDownloadState.loading, FileDownloadState.pause }, states);
+        Assert.Contains(name + ".mp4", PlayerPrefs.GetString("DOWNLOAD"));
+        Assert.Equal(CheckVideoExist.Downloading, Downloads.OnDownVideoCheck(name));
+
+        NativeDownloader("OnFileDownloadComplete", task.videoPath);
+        Assert.Equal(FileDownloadState.loaded, task.state);
+        Assert.Equal(CheckVideoExist.Exist, Downloads.OnDownVideoCheck(name));
+    }
+
+    [Fact]
+    public void DownloaderErrorFailsTheTask()
+    {
+        string name = NewId("film");
+        World.Serve("covers/" + name + ".png", "COVER");
+        Downloads.DownloadVideoFile(name, Cdn + "v.mp4", Cdn + "covers/" + name + ".png", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c2");
+        FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
+        World.RunUntil(() => task.picPath != "");
+
+        NativeDownloader("OnDownloadError", task.videoPath);
+        Assert.Equal((FileDownloadState.error, "网络异常"), (task.state, task.failReason)); // no speed measured
+        Assert.Null(Downloads.OnVideoExist(name));
+    }
+
+    [Fact]
+    public void LocalMovieRecordIsSavedUpdatedAndReadBack()
+    {
+        var local = Singleton<BusinessManager>.Instance.GetBusiness<LocalDataBusiness>(BusinessName.LocalDataBusiness);
+        string path = Path.Combine(World.DataDir, NewId("it's "), "movie.mp4");
+        local.UploadLocalVideoToDatabase(path, 120, PlayModeEnum.Normal, PlayTypeEnum.TwoD);
+        local.UploadLocalVideoToDatabase(path, 240, PlayModeEnum.Panorama, PlayTypeEnum.ThreeD);
+        int time = -5;
+        var (mode, type) = (PlayModeEnum.Normal, PlayTypeEnum.TwoD);
+        local.SelectLocalVideoFromDatabase(path, ref time, ref mode, ref type);
+        Assert.Equal((240, PlayModeEnum.Panorama, PlayTypeEnum.ThreeD), (time, mode, type));
+    }
+
+    // The native downloader calls the listener it was handed; Unity's proxy finds the method by name.
+    static void NativeDownloader(string method, string path)
+    {
+        const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        object listener = typeof(FileDownloadManager).GetField("downlocadCallbackListener", any).GetValue(Downloads);
+        listener.GetType().GetMethod(method, any).Invoke(listener, new object[] { path });
+    }
+}

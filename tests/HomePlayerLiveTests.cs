@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using IxvoRa.Class;
+using UnityEngine;
+using WelvoZa;
+using WelvoZa.NetWork;
+using ZalteRia;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The app's request setup and its businesses, as the start makes them.</summary>
+    static class App
+    {
+        static bool headset;
+
+        public static void Start()
+        {
+            // The headset platform's environments, as the theatre's start sets them.
+            if (!headset) { SDKEnvironment.Instance.Init(); headset = true; }
+            _ = World.DataDir;
+            _ = Singleton<ClassFactory>.Instance.restClient;
+            World.RunUntil(() => SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect);
+            // GetBusiness throws until BusinessManager.Init has run (once, as the start does).
+            try { Business<LivingBusiness>(BusinessName.LivingBusiness); }
+            catch (NullReferenceException)
+            {
+                // The start scene's message center, which the businesses register with.
+                if (SingletonMono<MessageCenter>.Instance == null) new GameObject("MessageCenter", typeof(MessageCenter));
+                Singleton<BusinessManager>.Instance.Init();
+            }
+        }
+
+        public static T Business<T>(BusinessName name) where T : BusinessBase =>
+            Singleton<BusinessManager>.Instance.GetBusiness<T>(name);
+
+        // A server answer: code 200 and this body (' stands for ").
+        public static string Ok(string body) => ("{'code':200,'body':" + body + "}").Replace('\'', '"');
+    }
+
+    public class HomeTests
+    {
+        public HomeTests() => App.Start();
+
+        [Fact]
+        public void PagePresenterShowsTheComponentsOfTheFetchedPage()
+        {
+            World.Serve("display/v3/static/t1-home", App.Ok("{'id':'t1-home','groups':[{'id':'g','components':[" +
+                "{'id':'a','compType':'LABEL','compStyle':'LABEL-09','extraData':{'labels':[{'title':'热门推荐'}]}}," +
+                "{'id':'b','compType':'LABEL','compStyle':'LABEL-09','vrVersion':{'min':900000000,'max':-1}}]}]}"));
+            var window = new GameObject("t1-page", typeof(RectTransform)).AddComponent<PagePresenterWindow>();
+            window.RefreshPage("t1-home");
+            World.RunUntil(() => window.transform.childCount > 0);
+            // The component for a newer app version is not shown.
+            Assert.Equal(1, window.transform.childCount);
+            Assert.Equal("热门推荐", window.GetComponentInChildren<Label09>().title.text);
+            UnityEngine.Object.Destroy(window.gameObject);
+        }
+
+        [Fact]
+        public void HomePageGetsItsFirstGroupDataMergedIntoTheLayout()
+        {
+            // The layout's first component is for a newer app version and is dropped; the group's data
+            // still lands on the component of the same id.
+            World.Serve("display/v3/static/t1-hp", App.Ok("{'id':'t1-hp','groups':[{'id':'g','components':[" +
+                "{'id':'n','vrVersion':{'min':900000000,'max':-1}},{'id':'a','data':[{'name':'layout'}]},{'id':'b'}]}]}"));
+            World.Serve("display/v3/static/t1-hp/g", App.Ok("{'id':'g','components':[{'id':'n','data':[{'name':'N'}]}," +
+                "{'id':'a','data':[{'name':'A1'}]},{'id':'b','data':[{'name':'B1'},{'name':'B2'}]}]}"));
+            PageModel page = null;
+            Singleton<HomeWindowBusinessManger>.Instance.GetHomePageData("t1-hp", p => page = p);
+            World.RunUntil(() => page != null);
+            Assert.Equal("A1", page.groups[0].components[0].data[0].name);
+            Assert.Equal(new[] { "B1", "B2" }, page.groups[0].components[1].data.ConvertAll(d => d.name));
+        }
+
+        [Fact]
+        public void ChannelNavigationMakesPagesOfThreeAndAFailedGroupReportsNothing()
+        {
+            var channel = Singleton<ChanelWindowBusinessManager>.Instance;
+            string label = "{'id':'lb','compStyle':'LABEL-05','extraData':{'labels':[{'title':'体育'}]}}";
+            string vip = "{'id':'vip','compStyle':'X','androidVersion':{'isAllVersion':-1}}";
+            string item = "{'name':'v','action':{'params':{}}}";
+            World.Serve("display/v3/static/channel-navigation", App.Ok("{'id':'channel-navigation','groups':[{'id':'t1g','components':[" + label + "," + vip + "]}]}"));
+            World.Serve("display/v3/static/channel-navigation/t1g", App.Ok("{'components':[{'id':'lb','data':[" +
+                string.Join(",", item, item, item, item) + "]},{'id':'vip','data':[" + item + "]}]}"));
+            Dictionary<int, Dictionary<string, List<ComponentDataModel>>> pages = null;
+            bool answered = false;
+            Action<Dictionary<int, Dictionary<string, List<ComponentDataModel>>>> listener = d => { pages = d; answered = true; };
+            channel.GroupdatasCallBack += listener;
+            try
+            {
+                channel.GetNavigation();
+                World.RunUntil(() => answered);
+                // Four items of the group (the XR privilege component's left out): pages 1 and 2.
+                Assert.Equal(2, channel.totalpageNum);
+                Assert.Equal(3, pages[1]["体育"].Count);
+                Assert.Single(pages[2]["体育"]);
+                Assert.Equal(3, pages[2]["体育"][0].action.@params.index);
+
+                World.Serve("display/v3/static/channel-navigation", App.Ok("{'id':'channel-navigation','groups':[{'id':'t1-missing','components':[" + label + "]}]}"));
+                answered = false;
+                channel.GetNavigation();
+                World.RunUntil(() => answered);
+                Assert.Null(pages);
+                Assert.Equal(0, channel.totalpageNum);
+            }
+            finally { channel.GroupdatasCallBack -= listener; }
+        }
+    }
+
+    public class PlayerTests
+    {
+        public PlayerTests() => App.Start();
+
+        /// <summary>The scene's player manager, with the source the player window gives it.</summary>
+        static MediaPlayerManager Player()
+        {
+            if (MediaPlayerManager.Instance == null) new GameObject("MediaPlayerManager").AddComponent<MediaPlayerManager>();
+            var player = MediaPlayerManager.Instance;
+            if (!player.IsInit)
+                player.Init(new Dictionary<PlaySourceEnum, AbstractPlayerSource> { { PlaySourceEnum.Movie, new MoviePlayerSource() } });
+            return player;
+        }
+
+        static bool Playing(MediaPlayerManager p) => p.GetPlayState() == (int)MediaPlayerPlayState.Playing;
+
+        [Fact]
+        public void SeriesDetailOfTheSavedVideoSetsItToTheFirstEpisode()
+        {
+            string ep = "{'pID':'t1-e#','name':'第#集','duration':'60','detail':'d','pics':{'lowResolutionH':'h','highResolutionH':'H','lowResolutionV':'v','highResolutionV':'V'}}";
+            World.Serve("program/v1/cont/content-info/t1-s", App.Ok("{'data':{'assetID':'t1-a','name':'海底','detail':'d','playing':{'pID':'t1-e1'},'datas':[" +
+                ep.Replace("#", "1") + "," + ep.Replace("#", "2") + "]}}"));
+            VideoSourceAdapter.Create().SetContId("t1-s").SetAssetId("t1-a").SetSourceEnum(PlaySourceEnum.Movie).Save();
+            var theatre = App.Business<TheatreBusiness>(BusinessName.TheatreBusiness);
+            ContentInfoData got = null;
+            Action<ContentInfoData> listener = c => got = c;
+            theatre.OnGetContentInfoData += listener;
+            theatre.GetContentInfoData();
+            World.RunUntil(() => got != null);
+            theatre.OnGetContentInfoData -= listener;
+            Assert.Equal("海底", got.name);
+            Assert.Equal(new[] { "t1-e1", "t1-e2" }, got.seriesDatas.ConvertAll(s => s.contId));
+            VideoSource video = VideoSourceAdapter.GetCurrentVideo();
+            Assert.Equal("t1-e1", video.contId);
+            Assert.Equal("第1集", video.name);
+            Assert.Equal(PlaySourceEnum.OnlineTV, video.sourceEnum);
+        }
+
+        [Fact]
+        public void PlayUrlFromTheServerIsPlayedToItsEnd()
+        {
+            World.Serve("playurl-vr/v1/play/playurl", App.Ok("{'content':{'contId':'t1-p','contName':'海','duration':'10'}," +
+                "'urlInfo':{'url':'http://cdn.example/t1.m3u8','rateType':4}}"));
+            VideoSource video = VideoSourceAdapter.Create().SetContId("t1-p").SetSourceEnum(PlaySourceEnum.Movie);
+            video.Save();
+            VideoPlayUrlModel model = null;
+            var type = VideoPlayUrlResponseType.None;
+            RequestCenter.GetPlayUrlData("t1-p", (m, t, message) => { model = m; type = t; }, null);
+            World.RunUntil(() => model != null);
+            Assert.Equal(VideoPlayUrlResponseType.onDemand, type);
+            Assert.Equal("http://cdn.example/t1.m3u8&firstSessionId=" + video.PlaySession, model.UrlInfo.Url);
+
+            var player = Player();
+            string finished = null;
+            Action<int, string> onFinish = (i, s) => finished = s;
+            player.OnPlaybackDidFinish += onFinish;
+            try
+            {
+                video.SetUrl(model.UrlInfo.Url);
+                player.SetShouldAutoplay(true);
+                player.AnalizeVideo();
+                World.RunUntil(() => Playing(player), 10);
+                Assert.Equal(model.UrlInfo.Url, player.mediaPlayer.mCurrentPlayUrl);
+                World.RunUntil(() => finished != null, 330);
+                Assert.Equal("end", finished);
+                Assert.True(player.IsPlayEnd());
+            }
+            finally { player.OnPlaybackDidFinish -= onFinish; }
+        }
+
+        [Fact]
+        public void SeekTimeResolutionSwitchAndLoopKeepThePlayerGoing()
+        {
+            var player = Player();
+            bool finished = false, switched = false;
+            Action<int, string> onFinish = (i, s) => finished = true;
+            Action<int, int> onQuality = (i, j) => switched = true;
+            player.OnPlaybackDidFinish += onFinish;
+            player.OnChangeQualityFinish += onQuality;
+            try
+            {
+                VideoSourceAdapter.Create().SetSourceEnum(PlaySourceEnum.Movie).SetUrl("http://cdn.example/t1-low.m3u8").SetSeekTime(6000).Save();
+                player.AnalizeVideo();
+                World.RunUntil(() => Playing(player), 10);
+                Assert.InRange(player.mediaPlayer.GetCurrentTime(), 6000, 6100);
+
+                float at = player.mediaPlayer.GetCurrentTime();
+                player.ChangeResolution("http://cdn.example/t1-high.m3u8");
+                World.RunUntil(() => switched, 10);
+                Assert.InRange(player.mediaPlayer.GetCurrentTime(), at, at + 200);
+                Assert.Equal("http://cdn.example/t1-high.m3u8", player.mediaPlayer.mCurrentPlayUrl);
+
+                // Looping: the end starts the video again instead of finishing it.
+                player.SetLoop(true);
+                World.RunUntil(() => Playing(player) && player.mediaPlayer.GetCurrentTime() < 1000, 200);
+                Assert.False(finished);
+                Assert.False(player.IsPlayEnd());
+            }
+            finally
+            {
+                player.SetLoop(false);
+                player.Stop();
+                player.OnPlaybackDidFinish -= onFinish;
+                player.OnChangeQualityFinish -= onQuality;
+            }
+        }
+    }
+
+    public class LiveTests
+    {
+        public LiveTests() => App.Start();
+
+        static LivingBusiness Living => App.Business<LivingBusiness>(BusinessName.LivingBusiness);
+
+        [Fact]
+        public void LiveRecommendOfAProgrammeOnAirIsParsed()
+        {
+            World.Serve("vms-worldcup/v3/basic-data/all-view-list/t1-m/2", App.Ok("{'explanationList':[{'name':'专家讲解','pID':'p1'," +
+                "'narratorInfo':[{}],'action':{'type':'JUMP_INNER_NEW_PAGE'}}],'replayList':[{'name':'精彩回看'},{'name':'集锦'}],'commentaryList':[]}"));
+            LivingRecommendModel got = null;
+            Living.GetLivingRecommendData(m => got = m, "t1-m", DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1));
+            World.RunUntil(() => got != null);
+            Assert.Equal("专家讲解", got.explanationList[0].name);
+            Assert.Equal("JUMP_INNER_NEW_PAGE", got.explanationList[0].action.type);
+            Assert.Single(got.explanationList[0].narratorInfo);
+            Assert.Equal(2, got.replayList.Count);
+            Assert.Empty(got.commentaryList);
+        }
+
+        [Fact]
+        public void PeriodOfTheProgrammeChoosesTheRequestAndMissingDataEndsInTheFailureCallback()
+        {
+            World.Serve("vms-worldcup/v3/basic-data/all-view-list/t1-o/3", App.Ok("{'replayList':[{'name':'全场回放'}]}"));
+            LivingRecommendModel over = null, notStarted = new LivingRecommendModel();
+            bool answered = false, failed = false;
+            Living.GetLivingRecommendData(m => over = m, "t1-o", DateTime.Now.AddHours(-2), DateTime.Now.AddHours(-1));
+            World.RunUntil(() => over != null);
+            Assert.Equal("全场回放", over.replayList[0].name);
+
+            // Not started yet asks for period 1, which the server does not have (404).
+            Living.GetLivingRecommendData(m => { notStarted = m; answered = true; }, "t1-o", DateTime.Now.AddHours(1), DateTime.Now.AddHours(2));
+            Living.GetMgdbIdInfoData("t1-none", (PendantProgramModel p) => { }, () => failed = true);
+            World.RunUntil(() => answered && failed);
+            Assert.Null(notStarted);
+        }
+    }
+}
