@@ -10,26 +10,6 @@ namespace Tests;
 // The start scene's parts these tests need, made as the starts make them.
 public static class AppParts
 {
-    static bool started;
-
-    public static void Ensure()
-    {
-        _ = World.DataDir;
-        foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
-            if (GameObject.Find(canvas) == null) new GameObject(canvas, typeof(RectTransform), typeof(Canvas));
-        foreach (Type t in new[] { typeof(MessageCenter), typeof(TimerManager) })
-            if (UnityEngine.Object.FindObjectOfType(t) == null) new GameObject(t.Name, t);
-        if (started) return;
-        started = true;
-        ZalteRia.Info.InitSDK(ZalteRia.APPType.VRMarket, MGVRRouter.GetCurrentVREnviroment());
-        SDKEnvironment.Instance.Init();
-        try { Get<LoginBusiness>(BusinessName.LoginBusiness); }
-        catch (NullReferenceException) { Singleton<BusinessManager>.Instance.Init(); }
-        Singleton<WindowManager>.Instance.Init(ApplicationInit.UIroot);
-    }
-
-    public static T Get<T>(BusinessName name) where T : BusinessBase => Singleton<BusinessManager>.Instance.GetBusiness<T>(name);
-
     // Frames 2 ms apart: answers come in real time, the order checks tick on frame time.
     public static void RunUntil(Func<bool> condition, int maxFrames = 600) =>
         World.RunUntil(() => { Thread.Sleep(2); return condition(); }, maxFrames);
@@ -41,13 +21,13 @@ public class AccountPaymentTests : IDisposable
     readonly List<string> logs = new();
     readonly List<bool> paid = new();
     bool priced, created;
-    static LoginBusiness Login => AppParts.Get<LoginBusiness>(BusinessName.LoginBusiness);
+    static LoginBusiness Login => World.Business<LoginBusiness>(BusinessName.LoginBusiness);
     static PaymentBusiness Pay => PaymentBusiness.Instance;
     static bool AccountIn => SingletonSuperMono<AccountManager>.Instance.IsLogin;
 
     public AccountPaymentTests()
     {
-        AppParts.Ensure();
+        World.StartApp();
         Application.logMessageReceived += OnLog;
         Pay.onPayResult += paid.Add;
         Pay.OnGetSalesPricingSuccess += OnPriced;

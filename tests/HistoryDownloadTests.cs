@@ -13,31 +13,6 @@ using Xunit;
 namespace Tests;
 
 /// <summary>The parts of the start (ApplicationInit, LormeroWindowsController) used here.</summary>
-static class AppStart
-{
-    static bool started;
-
-    public static void Run()
-    {
-        _ = World.DataDir;
-        if (started) return;
-        started = true;
-        ZalteRia.Info.InitSDK(APPType.VRMarket, MGVRRouter.GetCurrentVREnviroment());
-        if (MessageCenter.Instance == null) new GameObject("MessageCenter", typeof(MessageCenter));
-        if (SQLManager.Instance == null) { SingletonSuperMono<SQLManager>.Create(); SQLManager.Instance.InitSQL(); }
-        SingletonSuperMono<AccountManager>.Create();
-        SDKEnvironment.Instance.Init();
-        try { Singleton<BusinessManager>.Instance.GetBusiness<LoginBusiness>(BusinessName.LoginBusiness); }
-        catch (NullReferenceException) { Singleton<BusinessManager>.Instance.Init(); } // not started yet
-        Toast toast = Resources.Load<Toast>("Notification/Toast"); // the prefab parts Toast.SetText finds
-        toast.gameObject.AddComponent<CanvasGroup>();
-        new GameObject("ToastBG", typeof(RectTransform)).transform.SetParent(toast.transform, false);
-        new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
-        Singleton<FileDownloadManager>.Instance.Init();
-        World.RunUntil(() => SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect);
-    }
-}
-
 public class HistoryDownloadTests
 {
     const string Played = "private/uic_new/user-play-history", Favs = "private/uic_new/user-favorites";
@@ -45,7 +20,7 @@ public class HistoryDownloadTests
     static HistoryBusiness History => Singleton<BusinessManager>.Instance.GetBusiness<HistoryBusiness>(BusinessName.HistoryBusiness);
     static FileDownloadManager Downloads => Singleton<FileDownloadManager>.Instance;
 
-    public HistoryDownloadTests() { AppStart.Run(); }
+    public HistoryDownloadTests() { World.StartApp(); }
 
     static string NewId(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
     static void Serve(string path, string json) => World.Serve(path, json.Replace('\'', '"'));

@@ -12,35 +12,13 @@ namespace Tests
     /// <summary>The app's request setup and its businesses, as the start makes them.</summary>
     static class App
     {
-        static bool headset;
-
-        public static void Start()
-        {
-            // The headset platform's environments, as the theatre's start sets them.
-            if (!headset) { SDKEnvironment.Instance.Init(); headset = true; }
-            _ = World.DataDir;
-            _ = Singleton<ClassFactory>.Instance.restClient;
-            World.RunUntil(() => SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect);
-            // GetBusiness throws until BusinessManager.Init has run (once, as the start does).
-            try { Business<LivingBusiness>(BusinessName.LivingBusiness); }
-            catch (NullReferenceException)
-            {
-                // The start scene's message center, which the businesses register with.
-                if (SingletonMono<MessageCenter>.Instance == null) new GameObject("MessageCenter", typeof(MessageCenter));
-                Singleton<BusinessManager>.Instance.Init();
-            }
-        }
-
-        public static T Business<T>(BusinessName name) where T : BusinessBase =>
-            Singleton<BusinessManager>.Instance.GetBusiness<T>(name);
-
         // A server answer: code 200 and this body (' stands for ").
         public static string Ok(string body) => ("{'code':200,'body':" + body + "}").Replace('\'', '"');
     }
 
     public class HomeTests
     {
-        public HomeTests() => App.Start();
+        public HomeTests() => World.StartApp();
 
         [Fact]
         public void PagePresenterShowsTheComponentsOfTheFetchedPage()
@@ -110,7 +88,7 @@ namespace Tests
 
     public class PlayerTests
     {
-        public PlayerTests() => App.Start();
+        public PlayerTests() => World.StartApp();
 
         /// <summary>The scene's player manager, with the source the player window gives it.</summary>
         static MediaPlayerManager Player()
@@ -131,7 +109,7 @@ namespace Tests
             World.Serve("program/v1/cont/content-info/t1-s", App.Ok("{'data':{'assetID':'t1-a','name':'海底','detail':'d','playing':{'pID':'t1-e1'},'datas':[" +
                 ep.Replace("#", "1") + "," + ep.Replace("#", "2") + "]}}"));
             VideoSourceAdapter.Create().SetContId("t1-s").SetAssetId("t1-a").SetSourceEnum(PlaySourceEnum.Movie).Save();
-            var theatre = App.Business<TheatreBusiness>(BusinessName.TheatreBusiness);
+            var theatre = World.Business<TheatreBusiness>(BusinessName.TheatreBusiness);
             ContentInfoData got = null;
             Action<ContentInfoData> listener = c => got = c;
             theatre.OnGetContentInfoData += listener;
@@ -218,9 +196,9 @@ namespace Tests
 
     public class LiveTests
     {
-        public LiveTests() => App.Start();
+        public LiveTests() => World.StartApp();
 
-        static LivingBusiness Living => App.Business<LivingBusiness>(BusinessName.LivingBusiness);
+        static LivingBusiness Living => World.Business<LivingBusiness>(BusinessName.LivingBusiness);
 
         [Fact]
         public void LiveRecommendOfAProgrammeOnAirIsParsed()

@@ -17,12 +17,12 @@ public class StoreSearchStatisticsTests : IDisposable
 {
     readonly List<string> logs = new(), totals = new();
     int pages = -1;
-    static SearchBusiness Search => AppParts.Get<SearchBusiness>(BusinessName.SearchBusiness);
-    static AppStoreBusiness Store => AppParts.Get<AppStoreBusiness>(BusinessName.AppStoreBusiness);
+    static SearchBusiness Search => World.Business<SearchBusiness>(BusinessName.SearchBusiness);
+    static AppStoreBusiness Store => World.Business<AppStoreBusiness>(BusinessName.AppStoreBusiness);
 
     public StoreSearchStatisticsTests()
     {
-        AppParts.Ensure();
+        World.StartApp();
         Application.logMessageReceived += OnLog;
         Search.OnGetTotalPageCount += totals.Add;
         Store.OnGetAppsPages += OnPages;

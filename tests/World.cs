@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using IxvoRa.Class;
 using Server;
 using UnityEngine;
+using UnityEngine.UI;
+using WelvoZa.NetWork;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,6 +37,38 @@ namespace Tests
             Server.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
         }
+
+        private static bool started;
+
+        /// <summary>
+        /// The parts of the program that the area tests rest on, made once, as ApplicationInit.Init and
+        /// the launcher start (LormeroWindowsController) make them; the scene objects they find by name.
+        /// </summary>
+        public static void StartApp()
+        {
+            foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
+                if (GameObject.Find(canvas) == null) new GameObject(canvas, typeof(RectTransform), typeof(Canvas));
+            foreach (Type t in new[] { typeof(MessageCenter), typeof(TimerManager) })
+                if (UnityEngine.Object.FindObjectOfType(t) == null) new GameObject(t.Name, t);
+            if (started) return;
+            started = true;
+            ZalteRia.Info.InitSDK(ZalteRia.APPType.VRMarket, MGVRRouter.GetCurrentVREnviroment());
+            SingletonSuperMono<SQLManager>.Create();
+            SQLManager.Instance.InitSQL();
+            SingletonSuperMono<AccountManager>.Create();
+            SDKEnvironment.Instance.Init();
+            Singleton<BusinessManager>.Instance.Init();
+            Singleton<WindowManager>.Instance.Init(ApplicationInit.UIroot);
+            Toast toast = Resources.Load<Toast>("Notification/Toast"); // the prefab parts Toast.SetText finds
+            toast.gameObject.AddComponent<CanvasGroup>();
+            new GameObject("ToastBG", typeof(RectTransform)).transform.SetParent(toast.transform, false);
+            new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
+            Singleton<FileDownloadManager>.Instance.Init();
+            RunUntil(() => SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect);
+        }
+
+        public static T Business<T>(BusinessName name) where T : BusinessBase =>
+            Singleton<BusinessManager>.Instance.GetBusiness<T>(name);
 
         /// <summary>Makes the server answer PATH with this body.</summary>
         public static void Serve(string path, string body)
