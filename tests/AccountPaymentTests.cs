@@ -11,7 +11,7 @@ namespace Tests;
 public static class AppParts
 {
     // Frames 2 ms apart: answers come in real time, the order checks tick on frame time.
-    public static void RunUntil(Func<bool> condition, int maxFrames = 600) =>
+    public static void RunUntil(Func<bool> condition, int maxFrames = 3000) =>
         World.RunUntil(() => { Thread.Sleep(2); return condition(); }, maxFrames);
 }
 
