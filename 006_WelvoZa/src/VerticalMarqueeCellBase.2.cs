@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Vertical pages only toggle active state and visibility; side positions are hidden, not placed.
 /// </summary>
-public abstract class VerticalMarqueeCellBase<T,D>:MultiItemMarqueeCell<T,D> where T : IExposableItem where D:WelvoZa.IExposable
+public abstract partial class VerticalMarqueeCellBase<T,D>:MultiItemMarqueeCell<T,D> where T : IExposableItem where D:WelvoZa.IExposable
 {
 
     private Vector3 vertical_front_position = Vector3.zero;

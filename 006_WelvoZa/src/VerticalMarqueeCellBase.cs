@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Vertical cells have no side slots: any move off the front hides the cell, and only the front
 /// cell is shown, at the zero position.
 /// </summary>
-public class VerticalMarqueeCellBase : MarqueeCellBase
+public partial class VerticalMarqueeCellBase : MarqueeCellBase
 {
     private Vector3 vertical_front_position = Vector3.zero;
 

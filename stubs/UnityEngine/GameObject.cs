@@ -78,7 +78,7 @@ namespace UnityEngine
             if (c is Behaviour b && activeInHierarchy) b.OnBecameActive();
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                    if (need != null && !need.IsAbstract && GetComponent(need) == null) AddComponent(need);
             return c;
         }
 
