@@ -8,13 +8,6 @@ using Xunit;
 namespace Tests;
 
 // The start scene's parts these tests need, made as the starts make them.
-public static class AppParts
-{
-    // Frames 2 ms apart: answers come in real time, the order checks tick on frame time.
-    public static void RunUntil(Func<bool> condition, int maxFrames = 3000) =>
-        World.RunUntil(() => { Thread.Sleep(2); return condition(); }, maxFrames);
-}
-
 public class AccountPaymentTests : IDisposable
 {
     const string Key = "SECONDARY_TOKEN_KEY";
@@ -55,7 +48,7 @@ public class AccountPaymentTests : IDisposable
         PlayerPrefs.SetString(Key, Token(user, "tok-" + user));
         World.Serve("user/v1/user-info", "{\"code\":200,\"body\":{\"data\":{\"sname\":\"Ann\",\"userId\":\"" + user + "\"}}}");
         Login.CheckLogin();
-        AppParts.RunUntil(() => Login.DetailUserInfo?.body.data.userId == user);
+        World.RunUntilAnswered(() => Login.DetailUserInfo?.body.data.userId == user);
     }
 
     [Fact]
@@ -101,9 +94,9 @@ public class AccountPaymentTests : IDisposable
         World.Serve("morder/v2/order-info", "{\"code\":\"200\",\"body\":{\"resultCode\":\"SUCCESS\",\"tsgResult\":{\"order\":{\"orderId\":\"" + orderId + "\"}}}}");
         World.Serve("order/v1/order-info", Order(checkAnswer));
         Pay.GetSalesPricing(Pay.CurGoodsInfo);
-        AppParts.RunUntil(() => priced);
+        World.RunUntilAnswered(() => priced);
         Pay.CreateOrder(0, new Action<bool>(Pay.OnGetPayResult)).MoveNext();
-        AppParts.RunUntil(() => created);
+        World.RunUntilAnswered(() => created);
     }
 
     [Fact]
@@ -111,11 +104,11 @@ public class AccountPaymentTests : IDisposable
     {
         SignIn("u-pay-1");
         PlaceOrder("o-pay-1", "WAIT2PAY");
-        AppParts.RunUntil(() => { lock (logs) return logs.Exists(l => l.Contains("orderid:o-pay-1 result : WAIT2PAY")); });
+        World.RunUntilAnswered(() => { lock (logs) return logs.Exists(l => l.Contains("orderid:o-pay-1 result : WAIT2PAY")); });
         Assert.Empty(paid);
 
         World.Serve("order/v1/order-info", Order("SUCCESS"));
-        AppParts.RunUntil(() => paid.Count > 0);
+        World.RunUntilAnswered(() => paid.Count > 0);
         Assert.True(paid[0]);
         Assert.DoesNotContain(false, paid);
     }
@@ -126,7 +119,7 @@ public class AccountPaymentTests : IDisposable
         SignIn("u-pay-2");
         PlaceOrder("o-pay-2", "CLOSED");
         // The first check (2 s) stops the checks, long before their 10 tries run out.
-        AppParts.RunUntil(() => !Pay.timer.IsRunning, 300);
+        World.RunUntilAnswered(() => !Pay.timer.IsRunning, 300);
 
         // Apple purchase window: billing (stand-in) fails to initialise, so the purchase fails.
         var results = new List<bool>();

@@ -62,7 +62,7 @@ public class HistoryDownloadTests
             History.DeletCollectHistory(Fav("f9"), ok => favouriteDeleted = ok);
             Assert.Null(History.SeletDataSql(user, "mId", mId));
             // HTTPController sends on a thread: give it real time between frames.
-            World.RunUntil(() => { Thread.Sleep(1); return deleted && favouriteDeleted; }, 3000);
+            World.RunUntilAnswered(() => deleted && favouriteDeleted);
         }
         finally
         {

@@ -49,7 +49,7 @@ public class StoreSearchStatisticsTests : IDisposable
         string suggested = null;
         Search.Search(new SearchRequest { keyword = "deep" }, true);
         Search.AssociateSearch(new SuggestRequest { k = "deep" }, r => suggested = r);
-        AppParts.RunUntil(() => totals.Count > 0 && suggested != null);
+        World.RunUntilAnswered(() => totals.Count > 0 && suggested != null);
 
         SearchResponse result = Body<SearchResponse>(totals[0]);
         Assert.Equal((3, "deep"), (result.totalPage, result.highLightList[0]));
@@ -64,13 +64,13 @@ public class StoreSearchStatisticsTests : IDisposable
         World.Serve("search/vr/search", "{\"code\":\"200\",\"body\":{\"totalPage\":0}}");
         string page = null, failed = null, words = null;
         Search.Search(new SearchRequest { keyword = "zzz", pageNum = "2" }, false, r => page = r);
-        AppParts.RunUntil(() => page != null);
+        World.RunUntilAnswered(() => page != null);
         Assert.Empty(totals);
         Assert.Null(Body<SearchResponse>(page).contentInfoList);
 
         File.Delete(Path.Combine(World.ServerDir, "search", "hotword.json"));
         HTTPController.Instance.SearchHotWord(new HotwordRequest(), r => words = r, e => failed = e);
-        AppParts.RunUntil(() => failed != null);
+        World.RunUntilAnswered(() => failed != null);
         Assert.Equal(("404", null), (failed, words));
     }
 
@@ -84,7 +84,7 @@ public class StoreSearchStatisticsTests : IDisposable
         // The listing's page count, then one page's apps, as the store window asks them.
         HTTPController.Instance.GetAppPageList(request, Store.GetAppPageListCallBack);
         Store.GetAppPageListCellCallBack(request, json => list = JsonMapper.ToObject<AppStorePagelistResponse>(json.ToJson()), null);
-        AppParts.RunUntil(() => pages >= 0 && list != null);
+        World.RunUntilAnswered(() => pages >= 0 && list != null);
 
         Assert.Equal(2, pages);
         Assert.Equal(new[] { "Ocean VR", "Math Lab" }, list.records.Select(a => a.name));

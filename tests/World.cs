@@ -78,6 +78,13 @@ namespace Tests
             File.WriteAllText(file, body);
         }
 
+        /// <summary>
+        /// As RunUntil, with frames 2 ms apart: for answers that the code's own worker threads bring
+        /// in real time while timers tick on frame time.
+        /// </summary>
+        public static void RunUntilAnswered(Func<bool> condition, int maxFrames = 3000) =>
+            RunUntil(() => { System.Threading.Thread.Sleep(2); return condition(); }, maxFrames);
+
         /// <summary>Runs frames until the condition holds; fails the test when it never does.</summary>
         public static void RunUntil(Func<bool> condition, int maxFrames = 600)
         {
