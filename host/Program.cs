@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class StartScene
+public static partial class StartScene
 {
     /// <summary>Builds the start scene and adds ApplicationInit, as the scene file does in Unity.</summary>
     public static ApplicationInit Build()
@@ -147,6 +147,25 @@ public static class StartScene
         for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
     }
 
+    /// <summary>The active object at a path "a/b/c" from a root; a segment "NAME#N" names the Nth (from 1)
+    /// of the siblings of that name, a plain segment the first.</summary>
+    public static GameObject Locate(string path)
+    {
+        string[] parts = path.Trim('/').Split('/');
+        Transform t = GameObject.Find("/" + parts[0])?.transform;
+        for (int i = 1; i < parts.Length && t != null; i++)
+        {
+            int mark = parts[i].LastIndexOf('#');
+            string name = mark < 0 ? parts[i] : parts[i].Substring(0, mark);
+            int nth = mark < 0 ? 1 : int.Parse(parts[i].Substring(mark + 1));
+            Transform found = null;
+            for (int c = 0; c < t.childCount && nth > 0; c++)
+                if (t.GetChild(c).name == name && --nth == 0) found = t.GetChild(c);
+            t = found;
+        }
+        return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+    }
+
     /// <summary>Runs one typed command; tells whether the program goes on.</summary>
     public static bool Command(string line, Action<string> output)
     {
@@ -175,7 +194,7 @@ public static class StartScene
                 output(Show());
                 break;
             case "click":
-                GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                GameObject target = parts.Length > 1 ? Locate(parts[1]) : null;
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
                 else if (target.GetComponent<Toggle>() != null) target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
@@ -183,7 +202,7 @@ public static class StartScene
                 EngineLoop.Frame();
                 break;
             case "text":
-                InputField field = parts.Length > 1 ? GameObject.Find(parts[1])?.GetComponent<InputField>() : null;
+                InputField field = parts.Length > 1 ? Locate(parts[1])?.GetComponent<InputField>() : null;
                 if (field == null) output("no InputField at " + (parts.Length > 1 ? parts[1] : ""));
                 else field.text = parts.Length > 2 ? parts[2] : "";
                 EngineLoop.Frame();
