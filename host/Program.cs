@@ -19,6 +19,7 @@ public static partial class StartScene
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();
+            if (scene.name == "MovieScene") MovieScene(scene);
         };
 
         // The splash (the LogoControl prefab): its backdrop image, its animation frames (24: about
@@ -130,10 +131,9 @@ public static partial class StartScene
     public static string Show()
     {
         var sb = new StringBuilder();
-        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-        {
-            Print(root.transform, 0, sb);
-        }
+        for (int s = 0; s < UnityEngine.SceneManagement.SceneManager.sceneCount; s++)
+            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetSceneAt(s).GetRootGameObjects())
+                Print(root.transform, 0, sb);
         return sb.ToString();
     }
 

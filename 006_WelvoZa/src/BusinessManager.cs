@@ -42,6 +42,7 @@ public class BusinessManager: Singleton<BusinessManager>
         businessDic.Add(BusinessName.PaymentBusiness, new PaymentBusiness());
         businessDic.Add(BusinessName.CloudOnSchoolBusiness, new CloudOnSchoolBusiness());
         businessDic.Add(BusinessName.CloudMovieDataBusiness, new CloudMovieDataBusiness());
+        businessDic.Add(BusinessName.RecommendBusiness, new RecommendBusiness());
         //初始化业务
         foreach (var v in businessDic.Values)
         {

@@ -113,6 +113,7 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
     public void Init(Dictionary<PlaySourceEnum, AbstractPlayerSource> playSources)
     {
         playSourceDic = playSources;
+        playSources.TryGetValue(PlaySourceEnum.None, out currentPlayerSource);
         if (videoCallbackListenerProxy == null)
         {
             videoCallbackListenerProxy = new VideoCallbackListenerProxy();

@@ -87,7 +87,7 @@ public class ShowVideoUIState : VideoUIStateBase
 }
 
 /// <summary>
-/// 隐藏控制界面
+/// 隐藏控制界面；手机播放窗口单击空白处时显示
 /// </summary>
 public class HideVideoUIState : VideoUIStateBase
 {
@@ -101,6 +101,14 @@ public class HideVideoUIState : VideoUIStateBase
         if (videoWindow.CurrentUIManager != null)
         {
             videoWindow.CurrentUIManager.Hide();
+        }
+    }
+
+    protected override void OnVideoWindowBreathe(VideoWindowManager videoWindow)
+    {
+        if (InputAdaptor.ClickEmpty)
+        {
+            videoWindow.ChangeVideoUIState(VideoUIStateEnum.show);
         }
     }
 }
