@@ -15,6 +15,7 @@ public static partial class StartScene
     public static ApplicationInit Build()
     {
         SceneObjects();
+        GlassesStart();
         ChanelWindowPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
@@ -68,6 +69,7 @@ public static partial class StartScene
         prefab.raldavioManager.talkDialogAnimation.gameObject.AddComponent<Image>();
         for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
         prefab.CardboardPage.transform.SetParent(prefab.CardboardCanvas.transform, false);
+        GlassesPage(prefab);
         for (int i = 0; i < 4; i++) prefab.CardboardPage.ScreenSetMenu.screenSetItems.Add(UnityEngine.Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), prefab.CardboardPage.ScreenSetMenu.transform));
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, guide.GuaideButtonObj, guide.GuideUIObj, prefab.CardboardCanvas.gameObject, prefab.splashAni.gameObject })
             hidden.SetActive(false);
@@ -91,6 +93,7 @@ public static partial class StartScene
         new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         new GameObject("TimerManager", typeof(TimerManager));
         new GameObject("MessageCenter", typeof(MessageCenter));
+        GlassesScene();
     }
 
     /// <summary>The main scene, loaded from the splash page's menu: its own objects and the mode manager,

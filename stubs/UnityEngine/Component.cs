@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             if (this is Behaviour b) b.OnBecameInactive(true);
-            gameObject.components.Remove(this);
+            gameObject?.components.Remove(this); // none for a component made with new
             base.DestroyNow();
         }
     }
