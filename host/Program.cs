@@ -16,6 +16,7 @@ public static partial class StartScene
     {
         SceneObjects();
         ChanelWindowPrefab();
+        ToastPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();
@@ -44,7 +45,8 @@ public static partial class StartScene
         SplashAnimation splash = UnityEngine.Object.Instantiate(prefab, ApplicationInit.UIroot);
         splash.name = "LogoControl";
 
-        ApplicationInit init = new GameObject("ApplicationInit").AddComponent<ApplicationInit>();
+        // The message center sits on ApplicationInit's object, which the start keeps across scene loads.
+        ApplicationInit init = new GameObject("ApplicationInit", typeof(MessageCenter)).AddComponent<ApplicationInit>();
         init.sa = splash;
 
         SplashPage(splash);
@@ -80,8 +82,8 @@ public static partial class StartScene
         page.transform.SetAsFirstSibling();
     }
 
-    /// <summary>What every scene holds: the canvases the code finds by name, the event system, the timer
-    /// manager and the message center.</summary>
+    /// <summary>What every scene holds: the canvases the code finds by name, the event system and the timer
+    /// manager.</summary>
     private static void SceneObjects()
     {
         foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
@@ -90,7 +92,15 @@ public static partial class StartScene
         }
         new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         new GameObject("TimerManager", typeof(TimerManager));
-        new GameObject("MessageCenter", typeof(MessageCenter));
+    }
+
+    /// <summary>The toast prefab's parts that Toast.SetText finds: its fade group, background and text.</summary>
+    private static void ToastPrefab()
+    {
+        Toast toast = Resources.Load<Toast>("Notification/Toast");
+        toast.gameObject.AddComponent<CanvasGroup>();
+        new GameObject("ToastBG", typeof(RectTransform), typeof(Image)).transform.SetParent(toast.transform, false);
+        new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
     }
 
     /// <summary>The main scene, loaded from the splash page's menu: its own objects and the mode manager,

@@ -50,11 +50,15 @@ namespace Tests
             const string mascot = "click UICanvas/SplashPage/raldavioManager/RaldavioEvent/xijaingButton;frames 60;" +
                 "click UICanvas/SplashPage/RaldavioMenuPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)/buttonOb;frames 300;show";
             // First run: consent, skip the first-run guide, then the mascot's menu opens the channel page.
+            // Then the channel page's mascot menu, its fourth entry (我的): the user centre.
             string first = RunHost(data, port, "frames 60;click UICanvas/LogoControl/ProtocolTogle;click UICanvas/LogoControl/EnterButton;" +
-                "click UICanvas/LogoControl/NoGetAndroidRootButton;frames 300;click UICanvas/SplashPage/skipButton;frames 30;" + mascot);
+                "click UICanvas/LogoControl/NoGetAndroidRootButton;frames 300;click UICanvas/SplashPage/skipButton;frames 30;" + mascot +
+                ";click UICanvas/ChanelWindow(Clone)/raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
+                "click UICanvas/ChanelWindow(Clone)/raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#4/buttonOb;frames 30;show");
             Assert.Contains("ChanelWindow(Clone)", first);
             Assert.Contains("Title: \"VR旅行\"", first);
             Assert.Contains("NameText: \"雪山日出\"", first);
+            Assert.Contains("UserCenterWindow(Clone)", first);
 
             // Second run on the same data: consent is kept, the splash ends by itself.
             string second = RunHost(data, port, "frames 300;" + mascot);

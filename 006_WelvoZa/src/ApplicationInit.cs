@@ -102,6 +102,7 @@ public class ApplicationInit : MonoBehaviour
         Singleton<MGVRRouter>.Instance.RegisterInit();
         InitDeeplinkAction();
         SingletonSuperMono<ShareManager>.Create();
+        SDKEnvironment.Instance.Init();
         Singleton<BusinessManager>.Instance.Init();
         Singleton<RouteAction>.Instance.Init();
         // Up to 3 retries after the first failure, so at most 4 requests in all.

@@ -135,6 +135,7 @@ public class RaldaVioManager : MonoBehaviour
     /// </summary>
     public void SetRaldavioPosDefault()
     {
+        isOpened = false;
         transform.localPosition = defaultLocalPosition;
         transform.localRotation = defaultLocalRotation;
     }

@@ -41,9 +41,7 @@ public class Toast : MonoBehaviour
     public void ShowToast(string text, float time = 2f)
     {
         Hide();
-        Toast toast = Resources.Load<Toast>("Notification/Toast");
-        currentToast = Instantiate(toast, GetToastRoot(), false);
-        currentToast.SetText(text, time);
+        currentToast = WindowManager.Instance.ShowToast(text, time, head: GetToastRoot());
     }
 
     /// <summary>

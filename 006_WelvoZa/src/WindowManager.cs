@@ -259,6 +259,7 @@ public class WindowManager : Singleton<WindowManager>
             resumedWindow.param = bundle;
             resumedWindow.gameObject.SetActive(true);
             resumedWindow.ResumeWindow();
+            resumedWindow.ShowWindow();
             return;
         }
 
@@ -486,6 +487,7 @@ public class WindowManager : Singleton<WindowManager>
             WindowBase resumedWindow = this.GetWindowFromPageID(windowStack.Peek());
             resumedWindow.gameObject.SetActive(true);
             resumedWindow.ResumeWindow();
+            resumedWindow.ShowWindow();
             return;
         }
 
@@ -535,7 +537,7 @@ public class WindowManager : Singleton<WindowManager>
     /// 当前显示的Toast
     /// </summary>
     private Toast currentToast;
-    public void ShowToast(string text, float time = 2f, float height = -20, Transform head = null, float scale = 1.0f)
+    public Toast ShowToast(string text, float time = 2f, float height = -20, Transform head = null, float scale = 1.0f)
     {
         if (currentToast != null)
         {
@@ -561,7 +563,7 @@ public class WindowManager : Singleton<WindowManager>
         currentToast.transform.localRotation = Quaternion.identity;
         // With the defaults, a toast sits 20 units below its parent's origin at unit scale.
         currentToast.transform.localScale = Vector3.one * scale;
-
+        return currentToast;
     }
     private void OnToastDestroy()
     {
