@@ -10,10 +10,6 @@ public class BrasatorSettingsEnvironment : ISettingsEnvironment
     AndroidJavaClass commonUtilsClass;
     AndroidJavaObject context;
 
-    /// <summary>
-    /// The Java handles are fetched once here, so JavaObjectContainer must be ready before this
-    /// constructor runs.
-    /// </summary>
     public BrasatorSettingsEnvironment()
     {
         commonUtilsClass = Singleton<JavaObjectContainer>.Instance.CommonUtils;
@@ -39,9 +35,6 @@ public class BrasatorSettingsEnvironment : ISettingsEnvironment
         commonUtilsClass.CallStatic("StartBrasatorControllerSettings", context);
     }
 
-    /// <summary>
-    /// Same Java method as StartAppSettings; both open the one settings screen.
-    /// </summary>
     public void StartSettings()
     {
         commonUtilsClass.CallStatic("StartBrasatorSettings", context);
@@ -56,9 +49,11 @@ public class BrasatorSettingsEnvironment : ISettingsEnvironment
     {
     }
 
+    /// <summary>
+    /// Silent install does nothing here, unlike the new Brasator handler.
+    /// </summary>
     public void SlientInstallPackage(string path)
     {
-        commonUtilsClass.CallStatic("InstallPackage", context, path, 1);
     }
 
     public string GetAppStoreName()
