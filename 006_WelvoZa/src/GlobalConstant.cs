@@ -59,7 +59,7 @@ internal class GlobalConstant
     /// </summary>
     public const string PageID_Pilot = "pilot-page";
     public const string PageID_Search_Hotword = "search-hotword";
-    public const string PageID_MoreFilter = "2f009c6bfc974fe0893029ade23f270a";
+    public const string PageID_MoreFilter = HTTPController.MoreFilterID;
     public const string LivingID = "living-page";
     public const string MATCH_LIVEBROADCAST_ID = "match-livebroadcast";
     public const string LIVE_SHOW_BROADCAST_ID = "live-show-broadcast";
