@@ -115,11 +115,6 @@ public class MarqueeGroup : MonoBehaviour
         return currentMarquee == null;
     }
 
-    public MarqueeCellBase GetPreviousMarquee()
-    {
-        return prevMarquee;
-    }
-
     public MarqueeCellBase GetCurrentMarquee()
     {
         return currentMarquee;
