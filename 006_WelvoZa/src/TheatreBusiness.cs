@@ -179,7 +179,7 @@ public class TheatreBusiness : BusinessBase
             play.playUrl = data.url;
             play.loadData = data.contId;
             play.nickName = AccountManager.Instance.DetailUserInfo?.sname;
-            play.userId = AccountManager.Instance.DetailUserInfo?.userId;
+            play.userId = loginBusiness.SecondaryToken.userInfo.userId;
             play.name = name;
             play.picture = picture;
             play.nameAll = nameAll;
