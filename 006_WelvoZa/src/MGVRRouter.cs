@@ -11,7 +11,7 @@ using UnityEngine;
 public class MGVRRouter : Singleton<MGVRRouter>
 {
     // Page the native help center opens.
-    private const string HelpCenterUrl = "https://passport.example/portal/helpcenter?sourceid=YOUR_SOURCE_ID";
+    private static string HelpCenterUrl { get { return "https://passport.example/portal/helpcenter?sourceid=" + GlobalConstant.SOURCE_ID; } }
 
     /// <summary>
     /// Set when the native side reports that the account was deleted.
@@ -145,7 +145,7 @@ public class MGVRRouter : Singleton<MGVRRouter>
     }
 
     /// <summary>
-    /// Milliseconds from the cold start to Unity.
+    /// The app's start time in milliseconds (off the device: now less the time since startup).
     /// </summary>
     public static long getApplicationStartTimeInterval()
     {
@@ -155,7 +155,7 @@ public class MGVRRouter : Singleton<MGVRRouter>
             long interval;
             return long.TryParse(MGVRIOSRouter.getApplicationStartTimeInterval(), out interval) ? interval : 0;
         }
-        return 0;
+        return IxvoRa.Method.MethodUtils.GetTimeStampMiliseconds() - (long)(Time.realtimeSinceStartup * 1000);
     }
 
     public static string GetProtocolVersionInfo()
