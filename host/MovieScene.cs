@@ -20,8 +20,10 @@ public static partial class StartScene
         }
     }
 
-    /// <summary>The player window's prefab content: the cardboard UI under its canvas (hidden); every play page hidden, with the scene's camera controller, the resolution item template, the
-    /// picture, loop and speed items (one a value, in the enums' order), the episode and actor cells.</summary>
+    /// <summary>The player window's prefab content: the cardboard UI under its canvas (hidden); every play
+    /// page hidden, with the scene's camera controller (the variety menu with its own page), the resolution
+    /// item template, the picture, loop and speed items (one a value, in the enums' order), the episode rows
+    /// (five cards) and actor cells.</summary>
     private static void VideoWindowPrefab(VideoWindowManager prefab)
     {
         prefab.CardBoardUIManager.transform.SetParent(prefab.CanvasSpace.transform, false);

@@ -36,7 +36,7 @@ namespace UnityEngine
             ["Prefab/LivingUnStartPage"] = "LivingUnStartInfoUIManager",
         };
 
-        private const int FillDepth = 5;
+        private const int FillDepth = 4;
         private static readonly string[] TextExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml", ".fnt" };
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         private static Dictionary<string, List<Type>> typesByName;
