@@ -21,7 +21,8 @@ public static partial class StartScene
     }
 
     /// <summary>The player window's prefab content: the cardboard UI under its canvas (hidden); every play
-    /// page hidden, with the scene's camera controller (the variety menu with its own page), the resolution
+    /// page hidden, with the scene's camera controller (the variety menu with its own page; the live pages with the live
+    /// control menu), the resolution
     /// item template, the picture, loop and speed items (one a value, in the enums' order), the episode rows
     /// (five cards) and actor cells.</summary>
     private static void VideoWindowPrefab(VideoWindowManager prefab)
@@ -32,6 +33,11 @@ public static partial class StartScene
         {
             Object.DestroyImmediate(menu.videoPlayPage.gameObject, true);
             menu.videoPlayPage = menu.GetComponentInParent<VideoPlayPageHorizontal>();
+        }
+        foreach (AbstractVideoPlayPage page in prefab.LivePlayUIManager.GetComponentsInChildren<AbstractVideoPlayPage>(true))
+        {
+            Object.DestroyImmediate(page.controlMenu.gameObject, true);
+            page.controlMenu = Item<LiveControlMenu>(page);
         }
         foreach (AbstractVideoPlayPage page in prefab.GetComponentsInChildren<AbstractVideoPlayPage>(true))
         {

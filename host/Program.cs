@@ -18,6 +18,7 @@ public static partial class StartScene
         GlassesStart();
         ChanelWindowPrefab();
         ToastPrefab();
+        LivePrefabs();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();

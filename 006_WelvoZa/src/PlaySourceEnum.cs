@@ -35,8 +35,6 @@ public enum PlaySourceEnum
     Living,
     LIVE,
     PROGRAME_LIVE,
-    LiveTVp2p,
-    LiveTVStation,
     HotRecommendation,
     PortalMovie,
     TYPE_MORE_MOVIE,
@@ -46,4 +44,7 @@ public enum PlaySourceEnum
     ErrorVideo,
     history,
     Url,
+    // Other versions' names of the TV station sources: a programme watched back, a station on air.
+    LiveTVp2p = TVChannelNormal,
+    LiveTVStation = TVChannelLive,
 }

@@ -1,0 +1,13 @@
+// The start example's part for the live pages: the prefab content the appointment window and the live
+// broadcast page read.
+using UnityEngine;
+
+public static partial class StartScene
+{
+    /// <summary>The appointment window's bottom anchor (the share and booking bar the notch offset moves).</summary>
+    public static void LivePrefabs()
+    {
+        SubscribeWindow subscribe = Resources.Load<SubscribeWindow>("Window/SubscribeWindow");
+        new GameObject("LeftBottomAnchor", typeof(RectTransform)).transform.SetParent(subscribe.transform, false);
+    }
+}
