@@ -4,10 +4,13 @@ using UnityEngine;
 
 public static partial class StartScene
 {
-    /// <summary>The appointment window's bottom anchor (the share and booking bar the notch offset moves).</summary>
+    /// <summary>The appointment window's bottom anchor (the share and booking bar the notch offset moves);
+    /// the live broadcast page's two LIVE现场 cards.</summary>
     public static void LivePrefabs()
     {
         SubscribeWindow subscribe = Resources.Load<SubscribeWindow>("Window/SubscribeWindow");
         new GameObject("LeftBottomAnchor", typeof(RectTransform)).transform.SetParent(subscribe.transform, false);
+        LiveBroadcastWindow live = Resources.Load<LiveBroadcastWindow>("Window/LiveBroadcastWindow");
+        for (int i = 0; i < 2; i++) live.hotRecommedItems.Add(Object.Instantiate(Resources.Load<HotRecommedSubItem>("HotRecommedSubItem"), live.transform));
     }
 }

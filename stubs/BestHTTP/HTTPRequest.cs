@@ -1,7 +1,7 @@
 // Replacement for BestHTTP: HTTPRequest/HTTPResponse over the engine stand-in's UnityWebRequest (so over
 // HttpClient). Every http(s) request goes to the server named by GAME_SERVER (default http://127.0.0.1:8790),
-// path and query kept. A request runs to its end when sent; its callback runs on the main thread at the
-// start of the player loop's next frame, so runs are repeatable.
+// path and query kept. A request runs to its end when sent; its callback runs on the main thread in the
+// Update of an update delegator (as BestHTTP's own), after the frame's Start calls, so runs are repeatable.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +25,12 @@ namespace BestHTTP
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
         private bool delivered;
 
-        static HTTPRequest() { EngineLoop.BeforeFrame += DeliverFinished; }
+        private static HTTPUpdateDelegator delegator;
+
+        private class HTTPUpdateDelegator : MonoBehaviour
+        {
+            private void Update() => DeliverFinished();
+        }
 
         public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null) { }
         public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, callback) { }
@@ -80,6 +85,12 @@ namespace BestHTTP
                 State = HTTPRequestStates.Finished;
             }
             lock (finished) finished.Enqueue(this);
+            if (delegator == null)
+            {
+                var go = new GameObject("HTTPUpdateDelegator");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                delegator = go.AddComponent<HTTPUpdateDelegator>();
+            }
             return this;
         }
 
