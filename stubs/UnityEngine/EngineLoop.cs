@@ -1,10 +1,13 @@
 // Stand-in for the Unity engine: the player loop that plays Unity's part. Each Frame() runs Start,
 // Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines and pending destroys, then
-// advances Time by a fixed step, so runs are repeatable.
+// advances Time by a fixed step, so runs are repeatable. As in Unity, the main thread holds a
+// SynchronizationContext: continuations of the scripts' async code posted to it run in the frame after
+// Update, and an exception there is logged and the program goes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -18,7 +21,30 @@ namespace UnityEngine
 
         public static event Action BeforeFrame;
 
-        internal static void Register(Behaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
+        private static readonly MainThreadContext Main = new MainThreadContext();
+
+        private sealed class MainThreadContext : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)> posted = new();
+            public override void Post(SendOrPostCallback d, object state) => posted.Enqueue((d, state));
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (Current == this) { d(state); return; }
+                using var done = new ManualResetEventSlim();
+                Post(s => { try { d(s); } finally { done.Set(); } }, state);
+                done.Wait();
+            }
+            public void Run()
+            {
+                for (int n = posted.Count; n > 0 && posted.TryDequeue(out var p); n--)
+                    try { p.Item1(p.Item2); } catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
+        // The process's main thread (where the player runs the scripts) holds the context.
+        private static void Own() { if (Environment.CurrentManagedThreadId == 1 && SynchronizationContext.Current == null) SynchronizationContext.SetSynchronizationContext(Main); }
+
+        internal static void Register(Behaviour b) { Own(); if (!behaviours.Contains(b)) behaviours.Add(b); }
         internal static void Unregister(Object o)
         {
             if (o is Behaviour b) behaviours.Remove(b);
@@ -76,11 +102,13 @@ namespace UnityEngine
         // Runs one frame of the player loop.
         public static void Frame()
         {
+            Own();
             BeforeFrame?.Invoke();
             foreach (Behaviour b in behaviours.ToArray())
                 if (!b.started && Running(b)) { b.started = true; Message(b, "Start"); }
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.started && Running(b)) Message(b, "Update");
+            Main.Run();
             ResumeCoroutines(false);
             foreach (var i in invokes.ToArray())
             {
