@@ -122,6 +122,7 @@ public static partial class StartScene
         card.ItemRawImage.gameObject.AddComponent<Button>();
         card.PlayButton.AddComponent<Button>();
         window.popChanelWindow.AddComponent<Image>();
+        ChanelWindowParts(window, menu);
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, window.jumpChanelWindow.gameObject, window.popChanelWindow, window.ShareMenu.gameObject, window.Share_Mask.gameObject })
             hidden.SetActive(false);
     }
