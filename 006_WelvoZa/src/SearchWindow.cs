@@ -75,8 +75,6 @@ protected override void OnWindowShow()
 {
     gameObject.SetActive(true);
 
-    SingletonMono<LormeroWindowsController>.Instance.downMenuContainer.SetActive(false);
-
     if(searchBusiness == null){
         searchBusiness = Singleton<BusinessManager>.Instance.GetBusiness<SearchBusiness>(
                 BusinessName.SearchBusiness);             
@@ -85,6 +83,15 @@ protected override void OnWindowShow()
         loginBusiness = Singleton<BusinessManager>.Instance.GetBusiness<LoginBusiness>(
                 BusinessName.LoginBusiness);
     }
+    // 应用(非学习机)窗口: 手机版的搜索面板，输入时联想，结束输入时搜索
+    if(!Singleton<WindowManager>.Instance.IsLauncherMode){
+        SearchInputField.onValueChanged.AddListener(AssociateSearch);
+        SearchInputField.onEndEdit.AddListener(SearchContent);
+        ChangeCurrenState(searchInputState);
+        return;
+    }
+
+    SingletonMono<LormeroWindowsController>.Instance.downMenuContainer.SetActive(false);
     if(stateMachine == null){
         stateMachine = new SearchWindowStateMachine();
     }
@@ -119,6 +126,7 @@ public void CreateHotWordSearch()
 /// </summary>
 protected override void OnWindowHide()
 {
+    if(!Singleton<WindowManager>.Instance.IsLauncherMode) return;
     gameObject.SetActive(false);
     VoiceComponent.ReleaseComponent();
     SingletonMono<LormeroWindowsController>.Instance.downMenuContainer.SetActive(true);
@@ -231,9 +239,13 @@ public void SearchWord(string str){
 }
 public void AssociateSearch(string str)
 {
+    if (string.IsNullOrEmpty(str))
+    {
+        return;
+    }
     SuggestRequest suggestRequest = new SuggestRequest();
     suggestRequest.appVersion = "1.0.5";
-    suggestRequest.k = "元气";
+    suggestRequest.k = str;
     suggestRequest.msisdn = "123456789";
     suggestRequest.packId = "YOUR_PACK_ID";
     suggestRequest.sid =Guid.NewGuid().ToString();
@@ -272,6 +284,17 @@ public void AssociateSearchCallBack (string response){
     JsonData jsonData = JsonMapper.ToObject(response);
     UnityEngine.Debug.Log(jsonData["body"].ToJson());
     suggestResponse = JsonMapper.ToObject<SuggestResponse>(jsonData["body"].ToJson());
+    // 手机版: 联想词列在热词处，点击即搜索
+    searchInputState.HotwordResponse(suggestResponse.suggestList?.ConvertAll(word => new WelvoZa.NoticesModel { title = word }));
+}
+
+/// <summary>
+/// 手机版: 搜索输入的内容 (空内容不搜索)
+/// </summary>
+public void SearchContent(string content)
+{
+    currentSearchContent = content;
+    Singleton<SearchBusinessManager>.Instance.SearchContentRequest(content);
 }
 
 
@@ -465,8 +488,8 @@ private IEnumerator ShowRandomText()
 /// </summary>
 public void Update()
 {
-    //修改位置    
-    stateMachine.Breathe();
+    //修改位置 (学习机窗口的状态机)
+    stateMachine?.Breathe();
 }
 }
 

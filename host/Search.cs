@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class StartScene
+{
+    /// <summary>The search window prefab's content of the phone layout that the blank placeholder lacks: the
+    /// panels point at their window (no spare windows) and start hidden; the hot-word and result cells are
+    /// prefabs of their own (a result cell is a button); the input field shows a hint; the results list is
+    /// as tall as its page.</summary>
+    private static void SearchWindowPrefab()
+    {
+        SearchWindow window = Resources.Load<SearchWindow>("Window/SearchWindow");
+        HotSearchItem hot = Resources.Load<HotSearchItem>("HotSearchItem");
+        SearchResultItem cell = Resources.Load<SearchResultItem>("SearchResultItem");
+        cell.gameObject.AddComponent<Button>();
+        Object.DestroyImmediate(cell.resultState.gameObject, true);
+        Object.DestroyImmediate(window.searchInputState.hotSearchItem.gameObject, true);
+        Object.DestroyImmediate(window.searchResultState.searchResultItem.gameObject, true);
+        foreach (SearchWindow spare in new[] { window.searchInputState.searchWindow, window.searchResultState.searchWindow, window.HotSearchItem.SearchWindow, hot.SearchWindow })
+            Object.DestroyImmediate(spare.gameObject, true);
+        window.searchInputState.hotSearchItem = hot;
+        window.searchResultState.searchResultItem = cell;
+        window.searchInputState.searchWindow = window.searchResultState.searchWindow = window;
+        window.SearchInputField.placeholder = new GameObject("Placeholder", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        window.SearchInputField.placeholder.transform.SetParent(window.SearchInputField.transform, false);
+        ((RectTransform)window.searchResultState.scroller.transform).sizeDelta = new Vector2(600, 640);
+        foreach (SearchState panel in new SearchState[] { window.searchInputState, window.searchResultState, window.searchNoResultState })
+            panel.gameObject.SetActive(false);
+    }
+}
