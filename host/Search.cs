@@ -6,8 +6,8 @@ public static partial class StartScene
     /// <summary>The search window prefab's content of the phone layout that the blank placeholder lacks: the
     /// panels point at their window (no spare windows) and start hidden; the hot-word and result cells are
     /// prefabs of their own (a result cell is a button); the input field shows a hint; the results list is
-    /// as tall as its page.</summary>
-    private static void SearchWindowPrefab()
+    /// as tall as its page; the history chips (two rows) sit in the history panel.</summary>
+    public static void SearchWindowPrefab()
     {
         SearchWindow window = Resources.Load<SearchWindow>("Window/SearchWindow");
         HotSearchItem hot = Resources.Load<HotSearchItem>("HotSearchItem");
@@ -24,6 +24,14 @@ public static partial class StartScene
         window.SearchInputField.placeholder = new GameObject("Placeholder", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
         window.SearchInputField.placeholder.transform.SetParent(window.SearchInputField.transform, false);
         ((RectTransform)window.searchResultState.scroller.transform).sizeDelta = new Vector2(600, 640);
+        MultilineLayoutGroup history = window.MultilineLayoutGroup;
+        history.transform.SetParent(window.searchInputState.SearchHistoryPanel, false);
+        ((RectTransform)history.transform).sizeDelta = new Vector2(600, 100);
+        Object.DestroyImmediate(history.itemPrefab, true);
+        history.itemPrefab = Resources.Load<SearchHistoryItemCB>("SearchHistoryItemCB").gameObject;
+        history.transforms = new Transform[history.maxLine];
+        for (int i = 0; i < history.maxLine; i++)
+            (history.transforms[i] = new GameObject("Row" + i, typeof(RectTransform)).transform).SetParent(history.transform, false);
         foreach (SearchState panel in new SearchState[] { window.searchInputState, window.searchResultState, window.searchNoResultState })
             panel.gameObject.SetActive(false);
     }

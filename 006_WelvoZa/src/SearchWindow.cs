@@ -87,7 +87,7 @@ protected override void OnWindowShow()
     if(!Singleton<WindowManager>.Instance.IsLauncherMode){
         SearchInputField.onValueChanged.AddListener(AssociateSearch);
         SearchInputField.onEndEdit.AddListener(SearchContent);
-        ChangeCurrenState(searchInputState);
+        ChangeCurrenState(currentSearchPanel ?? searchInputState);
         return;
     }
 
@@ -126,7 +126,11 @@ public void CreateHotWordSearch()
 /// </summary>
 protected override void OnWindowHide()
 {
-    if(!Singleton<WindowManager>.Instance.IsLauncherMode) return;
+    if(!Singleton<WindowManager>.Instance.IsLauncherMode){
+        SearchInputField.onValueChanged.RemoveListener(AssociateSearch);
+        SearchInputField.onEndEdit.RemoveListener(SearchContent);
+        return;
+    }
     gameObject.SetActive(false);
     VoiceComponent.ReleaseComponent();
     SingletonMono<LormeroWindowsController>.Instance.downMenuContainer.SetActive(true);

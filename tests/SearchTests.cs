@@ -1,0 +1,32 @@
+using System.Linq;
+using IxvoRa.Class;
+using UnityEngine;
+using Xunit;
+
+namespace Tests;
+
+public class SearchTests
+{
+    static string Answer(int count, params string[] names) => "{\"code\":\"200\",\"body\":{\"totalPage\":1,\"currentPage\":1,\"totalCount\":" + count +
+        ",\"contentInfoList\":[" + string.Join(",", names.Select(n => "{\"shortMediaAsset\":{\"name\":\"" + n + "\",\"pics\":{\"lowResolutionH\":\"/pics/none.png\"}}}")) + "]}}";
+
+    [Fact]
+    public void AWordEnteredInTheSearchWindowShowsTheServersResultsOrTheNoResultPanel()
+    {
+        World.StartApp();
+        StartScene.SearchWindowPrefab();
+        World.Serve("search/vr/search", Answer(2, "Deep Sea", "Deep Space"));
+        Singleton<WindowManager>.Instance.ShowPage(PageID.SearchWindow);
+        SearchWindow window = Object.FindObjectOfType<SearchWindow>();
+        window.SearchInputField.text = "deep";
+        window.SearchInputField.onEndEdit.Invoke("deep");
+        SearchResultItem[] Cells() => window.searchResultState.scroller.GetComponentsInChildren<SearchResultItem>();
+        World.RunUntilAnswered(() => Cells().Length == 2);
+        Assert.Equal(new[] { "Deep Sea", "Deep Space" }, Cells().Select(c => c.SearchResultInfiText.text));
+
+        World.Serve("search/vr/search", Answer(0));
+        window.SearchInputField.onEndEdit.Invoke("nothing");
+        World.RunUntilAnswered(() => window.searchNoResultState.gameObject.activeSelf);
+        Assert.False(window.searchResultState.gameObject.activeSelf);
+    }
+}
