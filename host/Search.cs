@@ -5,8 +5,8 @@ public static partial class StartScene
 {
     /// <summary>The search window prefab's content of the phone layout that the blank placeholder lacks: the
     /// panels point at their window (no spare windows) and start hidden; the hot-word and result cells are
-    /// prefabs of their own (a result cell is a button); the input field shows a hint; the results list is
-    /// as tall as its page; the history chips (two rows) sit in the history panel.</summary>
+    /// prefabs of their own (a result cell is a button); the input field shows its text and a hint; the
+    /// results list is as tall as its page; the history chips (two rows) sit in the history panel.</summary>
     public static void SearchWindowPrefab()
     {
         SearchWindow window = Resources.Load<SearchWindow>("Window/SearchWindow");
@@ -21,8 +21,11 @@ public static partial class StartScene
         window.searchInputState.hotSearchItem = hot;
         window.searchResultState.searchResultItem = cell;
         window.searchInputState.searchWindow = window.searchResultState.searchWindow = window;
-        window.SearchInputField.placeholder = new GameObject("Placeholder", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-        window.SearchInputField.placeholder.transform.SetParent(window.SearchInputField.transform, false);
+        InputField field = window.SearchInputField;
+        foreach (string part in new[] { "Placeholder", "Text" })
+            new GameObject(part, typeof(RectTransform), typeof(Text)).transform.SetParent(field.transform, false);
+        field.placeholder = field.transform.Find("Placeholder").GetComponent<Text>();
+        field.textComponent = field.transform.Find("Text").GetComponent<Text>();
         ((RectTransform)window.searchResultState.scroller.transform).sizeDelta = new Vector2(600, 640);
         MultilineLayoutGroup history = window.MultilineLayoutGroup;
         history.transform.SetParent(window.searchInputState.SearchHistoryPanel, false);
