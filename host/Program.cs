@@ -208,6 +208,8 @@ public static partial class StartScene
                 output(Show());
                 break;
             case "click":
+                // The path is the rest of the line: the code names some objects with spaces ("Cell 0").
+                if (parts.Length > 2) parts[1] += " " + parts[2];
                 GameObject target = parts.Length > 1 ? Locate(parts[1]) : null;
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
