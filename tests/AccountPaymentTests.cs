@@ -130,7 +130,7 @@ public class AccountPaymentTests : IDisposable
         EngineLoop.Frames(60);
         center.RemoveObsever("pay_callback_message", onResult);
         Assert.Equal(new[] { false }, results);
-        Assert.Empty(paid);
+        Assert.DoesNotContain(true, paid);
         WindowManager windows = Singleton<WindowManager>.Instance;
         windows.GetCurrentWindow().OnWindowDestory();
         windows.windowStack.Pop();

@@ -132,11 +132,21 @@ public class PaymentBusiness : BusinessBase
         return false;
     }
 
+    /// <summary>
+    /// The signed-in user: the passport details when fetched, else the app's account (its stored
+    /// sign-in and the user's details from the app's server).
+    /// </summary>
     public DetailUserInfoDataValueObject GetLoginInfo()
     {
         if (loginBusiness != null && loginBusiness.IsLogin && loginBusiness.DetailUserInfo!=null)
         {
             return loginBusiness.DetailUserInfo.body.data;
+        }
+        if (loginBusiness != null && loginBusiness.IsLogin)
+        {
+            WelvoZa.UserInfoDetailModel user = SingletonSuperMono<AccountManager>.Instance.DetailUserInfo;
+            UserInfoValueObject token = loginBusiness.SecondaryToken.userInfo;
+            return new DetailUserInfoDataValueObject { userId = token.userId, mobile = token.mobile, sname = user?.sname, picture = user?.picture };
         }
         return null;
     }
@@ -504,7 +514,8 @@ public class PaymentBusiness : BusinessBase
                 else
                 {
                     SingletonMono<TimerManager>.Instance.RemoveTimer(timer);
-                    
+                    // A final status other than SUCCESS: the order is not paid.
+                    OnGetPayResult(false);
                     Singleton<WindowManager>.Instance.ShowToast("支付未完成");
                 }
                 Debug.Log(string.Format("PAYLOG: payment orderid:{0} result : {1}", orderid, orderInfo));
