@@ -16,6 +16,7 @@ public static partial class StartScene
     {
         SceneObjects();
         ChanelWindowPrefab();
+        UserCenterPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();

@@ -79,6 +79,14 @@ public class AccountManager : SingletonSuperMono<AccountManager>
     {
         // Hands a stored token to the SDK before the first request.
         LoginInfo token = secondTokenData;
+        // The native sign-in's answer (the token is stored by then): the user is fetched again and
+        // the windows that follow the sign-in state are told.
+        SingletonSuperMono<NotificationCenter>.Instance.AddObsever("login_callback_message", message =>
+        {
+            UserInfoRefresh();
+            LoginCallbaclMessage answer = (LoginCallbaclMessage)message;
+            SingletonSuperMono<NotificationCenter>.Instance.PostNotification(new LoginCallbaclMessage(answer.userInfo, answer.isSuccess) { messageName = "login_status_changed" });
+        });
     }
 
     /// <summary>

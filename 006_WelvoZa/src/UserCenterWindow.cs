@@ -326,6 +326,11 @@ public class UserCenterWindow : WindowBase
         {
             ShowNotLogin();
         }
+        else
+        {
+            // The header redraws when the refresh ends (OnGetCanCheckBackInfoCallback).
+            SingletonSuperMono<AccountManager>.Instance.UserInfoRefresh();
+        }
     }
 
     //登录回调后调用上面方法
