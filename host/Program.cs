@@ -17,6 +17,7 @@ public static partial class StartScene
         SceneObjects();
         ChanelWindowPrefab();
         ToastPrefab();
+        UserCenterPrefab();
         MemberShipWindowPrefab(); PurchaseHistoryWindowPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
