@@ -10,6 +10,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
+        // As in Unity, a component made with new (on no object) prints as "null".
+        public override string ToString() => gameObject == null ? "null" : base.ToString();
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
 
