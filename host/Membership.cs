@@ -62,15 +62,20 @@ public static partial class StartScene
         Under(pay.PaySuccessDialog.transform, pay.BtnSuccessComfirm);
     }
 
-    /// <summary>The purchase history: the tabs' check graphics, the two scrollers (a ScrollRect and an
+    /// <summary>The purchase history: the two tabs (a check graphic each, in one group), the two scrollers (a ScrollRect and an
     /// Image each, a view of several order rows) with their typed cell prefabs (the programme cell's
     /// name and time are buttons), and the unsubscribe prompts, the empty, no-network and iOS notes,
     /// each holding its own buttons and texts and starting hidden.</summary>
     private static void PurchaseHistoryWindowPrefab()
     {
         PurchaseHistoryWindow window = Resources.Load<PurchaseHistoryWindow>("Window/PurchaseHistoryWindow");
+        ToggleGroup tabs = window.gameObject.AddComponent<ToggleGroup>();
+        tabs.allowSwitchOff = true;
         foreach (Toggle tab in new[] { window.toggleMember, window.toggleProgram })
+        {
             tab.graphic = Child<Image>(tab, "checkmark");
+            tab.group = tabs;
+        }
         Under(window.toggleProgram, window.toggleProgramText);
         foreach (EnhancedScroller scroller in new[] { window.purchasedScroller, window.purchaseProgramScroller })
         {
