@@ -6,7 +6,7 @@ public static partial class StartScene
 {
     /// <summary>The user centre prefab's content that the blank placeholder lacks: a Button on the avatar,
     /// the level-up button's Text, the member badge sprites (two of each), the member button's inner button.</summary>
-    private static void UserCenterPrefab()
+    public static void UserCenterPrefab()
     {
         UserCenterWindow window = Resources.Load<UserCenterWindow>("Window/UserCenterWindow");
         window.UserIcon.gameObject.AddComponent<Button>();
