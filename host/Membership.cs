@@ -34,7 +34,7 @@ public static partial class StartScene
     /// template) and the send button on its main panel, the membership and content goods styles (each
     /// under its own holder: prize, good_name, authentime), and the wait, unknown, failed and success
     /// screens, each with its topbar/backBtn and content/goodsname and its own buttons.</summary>
-    private static void MemberShipWindowPrefab()
+    public static void MemberShipWindowPrefab()
     {
         PaymentCompanet pay = Resources.Load<MemberShipWindow>("Window/MemberShipWindow").paymentCompanet;
         Transform main = pay.goMain.transform;
