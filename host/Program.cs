@@ -19,6 +19,8 @@ public static partial class StartScene
         ChanelWindowPrefab();
         ToastPrefab();
         SearchWindowPrefab();
+        UserCenterPrefab();
+        MemberShipWindowPrefab(); PurchaseHistoryWindowPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();
