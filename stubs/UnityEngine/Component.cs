@@ -10,6 +10,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
+        // As in Unity, a component made with new (on no object) prints as "null".
+        public override string ToString() => gameObject == null ? "null" : base.ToString();
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
 
@@ -39,7 +41,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             if (this is Behaviour b) b.OnBecameInactive(true);
-            gameObject.components.Remove(this);
+            gameObject?.components.Remove(this); // none for a component made with new
             base.DestroyNow();
         }
     }
