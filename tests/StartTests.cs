@@ -16,7 +16,7 @@ namespace Tests
     {
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 
-        private static string RunHost(string dataDir, int port, string commands)
+        internal static string RunHost(string dataDir, int port, string commands)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
             {
@@ -53,6 +53,7 @@ namespace Tests
             // Then the channel page's mascot menu, its fourth entry (我的): the user centre.
             string first = RunHost(data, port, "frames 60;click UICanvas/LogoControl/ProtocolTogle;click UICanvas/LogoControl/EnterButton;" +
                 "click UICanvas/LogoControl/NoGetAndroidRootButton;frames 300;click UICanvas/SplashPage/skipButton;frames 30;" + mascot +
+                ";click UICanvas/ChanelWindow(Clone)/popChanelWindow/closePopChanelWindowButton" +
                 ";click UICanvas/ChanelWindow(Clone)/raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
                 "click UICanvas/ChanelWindow(Clone)/raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#4/buttonOb;frames 30;show");
             Assert.Contains("ChanelWindow(Clone)", first);
