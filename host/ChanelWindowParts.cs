@@ -1,5 +1,6 @@
 // The start example (Unity's part): the channel window prefab's channel list, pop-up and share mask
-// content, and the special-subject window prefab's content that the blank placeholders lack.
+// content, and the special-subject window's and its two-by-two block's prefab content that the blank
+// placeholders lack.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,5 +30,17 @@ public static partial class StartScene
         foreach (Component part in new Component[] { window.popChanelItemImg, window.popChanelItemBtn, window.closePopChanelWindowButton })
             part.transform.SetParent(window.popChanelWindow.transform, false);
         window.Share_Mask.gameObject.AddComponent<Button>();
+    }
+
+    /// <summary>The special-subject window: its no-network notice is a hint box with a button, its
+    /// scroller is masked; the two-by-two block holds a title and four cards, and its height is laid out.</summary>
+    private static void SpecialSubjectPrefab()
+    {
+        SpecialSubjectWindow window = Resources.Load<SpecialSubjectWindow>("Window/SpecialSubjectWindow");
+        window.NoNet.AddComponent<BoxHint>().button = window.NoNet.AddComponent<Button>();
+        window.Scroller.gameObject.AddComponent<Mask>();
+        StylesItem block = Resources.Load<StylesItem>(GlobalDefine.StyleCompPath + "TwoMultiTwoH");
+        block.gameObject.AddComponent<LayoutElement>();
+        for (int i = 0; i < 4; i++) block.items.Add(Object.Instantiate(Resources.Load<StylesSubItem>("StylesSubItem"), block.transform));
     }
 }

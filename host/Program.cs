@@ -17,6 +17,7 @@ public static partial class StartScene
         SceneObjects();
         GlassesStart();
         ChanelWindowPrefab();
+        SpecialSubjectPrefab();
         ToastPrefab();
         SearchWindowPrefab();
         UserCenterPrefab();

@@ -34,6 +34,7 @@ namespace UnityEngine
             ["Prefab/PrefabVR/Policy8"] = "TelPolicy8Script",
             ["Prefab/ToastCanvas"] = "ToastScript",
             ["Prefab/LivingUnStartPage"] = "LivingUnStartInfoUIManager",
+            ["TwoMultiTwoH"] = "StylesItem",
         };
 
         private const int FillDepth = 3;
