@@ -70,9 +70,9 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
         moreFilterBusiness.OnGetPageCount += OnGetPageCount;
         quitFilter.onClick.AddListener(QuitFilterClick);
         SearchBtn.onClick.AddListener(EnterSearchWindow);
-        SearchBtn.gameObject.SetActive(SingletonMono<LormeroWindowsController>.Instance.EnableSearch);
+        SearchBtn.gameObject.SetActive(SingletonMono<LormeroWindowsController>.Instance?.EnableSearch == true);
 		reloadBtn.onClick.AddListener(ReloadClick);
-        SingletonMono<LormeroInputManager>.Instance.RegistBackKey(BackKeyCode.Back, Singleton<WindowManager>.Instance.ReturnToPrevious);
+        SingletonMono<LormeroInputManager>.Instance?.RegistBackKey(BackKeyCode.Back, Singleton<WindowManager>.Instance.ReturnToPrevious);
 
         // Category data is only fetched when the marquee has no pages yet; a revisit keeps the
         // existing filter state and relies on OnEnable to refresh it.
@@ -528,7 +528,7 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
     {
         // Moves the reload button under a bottom-menu button; ReleaseReloadBtnPoss puts it back
         // under this window on hide.
-        if (SingletonMono<LormeroWindowsController>.Instance.downMenuGroup.groupBtns[num])
+        if (SingletonMono<LormeroWindowsController>.Instance?.downMenuGroup.groupBtns[num])
         {
             reloadBtn.GetComponent<RectTransform>().parent = SingletonMono<LormeroWindowsController>.Instance.downMenuGroup.groupBtns[num].GetComponent<RectTransform>();
             reloadBtn.GetComponent<RectTransform>().localPosition = Vector3.zero;
