@@ -20,7 +20,8 @@ public static partial class StartScene
         ToastPrefab();
         SearchWindowPrefab();
         UserCenterPrefab();
-        MemberShipWindowPrefab(); PurchaseHistoryWindowPrefab();
+        MemberShipWindowPrefab();
+        PurchaseHistoryWindowPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();
