@@ -18,6 +18,7 @@ public static partial class StartScene
         ChanelWindowPrefab();
         ToastPrefab();
         UserCenterPrefab();
+        HistoryPrefabs();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();

@@ -330,8 +330,8 @@ public class CollectHistoryWindow : HistoryWindowBase<CollectHistory>,
         // to 0.4. defaulColor is read first so that later full-opacity states can restore the same
         // RGB.
         this.deleteAllBtn.transform.GetChild(0).GetComponent<Text>().text = "删除";
-        this.defaulColor = deleteAllBtn.GetComponentInChildren<Text>().color;
-        this.deleteAllBtn.GetComponentInChildren<Text>().color = new Color(defaulColor.r, defaulColor.g,defaulColor.b, 0.4f);
+        this.defaulColor = deleteAllBtn.GetComponentInChildren<Text>(true).color;
+        this.deleteAllBtn.GetComponentInChildren<Text>(true).color = new Color(defaulColor.r, defaulColor.g,defaulColor.b, 0.4f);
         this.selectAllBtn.transform.GetChild(0).GetComponent<Text>().text = "全选";
     }
     private void RegisterBtnEvent()

@@ -522,15 +522,14 @@ public partial class PlayHistoryWindow : HistoryWindowBase<PlayHistory>, IHistor
     {
         isSelectAllForward = false;
         noTips.SetActive(false);
+        deleteAllBtn?.gameObject.SetActive(false);
         selectAllBtn?.gameObject.SetActive(false);
         EditorGroup?.gameObject.SetActive(false);
-        deleteAllBtn.GetComponentInChildren<Text>().text = "删除";
+        deleteAllBtn.GetComponentInChildren<Text>(true).text = "删除";
         // The current text color is stored so that the dimmed (0.4 alpha) and full (alpha 1)
         // states of the delete button both come from the same base color.
-        defaulColor = deleteAllBtn.GetComponentInChildren<Text>().color;
-        deleteAllBtn.GetComponentInChildren<Text>().color = new Color(defaulColor.r, defaulColor.g, defaulColor.b, 0.4f);
-        // Hidden only after its text is set: GetComponentInChildren finds nothing under a hidden object.
-        deleteAllBtn?.gameObject.SetActive(false);
+        defaulColor = deleteAllBtn.GetComponentInChildren<Text>(true).color;
+        deleteAllBtn.GetComponentInChildren<Text>(true).color = new Color(defaulColor.r, defaulColor.g, defaulColor.b, 0.4f);
         selectAllBtn.transform.GetChild(0).GetComponent<Text>().text = "全选";
     }
 
