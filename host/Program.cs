@@ -15,8 +15,10 @@ public static partial class StartScene
     public static ApplicationInit Build()
     {
         SceneObjects();
+        GlassesStart();
         ChanelWindowPrefab();
         ToastPrefab();
+        SearchWindowPrefab();
         UserCenterPrefab();
         HistoryPrefabs();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
@@ -72,6 +74,7 @@ public static partial class StartScene
         prefab.raldavioManager.talkDialogAnimation.gameObject.AddComponent<Image>();
         for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
         prefab.CardboardPage.transform.SetParent(prefab.CardboardCanvas.transform, false);
+        GlassesPage(prefab);
         for (int i = 0; i < 4; i++) prefab.CardboardPage.ScreenSetMenu.screenSetItems.Add(UnityEngine.Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), prefab.CardboardPage.ScreenSetMenu.transform));
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, guide.GuaideButtonObj, guide.GuideUIObj, prefab.CardboardCanvas.gameObject, prefab.splashAni.gameObject })
             hidden.SetActive(false);
@@ -84,8 +87,8 @@ public static partial class StartScene
         page.transform.SetAsFirstSibling();
     }
 
-    /// <summary>What every scene holds: the canvases the code finds by name, the event system and the timer
-    /// manager.</summary>
+    /// <summary>What every scene holds: the canvases the code finds by name, the event system, the timer
+    /// manager and the VR mode bridge.</summary>
     private static void SceneObjects()
     {
         foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
@@ -94,6 +97,7 @@ public static partial class StartScene
         }
         new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         new GameObject("TimerManager", typeof(TimerManager));
+        GlassesScene();
     }
 
     /// <summary>The toast prefab's parts that Toast.SetText finds: its fade group, background and text.</summary>
