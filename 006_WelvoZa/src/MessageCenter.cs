@@ -10,17 +10,16 @@ using DispatchMessageType = IxvoRa.Class.PostMessageType;
 public class MessageCenter : SingletonMono<MessageCenter>
 {
     Dictionary<string, System.Action<AbstractMessage>> messageDic = new Dictionary<string, System.Action<AbstractMessage>>();
-    Queue<AbstractMessage> messageQueue = new Queue<AbstractMessage>();
+    // Worker threads add to it too (AddMessage), so it takes concurrent adds.
+    System.Collections.Concurrent.ConcurrentQueue<AbstractMessage> messageQueue = new System.Collections.Concurrent.ConcurrentQueue<AbstractMessage>();
 
     /// <summary>
     /// Drains the whole queue each frame, including messages enqueued by handlers during the loop.
     /// </summary>
     void Update()
     {
-        while (messageQueue.Count != 0)
+        while (messageQueue.TryDequeue(out AbstractMessage message))
         {
-
-            AbstractMessage message = messageQueue.Dequeue();
             if (message != null)
             {
                 HandleMessage(message);
