@@ -17,9 +17,12 @@ public static partial class StartScene
         SceneObjects();
         GlassesStart();
         ChanelWindowPrefab();
+        SpecialSubjectPrefab();
         ToastPrefab();
         SearchWindowPrefab();
         UserCenterPrefab();
+        MemberShipWindowPrefab();
+        PurchaseHistoryWindowPrefab();
         HistoryPrefabs();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
@@ -138,6 +141,7 @@ public static partial class StartScene
         card.ItemRawImage.gameObject.AddComponent<Button>();
         card.PlayButton.AddComponent<Button>();
         window.popChanelWindow.AddComponent<Image>();
+        ChanelWindowParts(window, menu);
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, window.jumpChanelWindow.gameObject, window.popChanelWindow, window.ShareMenu.gameObject, window.Share_Mask.gameObject })
             hidden.SetActive(false);
     }
@@ -210,6 +214,8 @@ public static partial class StartScene
                 output(Show());
                 break;
             case "click":
+                // The path is the rest of the line: the code names some objects with spaces ("Cell 0").
+                if (parts.Length > 2) parts[1] += " " + parts[2];
                 GameObject target = parts.Length > 1 ? Locate(parts[1]) : null;
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
