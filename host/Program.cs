@@ -23,6 +23,7 @@ public static partial class StartScene
         UserCenterPrefab();
         MemberShipWindowPrefab();
         PurchaseHistoryWindowPrefab();
+        HistoryPrefabs();
         LivePrefabs();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
