@@ -220,9 +220,9 @@ public static partial class StartScene
 
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
-        StartScene.Build();
+        if (args.Length > 0 && args[0] == "launcher") StartScene.BuildLauncher(); else StartScene.Build();
         EngineLoop.Frame();
         string line;
         while ((line = Console.ReadLine()) != null && StartScene.Command(line, Console.WriteLine))

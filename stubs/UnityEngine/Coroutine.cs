@@ -26,10 +26,20 @@ namespace UnityEngine
 
     public sealed class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        private readonly float until;
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
+        // As Unity's: the wait starts when first asked and starts anew after it ends, so one instance can be yielded again.
+        private float until = -1;
+        public WaitForSecondsRealtime(float time) { waitTime = time; }
         public float waitTime { get; set; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0) until = Time.realtimeSinceStartup + waitTime;
+                bool wait = Time.realtimeSinceStartup < until;
+                if (!wait) until = -1;
+                return wait;
+            }
+        }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction

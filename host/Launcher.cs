@@ -1,0 +1,94 @@
+// The start example's second start: the headset home screen (LormeroWindowsController on UICanvas),
+// run as `dotnet run --project host -- launcher`. It builds the objects that the home screen and its
+// windows find, and the prefab content their code reads.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static partial class StartScene
+{
+    /// <summary>Builds the home screen's scene: the canvases (UICanvas holds LormeroWindowsController with
+    /// its menus), the input manager, the event system, the timer manager and the message center.</summary>
+    public static LormeroWindowsController BuildLauncher()
+    {
+        LormeroWindowsController prefab = Resources.Load<LormeroWindowsController>("UICanvas");
+        prefab.gameObject.AddComponent<Canvas>();
+        SettingsBar bar = prefab.topBarBehaviour.settingsBar;
+        bar.wifiRssiImgs = Sprites("wifi", 4);
+        bar.bluetoothImgs = Sprites("bluetooth", 2);
+        bar.controllerImgs = Sprites("controller", 2);
+        foreach (SettingsButton button in bar.GetComponentsInChildren<SettingsButton>(true))
+            button.backGrounds = new[] { button.gameObject.AddComponent<Image>() };
+        DownMenuGroup menu = prefab.downMenuGroup;
+        menu.transform.SetParent(prefab.downMenuContainer.transform, false);
+        menu.appMenuItem = MenuItems(menu, "HOT_POINT", "MORE_MOVIE", "LIVE_BROADCAST", "CLOUD_MOVICE", "CLOUDONSCHOOL", "UserVideo");
+        menu.launcherMenuItem = MenuItems(menu, "ApptStore");
+        // The splash prefab (its root holds Slash); its animation's end event calls DestroySelf.
+        Resources.Prefabs["UI/Splash/UICanvasSlash"] = "Slash";
+        Resources.Load<Splash.Slash>("UI/Splash/UICanvasSlash").gameObject.AddComponent<SplashClip>();
+        LauncherWindows();
+        LormeroWindowsController home = Object.Instantiate(prefab);
+        home.name = "UICanvas";
+        foreach (string canvas in new[] { "HeadCanvas", "DialogCanvas" })
+            new GameObject(canvas, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
+        new GameObject("EventSystem", typeof(EventSystem), typeof(VlaStandaloneInputModule));
+        foreach (string camera in new[] { "LanmetoCamera", "LeftCamera", "RightCamera" })
+            new GameObject(camera, typeof(Camera));
+        Object.Instantiate(Resources.Load<JalreLiaPlayer>("JalreLiaPlayer")).name = "JalreLiaPlayer";
+        new GameObject("TimerManager", typeof(TimerManager));
+        new GameObject("MessageCenter", typeof(MessageCenter));
+        new GameObject("LormeroInputManager", typeof(LormeroInputManager));
+        new GameObject("GlobalEvent", typeof(GlobalEvent));
+        new GameObject("VoiceManager", typeof(VoiceManager));
+        new GameObject("SQLManager", typeof(SQLManager));
+        return home;
+    }
+
+    /// <summary>The windows' prefab content that the blank placeholders lack.</summary>
+    private static void LauncherWindows()
+    {
+        // HOT_POINT: the carousel's cell prefab with its three layouts' tiles (1+5, 1+1, 4+4).
+        MarqueeGroup marquee = Resources.Load<HotPointWindow>("Window/HotPointWindow").marqueeGroup;
+        Object.DestroyImmediate(marquee.marqueeCellPrefab.gameObject, true);
+        HotPointMarqueeCell cell = Resources.Load<HotPointMarqueeCell>("HotPointMarqueeCell");
+        cell.itemArray = Slots<HotPointMarqueeItem>(cell.transform, 6);
+        cell.itemArray_onePlusOne = Slots<HotPointMarqueeItem>(cell.transform, 2);
+        cell.itemArray_FourPlusFour = Slots<HotPointMarqueeItem>(cell.transform, 8);
+        marquee.marqueeCellPrefab = cell;
+    }
+
+    /// <summary>COUNT copies of the prefab of class T under PARENT.</summary>
+    private static T[] Slots<T>(Transform parent, int count) where T : Component
+    {
+        var slots = new T[count];
+        for (int i = 0; i < count; i++) slots[i] = Object.Instantiate(Resources.Load<T>(typeof(T).Name), parent);
+        return slots;
+    }
+
+    /// <summary>Bottom menu items (a button drawn by an image) under the menu, named as given.</summary>
+    private static DownMenuItem[] MenuItems(DownMenuGroup menu, params string[] names)
+    {
+        var items = new DownMenuItem[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            items[i] = Object.Instantiate(Resources.Load<DownMenuItem>("DownMenuItem"), menu.transform);
+            items[i].gameObject.AddComponent<Image>();
+            items[i].name = names[i];
+        }
+        return items;
+    }
+
+    private static Sprite[] Sprites(string name, int count)
+    {
+        var sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) (sprites[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)).name = name + i;
+        return sprites;
+    }
+}
+
+/// <summary>The splash prefab's animation: the end event of its 3 s clip calls Slash.DestroySelf.</summary>
+public class SplashClip : MonoBehaviour
+{
+    private void Start() => Invoke(nameof(End), 3f);
+    private void End() => GetComponent<Splash.Slash>().DestroySelf();
+}
