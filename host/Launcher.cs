@@ -55,6 +55,17 @@ public static partial class StartScene
         cell.itemArray_onePlusOne = Slots<HotPointMarqueeItem>(cell.transform, 2);
         cell.itemArray_FourPlusFour = Slots<HotPointMarqueeItem>(cell.transform, 8);
         marquee.marqueeCellPrefab = cell;
+        // MORE_MOVIE: its cell prefab builds tiles from one tile prefab.
+        SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
+    }
+
+    /// <summary>A carousel's cell prefab, in place of the blank one; a cell building its tiles from itemPrefab gets
+    /// the tile prefab (of the class named as the field's callers use it).</summary>
+    private static void SetCell(MarqueeGroup marquee, MarqueeCellBase cell)
+    {
+        Object.DestroyImmediate(marquee.marqueeCellPrefab.gameObject, true);
+        marquee.marqueeCellPrefab = cell;
+        if (cell is CloudOnSchoolMarqueeCell tiles) tiles.itemPrefab = Resources.Load<MoreMovieMarqueeItem>("MoreMovieMarqueeItem").gameObject;
     }
 
     /// <summary>COUNT copies of the prefab of class T under PARENT.</summary>
