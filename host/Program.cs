@@ -15,7 +15,14 @@ public static partial class StartScene
     public static ApplicationInit Build()
     {
         SceneObjects();
+        GlassesStart();
         ChanelWindowPrefab();
+        SpecialSubjectPrefab();
+        ToastPrefab();
+        SearchWindowPrefab();
+        UserCenterPrefab();
+        MemberShipWindowPrefab();
+        PurchaseHistoryWindowPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();
@@ -44,7 +51,8 @@ public static partial class StartScene
         SplashAnimation splash = UnityEngine.Object.Instantiate(prefab, ApplicationInit.UIroot);
         splash.name = "LogoControl";
 
-        ApplicationInit init = new GameObject("ApplicationInit").AddComponent<ApplicationInit>();
+        // The message center sits on ApplicationInit's object, which the start keeps across scene loads.
+        ApplicationInit init = new GameObject("ApplicationInit", typeof(MessageCenter)).AddComponent<ApplicationInit>();
         init.sa = splash;
 
         SplashPage(splash);
@@ -68,6 +76,7 @@ public static partial class StartScene
         prefab.raldavioManager.talkDialogAnimation.gameObject.AddComponent<Image>();
         for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
         prefab.CardboardPage.transform.SetParent(prefab.CardboardCanvas.transform, false);
+        GlassesPage(prefab);
         for (int i = 0; i < 4; i++) prefab.CardboardPage.ScreenSetMenu.screenSetItems.Add(UnityEngine.Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), prefab.CardboardPage.ScreenSetMenu.transform));
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, guide.GuaideButtonObj, guide.GuideUIObj, prefab.CardboardCanvas.gameObject, prefab.splashAni.gameObject })
             hidden.SetActive(false);
@@ -81,7 +90,7 @@ public static partial class StartScene
     }
 
     /// <summary>What every scene holds: the canvases the code finds by name, the event system, the timer
-    /// manager and the message center.</summary>
+    /// manager and the VR mode bridge.</summary>
     private static void SceneObjects()
     {
         foreach (string canvas in new[] { "UICanvas", "HeadCanvas", "DialogCanvas" })
@@ -90,7 +99,16 @@ public static partial class StartScene
         }
         new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         new GameObject("TimerManager", typeof(TimerManager));
-        new GameObject("MessageCenter", typeof(MessageCenter));
+        GlassesScene();
+    }
+
+    /// <summary>The toast prefab's parts that Toast.SetText finds: its fade group, background and text.</summary>
+    private static void ToastPrefab()
+    {
+        Toast toast = Resources.Load<Toast>("Notification/Toast");
+        toast.gameObject.AddComponent<CanvasGroup>();
+        new GameObject("ToastBG", typeof(RectTransform), typeof(Image)).transform.SetParent(toast.transform, false);
+        new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
     }
 
     /// <summary>The main scene, loaded from the splash page's menu: its own objects and the mode manager,
@@ -122,6 +140,7 @@ public static partial class StartScene
         card.ItemRawImage.gameObject.AddComponent<Button>();
         card.PlayButton.AddComponent<Button>();
         window.popChanelWindow.AddComponent<Image>();
+        ChanelWindowParts(window, menu);
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, window.jumpChanelWindow.gameObject, window.popChanelWindow, window.ShareMenu.gameObject, window.Share_Mask.gameObject })
             hidden.SetActive(false);
     }
@@ -194,6 +213,8 @@ public static partial class StartScene
                 output(Show());
                 break;
             case "click":
+                // The path is the rest of the line: the code names some objects with spaces ("Cell 0").
+                if (parts.Length > 2) parts[1] += " " + parts[2];
                 GameObject target = parts.Length > 1 ? Locate(parts[1]) : null;
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
