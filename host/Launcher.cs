@@ -27,6 +27,7 @@ public static partial class StartScene
         Resources.Prefabs["UI/Splash/UICanvasSlash"] = "Slash";
         Resources.Load<Splash.Slash>("UI/Splash/UICanvasSlash").gameObject.AddComponent<SplashClip>();
         LauncherWindows();
+        ToastPrefab();
         LormeroWindowsController home = Object.Instantiate(prefab);
         home.name = "UICanvas";
         foreach (string canvas in new[] { "HeadCanvas", "DialogCanvas" })
@@ -55,8 +56,17 @@ public static partial class StartScene
         cell.itemArray_onePlusOne = Slots<HotPointMarqueeItem>(cell.transform, 2);
         cell.itemArray_FourPlusFour = Slots<HotPointMarqueeItem>(cell.transform, 8);
         marquee.marqueeCellPrefab = cell;
-        // MORE_MOVIE: its cell prefab builds tiles from one tile prefab.
+        // LIVE_BROADCAST: the LIVE现场 cards.
+        LiveBroadcastWindow live = Resources.Load<LiveBroadcastWindow>("Window/LiveBroadcastWindow");
+        live.hotRecommedItems.AddRange(Slots<HotRecommedSubItem>(live.transform, 2));
+        // UserVideo: the record menu's two buttons (downloads, history).
+        UserVideoWindow userVideo = Resources.Load<UserVideoWindow>("Window/UserVideoWindow");
+        userVideo.recordGroup.groupBtns = Slots<RecordGroupItem>(userVideo.recordGroup.transform, 2);
+        userVideo.UserPlayVideoGroup.item.itemNameText.gameObject.AddComponent<ContentSizeFitter>();
+        // MORE_MOVIE, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
         SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
+        SetCell(Resources.Load<CloudMovieWindow>("Window/CloudMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
+        SetCell(Resources.Load<CloudOnSchoolWindow>("Window/CloudOnSchoolWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
     }
 
     /// <summary>A carousel's cell prefab, in place of the blank one; a cell building its tiles from itemPrefab gets
@@ -72,7 +82,11 @@ public static partial class StartScene
     private static T[] Slots<T>(Transform parent, int count) where T : Component
     {
         var slots = new T[count];
-        for (int i = 0; i < count; i++) slots[i] = Object.Instantiate(Resources.Load<T>(typeof(T).Name), parent);
+        for (int i = 0; i < count; i++)
+        {
+            slots[i] = Object.Instantiate(Resources.Load<T>(typeof(T).Name), parent);
+            if (slots[i] is Selectable || slots[i].GetComponent<Button>() != null) slots[i].gameObject.AddComponent<Image>();
+        }
         return slots;
     }
 

@@ -16,9 +16,9 @@ namespace Tests
     {
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 
-        internal static string RunHost(string dataDir, int port, string commands)
+        internal static string RunHost(string dataDir, int port, string commands, string args = "")
         {
-            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + args)
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,

@@ -78,7 +78,7 @@ public class CloudMovieDataBusiness : BusinessBase
     public void GetCategoryDataForPage(ChannelSearchCondition channelSearchCondition,Action<ChannelPageData> callback)
     {
         //当前选择的是一级导航 动态加载的内容
-        if (currentCategoryType == CategoryType.Stars)
+        if (currentCategoryType == CategoryType.FirstLevel)
         {
             ChannelPageData pageData = new ChannelPageData();
             pageData.index = channelSearchCondition.pageStart;

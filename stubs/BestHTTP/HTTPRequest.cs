@@ -25,7 +25,7 @@ namespace BestHTTP
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
         private bool delivered;
 
-        static HTTPRequest() { EngineLoop.BeforeFrame += DeliverFinished; }
+        static HTTPRequest() { EngineLoop.AfterStart += DeliverFinished; }
 
         public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null) { }
         public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, callback) { }

@@ -20,6 +20,8 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static event Action BeforeFrame;
+        // Raised after the frame's Start messages, where a plugin's updater object runs its Update.
+        public static event Action AfterStart;
 
         private static readonly MainThreadContext Main = new MainThreadContext();
 
@@ -106,6 +108,7 @@ namespace UnityEngine
             BeforeFrame?.Invoke();
             foreach (Behaviour b in behaviours.ToArray())
                 if (!b.started && Running(b)) { b.started = true; Message(b, "Start"); }
+            AfterStart?.Invoke();
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.started && Running(b)) Message(b, "Update");
             Main.Run();

@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Server;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The headset home screen's start (`-- launcher`) as the README runs it, with the server stand-in's data.</summary>
+    public class LauncherTests
+    {
+        [Fact]
+        public void HomeScreenShowsTheHotPointPageWithTheServersData()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var server = new StubServer(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/data")), port);
+            server.Start();
+            string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-launcher-").FullName, port,
+                "frames 120;show;click UICanvas/downMenuContainer/downMenuGroup/CLOUD_MOVICE;frames 60;show", " launcher");
+
+            Assert.Contains("downMenuGroup", output);
+            Assert.Contains("title: \"热门推荐\"", output);
+            Assert.Contains("videoName: \"雪山日出\"", output);
+            Assert.Contains("videoName: \"太空漫步\"", output);
+        }
+    }
+}
