@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using IxvoRa.Class;
 using UnityEngine;
@@ -105,38 +104,34 @@ public class HistoryDownloadTests
     }
 
     [Fact]
-    public void DownloadFetchesTheCoverAndFollowsTheDownloader()
+    public void DownloadFetchesTheCoverAndTheVideoFromTheServer()
     {
         string name = NewId("film");
         World.Serve("covers/" + name + ".jpg", "COVER");
+        World.Serve("videos/" + name + ".mp4", "MOVIE");
         var states = new List<FileDownloadState>();
         Downloads.TaskStateChangedEvent += t => { if (t.name == name) states.Add(t.state); };
-        Downloads.DownloadVideoFile(name, Cdn + "v.mp4", Cdn + "covers/" + name + ".jpg", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c1");
+        Downloads.DownloadVideoFile(name, Cdn + "videos/" + name + ".mp4", Cdn + "covers/" + name + ".jpg", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c1");
         FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
-        World.RunUntil(() => task.picPath != "" && states.Count == 2);
+        World.RunUntilAnswered(() => task.picPath != "" && states.Count == 2);
 
         Assert.Equal("COVER", File.ReadAllText(Path.Combine(World.DataDir, name + ".jpg")));
-        // The stand-in device reports no free disk space, so the started download is paused.
-        Assert.Equal(new[] { FileDownloadState.loading, FileDownloadState.pause }, states);
+        Assert.Equal(new[] { FileDownloadState.loading, FileDownloadState.loaded }, states);
+        Assert.Equal(("MOVIE", 100), (File.ReadAllText(task.videoPath), task.progress));
         Assert.Contains(name + ".mp4", PlayerPrefs.GetString("DOWNLOAD"));
-        Assert.Equal(CheckVideoExist.Downloading, Downloads.OnDownVideoCheck(name));
-
-        NativeDownloader("OnFileDownloadComplete", task.videoPath);
-        Assert.Equal(FileDownloadState.loaded, task.state);
         Assert.Equal(CheckVideoExist.Exist, Downloads.OnDownVideoCheck(name));
     }
 
     [Fact]
-    public void DownloaderErrorFailsTheTask()
+    public void DownloadOfAMissingFileFailsTheTask()
     {
         string name = NewId("film");
         World.Serve("covers/" + name + ".png", "COVER");
         Downloads.DownloadVideoFile(name, Cdn + "v.mp4", Cdn + "covers/" + name + ".png", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c2");
         FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
-        World.RunUntil(() => task.picPath != "");
+        World.RunUntilAnswered(() => task.picPath != "" && task.state == FileDownloadState.error);
 
-        NativeDownloader("OnDownloadError", task.videoPath);
-        Assert.Equal((FileDownloadState.error, "网络异常"), (task.state, task.failReason)); // no speed measured
+        Assert.Equal("网络异常", task.failReason); // no speed measured
         Assert.Null(Downloads.OnVideoExist(name));
     }
 
@@ -151,13 +146,5 @@ public class HistoryDownloadTests
         var (mode, type) = (PlayModeEnum.Normal, PlayTypeEnum.TwoD);
         local.SelectLocalVideoFromDatabase(path, ref time, ref mode, ref type);
         Assert.Equal((240, PlayModeEnum.Panorama, PlayTypeEnum.ThreeD), (time, mode, type));
-    }
-
-    // The native downloader calls the listener it was handed; Unity's proxy finds the method by name.
-    static void NativeDownloader(string method, string path)
-    {
-        const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        object listener = typeof(FileDownloadManager).GetField("downlocadCallbackListener", any).GetValue(Downloads);
-        listener.GetType().GetMethod(method, any).Invoke(listener, new object[] { path });
     }
 }

@@ -1,6 +1,10 @@
 // Stand-in for the Android bridge: calls return default values and never reach a device; a call that
-// returns a Java object gives a blank stand-in object, so calls can be chained on it.
+// returns a Java object gives a blank stand-in object, so calls can be chained on it. The downloader class has a
+// working replacement (Mp4Downloader.cs); the disk-space calls answer the real space of GAME_DATA's disk.
 using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -10,8 +14,17 @@ namespace UnityEngine
         public string ClassName { get; }
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => Blank<T>(methodName);
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) => Blank<T>(methodName);
+        public void CallStatic(string methodName, params object[] args) => CallStatic<object>(methodName, args);
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            if (ClassName == Mp4Downloader.ClassName) return (T)(Mp4Downloader.CallStatic(methodName, args) ?? default(T));
+            if (methodName == "GetFreeDiskSpace" || methodName == "GetTotalDiskSpace")
+            {
+                var disk = new DriveInfo(Path.GetFullPath(Application.persistentDataPath));
+                return (T)(object)(methodName == "GetFreeDiskSpace" ? disk.AvailableFreeSpace : disk.TotalSize);
+            }
+            return Blank<T>(methodName);
+        }
         public T Get<T>(string fieldName) => Blank<T>(fieldName);
         public void Set<T>(string fieldName, T value) { }
         public T GetStatic<T>(string fieldName) => Blank<T>(fieldName);
@@ -34,7 +47,10 @@ namespace UnityEngine
         public readonly string javaInterface;
         public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
         public AndroidJavaProxy(AndroidJavaClass javaInterface) : this(javaInterface?.ClassName) { }
-        public virtual AndroidJavaObject Invoke(string methodName, object[] args) => null;
+        // As Unity's: a call from Java runs the C# method of that name and argument count, public or not.
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args) =>
+            GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (args?.Length ?? 0))?.Invoke(this, args) as AndroidJavaObject;
     }
 
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit)]

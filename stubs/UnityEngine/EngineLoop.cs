@@ -43,6 +43,9 @@ namespace UnityEngine
             }
         }
 
+        // Runs the action on the player's main thread, in the next frame (as answers from worker threads come).
+        internal static void Post(Action action) => Main.Post(_ => action(), null);
+
         // The process's main thread (where the player runs the scripts) holds the context.
         private static void Own() { if (Environment.CurrentManagedThreadId == 1 && SynchronizationContext.Current == null) SynchronizationContext.SetSynchronizationContext(Main); }
 
