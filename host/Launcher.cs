@@ -63,6 +63,11 @@ public static partial class StartScene
         UserVideoWindow userVideo = Resources.Load<UserVideoWindow>("Window/UserVideoWindow");
         userVideo.recordGroup.groupBtns = Slots<RecordGroupItem>(userVideo.recordGroup.transform, 2);
         userVideo.UserPlayVideoGroup.item.itemNameText.gameObject.AddComponent<ContentSizeFitter>();
+        // Its downloads list: the cell builds an item (or a series item) per download.
+        DownloadMarqueeCell downloads = Resources.Load<DownloadMarqueeCell>("DownloadMarqueeCell");
+        downloads.itemPrefab = Resources.Load<DownloadMarqueeItem>("DownloadMarqueeItem").gameObject;
+        downloads.SerialItemPrefab = Resources.Load<DownloadSerialVideoMarqueeItem>("DownloadSerialVideoMarqueeItem").gameObject;
+        SetCell(userVideo.downloadMarqueeGroup, downloads);
         // MORE_MOVIE, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
         SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
         SetCell(Resources.Load<CloudMovieWindow>("Window/CloudMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
