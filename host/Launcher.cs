@@ -26,6 +26,11 @@ public static partial class StartScene
         // The splash prefab (its root holds Slash); its animation's end event calls DestroySelf.
         Resources.Prefabs["UI/Splash/UICanvasSlash"] = "Slash";
         Resources.Load<Splash.Slash>("UI/Splash/UICanvasSlash").gameObject.AddComponent<SplashClip>();
+        // The cloud-school buttons are buttons; the scene's click trigger on the CLOUDONSCHOOL item opens their menu.
+        CloudOnSchoolBtnControll cloud = prefab.cloudOnSchoolBtnControll;
+        foreach (CloudButtonBase button in new CloudButtonBase[] { cloud.cloudOnSchoolButtonLau, cloud.interactiveSchoolBtn, cloud.immerseExpoBtn })
+            button.gameObject.AddComponent<Image>().gameObject.AddComponent<Button>();
+        menu.appMenuItem[4].gameObject.AddComponent<CloudSchoolMenuTrigger>();
         LauncherWindows();
         ToastPrefab();
         LormeroWindowsController home = Object.Instantiate(prefab);
@@ -121,4 +126,17 @@ public class SplashClip : MonoBehaviour
 {
     private void Start() => Invoke(nameof(End), 3f);
     private void End() => GetComponent<Splash.Slash>().DestroySelf();
+}
+
+/// <summary>The CLOUDONSCHOOL item's click trigger in the scene (after its button's own handler): it calls
+/// CloudOnSchoolBtnControll.CloudOnSchoolClick, which shows or hides the cloud-school menu.</summary>
+public class CloudSchoolMenuTrigger : MonoBehaviour
+{
+    private System.Collections.IEnumerator Start()
+    {
+        yield return null; // after the menu's own listener, added in the home screen's Start
+        CloudOnSchoolBtnControll menu = LormeroWindowsController.Instance.cloudOnSchoolBtnControll;
+        GetComponent<Button>().onClick.AddListener(() => typeof(CloudOnSchoolBtnControll)
+            .GetMethod("CloudOnSchoolClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, null));
+    }
 }
