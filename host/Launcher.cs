@@ -50,6 +50,18 @@ public static partial class StartScene
         return home;
     }
 
+    /// <summary>A click on an object without a Button or Toggle, as the event system sends it: pointer down, up and
+    /// click to the object's pointer handlers. Tells whether it has any.</summary>
+    public static bool PointerClick(GameObject target)
+    {
+        if (target.GetComponent<IPointerClickHandler>() == null && target.GetComponent<IPointerUpHandler>() == null) return false;
+        var pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerClickHandler);
+        return true;
+    }
+
     /// <summary>The windows' prefab content that the blank placeholders lack.</summary>
     private static void LauncherWindows()
     {
@@ -64,6 +76,42 @@ public static partial class StartScene
         // LIVE_BROADCAST: the LIVE现场 cards.
         LiveBroadcastWindow live = Resources.Load<LiveBroadcastWindow>("Window/LiveBroadcastWindow");
         live.hotRecommedItems.AddRange(Slots<HotRecommedSubItem>(live.transform, 2));
+        // APP_STORE: the category toggles (with their on/off looks) in a toggle group, the apps carousel's cell
+        // and its app item (icon and name).
+        AppStoreWindow store = Resources.Load<AppStoreWindow>("Window/AppStoreWindow");
+        store.typeParent.gameObject.AddComponent<ToggleGroup>();
+        foreach (Toggle type in new[] { store.AppStoreSelectPageHeadCategoryItem, store.AppStoreApplyHeadCategoryItem, store.AppStoreGameHeadCategoryItem, store.AppStoreEductionHeadCategoryItem })
+        {
+            AppStoreHeadCategoryItem looks = type.gameObject.AddComponent<AppStoreHeadCategoryItem>();
+            looks.ActiveType = new GameObject("ActiveType", typeof(RectTransform));
+            looks.UnActiveType = new GameObject("UnActiveType", typeof(RectTransform));
+            looks.ActiveType.transform.SetParent(type.transform, false);
+            looks.UnActiveType.transform.SetParent(type.transform, false);
+        }
+        AppStoreMarqueeCell apps = Resources.Load<AppStoreMarqueeCell>("AppStoreMarqueeCell");
+        new GameObject("Icon", typeof(RectTransform), typeof(RawImage)).transform.SetParent(apps.itemPrefab.transform, false);
+        new GameObject("Name", typeof(RectTransform), typeof(Text)).transform.SetParent(apps.itemPrefab.transform, false);
+        SetCell(store.marqueeGroup, apps);
+        // APP_Details: the named parts its Awake finds and its six state panels (buy, free download, downloading,
+        // open, update paused, updating).
+        DetailsWindow details = Resources.Load<DetailsWindow>("Window/DetailsWindow");
+        foreach (string name in new[] { "ExitButton", "AppmangerButton", "RefreshRelatedDataButton" }) Part(name, details.transform);
+        Part("AppStoreDetailRawImageScrollbar", details.transform, typeof(Scrollbar));
+        details.AppStoreDetailRawImageParent.gameObject.AddComponent<GridLayoutGroup>();
+        Part("AdditionMoreDecContent", details.AdditionMoreDec.transform);
+        Part("AdditionMoreDecContentScrollbarVertical", details.AdditionMoreDec.transform, typeof(Scrollbar));
+        string[] states = { "OnSale", "FreeDown", "Downloading", "Open", "UpdatePaused", "Updating" };
+        for (int i = 0; i < states.Length; i++) details.State[i] = Part(states[i], details.transform);
+        Part("ContinueUpdateDownloadingButton", details.State[4].transform);
+        Part("PausUpdateDownloadingButton", details.State[5].transform);
+        Part("CurUpdateDownloadMb", details.State[5].transform, typeof(Text));
+        Part("TotalUpdateNeedDownloadMb", details.State[5].transform, typeof(Text));
+        Part("UpdateDownProgress", details.State[5].transform, typeof(Image));
+        foreach (GameObject blank in new[] { details.RecommendPerfab, details.AppStoreDetailRawImagePerfab, details.AppStoreTypeItem }) Object.DestroyImmediate(blank, true);
+        details.RecommendPerfab = Resources.Load<AppStoreRelatedDataItem>("AppStoreRelatedDataItem").gameObject;
+        details.AppStoreDetailRawImagePerfab = Resources.Load<AppStoreDetailRawImage>("AppStoreDetailRawImage").gameObject;
+        details.AppStoreTypeItem = Resources.Load<AppStoreCategoryItem>("AppStoreCategoryItem").gameObject;
+        for (int i = 0; i < details.RecommendStarts.Length; i++) details.RecommendStarts[i] = Part("RecommendStart", details.transform);
         // UserVideo: the record menu's two buttons (downloads, history).
         UserVideoWindow userVideo = Resources.Load<UserVideoWindow>("Window/UserVideoWindow");
         userVideo.recordGroup.groupBtns = Slots<RecordGroupItem>(userVideo.recordGroup.transform, 2);
@@ -86,6 +134,15 @@ public static partial class StartScene
         Object.DestroyImmediate(marquee.marqueeCellPrefab.gameObject, true);
         marquee.marqueeCellPrefab = cell;
         if (cell is CloudOnSchoolMarqueeCell tiles) tiles.itemPrefab = Resources.Load<MoreMovieMarqueeItem>("MoreMovieMarqueeItem").gameObject;
+    }
+
+    /// <summary>A named part under PARENT holding these components.</summary>
+    private static GameObject Part(string name, Transform parent, params System.Type[] components)
+    {
+        var part = new GameObject(name, typeof(RectTransform));
+        foreach (System.Type c in components) part.AddComponent(c);
+        part.transform.SetParent(parent, false);
+        return part;
     }
 
     /// <summary>COUNT copies of the prefab of class T under PARENT.</summary>

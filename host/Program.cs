@@ -219,7 +219,7 @@ public static partial class StartScene
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
                 else if (target.GetComponent<Toggle>() != null) target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
-                else output("no Button or Toggle at " + parts[1]);
+                else if (!PointerClick(target)) output("no Button or Toggle at " + parts[1]);
                 EngineLoop.Frame();
                 break;
             case "text":
