@@ -47,6 +47,17 @@ public static partial class StartScene
         new GameObject("GlobalEvent", typeof(GlobalEvent));
         new GameObject("VoiceManager", typeof(VoiceManager));
         new GameObject("SQLManager", typeof(SQLManager));
+        Object.Instantiate(Resources.Load<GlobalSceneManager>("GlobalSceneManager")).name = "GlobalSceneManager";
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name != "TheatreScene2th") return;
+            TheatreWindow theatre = Object.Instantiate(Resources.Load<TheatreWindow>("TheatreWindow"));
+            theatre.name = "TheatreWindow";
+            // The scene's three video players (renderer stand-ins).
+            new GameObject("BitVideoPlayer", typeof(VRVIU.BitVRPlayer.BitVideo.BitVideoPlayer)).transform.SetParent(theatre.transform, false);
+            new GameObject("MediaPlayerCtrl", typeof(MediaPlayerCtrl)).transform.SetParent(theatre.transform, false);
+            new GameObject("SvrVideoPlayer", typeof(SvrVideoPlayer)).transform.SetParent(theatre.transform, false);
+        };
         return home;
     }
 
@@ -112,6 +123,18 @@ public static partial class StartScene
         details.AppStoreDetailRawImagePerfab = Resources.Load<AppStoreDetailRawImage>("AppStoreDetailRawImage").gameObject;
         details.AppStoreTypeItem = Resources.Load<AppStoreCategoryItem>("AppStoreCategoryItem").gameObject;
         for (int i = 0; i < details.RecommendStarts.Length; i++) details.RecommendStarts[i] = Part("RecommendStart", details.transform);
+        // THEATRE's scene: TheatreWindow with its six screen meshes (flat, sphere, half sphere, 8K, fisheye, TV), the
+        // screens' renderers, its canvas, and the light beam over the posters (its logo, point and mark).
+        TheatreWindow prefab = Resources.Load<TheatreWindow>("TheatreWindow");
+        for (int i = 0; i < 6; i++) prefab.mediaPlayerMeshList.Add(Part("mesh" + i, prefab.playerMeshContainer.transform));
+        foreach (GameObject screen in new[] { prefab.planeLeft, prefab.planeRight, prefab.planeCenter, prefab.sphereLeft, prefab.sphereRight, prefab.sphereCenter,
+            prefab.halfLeft, prefab.halftRight, prefab.halfCenter, prefab._8kLeft, prefab._8kRight, prefab.fisheyeLeft, prefab.fishEyeRight, prefab.fishEyeCenter })
+            screen.AddComponent<MeshRenderer>();
+        prefab.gameObject.AddComponent<Canvas>();
+        Transform beam = Part("lightbeamRoot", prefab.Posters.transform).transform;
+        Part("lightbeamLogo", beam, typeof(MeshRenderer));
+        Part("Point", beam);
+        Part("guanzhu", beam, typeof(MeshRenderer));
         // UserVideo: the record menu's two buttons (downloads, history).
         UserVideoWindow userVideo = Resources.Load<UserVideoWindow>("Window/UserVideoWindow");
         userVideo.recordGroup.groupBtns = Slots<RecordGroupItem>(userVideo.recordGroup.transform, 2);

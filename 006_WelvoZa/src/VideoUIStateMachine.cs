@@ -21,7 +21,7 @@ public class VideoUIStateMachine : StateMachineBase<object, VideoUIStateEnum>
         {
             states.Add(pair.Key, new StateOf<T>(pair.Value));
         }
-        Init(reference, states, defaultState);
+        base.Init(reference, states, defaultState);
     }
 
     /// <summary>
