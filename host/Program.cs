@@ -221,7 +221,7 @@ public static partial class StartScene
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
                 else if (target.GetComponent<Toggle>() != null) target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
-                else output("no Button or Toggle at " + parts[1]);
+                else if (!PointerClick(target)) output("no Button or Toggle at " + parts[1]);
                 EngineLoop.Frame();
                 break;
             case "text":
@@ -243,9 +243,9 @@ public static partial class StartScene
 
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
-        StartScene.Build();
+        if (args.Length > 0 && args[0] == "launcher") StartScene.BuildLauncher(); else StartScene.Build();
         EngineLoop.Frame();
         string line;
         while ((line = Console.ReadLine()) != null && StartScene.Command(line, Console.WriteLine))

@@ -1,0 +1,222 @@
+// The start example's second start: the headset home screen (LormeroWindowsController on UICanvas),
+// run as `dotnet run --project host -- launcher`. It builds the objects that the home screen and its
+// windows find, and the prefab content their code reads.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static partial class StartScene
+{
+    /// <summary>Builds the home screen's scene: the canvases (UICanvas holds LormeroWindowsController with
+    /// its menus), the input manager, the event system, the timer manager and the message center.</summary>
+    public static LormeroWindowsController BuildLauncher()
+    {
+        LormeroWindowsController prefab = Resources.Load<LormeroWindowsController>("UICanvas");
+        prefab.gameObject.AddComponent<Canvas>();
+        SettingsBar bar = prefab.topBarBehaviour.settingsBar;
+        bar.wifiRssiImgs = Sprites("wifi", 4);
+        bar.bluetoothImgs = Sprites("bluetooth", 2);
+        bar.controllerImgs = Sprites("controller", 2);
+        foreach (SettingsButton button in bar.GetComponentsInChildren<SettingsButton>(true))
+            button.backGrounds = new[] { button.gameObject.AddComponent<Image>() };
+        DownMenuGroup menu = prefab.downMenuGroup;
+        menu.transform.SetParent(prefab.downMenuContainer.transform, false);
+        menu.appMenuItem = MenuItems(menu, "HOT_POINT", "MORE_MOVIE", "LIVE_BROADCAST", "CLOUD_MOVICE", "CLOUDONSCHOOL", "UserVideo");
+        menu.launcherMenuItem = MenuItems(menu, "ApptStore");
+        // The splash prefab (its root holds Slash); its animation's end event calls DestroySelf.
+        Resources.Prefabs["UI/Splash/UICanvasSlash"] = "Slash";
+        Resources.Load<Splash.Slash>("UI/Splash/UICanvasSlash").gameObject.AddComponent<SplashClip>();
+        // The cloud-school buttons are buttons; the scene's click trigger on the CLOUDONSCHOOL item opens their menu.
+        CloudOnSchoolBtnControll cloud = prefab.cloudOnSchoolBtnControll;
+        foreach (CloudButtonBase button in new CloudButtonBase[] { cloud.cloudOnSchoolButtonLau, cloud.interactiveSchoolBtn, cloud.immerseExpoBtn })
+            button.gameObject.AddComponent<Image>().gameObject.AddComponent<Button>();
+        menu.appMenuItem[4].gameObject.AddComponent<CloudSchoolMenuTrigger>();
+        LauncherWindows();
+        ToastPrefab();
+        LormeroWindowsController home = Object.Instantiate(prefab);
+        home.name = "UICanvas";
+        foreach (string canvas in new[] { "HeadCanvas", "DialogCanvas" })
+            new GameObject(canvas, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
+        new GameObject("EventSystem", typeof(EventSystem), typeof(VlaStandaloneInputModule));
+        foreach (string camera in new[] { "LanmetoCamera", "LeftCamera", "RightCamera" })
+            new GameObject(camera, typeof(Camera));
+        Object.Instantiate(Resources.Load<JalreLiaPlayer>("JalreLiaPlayer")).name = "JalreLiaPlayer";
+        new GameObject("TimerManager", typeof(TimerManager));
+        new GameObject("MessageCenter", typeof(MessageCenter));
+        new GameObject("LormeroInputManager", typeof(LormeroInputManager));
+        new GameObject("GlobalEvent", typeof(GlobalEvent));
+        new GameObject("VoiceManager", typeof(VoiceManager));
+        new GameObject("SQLManager", typeof(SQLManager));
+        Object.Instantiate(Resources.Load<GlobalSceneManager>("GlobalSceneManager")).name = "GlobalSceneManager";
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name != "TheatreScene2th") return;
+            TheatreWindow theatre = Object.Instantiate(Resources.Load<TheatreWindow>("TheatreWindow"));
+            theatre.name = "TheatreWindow";
+            // The scene's three video players (renderer stand-ins).
+            new GameObject("BitVideoPlayer", typeof(VRVIU.BitVRPlayer.BitVideo.BitVideoPlayer)).transform.SetParent(theatre.transform, false);
+            new GameObject("MediaPlayerCtrl", typeof(MediaPlayerCtrl)).transform.SetParent(theatre.transform, false);
+            new GameObject("SvrVideoPlayer", typeof(SvrVideoPlayer)).transform.SetParent(theatre.transform, false);
+        };
+        return home;
+    }
+
+    /// <summary>A click on an object without a Button or Toggle, as the event system sends it: pointer down, up and
+    /// click to the object's pointer handlers. Tells whether it has any.</summary>
+    public static bool PointerClick(GameObject target)
+    {
+        if (target.GetComponent<IPointerClickHandler>() == null && target.GetComponent<IPointerUpHandler>() == null) return false;
+        var pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerClickHandler);
+        return true;
+    }
+
+    /// <summary>The windows' prefab content that the blank placeholders lack.</summary>
+    private static void LauncherWindows()
+    {
+        // HOT_POINT: the carousel's cell prefab with its three layouts' tiles (1+5, 1+1, 4+4).
+        MarqueeGroup marquee = Resources.Load<HotPointWindow>("Window/HotPointWindow").marqueeGroup;
+        Object.DestroyImmediate(marquee.marqueeCellPrefab.gameObject, true);
+        HotPointMarqueeCell cell = Resources.Load<HotPointMarqueeCell>("HotPointMarqueeCell");
+        cell.itemArray = Slots<HotPointMarqueeItem>(cell.transform, 6);
+        cell.itemArray_onePlusOne = Slots<HotPointMarqueeItem>(cell.transform, 2);
+        cell.itemArray_FourPlusFour = Slots<HotPointMarqueeItem>(cell.transform, 8);
+        marquee.marqueeCellPrefab = cell;
+        // LIVE_BROADCAST: the LIVE现场 cards.
+        LiveBroadcastWindow live = Resources.Load<LiveBroadcastWindow>("Window/LiveBroadcastWindow");
+        live.hotRecommedItems.AddRange(Slots<HotRecommedSubItem>(live.transform, 2));
+        // APP_STORE: the category toggles (with their on/off looks) in a toggle group, the apps carousel's cell
+        // and its app item (icon and name).
+        AppStoreWindow store = Resources.Load<AppStoreWindow>("Window/AppStoreWindow");
+        store.typeParent.gameObject.AddComponent<ToggleGroup>();
+        foreach (Toggle type in new[] { store.AppStoreSelectPageHeadCategoryItem, store.AppStoreApplyHeadCategoryItem, store.AppStoreGameHeadCategoryItem, store.AppStoreEductionHeadCategoryItem })
+        {
+            AppStoreHeadCategoryItem looks = type.gameObject.AddComponent<AppStoreHeadCategoryItem>();
+            looks.ActiveType = new GameObject("ActiveType", typeof(RectTransform));
+            looks.UnActiveType = new GameObject("UnActiveType", typeof(RectTransform));
+            looks.ActiveType.transform.SetParent(type.transform, false);
+            looks.UnActiveType.transform.SetParent(type.transform, false);
+        }
+        AppStoreMarqueeCell apps = Resources.Load<AppStoreMarqueeCell>("AppStoreMarqueeCell");
+        new GameObject("Icon", typeof(RectTransform), typeof(RawImage)).transform.SetParent(apps.itemPrefab.transform, false);
+        new GameObject("Name", typeof(RectTransform), typeof(Text)).transform.SetParent(apps.itemPrefab.transform, false);
+        SetCell(store.marqueeGroup, apps);
+        // APP_Details: the named parts its Awake finds and its six state panels (buy, free download, downloading,
+        // open, update paused, updating).
+        DetailsWindow details = Resources.Load<DetailsWindow>("Window/DetailsWindow");
+        foreach (string name in new[] { "ExitButton", "AppmangerButton", "RefreshRelatedDataButton" }) Part(name, details.transform);
+        Part("AppStoreDetailRawImageScrollbar", details.transform, typeof(Scrollbar));
+        details.AppStoreDetailRawImageParent.gameObject.AddComponent<GridLayoutGroup>();
+        Part("AdditionMoreDecContent", details.AdditionMoreDec.transform);
+        Part("AdditionMoreDecContentScrollbarVertical", details.AdditionMoreDec.transform, typeof(Scrollbar));
+        string[] states = { "OnSale", "FreeDown", "Downloading", "Open", "UpdatePaused", "Updating" };
+        for (int i = 0; i < states.Length; i++) details.State[i] = Part(states[i], details.transform);
+        Part("ContinueUpdateDownloadingButton", details.State[4].transform);
+        Part("PausUpdateDownloadingButton", details.State[5].transform);
+        Part("CurUpdateDownloadMb", details.State[5].transform, typeof(Text));
+        Part("TotalUpdateNeedDownloadMb", details.State[5].transform, typeof(Text));
+        Part("UpdateDownProgress", details.State[5].transform, typeof(Image));
+        foreach (GameObject blank in new[] { details.RecommendPerfab, details.AppStoreDetailRawImagePerfab, details.AppStoreTypeItem }) Object.DestroyImmediate(blank, true);
+        details.RecommendPerfab = Resources.Load<AppStoreRelatedDataItem>("AppStoreRelatedDataItem").gameObject;
+        details.AppStoreDetailRawImagePerfab = Resources.Load<AppStoreDetailRawImage>("AppStoreDetailRawImage").gameObject;
+        details.AppStoreTypeItem = Resources.Load<AppStoreCategoryItem>("AppStoreCategoryItem").gameObject;
+        for (int i = 0; i < details.RecommendStarts.Length; i++) details.RecommendStarts[i] = Part("RecommendStart", details.transform);
+        // THEATRE's scene: TheatreWindow with its six screen meshes (flat, sphere, half sphere, 8K, fisheye, TV), the
+        // screens' renderers, its canvas, and the light beam over the posters (its logo, point and mark).
+        TheatreWindow prefab = Resources.Load<TheatreWindow>("TheatreWindow");
+        for (int i = 0; i < 6; i++) prefab.mediaPlayerMeshList.Add(Part("mesh" + i, prefab.playerMeshContainer.transform));
+        foreach (GameObject screen in new[] { prefab.planeLeft, prefab.planeRight, prefab.planeCenter, prefab.sphereLeft, prefab.sphereRight, prefab.sphereCenter,
+            prefab.halfLeft, prefab.halftRight, prefab.halfCenter, prefab._8kLeft, prefab._8kRight, prefab.fisheyeLeft, prefab.fishEyeRight, prefab.fishEyeCenter })
+            screen.AddComponent<MeshRenderer>();
+        prefab.gameObject.AddComponent<Canvas>();
+        Transform beam = Part("lightbeamRoot", prefab.Posters.transform).transform;
+        Part("lightbeamLogo", beam, typeof(MeshRenderer));
+        Part("Point", beam);
+        Part("guanzhu", beam, typeof(MeshRenderer));
+        // UserVideo: the record menu's two buttons (downloads, history).
+        UserVideoWindow userVideo = Resources.Load<UserVideoWindow>("Window/UserVideoWindow");
+        userVideo.recordGroup.groupBtns = Slots<RecordGroupItem>(userVideo.recordGroup.transform, 2);
+        userVideo.UserPlayVideoGroup.item.itemNameText.gameObject.AddComponent<ContentSizeFitter>();
+        // Its downloads list: the cell builds an item (or a series item) per download.
+        DownloadMarqueeCell downloads = Resources.Load<DownloadMarqueeCell>("DownloadMarqueeCell");
+        downloads.itemPrefab = Resources.Load<DownloadMarqueeItem>("DownloadMarqueeItem").gameObject;
+        downloads.SerialItemPrefab = Resources.Load<DownloadSerialVideoMarqueeItem>("DownloadSerialVideoMarqueeItem").gameObject;
+        SetCell(userVideo.downloadMarqueeGroup, downloads);
+        // MORE_MOVIE, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
+        SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
+        SetCell(Resources.Load<CloudMovieWindow>("Window/CloudMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
+        SetCell(Resources.Load<CloudOnSchoolWindow>("Window/CloudOnSchoolWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
+    }
+
+    /// <summary>A carousel's cell prefab, in place of the blank one; a cell building its tiles from itemPrefab gets
+    /// the tile prefab (of the class named as the field's callers use it).</summary>
+    private static void SetCell(MarqueeGroup marquee, MarqueeCellBase cell)
+    {
+        Object.DestroyImmediate(marquee.marqueeCellPrefab.gameObject, true);
+        marquee.marqueeCellPrefab = cell;
+        if (cell is CloudOnSchoolMarqueeCell tiles) tiles.itemPrefab = Resources.Load<MoreMovieMarqueeItem>("MoreMovieMarqueeItem").gameObject;
+    }
+
+    /// <summary>A named part under PARENT holding these components.</summary>
+    private static GameObject Part(string name, Transform parent, params System.Type[] components)
+    {
+        var part = new GameObject(name, typeof(RectTransform));
+        foreach (System.Type c in components) part.AddComponent(c);
+        part.transform.SetParent(parent, false);
+        return part;
+    }
+
+    /// <summary>COUNT copies of the prefab of class T under PARENT.</summary>
+    private static T[] Slots<T>(Transform parent, int count) where T : Component
+    {
+        var slots = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            slots[i] = Object.Instantiate(Resources.Load<T>(typeof(T).Name), parent);
+            if (slots[i] is Selectable || slots[i].GetComponent<Button>() != null) slots[i].gameObject.AddComponent<Image>();
+        }
+        return slots;
+    }
+
+    /// <summary>Bottom menu items (a button drawn by an image) under the menu, named as given.</summary>
+    private static DownMenuItem[] MenuItems(DownMenuGroup menu, params string[] names)
+    {
+        var items = new DownMenuItem[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            items[i] = Object.Instantiate(Resources.Load<DownMenuItem>("DownMenuItem"), menu.transform);
+            items[i].gameObject.AddComponent<Image>();
+            items[i].name = names[i];
+        }
+        return items;
+    }
+
+    private static Sprite[] Sprites(string name, int count)
+    {
+        var sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) (sprites[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)).name = name + i;
+        return sprites;
+    }
+}
+
+/// <summary>The splash prefab's animation: the end event of its 3 s clip calls Slash.DestroySelf.</summary>
+public class SplashClip : MonoBehaviour
+{
+    private void Start() => Invoke(nameof(End), 3f);
+    private void End() => GetComponent<Splash.Slash>().DestroySelf();
+}
+
+/// <summary>The CLOUDONSCHOOL item's click trigger in the scene (after its button's own handler): it calls
+/// CloudOnSchoolBtnControll.CloudOnSchoolClick, which shows or hides the cloud-school menu.</summary>
+public class CloudSchoolMenuTrigger : MonoBehaviour
+{
+    private System.Collections.IEnumerator Start()
+    {
+        yield return null; // after the menu's own listener, added in the home screen's Start
+        CloudOnSchoolBtnControll menu = LormeroWindowsController.Instance.cloudOnSchoolBtnControll;
+        GetComponent<Button>().onClick.AddListener(() => typeof(CloudOnSchoolBtnControll)
+            .GetMethod("CloudOnSchoolClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, null));
+    }
+}
