@@ -111,6 +111,8 @@ public class AccountPaymentTests : IDisposable
         World.RunUntilAnswered(() => paid.Count > 0);
         Assert.True(paid[0]);
         Assert.DoesNotContain(false, paid);
+        // Checks still in flight answer too: let them in before the next test.
+        World.RunUntilAnswered(() => { lock (logs) return logs.FindAll(l => l.Contains("orderid： o-pay-1")).Count == logs.FindAll(l => l.Contains("orderid:o-pay-1 result")).Count; });
     }
 
     [Fact]

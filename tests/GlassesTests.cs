@@ -18,6 +18,7 @@ public class GlassesTests
         var token = new ZalteRia.LoginInfo { userId = "u9", userToken = "t", mobile = "13812345678" };
         PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", JsonUtility.ToJson(token));
         SingletonSuperMono<AccountManager>.Instance.DetailUserInfo = null; // no user details loaded by an earlier test
+        SingletonSuperMono<AccountManager>.Instance.MemberInfo = null;
         PlayerPrefs.SetInt("VRmodeOpen", 1); // as 眼镜模式 stores it before the main scene loads
         var mode = Object.Instantiate(Resources.Load<MainScenceModeManager>("MainScenceModeManager"));
         WindowManager windows = Singleton<WindowManager>.Instance;

@@ -12,7 +12,7 @@ public class UserCenterTests
         World.StartApp();
         StartScene.UserCenterPrefab();
         World.Serve("user/v1/user-info/uc-1", "{'code':200,'body':{'data':{'sname':'Mia','userId':'uc-1'}}}");
-        World.Serve("user/v1/member-info/uc-1", "{'code':200,'body':{'memberInfo':{'memberInfo':{'type':'bigvr','term':'2031-01-02 00:00:00'}}}}");
+        World.Serve("user/v1/member-info/uc-1", "{'code':200,'body':{'memberInfo':{'memberInfo':{'type':'bigvr','term':'2031-01-02 00:00:00','rights':{'isVip':true}}}}}");
         World.Serve("user/v1/member-contracts/uc-1", "{'code':200,'body':[]}");
         PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", "{\"userId\":\"uc-1\",\"userToken\":\"t\"}");
         try
