@@ -221,7 +221,13 @@ public static partial class StartScene
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
                 else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
                 else if (target.GetComponent<Toggle>() != null) target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
-                else if (!PointerClick(target)) output("no Button or Toggle at " + parts[1]);
+                else if (!PointerClick(target))
+                {
+                    // Nothing there takes the pointer: the tap reaches the screen (a tap on the empty screen).
+                    Input.SetMouseButton(0, true);
+                    EngineLoop.Frame();
+                    Input.SetMouseButton(0, false);
+                }
                 EngineLoop.Frame();
                 break;
             case "text":
