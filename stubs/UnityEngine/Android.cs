@@ -1,6 +1,6 @@
 // Stand-in for the Android bridge: calls return default values and never reach a device; a call that
 // returns a Java object gives a blank stand-in object, so calls can be chained on it. The downloader class has a
-// working replacement (Mp4Downloader.cs); the disk-space calls answer the real space of GAME_DATA's disk.
+// working replacement (Mp4Downloader.cs); the play-URL signer answers blank fields; the disk-space calls answer the real space of GAME_DATA's disk.
 using System;
 using System.IO;
 using System.Linq;
@@ -13,7 +13,8 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
         public string ClassName { get; }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => Blank<T>(methodName);
+        // The play-URL signer's Encrypt answers blank fields (user agent, timestamp 0, salt, sign): nothing is signed.
+        public T Call<T>(string methodName, params object[] args) => methodName == "Encrypt" ? (T)(object)new[] { "", "0", "", "" } : Blank<T>(methodName);
         public void CallStatic(string methodName, params object[] args) => CallStatic<object>(methodName, args);
         public T CallStatic<T>(string methodName, params object[] args)
         {
