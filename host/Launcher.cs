@@ -151,8 +151,9 @@ public static partial class StartScene
         downloads.itemPrefab = Resources.Load<DownloadMarqueeItem>("DownloadMarqueeItem").gameObject;
         downloads.SerialItemPrefab = Resources.Load<DownloadSerialVideoMarqueeItem>("DownloadSerialVideoMarqueeItem").gameObject;
         SetCell(userVideo.downloadMarqueeGroup, downloads);
-        // MORE_MOVIE, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
+        // MORE_MOVIE, MOREFILTER, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
         SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
+        SetCell(Resources.Load<MoreFilterWindow>("Window/MoreFilterWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
         SetCell(Resources.Load<CloudMovieWindow>("Window/CloudMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
         SetCell(Resources.Load<CloudOnSchoolWindow>("Window/CloudOnSchoolWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
     }
