@@ -138,6 +138,9 @@ public static partial class StartScene
         // The detail page's menu (detail, episodes).
         VideoDetailMenuGroup detailMenu = prefab.videoDetailPage.videoDetailMenuGroup;
         detailMenu.groupBtns = Slots<VideoDetailMenuItem>(detailMenu.transform, 2);
+        // The live page's tabs (matches, live shows).
+        LivingMatchAndShowGroup liveTabs = prefab.livingMatchAndShowPage.livingMatchAndShowGroup;
+        liveTabs.groupBtns = Slots<LivingMatchAndShowItem>(liveTabs.transform, 2);
         Transform beam = Part("lightbeamRoot", prefab.Posters.transform).transform;
         Part("lightbeamLogo", beam, typeof(MeshRenderer));
         Part("Point", beam);
