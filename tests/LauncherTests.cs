@@ -20,12 +20,14 @@ namespace Tests
             using var server = new StubServer(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/data")), port);
             server.Start();
             string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-launcher-").FullName, port,
-                "frames 120;show;click UICanvas/downMenuContainer/downMenuGroup/CLOUD_MOVICE;frames 60;show", " launcher");
+                "frames 120;show;click UICanvas/downMenuContainer/downMenuGroup/CLOUD_MOVICE;frames 60;show;" +
+                "click UICanvas/CloudMovieWindow(Clone)/marqueeGroup/CloudOnSchoolMarqueeCell(Clone)/itemContainer/MoreMovieMarqueeItem(Clone);frames 150;show", " launcher");
 
             Assert.Contains("downMenuGroup", output);
             Assert.Contains("title: \"热门推荐\"", output);
             Assert.Contains("videoName: \"雪山日出\"", output);
             Assert.Contains("videoName: \"太空漫步\"", output);
+            Assert.Contains("resolutionText: \"1080P\"", output); // the tile plays in THEATRE with the server's play URL
         }
     }
 }
