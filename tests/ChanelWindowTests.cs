@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Server;
 using Xunit;
@@ -15,17 +13,9 @@ namespace Tests
         [Fact]
         public void ChannelListPicksTheThirdChannelAndThePageMovesToIt()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using var server = new StubServer(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/data")), port);
-            server.Start();
+            using StubServer server = StartTests.Serve(out int port);
             const string W = "click UICanvas/ChanelWindow(Clone)/";
-            string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-list-").FullName, port,
-                "frames 60;click UICanvas/LogoControl/ProtocolTogle;click UICanvas/LogoControl/EnterButton;click UICanvas/LogoControl/NoGetAndroidRootButton;" +
-                "frames 300;click UICanvas/SplashPage/skipButton;frames 30;click UICanvas/SplashPage/raldavioManager/RaldavioEvent/xijaingButton;frames 60;" +
-                "click UICanvas/SplashPage/RaldavioMenuPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)/buttonOb;frames 300;" +
+            string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-list-").FullName, port, StartTests.ToChannelPage + ";" +
                 W + "popChanelWindow/closePopChanelWindowButton;" + W + "raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
                 W + "raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#2/buttonOb;frames 60;show;" +
                 W + "jumpChanelWindow/scroller/Content/JumpChanelWindowCell(Clone)#2/JumpChanelWindowItem(Clone)/itemButton;frames 60;show");

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Server;
 using Xunit;
 
@@ -13,12 +11,7 @@ namespace Tests
         [Fact]
         public void HomeScreenShowsTheHotPointPageWithTheServersData()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using var server = new StubServer(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/data")), port);
-            server.Start();
+            using StubServer server = StartTests.Serve(out int port);
             string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-launcher-").FullName, port,
                 "frames 120;show;click UICanvas/downMenuContainer/downMenuGroup/CLOUD_MOVICE;frames 60;show", " launcher");
 

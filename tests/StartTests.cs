@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Net;
 using System.Net.Sockets;
 using Server;
@@ -16,7 +17,25 @@ namespace Tests
     {
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 
-        internal static string RunHost(string dataDir, int port, string commands, string args = "")
+        /// <summary>The README's first run to the channel page: consent, skip the first-run guide, the mascot's menu.</summary>
+        internal const string ToChannelPage = "frames 60;click UICanvas/LogoControl/ProtocolTogle;click UICanvas/LogoControl/EnterButton;" +
+            "click UICanvas/LogoControl/NoGetAndroidRootButton;frames 300;click UICanvas/SplashPage/skipButton;frames 30;" +
+            "click UICanvas/SplashPage/raldavioManager/RaldavioEvent/xijaingButton;frames 60;" +
+            "click UICanvas/SplashPage/RaldavioMenuPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)/buttonOb;frames 300";
+
+        /// <summary>The server stand-in on a free port of this machine, serving stubs/Server/data.</summary>
+        internal static StubServer Serve(out int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new StubServer(Path.Combine(Root, "stubs/Server/data"), port);
+            server.Start();
+            return server;
+        }
+
+        internal static string RunHost(string dataDir, int port, string commands, string args = "", StringBuilder log = null)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + args)
             {
@@ -27,7 +46,7 @@ namespace Tests
             start.Environment["GAME_SERVER"] = "http://127.0.0.1:" + port;
             start.Environment["GAME_DATA"] = dataDir;
             using Process host = Process.Start(start);
-            host.ErrorDataReceived += (s, e) => { };
+            host.ErrorDataReceived += (s, e) => { if (log != null) lock (log) log.AppendLine(e.Data); };
             host.BeginErrorReadLine();
             host.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
             host.StandardInput.Close();
@@ -39,20 +58,11 @@ namespace Tests
         [Fact]
         public void StartShowsTheChannelPageWithTheServersData()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            using StubServer server = Serve(out int port);
             string data = Directory.CreateTempSubdirectory("game-start-").FullName;
-            using var server = new StubServer(Path.Combine(Root, "stubs/Server/data"), port);
-            server.Start();
 
-            const string mascot = "click UICanvas/SplashPage/raldavioManager/RaldavioEvent/xijaingButton;frames 60;" +
-                "click UICanvas/SplashPage/RaldavioMenuPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)/buttonOb;frames 300;show";
-            // First run: consent, skip the first-run guide, then the mascot's menu opens the channel page.
-            // Then the channel page's mascot menu, its fourth entry (我的): the user centre.
-            string first = RunHost(data, port, "frames 60;click UICanvas/LogoControl/ProtocolTogle;click UICanvas/LogoControl/EnterButton;" +
-                "click UICanvas/LogoControl/NoGetAndroidRootButton;frames 300;click UICanvas/SplashPage/skipButton;frames 30;" + mascot +
+            // First run: to the channel page, then the channel page's mascot menu, its fourth entry (我的): the user centre.
+            string first = RunHost(data, port, ToChannelPage + ";show" +
                 ";click UICanvas/ChanelWindow(Clone)/popChanelWindow/closePopChanelWindowButton" +
                 ";click UICanvas/ChanelWindow(Clone)/raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
                 "click UICanvas/ChanelWindow(Clone)/raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#4/buttonOb;frames 30;show");
@@ -62,7 +72,7 @@ namespace Tests
             Assert.Contains("UserCenterWindow(Clone)", first);
 
             // Second run on the same data: consent is kept, the splash ends by itself.
-            string second = RunHost(data, port, "frames 300;" + mascot);
+            string second = RunHost(data, port, "frames 300;" + ToChannelPage.Substring(ToChannelPage.IndexOf("click UICanvas/SplashPage/raldavio")) + ";show");
             Assert.DoesNotContain("ProtocolTogle", second);
             Assert.Contains("NameText: \"星际远航 VR版\"", second);
         }
