@@ -178,8 +178,10 @@ namespace UnityEngine
             if (destroyed) return;
             if (activeInHierarchy) Activate(false);
             EngineLoop.Unregister(this);
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
+            // As in the engine, the object's own OnDestroy runs while its children still stand.
+            Transform[] children = transform.children.ToArray();
             foreach (Component c in components.ToArray()) c.DestroyNow();
+            foreach (Transform child in children) child.gameObject.DestroyNow();
             transform.SetParentRaw(null);
             base.DestroyNow();
         }
