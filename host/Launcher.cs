@@ -32,6 +32,7 @@ public static partial class StartScene
             button.gameObject.AddComponent<Image>().gameObject.AddComponent<Button>();
         menu.appMenuItem[4].gameObject.AddComponent<CloudSchoolMenuTrigger>();
         LauncherWindows();
+        SearchWindowPrefab();
         ToastPrefab();
         LormeroWindowsController home = Object.Instantiate(prefab);
         home.name = "UICanvas";

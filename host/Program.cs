@@ -20,6 +20,7 @@ public static partial class StartScene
         SpecialSubjectPrefab();
         ToastPrefab();
         SearchWindowPrefab();
+        SearchHistoryChips();
         UserCenterPrefab();
         MemberShipWindowPrefab();
         PurchaseHistoryWindowPrefab();

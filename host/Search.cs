@@ -6,7 +6,7 @@ public static partial class StartScene
     /// <summary>The search window prefab's content of the phone layout that the blank placeholder lacks: the
     /// panels point at their window (no spare windows) and start hidden; the hot-word and result cells are
     /// prefabs of their own (a result cell is a button); the input field shows its text and a hint; the
-    /// results list is as tall as its page; the history chips (two rows) sit in the history panel.</summary>
+    /// results list is as tall as its page. Both starts' search window is this prefab.</summary>
     public static void SearchWindowPrefab()
     {
         SearchWindow window = Resources.Load<SearchWindow>("Window/SearchWindow");
@@ -27,6 +27,14 @@ public static partial class StartScene
         field.placeholder = field.transform.Find("Placeholder").GetComponent<Text>();
         field.textComponent = field.transform.Find("Text").GetComponent<Text>();
         ((RectTransform)window.searchResultState.scroller.transform).sizeDelta = new Vector2(600, 640);
+        foreach (SearchState panel in new SearchState[] { window.searchInputState, window.searchResultState, window.searchNoResultState })
+            panel.gameObject.SetActive(false);
+    }
+
+    /// <summary>The phone layout's history chips (two rows) in the search window's history panel.</summary>
+    public static void SearchHistoryChips()
+    {
+        SearchWindow window = Resources.Load<SearchWindow>("Window/SearchWindow");
         MultilineLayoutGroup history = window.MultilineLayoutGroup;
         history.transform.SetParent(window.searchInputState.SearchHistoryPanel, false);
         ((RectTransform)history.transform).sizeDelta = new Vector2(600, 100);
@@ -35,7 +43,5 @@ public static partial class StartScene
         history.transforms = new Transform[history.maxLine];
         for (int i = 0; i < history.maxLine; i++)
             (history.transforms[i] = new GameObject("Row" + i, typeof(RectTransform)).transform).SetParent(history.transform, false);
-        foreach (SearchState panel in new SearchState[] { window.searchInputState, window.searchResultState, window.searchNoResultState })
-            panel.gameObject.SetActive(false);
     }
 }

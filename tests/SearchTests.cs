@@ -15,6 +15,7 @@ public class SearchTests
     {
         World.StartApp();
         StartScene.SearchWindowPrefab();
+        StartScene.SearchHistoryChips();
         World.Serve("search/vr/search", Answer(2, "Deep Sea", "Deep Space"));
         Singleton<WindowManager>.Instance.ShowPage(PageID.SearchWindow);
         SearchWindow window = Object.FindObjectOfType<SearchWindow>();
