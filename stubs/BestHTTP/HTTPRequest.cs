@@ -1,7 +1,7 @@
 // Replacement for BestHTTP: HTTPRequest/HTTPResponse over the engine stand-in's UnityWebRequest (so over
 // HttpClient). Every http(s) request goes to the server named by GAME_SERVER (default http://127.0.0.1:8790),
-// path and query kept. A request runs to its end when sent; its callback runs on the main thread in the
-// Update of an update delegator (as BestHTTP's own), after the frame's Start calls, so runs are repeatable.
+// path and query kept. A request runs to its end when sent; its callback runs on the main thread after the player
+// loop's Update calls (EngineLoop.Post), so after that frame's Start calls, as BestHTTP's own; runs are repeatable.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,16 +21,8 @@ namespace BestHTTP
 
     public class HTTPRequest
     {
-        private static readonly Queue<HTTPRequest> finished = new Queue<HTTPRequest>();
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
         private bool delivered;
-
-        private static HTTPUpdateDelegator delegator;
-
-        private class HTTPUpdateDelegator : MonoBehaviour
-        {
-            private void Update() => DeliverFinished();
-        }
 
         public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null) { }
         public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, callback) { }
@@ -84,13 +76,7 @@ namespace BestHTTP
                 Response = new HTTPResponse(this, (int)www.responseCode, www.downloadHandler.data, www.GetResponseHeaders());
                 State = HTTPRequestStates.Finished;
             }
-            lock (finished) finished.Enqueue(this);
-            if (delegator == null)
-            {
-                var go = new GameObject("HTTPUpdateDelegator");
-                UnityEngine.Object.DontDestroyOnLoad(go);
-                delegator = go.AddComponent<HTTPUpdateDelegator>();
-            }
+            EngineLoop.Post(Deliver);
             return this;
         }
 
@@ -102,16 +88,10 @@ namespace BestHTTP
             Response = null;
         }
 
-        private static void DeliverFinished()
+        private void Deliver()
         {
-            HTTPRequest[] ready;
-            lock (finished) { ready = finished.ToArray(); finished.Clear(); }
-            foreach (HTTPRequest r in ready)
-            {
-                r.delivered = true;
-                try { r.Callback?.Invoke(r, r.Response); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
+            delivered = true;
+            Callback?.Invoke(this, Response);
         }
     }
 
