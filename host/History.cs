@@ -25,7 +25,7 @@ public static partial class StartScene
         UnityEngine.Object.DestroyImmediate(window.headerCellViewPrefab.gameObject, true);
         window.cellViewPrefab = cell;
         foreach (Button button in new[] { delete, selectAll })
-            new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(button.transform, false);
+            Part("Text", button.transform, typeof(Text));
         ((RectTransform)window.scroller.transform).sizeDelta = new Vector2(1080, 1600);
         dialog.gameObject.SetActive(false);
         cancel.gameObject.SetActive(false);

@@ -85,9 +85,8 @@ public static partial class StartScene
         cell.itemArray_onePlusOne = Slots<HotPointMarqueeItem>(cell.transform, 2);
         cell.itemArray_FourPlusFour = Slots<HotPointMarqueeItem>(cell.transform, 8);
         marquee.marqueeCellPrefab = cell;
-        // LIVE_BROADCAST: the LIVE现场 cards.
-        LiveBroadcastWindow live = Resources.Load<LiveBroadcastWindow>("Window/LiveBroadcastWindow");
-        live.hotRecommedItems.AddRange(Slots<HotRecommedSubItem>(live.transform, 2));
+        // LIVE_BROADCAST: the LIVE现场 cards (the appointment window's anchor with them).
+        LivePrefabs();
         // APP_STORE: the category toggles (with their on/off looks) in a toggle group, the apps carousel's cell
         // and its app item (icon and name).
         AppStoreWindow store = Resources.Load<AppStoreWindow>("Window/AppStoreWindow");
@@ -101,8 +100,8 @@ public static partial class StartScene
             looks.UnActiveType.transform.SetParent(type.transform, false);
         }
         AppStoreMarqueeCell apps = Resources.Load<AppStoreMarqueeCell>("AppStoreMarqueeCell");
-        new GameObject("Icon", typeof(RectTransform), typeof(RawImage)).transform.SetParent(apps.itemPrefab.transform, false);
-        new GameObject("Name", typeof(RectTransform), typeof(Text)).transform.SetParent(apps.itemPrefab.transform, false);
+        Part("Icon", apps.itemPrefab.transform, typeof(RawImage));
+        Part("Name", apps.itemPrefab.transform, typeof(Text));
         SetCell(store.marqueeGroup, apps);
         // APP_Details: the named parts its Awake finds and its six state panels (buy, free download, downloading,
         // open, update paused, updating).
@@ -171,15 +170,6 @@ public static partial class StartScene
         if (cell is CloudOnSchoolMarqueeCell tiles) tiles.itemPrefab = Resources.Load<MoreMovieMarqueeItem>("MoreMovieMarqueeItem").gameObject;
     }
 
-    /// <summary>A named part under PARENT holding these components.</summary>
-    private static GameObject Part(string name, Transform parent, params System.Type[] components)
-    {
-        var part = new GameObject(name, typeof(RectTransform));
-        foreach (System.Type c in components) part.AddComponent(c);
-        part.transform.SetParent(parent, false);
-        return part;
-    }
-
     /// <summary>COUNT copies of the prefab of class T under PARENT.</summary>
     private static T[] Slots<T>(Transform parent, int count) where T : Component
     {
@@ -203,13 +193,6 @@ public static partial class StartScene
             items[i].name = names[i];
         }
         return items;
-    }
-
-    private static Sprite[] Sprites(string name, int count)
-    {
-        var sprites = new Sprite[count];
-        for (int i = 0; i < count; i++) (sprites[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)).name = name + i;
-        return sprites;
     }
 }
 

@@ -9,8 +9,8 @@ public static partial class StartScene
     public static void LivePrefabs()
     {
         SubscribeWindow subscribe = Resources.Load<SubscribeWindow>("Window/SubscribeWindow");
-        new GameObject("LeftBottomAnchor", typeof(RectTransform)).transform.SetParent(subscribe.transform, false);
+        Part("LeftBottomAnchor", subscribe.transform);
         LiveBroadcastWindow live = Resources.Load<LiveBroadcastWindow>("Window/LiveBroadcastWindow");
-        for (int i = 0; i < 2; i++) live.hotRecommedItems.Add(Object.Instantiate(Resources.Load<HotRecommedSubItem>("HotRecommedSubItem"), live.transform));
+        live.hotRecommedItems.AddRange(Slots<HotRecommedSubItem>(live.transform, 2));
     }
 }

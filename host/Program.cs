@@ -36,12 +36,7 @@ public static partial class StartScene
         // 1.8 s at its 13 fps), its two protocol scroll views, and the consent panels that start hidden.
         SplashAnimation prefab = Resources.Load<SplashAnimation>("LogoControl");
         prefab.gameObject.AddComponent<Image>();
-        prefab.texList = new Sprite[24];
-        for (int i = 0; i < prefab.texList.Length; i++)
-        {
-            prefab.texList[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
-            prefab.texList[i].name = "logo_" + i;
-        }
+        prefab.texList = Sprites("logo_", 24);
         foreach (GameObject view in new[] { prefab.LormeroUserProtocolScrollView, prefab.LormeroPrivacyProtocolScrollView })
         {
             Scrollbar bar = new GameObject("Scrollbar", typeof(RectTransform), typeof(Image), typeof(Scrollbar)).GetComponent<Scrollbar>();
@@ -111,8 +106,25 @@ public static partial class StartScene
     {
         Toast toast = Resources.Load<Toast>("Notification/Toast");
         toast.gameObject.AddComponent<CanvasGroup>();
-        new GameObject("ToastBG", typeof(RectTransform), typeof(Image)).transform.SetParent(toast.transform, false);
-        new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
+        Part("ToastBG", toast.transform, typeof(Image));
+        Part("ToastText", toast.transform, typeof(Text));
+    }
+
+    /// <summary>A named part under PARENT holding these components.</summary>
+    private static GameObject Part(string name, Transform parent, params Type[] components)
+    {
+        var part = new GameObject(name, typeof(RectTransform));
+        foreach (Type c in components) part.AddComponent(c);
+        part.transform.SetParent(parent, false);
+        return part;
+    }
+
+    /// <summary>COUNT blank sprites named NAME0, NAME1, ...</summary>
+    private static Sprite[] Sprites(string name, int count)
+    {
+        var sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) (sprites[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)).name = name + i;
+        return sprites;
     }
 
     /// <summary>The main scene, loaded from the splash page's menu: its own objects and the mode manager,

@@ -10,9 +10,9 @@ public static partial class StartScene
     {
         UserCenterWindow window = Resources.Load<UserCenterWindow>("Window/UserCenterWindow");
         window.UserIcon.gameObject.AddComponent<Button>();
-        new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(window.levelUpButton.transform, false);
-        window.spritesMemberIcons1 = new[] { Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero), Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero) };
+        Part("Text", window.levelUpButton.transform, typeof(Text));
+        window.spritesMemberIcons1 = Sprites("member", 2);
         window.spritesMemberIcons2 = (Sprite[])window.spritesMemberIcons1.Clone();
-        new GameObject("MemberShipButton", typeof(RectTransform), typeof(Image)).transform.SetParent(window.MemberShip_Button.transform, false);
+        Part("MemberShipButton", window.MemberShip_Button.transform, typeof(Image));
     }
 }
