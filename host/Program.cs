@@ -102,7 +102,7 @@ public static partial class StartScene
     }
 
     /// <summary>The toast prefab's parts that Toast.SetText finds: its fade group, background and text.</summary>
-    private static void ToastPrefab()
+    public static void ToastPrefab()
     {
         Toast toast = Resources.Load<Toast>("Notification/Toast");
         toast.gameObject.AddComponent<CanvasGroup>();

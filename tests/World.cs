@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using IxvoRa.Class;
 using Server;
 using UnityEngine;
-using UnityEngine.UI;
 using WelvoZa.NetWork;
 using Xunit;
 
@@ -59,10 +58,7 @@ namespace Tests
             SDKEnvironment.Instance.Init();
             Singleton<BusinessManager>.Instance.Init();
             Singleton<WindowManager>.Instance.Init(ApplicationInit.UIroot);
-            Toast toast = Resources.Load<Toast>("Notification/Toast"); // the prefab parts Toast.SetText finds
-            toast.gameObject.AddComponent<CanvasGroup>();
-            new GameObject("ToastBG", typeof(RectTransform)).transform.SetParent(toast.transform, false);
-            new GameObject("ToastText", typeof(RectTransform), typeof(Text)).transform.SetParent(toast.transform, false);
+            StartScene.ToastPrefab(); // the prefab parts Toast.SetText finds, as the start example gives them
             Singleton<FileDownloadManager>.Instance.Init();
             RunUntil(() => SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect);
         }
