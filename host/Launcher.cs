@@ -62,16 +62,14 @@ public static partial class StartScene
         return home;
     }
 
-    /// <summary>A click on an object without a Button or Toggle, as the event system sends it: pointer down, up and
-    /// click to the object's pointer handlers. Tells whether it has any.</summary>
+    /// <summary>A click as the event system sends it: pointer down, up and click to every pointer handler on the
+    /// object (its Button and Toggle among them). Tells whether any took it.</summary>
     public static bool PointerClick(GameObject target)
     {
-        if (target.GetComponent<IPointerClickHandler>() == null && target.GetComponent<IPointerUpHandler>() == null) return false;
         var pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
-        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerUpHandler);
-        ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerClickHandler);
-        return true;
+        return ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerDownHandler)
+            | ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerUpHandler)
+            | ExecuteEvents.Execute(target, pointer, ExecuteEvents.pointerClickHandler);
     }
 
     /// <summary>The windows' prefab content that the blank placeholders lack.</summary>

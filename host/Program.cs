@@ -2,7 +2,7 @@
 // code looks up (the canvases, the event system, the timer manager, the splash and the splash page),
 // the prefab content the blank placeholders lack, and the main scene's objects when the code loads it;
 // adds ApplicationInit, runs the engine stand-in's player loop and reads typed commands, one a line:
-//   frames N | show | click PATH | text PATH VALUE | quit
+//   frames N | show | click PATH | key NAME | text PATH VALUE | quit
 using System;
 using System.Text;
 using UnityEngine;
@@ -232,8 +232,6 @@ public static partial class StartScene
                 if (parts.Length > 2) parts[1] += " " + parts[2];
                 GameObject target = parts.Length > 1 ? Locate(parts[1]) : null;
                 if (target == null) output("no active object at " + (parts.Length > 1 ? parts[1] : ""));
-                else if (target.GetComponent<Button>() != null) target.GetComponent<Button>().Press();
-                else if (target.GetComponent<Toggle>() != null) target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
                 else if (!PointerClick(target))
                 {
                     // Nothing there takes the pointer: the tap reaches the screen (a tap on the empty screen).
@@ -241,6 +239,14 @@ public static partial class StartScene
                     EngineLoop.Frame();
                     Input.SetMouseButton(0, false);
                 }
+                EngineLoop.Frame();
+                break;
+            case "key":
+                // The key is down for one frame, then up.
+                if (parts.Length < 2 || !Enum.TryParse(parts[1], out KeyCode key)) { output("no KeyCode " + (parts.Length > 1 ? parts[1] : "")); break; }
+                Input.SetKey(key, true);
+                EngineLoop.Frame();
+                Input.SetKey(key, false);
                 EngineLoop.Frame();
                 break;
             case "text":
@@ -253,7 +259,7 @@ public static partial class StartScene
                 Application.Quit();
                 return false;
             default:
-                output("commands: frames N | show | click PATH | text PATH VALUE | quit");
+                output("commands: frames N | show | click PATH | key NAME | text PATH VALUE | quit");
                 break;
         }
         return true;

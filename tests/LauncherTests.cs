@@ -13,11 +13,12 @@ namespace Tests
         {
             using StubServer server = StartTests.Serve(out int port);
             string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-launcher-").FullName, port,
-                "frames 120;show;click UICanvas/downMenuContainer/downMenuGroup/CLOUD_MOVICE;frames 60;show;" +
+                "frames 120;key LeftArrow;frames 30;show;click UICanvas/downMenuContainer/downMenuGroup/CLOUD_MOVICE;frames 60;show;" +
                 "click UICanvas/CloudMovieWindow(Clone)/marqueeGroup/CloudOnSchoolMarqueeCell(Clone)/itemContainer/MoreMovieMarqueeItem(Clone);frames 150;show", " launcher");
 
             Assert.Contains("downMenuGroup", output);
             Assert.Contains("title: \"热门推荐\"", output);
+            Assert.Contains("title: \"全景旅行\"", output); // the left arrow turns HOT_POINT's carousel to its next page
             Assert.Contains("videoName: \"雪山日出\"", output);
             Assert.Contains("videoName: \"太空漫步\"", output);
             Assert.Contains("resolutionText: \"1080P\"", output); // the tile plays in THEATRE with the server's play URL
