@@ -243,10 +243,6 @@ public void SearchWord(string str){
 }
 public void AssociateSearch(string str)
 {
-    if (string.IsNullOrEmpty(str))
-    {
-        return;
-    }
     SuggestRequest suggestRequest = new SuggestRequest();
     suggestRequest.appVersion = "1.0.5";
     suggestRequest.k = str;
@@ -492,7 +488,7 @@ private IEnumerator ShowRandomText()
 /// </summary>
 public void Update()
 {
-    //修改位置 (学习机窗口的状态机)
+    //修改位置    
     stateMachine?.Breathe();
 }
 }
