@@ -152,6 +152,19 @@ public static partial class StartScene
         downloads.itemPrefab = Resources.Load<DownloadMarqueeItem>("DownloadMarqueeItem").gameObject;
         downloads.SerialItemPrefab = Resources.Load<DownloadSerialVideoMarqueeItem>("DownloadSerialVideoMarqueeItem").gameObject;
         SetCell(userVideo.downloadMarqueeGroup, downloads);
+        // SEARCH (the headset layout): a hot word's two rank looks (rose, fell); the history chips (search history
+        // items) in two rows; the results carousel's cell builds result tiles.
+        SearchWindow search = Resources.Load<SearchWindow>("Window/SearchWindow");
+        search.HotSearchItem.RankSprites.AddRange(Sprites("rank", 2));
+        MultilineLayoutGroup history = search.MultilineLayoutGroup;
+        ((RectTransform)history.transform).sizeDelta = new Vector2(600, 100);
+        Object.DestroyImmediate(history.itemPrefab, true);
+        history.itemPrefab = Resources.Load<SearchHistoryItem>("SearchHistoryItem").gameObject;
+        history.transforms = new Transform[history.maxLine];
+        for (int i = 0; i < history.maxLine; i++) history.transforms[i] = Part("Row" + i, history.transform).transform;
+        SearchMovieMarqueeCell results = Resources.Load<SearchMovieMarqueeCell>("SearchMovieMarqueeCell");
+        results.itemPrefab = Resources.Load<SearchMovieMarqueeItem>("SearchMovieMarqueeItem").gameObject;
+        SetCell(search.ResourcemarqueeGroup, results);
         // MORE_MOVIE, MOREFILTER, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
         SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
         SetCell(Resources.Load<MoreFilterWindow>("Window/MoreFilterWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));

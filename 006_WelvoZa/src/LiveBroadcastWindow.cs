@@ -24,11 +24,6 @@ public class LiveBroadcastWindow : WindowBase
     protected override void OnWindowShow()
     {
         gameObject.SetActive(true);
-        // The launcher's back key goes through its input manager; the app's reaches the top page (OnBackPressed).
-        if (Singleton<WindowManager>.Instance.IsLauncherMode)
-        {
-            LormeroInputManager.Instance.RegistBackKey(BackKeyCode.Back, Singleton<WindowManager>.Instance.ReturnToPrevious);
-        }
         if (DontShow)
         {
             DontShow = false;
