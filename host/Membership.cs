@@ -31,15 +31,15 @@ public static partial class StartScene
     }
 
     /// <summary>The membership page's payment part: the goods, price and pay-way rows (a hidden toggle row
-    /// template) and the send button on its main panel, the membership and content goods styles (each
-    /// under its own holder: prize, good_name, authentime), and the wait, unknown, failed and success
+    /// template in one group) and the send button on its main panel, the membership and content goods styles
+    /// (each under its own holder: prize, good_name, authentime), and the wait, unknown, failed and success
     /// screens, each with its topbar/backBtn and content/goodsname and its own buttons.</summary>
     public static void MemberShipWindowPrefab()
     {
         PaymentCompanet pay = Resources.Load<MemberShipWindow>("Window/MemberShipWindow").paymentCompanet;
         Transform main = pay.goMain.transform;
         Under(main, pay.prize, pay.goodsName, pay.BtnSend, pay.BtnSendMovie, pay.BtnExit, pay.PayWayTemplate.transform);
-        pay.PayWayTemplate.AddComponent<Toggle>();
+        pay.PayWayTemplate.AddComponent<Toggle>().group = main.gameObject.AddComponent<ToggleGroup>();
         Child<Text>(pay.PayWayTemplate.transform, "payName");
         pay.PayWayTemplate.SetActive(false);
         foreach (GameObject style in new[] { pay.VipGoodStyle, pay.POMSGoodStyle })

@@ -132,7 +132,7 @@ public class AccountPaymentTests : IDisposable
         EngineLoop.Frames(60);
         center.RemoveObsever("pay_callback_message", onResult);
         Assert.Equal(new[] { false }, results);
-        Assert.DoesNotContain(true, paid);
+        Assert.Empty(paid);
         WindowManager windows = Singleton<WindowManager>.Instance;
         windows.GetCurrentWindow().OnWindowDestory();
         windows.windowStack.Pop();

@@ -34,6 +34,7 @@ public class MembershipTests
             Assert.Equal("￥45", pay.prize.text);
             Assert.Equal(new[] { "话费支付", "支付宝支付" }, pay.goMain.GetComponentsInChildren<Toggle>().Select(t => t.GetComponentInChildren<Text>().text));
 
+            pay.goMain.GetComponentsInChildren<Toggle>()[1].isOn = true;
             pay.BtnSend.onClick.Invoke();
             World.RunUntilAnswered(() => { lock (checks) return checks.Count > 0; });
             Assert.True(pay.PayWaitDialog.activeSelf);

@@ -122,6 +122,7 @@ public class LoginBusiness : BusinessBase
         DetailUserInfo = null;
         MemberInfo = null;
         OnGetSecondaryTokenCallback?.Invoke(null);
+        MGVRRouter.UnityToLogout();
     }
 
     /// <summary>

@@ -195,6 +195,12 @@ public class MGVRRouter : Singleton<MGVRRouter>
         }
     }
 
+    public static void UnityToLogout()
+    {
+        if (IsAndroid) MGVRAndroidRouter.unityToLogout();
+        else if (IsIOS) MGVRIOSRouter.unityToLogout();
+    }
+
     public static void PushToWebView(string url, string title)
     {
         if (IsIOS)

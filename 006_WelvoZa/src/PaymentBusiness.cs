@@ -514,8 +514,7 @@ public class PaymentBusiness : BusinessBase
                 else
                 {
                     SingletonMono<TimerManager>.Instance.RemoveTimer(timer);
-                    // A final status other than SUCCESS: the order is not paid.
-                    OnGetPayResult(false);
+                    
                     Singleton<WindowManager>.Instance.ShowToast("支付未完成");
                 }
                 Debug.Log(string.Format("PAYLOG: payment orderid:{0} result : {1}", orderid, orderInfo));
