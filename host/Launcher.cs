@@ -129,8 +129,10 @@ public static partial class StartScene
             prefab.halfLeft, prefab.halftRight, prefab.halfCenter, prefab._8kLeft, prefab._8kRight, prefab.fisheyeLeft, prefab.fishEyeRight, prefab.fishEyeCenter })
             screen.AddComponent<MeshRenderer>();
         prefab.gameObject.AddComponent<Canvas>();
-        // A rate button's look; the rate tip in the scene with a texture per rate type (1..8).
+        // A rate button's look (play and download rates); the rate tip in the scene with a texture per rate type (1..8).
         prefab.videoControllerBar.videoResolutionGroup.item.gameObject.AddComponent<Image>();
+        prefab.videoControllerBar.videoDownLoadGroup.item.gameObject.AddComponent<Image>();
+        prefab.videoDetailPage.videoDownloadRateGroup.item.gameObject.AddComponent<Image>();
         prefab.lormeroTip.AddComponent<MeshRenderer>();
         for (int i = 0; i < 8; i++) prefab.tipList.Add(new Texture2D(4, 4));
         // The detail page's menu (detail, episodes).

@@ -106,7 +106,7 @@ namespace Tests
         public void SeriesDetailOfTheSavedVideoSetsItToTheFirstEpisode()
         {
             string ep = "{'pID':'t1-e#','name':'第#集','duration':'60','detail':'d','pics':{'lowResolutionH':'h','highResolutionH':'H','lowResolutionV':'v','highResolutionV':'V'}}";
-            World.Serve("program/v1/cont/content-info/t1-s", App.Ok("{'data':{'assetID':'t1-a','name':'海底','detail':'d','playing':{'pID':'t1-e1'},'datas':[" +
+            World.Serve("program/v1/cont/content-info/t1-s", App.Ok("{'data':{'assetID':'t1-a','name':'海底','detail':'d','stat':{'episode':2,'series_num':2},'playing':{'pID':'t1-e1'},'datas':[" +
                 ep.Replace("#", "1") + "," + ep.Replace("#", "2") + "]}}"));
             VideoSourceAdapter.Create().SetContId("t1-s").SetAssetId("t1-a").SetSourceEnum(PlaySourceEnum.Movie).Save();
             var theatre = World.Business<TheatreBusiness>(BusinessName.TheatreBusiness);

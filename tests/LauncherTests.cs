@@ -23,5 +23,21 @@ namespace Tests
             Assert.Contains("videoName: \"太空漫步\"", output);
             Assert.Contains("resolutionText: \"1080P\"", output); // the tile plays in THEATRE with the server's play URL
         }
+
+        [Fact]
+        public void TheatreDownloadOfATileFetchesTheFileAndUserVideoListsIt()
+        {
+            using StubServer server = StartTests.Serve(out int port);
+            string data = Directory.CreateTempSubdirectory("game-download-").FullName;
+            File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"SECONDARY_TOKEN_KEY\":\"{\\\"userId\\\":\\\"u10086\\\",\\\"userToken\\\":\\\"t\\\"}\"}"); // stored sign-in
+            const string page = "click TheatreWindow/videoDetailPage/";
+            string output = StartTests.RunHost(data, port, "frames 120;click UICanvas/HotPointWindow(Clone)/marqueeGroup/HotPointMarqueeCell(Clone)/HotPointMarqueeItem(Clone);" +
+                "frames 150;" + page + "downloadButton;frames 30;" + page + "videoEpisodeRangeGroup/itemContainer/item(Clone);" + page + "videoDownloadRateGroup/itemContainer/item(Clone)#2;" +
+                page + "videoEpisodeGroup/itemContainer/item(Clone)/downingToggle;frames 150;click TheatreWindow/videoControllerBar/backButton;frames 120;" +
+                "click UICanvas/topBarBehaviour/DownloadInfoButton;frames 60;show", " launcher");
+
+            Assert.StartsWith("HILL-MP4", File.ReadAllText(Path.Combine(data, "雪山日出.mp4"))); // the server's videos/hill.mp4
+            Assert.Contains("downloadText: \"<color=#A8A8A8>下载完成  100%</color>\"", output);
+        }
     }
 }

@@ -850,6 +850,7 @@ public class HTTPController
                     score = !body["data"].Keys.Contains("score") ? "" : (string) body["data"]["score"],
                  
                     publishTime = !body["data"].Keys.Contains("year") ? "" : (string)body["data"]["year"],
+                    stat = JsonMapper.ToObject<ContentInfoData.ContentStat>(body["data"]["stat"].ToJson()),
                     seriesDatas = new List<SeriesData>()
                 };
 
