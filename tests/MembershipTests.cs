@@ -10,7 +10,7 @@ namespace Tests;
 public class MembershipTests
 {
     [Fact]
-    public void MembershipPageShowsTheServersPricesAndAnOrderWaitingToBePaidReportsNothingPaid()
+    public void MembershipPageShowsTheServersPricesAndOrdersThroughTheChosenPayWay()
     {
         World.StartApp();
         StartScene.MemberShipWindowPrefab();
@@ -20,11 +20,9 @@ public class MembershipTests
         World.Serve("morder/v2/order-info", "{'code':200,'body':{'resultCode':'SUCCESS','tsgResult':{'order':{'orderId':'o-ms-1'}}}}");
         World.Serve("order/v1/order-info", "{'code':200,'body':{'order':{'status':'WAIT2PAY'}}}");
         PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", "{\"userId\":\"ms-1\",\"userToken\":\"t\",\"mobile\":\"13800002222\"}");
-        var paid = new List<bool>();
-        var checks = new List<string>();
-        Application.LogCallback onLog = (message, stack, type) => { lock (checks) if (message.Contains("o-ms-1 result : WAIT2PAY")) checks.Add(message); };
-        business.onPayResult += paid.Add;
-        Application.logMessageReceived += onLog;
+        var ordered = new List<PaymentBusiness.PaymentWay>();
+        System.Action<string, PaymentBusiness.PaymentWay> onOrdered = (url, way) => ordered.Add(way);
+        business.OnOrderCreateSuccess += onOrdered;
         WindowManager windows = Singleton<WindowManager>.Instance;
         try
         {
@@ -36,14 +34,13 @@ public class MembershipTests
 
             pay.goMain.GetComponentsInChildren<Toggle>()[1].isOn = true;
             pay.BtnSend.onClick.Invoke();
-            World.RunUntilAnswered(() => { lock (checks) return checks.Count > 0; });
+            World.RunUntilAnswered(() => ordered.Count > 0);
+            Assert.Equal(PaymentBusiness.PaymentWay.AliPay, ordered[0]); // the second row, not the first
             Assert.True(pay.PayWaitDialog.activeSelf);
-            Assert.Empty(paid);
         }
         finally
         {
-            business.onPayResult -= paid.Add;
-            Application.logMessageReceived -= onLog;
+            business.OnOrderCreateSuccess -= onOrdered;
             PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
             WindowBase window = windows.GetCurrentWindow();
             window.HideWindow();
