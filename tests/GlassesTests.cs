@@ -8,8 +8,10 @@ namespace Tests;
 
 public class GlassesTests
 {
+    static string Ok(string body) => ("{'code':200,'body':" + body + "}").Replace('\'', '"');
+
     [Fact]
-    public void GlassesModeSignedInShowsTheVrHomeAndTheChosenScreenSize()
+    public void GlassesModeSignedInShowsTheVrHomesPageCardsAndTheChosenScreenSize()
     {
         World.StartApp();
         if (Object.FindObjectOfType<EventSystem>() == null) new GameObject("EventSystem", typeof(EventSystem));
@@ -20,6 +22,11 @@ public class GlassesTests
         SingletonSuperMono<AccountManager>.Instance.DetailUserInfo = null; // no user details loaded by an earlier test
         SingletonSuperMono<AccountManager>.Instance.MemberInfo = null;
         PlayerPrefs.SetInt("VRmodeOpen", 1); // as 眼镜模式 stores it before the main scene loads
+        // The VR home's navigation names one page, whose group holds a two-by-two block of two cards.
+        World.Serve("display/v3/static/cardboard-navigation", Ok("{'id':'cardboard-navigation','groups':[{'id':'n','components':[{'id':'c','compType':'NAV_BAR','compStyle':'NAV_BAR-15'}]}]}"));
+        World.Serve("display/v3/static/cardboard-navigation/n/c", Ok("{'data':[{'name':'影院','pics':{},'action':{'params':{'path':'g1'}}}]}"));
+        World.Serve("display/v3/static/g1", Ok("{'id':'g1','groups':[{'id':'g','components':[{'id':'d','compType':'DATA_ENTITY','compStyle':'TWO_MULTI_TWO'}]}]}"));
+        World.Serve("display/v3/static/g1/g", Ok("{'components':[{'id':'d','data':[{'name':'海','h5pics':{}},{'name':'山','h5pics':{}}]}]}"));
         var mode = Object.Instantiate(Resources.Load<MainScenceModeManager>("MainScenceModeManager"));
         WindowManager windows = Singleton<WindowManager>.Instance;
         try
@@ -27,6 +34,8 @@ public class GlassesTests
             World.RunUntil(() => windows.GetCurrentPageId() == PageID.HomeWindow && LanmetoManager.SDK.IsVRMode);
             var home = (HomeWindow)windows.GetCurrentWindow();
             World.RunUntil(() => home.userNameTxt.text == "<color=#C6C6C6>138****5678</color>");
+            World.RunUntil(() => home.GetComponentsInChildren<CommonMarqueeItem>().Length == 2 && home.GetComponentsInChildren<CommonMarqueeItem>()[1].videoName.text == "山");
+            Assert.Equal("海", home.GetComponentsInChildren<CommonMarqueeItem>()[0].videoName.text);
 
             // The headset page's screen sizes, as the host makes them.
             var menu = Object.Instantiate(Resources.Load<CardboardScreenSetMenu>("ScreenSetMenu"));
