@@ -38,6 +38,13 @@ public static partial class StartScene
         block.itemArray = Slots<CommonMarqueeItem>(block.transform, 4);
     }
 
+    /// <summary>The headset page's screen-size menu with its four sizes.</summary>
+    public static CardboardScreenSetMenu ScreenSizes(CardboardScreenSetMenu menu)
+    {
+        for (int i = 0; i < 4; i++) menu.screenSetItems.Add(Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), menu.transform));
+        return menu;
+    }
+
     /// <summary>The splash page's headset page plays for the page itself; its episode menu holds no
     /// player page of the video scene; its pop-up menus and unlock button start hidden.</summary>
     private static void GlassesPage(SplashMovieLogicManager prefab)

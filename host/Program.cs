@@ -76,7 +76,7 @@ public static partial class StartScene
         for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
         prefab.CardboardPage.transform.SetParent(prefab.CardboardCanvas.transform, false);
         GlassesPage(prefab);
-        for (int i = 0; i < 4; i++) prefab.CardboardPage.ScreenSetMenu.screenSetItems.Add(UnityEngine.Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), prefab.CardboardPage.ScreenSetMenu.transform));
+        ScreenSizes(prefab.CardboardPage.ScreenSetMenu);
         foreach (GameObject hidden in new[] { menu.RaldavioBtnPanel, guide.GuaideButtonObj, guide.GuideUIObj, prefab.CardboardCanvas.gameObject, prefab.splashAni.gameObject })
             hidden.SetActive(false);
         prefab.scrollRectHelper.gameObject.AddComponent<ScrollRect>();

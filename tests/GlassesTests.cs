@@ -38,8 +38,7 @@ public class GlassesTests
             Assert.Equal("海", home.GetComponentsInChildren<CommonMarqueeItem>()[0].videoName.text);
 
             // The headset page's screen sizes, as the host makes them.
-            var menu = Object.Instantiate(Resources.Load<CardboardScreenSetMenu>("ScreenSetMenu"));
-            for (int i = 0; i < 4; i++) menu.screenSetItems.Add(Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), menu.transform));
+            var menu = StartScene.ScreenSizes(Object.Instantiate(Resources.Load<CardboardScreenSetMenu>("ScreenSetMenu")));
             if (MediaPlayerManager.Instance == null) Object.Instantiate(Resources.Load<MediaPlayerManager>("MediaPlayerManager"));
             menu.Init();
             menu.screenSetItems[0].button.Press();
