@@ -1,6 +1,6 @@
 // The start example (Unity's part): the channel window prefab's channel list, pop-up and share mask
-// content, and the special-subject window's and its two-by-two block's prefab content that the blank
-// placeholders lack.
+// content and its mascot's clips, and the special-subject window's and its two-by-two block's prefab
+// content that the blank placeholders lack.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -42,5 +42,20 @@ public static partial class StartScene
         StylesItem block = Resources.Load<StylesItem>(GlobalDefine.StyleCompPath + "TwoMultiTwoH");
         block.gameObject.AddComponent<LayoutElement>();
         for (int i = 0; i < 4; i++) block.items.Add(Object.Instantiate(Resources.Load<StylesSubItem>("StylesSubItem"), block.transform));
+    }
+}
+
+/// <summary>The mascot's clips on its animator: when the animator's jumpOut flag changes, the jump-out clip's
+/// events (start, over) or the jump-back clip's (over) reach its event receiver, as a pair in one frame.</summary>
+public class MascotClips : MonoBehaviour
+{
+    public raldavioEvent events;
+    private bool jumpOut;
+
+    private void Update()
+    {
+        if (jumpOut == (jumpOut = GetComponent<Animator>().GetBool("jumpOut"))) return;
+        if (jumpOut) { events.TiaochulaiStartEvent(); events.TiaochulaiOverEvent(); }
+        else events.TiaochuquOverEvent();
     }
 }

@@ -154,10 +154,14 @@ public static partial class StartScene
         SetCell(userVideo.downloadMarqueeGroup, downloads);
         // MORE_MOVIE, MOREFILTER, CLOUD_MOVICE, CLOUDONSCHOOL: their cell prefab builds tiles from one tile prefab.
         SetCell(Resources.Load<MoreMovieWindow>("Window/MoreMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
-        SetCell(Resources.Load<MoreFilterWindow>("Window/MoreFilterWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
+        MoreFilterPrefab();
         SetCell(Resources.Load<CloudMovieWindow>("Window/CloudMovieWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
         SetCell(Resources.Load<CloudOnSchoolWindow>("Window/CloudOnSchoolWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("CloudOnSchoolMarqueeCell"));
     }
+
+    /// <summary>The more-filter page's carousel cell (the launcher's MOREFILTER, the app's 全部影片 card).</summary>
+    private static void MoreFilterPrefab() =>
+        SetCell(Resources.Load<MoreFilterWindow>("Window/MoreFilterWindow").marqueeGroup, Resources.Load<CloudOnSchoolMarqueeCell>("MoreMovieMarqueeCell"));
 
     /// <summary>A carousel's cell prefab, in place of the blank one; a cell building its tiles from itemPrefab gets
     /// the tile prefab (of the class named as the field's callers use it).</summary>

@@ -26,6 +26,7 @@ public static partial class StartScene
         PurchaseHistoryWindowPrefab();
         HistoryPrefabs();
         LivePrefabs();
+        MoreFilterPrefab();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name == "MainScene") MainScene();
@@ -136,9 +137,9 @@ public static partial class StartScene
     }
 
     /// <summary>The channel window prefab's content that the blank placeholder lacks: one mascot (its talk
-    /// bubble an image) with its bottom menu (five button slots, hidden); the pager on the scroll area;
-    /// the page and card prefabs (picture and play icon are buttons); the channel list, the pop-up, the
-    /// share menu and its mask start hidden.</summary>
+    /// bubble an image, its clips' events on its animator) with its bottom menu (five button slots, hidden);
+    /// the pager on the scroll area; the page and card prefabs (picture and play icon are buttons); the
+    /// channel list, the pop-up, the share menu and its mask start hidden.</summary>
     private static void ChanelWindowPrefab()
     {
         ChanelWindow window = Resources.Load<ChanelWindow>("Window/ChanelWindow");
@@ -148,6 +149,7 @@ public static partial class StartScene
         menu.CurrentNaviType = RaldavioNavigationType.ChanelNavi;
         for (int i = 0; i < 5; i++) menu.ButtonPrefabList.Add(UnityEngine.Object.Instantiate(Resources.Load<RaldavioButtonItem>("RaldavioButtonItem"), menu.RaldavioBtnPanel.transform));
         window.raldaVioManager.talkDialogAnimation.gameObject.AddComponent<Image>();
+        window.raldaVioManager.animator.gameObject.AddComponent<MascotClips>().events = window.raldaVioManager.RaldavioEvent;
         window.scrollerRt.gameObject.AddComponent<ChanelwindowCellManager>().chanelwindow = window;
         UnityEngine.Object.DestroyImmediate(window.cellViewPrefab, true);
         window.cellViewPrefab = Resources.Load<ChanelWindow_DetailsPage>("ChanelWindow_DetailsPage").gameObject;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Server;
 using Xunit;
@@ -17,14 +18,32 @@ namespace Tests
             const string W = "click UICanvas/ChanelWindow(Clone)/";
             string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-list-").FullName, port, StartTests.ToChannelPage + ";" +
                 W + "popChanelWindow/closePopChanelWindowButton;" + W + "raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
+                W + "TempRoot/Cell_1_VR旅行/link/ChanelWindow_DetailsItem(Clone)/ItemRawImage;frames 60;" +
                 W + "raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#2/buttonOb;frames 60;show;" +
-                W + "jumpChanelWindow/scroller/Content/JumpChanelWindowCell(Clone)#2/JumpChanelWindowItem(Clone)/itemButton;frames 60;show");
+                W + "jumpChanelWindow/scroller/Content/JumpChanelWindowCell(Clone)#2/JumpChanelWindowItem(Clone)/itemButton;frames 60;show;" +
+                W + "TempRoot/Cell_2_VR专区/link/ChanelWindow_DetailsItem(Clone)#2/ItemRawImage;frames 120;show;click UICanvas/MoreFilterWindow(Clone)/quitFilter;frames 30;show");
 
-            // The list names the server's channels; the pages left to right are previous, current, next.
+            // The list names the server's channels; the pages left to right are previous, current, next
+            // (with the mascot out, a side card leaves the page where it is).
             string[] channels = Regex.Matches(output, "ButtonName: \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
             string[] pages = Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$").Select(m => m.Groups[1].Value).ToArray();
-            Assert.NotEqual(channels[2], pages[1]);
+            Assert.Equal(channels[0], pages[1]);
             Assert.Equal(channels[2], pages[^2]);
+            Assert.Matches("videoName: \"雪山日出\"(?s).*ChanelWindow\\(Clone\\)", output); // 全部影片's films, then quitFilter's way back
+        }
+
+        [Fact]
+        public void ASideCardMoveExposesTheNextPagesGroup()
+        {
+            using StubServer server = StartTests.Serve(out int port);
+            var log = new StringBuilder();
+            string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-expose-").FullName, port, StartTests.ToChannelPage +
+                ";click UICanvas/ChanelWindow(Clone)/popChanelWindow/closePopChanelWindowButton" +
+                ";click UICanvas/ChanelWindow(Clone)/TempRoot/Cell_1_VR旅行/link/ChanelWindow_DetailsItem(Clone)/ItemRawImage;frames 60;show", log: log);
+
+            // The first page's group went out at start; the move to VR旅行 sends that page's group.
+            Assert.Equal("VR旅行", Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$")[1].Groups[1].Value);
+            Assert.Contains("------groupExpose------", log.ToString());
         }
     }
 }

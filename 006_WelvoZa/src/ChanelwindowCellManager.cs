@@ -273,7 +273,9 @@ public class ChanelwindowCellManager : MonoBehaviour
      */
     private void MoveDone() {
         
-        // Clears the business manager's MoveDone flag so that another move can be accepted.
+        // Clears the business manager's MoveDone flag so that another move can be accepted, and
+        // tells the pages which page was reached (its group and card exposure).
         ChanelWindowBusinessManager.Instance.MoveDone = true;
+        ChanelWindowBusinessManager.Instance.JumpIndex?.Invoke(ChanelWindowBusinessManager.Instance.curPageNum, false, false);
     }
 }

@@ -425,6 +425,8 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
         return dataList;
     }
     void QuitFilterClick() {
+        // The app (no MORE_MOVIE page) goes back to the page below; the launcher shows MORE_MOVIE.
+        if (!Singleton<WindowManager>.Instance.IsLauncherMode) { Singleton<WindowManager>.Instance.ReturnToPrevious(); return; }
         Singleton<WindowManager>.Instance.ShowPage(PageID.MORE_MOVIE);
     }
     void EnterSearchWindow()
