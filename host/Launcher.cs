@@ -158,12 +158,7 @@ public static partial class StartScene
         // items) in two rows; the results carousel's cell builds result tiles.
         SearchWindow search = Resources.Load<SearchWindow>("Window/SearchWindow");
         search.HotSearchItem.RankSprites.AddRange(Sprites("rank", 2));
-        MultilineLayoutGroup history = search.MultilineLayoutGroup;
-        ((RectTransform)history.transform).sizeDelta = new Vector2(600, 100);
-        Object.DestroyImmediate(history.itemPrefab, true);
-        history.itemPrefab = Resources.Load<SearchHistoryItem>("SearchHistoryItem").gameObject;
-        history.transforms = new Transform[history.maxLine];
-        for (int i = 0; i < history.maxLine; i++) history.transforms[i] = Part("Row" + i, history.transform).transform;
+        HistoryRows(search.MultilineLayoutGroup, Resources.Load<SearchHistoryItem>("SearchHistoryItem").gameObject);
         SearchMovieMarqueeCell results = Resources.Load<SearchMovieMarqueeCell>("SearchMovieMarqueeCell");
         results.itemPrefab = Resources.Load<SearchMovieMarqueeItem>("SearchMovieMarqueeItem").gameObject;
         SetCell(search.ResourcemarqueeGroup, results);
