@@ -13,23 +13,6 @@ public static partial class StartScene
         foreach (Component child in children) child.transform.SetParent(parent.transform, false);
     }
 
-    /// <summary>A child of the parent at "a/b" holding a T.</summary>
-    private static T Child<T>(Component parent, string path) where T : Component
-    {
-        Transform t = parent.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name, typeof(RectTransform)).transform;
-                next.SetParent(t, false);
-            }
-            t = next;
-        }
-        return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
-    }
-
     /// <summary>The membership page's payment part: the goods, price and pay-way rows (a hidden toggle row
     /// template in one group) and the send button on its main panel, the membership and content goods styles
     /// (each under its own holder: prize, good_name, authentime), and the wait, unknown, failed and success
@@ -40,20 +23,19 @@ public static partial class StartScene
         Transform main = pay.goMain.transform;
         Under(main, pay.prize, pay.goodsName, pay.BtnSend, pay.BtnSendMovie, pay.BtnExit, pay.PayWayTemplate.transform);
         pay.PayWayTemplate.AddComponent<Toggle>().group = main.gameObject.AddComponent<ToggleGroup>();
-        Child<Text>(pay.PayWayTemplate.transform, "payName");
+        Part("payName", pay.PayWayTemplate.transform, typeof(Text));
         pay.PayWayTemplate.SetActive(false);
         foreach (GameObject style in new[] { pay.VipGoodStyle, pay.POMSGoodStyle })
         {
-            Child<RectTransform>(main, style.name + "Holder");
-            style.transform.SetParent(main.Find(style.name + "Holder"), false);
-            Child<Text>(style.transform, "prize");
-            Child<Text>(style.transform, "good_name");
+            style.transform.SetParent(Part(style.name + "Holder", main).transform, false);
+            Part("prize", style.transform, typeof(Text));
+            Part("good_name", style.transform, typeof(Text));
         }
-        Child<Text>(pay.POMSGoodStyle.transform, "authentime");
+        Part("authentime", pay.POMSGoodStyle.transform, typeof(Text));
         foreach (GameObject screen in new[] { pay.PayWaitDialog, pay.PayResultUnKnow, pay.PayFailedDialog, pay.PaySuccessDialog })
         {
-            Child<Button>(screen.transform, "topbar/backBtn");
-            Child<Text>(screen.transform, "content/goodsname");
+            Part("backBtn", Part("topbar", screen.transform).transform, typeof(Button));
+            Part("goodsname", Part("content", screen.transform).transform, typeof(Text));
             screen.SetActive(false);
         }
         Under(pay.PayWaitDialog.transform, pay.WaittingPic.transform);
@@ -73,7 +55,7 @@ public static partial class StartScene
         tabs.allowSwitchOff = true;
         foreach (Toggle tab in new[] { window.toggleMember, window.toggleProgram })
         {
-            tab.graphic = Child<Image>(tab, "checkmark");
+            tab.graphic = Part("checkmark", tab.transform, typeof(Image)).GetComponent<Image>();
             tab.group = tabs;
         }
         Under(window.toggleProgram, window.toggleProgramText);
