@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static partial class StartScene
 {
     /// <summary>Builds the home screen's scene: the canvases (UICanvas holds LormeroWindowsController with
-    /// its menus), the input manager, the event system, the timer manager and the message center.</summary>
+    /// its menus), the input manager, the event system, the timer manager, the message center and what THEATRE finds.</summary>
     public static LormeroWindowsController BuildLauncher()
     {
         LormeroWindowsController prefab = Resources.Load<LormeroWindowsController>("UICanvas");
@@ -39,26 +39,13 @@ public static partial class StartScene
         foreach (string canvas in new[] { "HeadCanvas", "DialogCanvas" })
             new GameObject(canvas, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
         new GameObject("EventSystem", typeof(EventSystem), typeof(VlaStandaloneInputModule));
-        foreach (string camera in new[] { "LanmetoCamera", "LeftCamera", "RightCamera" })
-            new GameObject(camera, typeof(Camera));
-        Object.Instantiate(Resources.Load<JalreLiaPlayer>("JalreLiaPlayer")).name = "JalreLiaPlayer";
         new GameObject("TimerManager", typeof(TimerManager));
         new GameObject("MessageCenter", typeof(MessageCenter));
         new GameObject("LormeroInputManager", typeof(LormeroInputManager));
         new GameObject("GlobalEvent", typeof(GlobalEvent));
         new GameObject("VoiceManager", typeof(VoiceManager));
         new GameObject("SQLManager", typeof(SQLManager));
-        Object.Instantiate(Resources.Load<GlobalSceneManager>("GlobalSceneManager")).name = "GlobalSceneManager";
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
-        {
-            if (scene.name != "TheatreScene2th") return;
-            TheatreWindow theatre = Object.Instantiate(Resources.Load<TheatreWindow>("TheatreWindow"));
-            theatre.name = "TheatreWindow";
-            // The scene's three video players (renderer stand-ins).
-            new GameObject("BitVideoPlayer", typeof(VRVIU.BitVRPlayer.BitVideo.BitVideoPlayer)).transform.SetParent(theatre.transform, false);
-            new GameObject("MediaPlayerCtrl", typeof(MediaPlayerCtrl)).transform.SetParent(theatre.transform, false);
-            new GameObject("SvrVideoPlayer", typeof(SvrVideoPlayer)).transform.SetParent(theatre.transform, false);
-        };
+        TheatreStart();
         return home;
     }
 
@@ -121,28 +108,6 @@ public static partial class StartScene
         details.AppStoreDetailRawImagePerfab = Resources.Load<AppStoreDetailRawImage>("AppStoreDetailRawImage").gameObject;
         details.AppStoreTypeItem = Resources.Load<AppStoreCategoryItem>("AppStoreCategoryItem").gameObject;
         for (int i = 0; i < details.RecommendStarts.Length; i++) details.RecommendStarts[i] = Part("RecommendStart", details.transform);
-        // THEATRE's scene: TheatreWindow with its six screen meshes (flat, sphere, half sphere, 8K, fisheye, TV), the
-        // screens' renderers, its canvas, and the light beam over the posters (its logo, point and mark).
-        TheatreWindow prefab = Resources.Load<TheatreWindow>("TheatreWindow");
-        for (int i = 0; i < 6; i++) prefab.mediaPlayerMeshList.Add(Part("mesh" + i, prefab.playerMeshContainer.transform));
-        foreach (GameObject screen in new[] { prefab.planeLeft, prefab.planeRight, prefab.planeCenter, prefab.sphereLeft, prefab.sphereRight, prefab.sphereCenter,
-            prefab.halfLeft, prefab.halftRight, prefab.halfCenter, prefab._8kLeft, prefab._8kRight, prefab.fisheyeLeft, prefab.fishEyeRight, prefab.fishEyeCenter })
-            screen.AddComponent<MeshRenderer>();
-        prefab.gameObject.AddComponent<Canvas>();
-        // A rate button's look; the rate tip in the scene with a texture per rate type (1..8).
-        prefab.videoControllerBar.videoResolutionGroup.item.gameObject.AddComponent<Image>();
-        prefab.lormeroTip.AddComponent<MeshRenderer>();
-        for (int i = 0; i < 8; i++) prefab.tipList.Add(new Texture2D(4, 4));
-        // The detail page's menu (detail, episodes).
-        VideoDetailMenuGroup detailMenu = prefab.videoDetailPage.videoDetailMenuGroup;
-        detailMenu.groupBtns = Slots<VideoDetailMenuItem>(detailMenu.transform, 2);
-        // The live page's tabs (matches, live shows).
-        LivingMatchAndShowGroup liveTabs = prefab.livingMatchAndShowPage.livingMatchAndShowGroup;
-        liveTabs.groupBtns = Slots<LivingMatchAndShowItem>(liveTabs.transform, 2);
-        Transform beam = Part("lightbeamRoot", prefab.Posters.transform).transform;
-        Part("lightbeamLogo", beam, typeof(MeshRenderer));
-        Part("Point", beam);
-        Part("guanzhu", beam, typeof(MeshRenderer));
         // UserVideo: the record menu's two buttons (downloads, history).
         UserVideoWindow userVideo = Resources.Load<UserVideoWindow>("Window/UserVideoWindow");
         userVideo.recordGroup.groupBtns = Slots<RecordGroupItem>(userVideo.recordGroup.transform, 2);

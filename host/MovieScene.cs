@@ -22,7 +22,7 @@ public static partial class StartScene
 
     /// <summary>The player window's prefab content: the cardboard UI under its canvas (hidden); every play
     /// page hidden, with the scene's camera controller (the variety menu with its own page; the live pages with the live
-    /// control menu), the resolution
+    /// control menu), the landscape page's end menu, the resolution
     /// item template, the picture, loop and speed items (one a value, in the enums' order), the episode rows
     /// (five cards) and actor cells.</summary>
     private static void VideoWindowPrefab(VideoWindowManager prefab)
@@ -45,6 +45,9 @@ public static partial class StartScene
             page.cameraController = prefab.CameraController;
             page.gameObject.SetActive(false);
         }
+        VideoPlayPageHorizontal horizontal = prefab.NormalPlayUIManager.pageHorizontal;
+        Object.DestroyImmediate(horizontal.WatchEndMenu.gameObject, true);
+        horizontal.WatchEndMenu = Item<WatchEndMenuHorizontal>(horizontal);
         foreach (ResolutionMenu menu in prefab.GetComponentsInChildren<ResolutionMenu>(true))
             menu.ResolutionItems.Add(Item<RateSetItem>(menu));
         foreach (BaseVideoSetMenu menu in prefab.GetComponentsInChildren<BaseVideoSetMenu>(true))

@@ -127,12 +127,13 @@ public static partial class StartScene
         return sprites;
     }
 
-    /// <summary>The main scene, loaded from the splash page's menu: its own objects and the mode manager,
-    /// whose Start shows the first window.</summary>
+    /// <summary>The main scene, loaded from the splash page's menu: its own objects, the mode manager,
+    /// whose Start shows the first window, and what THEATRE finds.</summary>
     private static void MainScene()
     {
         SceneObjects();
         UnityEngine.Object.Instantiate(Resources.Load<MainScenceModeManager>("MainScenceModeManager")).name = "MainScenceModeManager";
+        TheatreStart();
     }
 
     /// <summary>The channel window prefab's content that the blank placeholder lacks: one mascot (its talk

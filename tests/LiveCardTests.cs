@@ -1,4 +1,8 @@
+using System;
+using System.IO;
+using System.Text;
 using IxvoRa.Class;
+using Server;
 using UnityEngine;
 using WelvoZa;
 using Xunit;
@@ -36,6 +40,35 @@ namespace Tests
                 while (windows.windowStack.Count > 0) windows.GetWindowFromPageID(windows.windowStack.Pop())?.OnWindowDestory();
                 EngineLoop.Frame();
             }
+        }
+
+        /// <summary>The README's start to VR直播's 热门直播, whose TV channel item plays in THEATRE.</summary>
+        [Fact]
+        public void TvChannelItemOfTheAppsLivePageEntersTheTheatreAndPlays()
+        {
+            // The server's data, with the channel's programme list of today (the request names the day) on air now.
+            string data = Path.Combine(StartTests.Root, "stubs/Server/data"), served = Directory.CreateTempSubdirectory("game-tv-").FullName;
+            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(served, Path.GetRelativePath(data, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            long now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
+            File.WriteAllText(Path.Combine(served, $"live/v2/tv-programs-data/700000402/{DateTime.Now:yyyyMMdd}.json"),
+                App.Ok($"{{'content':[{{'pID':'700000402','startTime':{now - 3600000},'endTime':{now + 3600000}}}]}}"));
+            using StubServer server = StartTests.Serve(out int port, served);
+            var log = new StringBuilder();
+            const string Page = "click UICanvas/ChanelWindow(Clone)/";
+            string shown = StartTests.RunHost(Directory.CreateTempSubdirectory("game-tv-data-").FullName, port, StartTests.ToChannelPage +
+                $";{Page}popChanelWindow/closePopChanelWindowButton;{Page}raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
+                $"{Page}raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#2/buttonOb;frames 60;" +
+                $"{Page}jumpChanelWindow/scroller/Content/JumpChanelWindowCell(Clone)#2/JumpChanelWindowItem(Clone)#2/itemButton;frames 60;" +
+                $"{Page}TempRoot/Cell_3_VR直播/link/ChanelWindow_DetailsItem(Clone)#1/PlayButton;frames 120;" +
+                "click UICanvas/LiveBroadcastWindow(Clone)/lormeroTVSubWindow/TVcontener/ItemTemplate(Clone)/BtnShowTv;frames 150;show", log: log);
+
+            Assert.Contains("TheatreWindowEntry(Clone)", shown);
+            Assert.Contains("State Enter PlayingPlayState", log.ToString());
         }
     }
 }

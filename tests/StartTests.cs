@@ -15,7 +15,7 @@ namespace Tests
     /// </summary>
     public class StartTests
     {
-        private static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+        internal static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 
         /// <summary>The README's first run to the channel page: consent, skip the first-run guide, the mascot's menu.</summary>
         internal const string ToChannelPage = "frames 60;click UICanvas/LogoControl/ProtocolTogle;click UICanvas/LogoControl/EnterButton;" +
@@ -23,14 +23,14 @@ namespace Tests
             "click UICanvas/SplashPage/raldavioManager/RaldavioEvent/xijaingButton;frames 60;" +
             "click UICanvas/SplashPage/RaldavioMenuPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)/buttonOb;frames 300";
 
-        /// <summary>The server stand-in on a free port of this machine, serving stubs/Server/data.</summary>
-        internal static StubServer Serve(out int port)
+        /// <summary>The server stand-in on a free port of this machine, serving stubs/Server/data (or DIR).</summary>
+        internal static StubServer Serve(out int port, string dir = null)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            var server = new StubServer(Path.Combine(Root, "stubs/Server/data"), port);
+            var server = new StubServer(dir ?? Path.Combine(Root, "stubs/Server/data"), port);
             server.Start();
             return server;
         }

@@ -44,7 +44,15 @@ public class AppointmentDetailsWindow : WindowBase
                 window.DontShow = true;
             }
 
-            LormeroInputManager.Instance.HandleBackKey(true);
+            // The launcher's back goes through its input manager; the app returns to the previous page.
+            if (Singleton<WindowManager>.Instance.IsLauncherMode)
+            {
+                LormeroInputManager.Instance.HandleBackKey(true);
+            }
+            else
+            {
+                Singleton<WindowManager>.Instance.ReturnToPrevious();
+            }
         }
     }
 
@@ -59,6 +67,11 @@ public class AppointmentDetailsWindow : WindowBase
         isInited = true;
         this.gameObject.SetActive(true);
 
+        // The launcher's back key goes through its input manager; the app's reaches the top page (OnBackPressed).
+        if (!Singleton<WindowManager>.Instance.IsLauncherMode)
+        {
+            return;
+        }
         LormeroInputManager.Instance.RegistBackKey(BackKeyCode.Back, () =>
         {
             LiveBroadcastWindow window = (LiveBroadcastWindow)Singleton<WindowManager>.Instance.GetWindowFromPageID(PageID.LIVE_BROADCAST);

@@ -201,7 +201,11 @@ public class TheatreWindow : SingletonMono<TheatreWindow>
 
         SingletonMono<GlobalSceneManager>.Instance.ChangeDayLightState += ChangePostersState;
         lightTweener = DOTween.Sequence();
-        SingletonMono<LormeroInputManager>.Instance.RegistBackKey(BackKeyCode.Back, ReturnToPreviousPage);
+        // The launcher's back key goes through its input manager; the app's reaches the top page (OnBackPressed).
+        if (WindowManager.Instance.IsLauncherMode)
+        {
+            SingletonMono<LormeroInputManager>.Instance.RegistBackKey(BackKeyCode.Back, ReturnToPreviousPage);
+        }
         // Reset puts every mode back to its default before the light beam starts playback of the
         // current video.
         ResetToDefault();
@@ -1078,7 +1082,15 @@ public class TheatreWindow : SingletonMono<TheatreWindow>
 
     private void OnBackButtonClick()
     {
-        SingletonMono<LormeroInputManager>.Instance.HandleBackKey(true);
+        // The launcher's back goes through its input manager; the app returns to the previous page.
+        if (WindowManager.Instance.IsLauncherMode)
+        {
+            SingletonMono<LormeroInputManager>.Instance.HandleBackKey(true);
+        }
+        else
+        {
+            ReturnToPreviousPage();
+        }
         AmberOnEndPlayAction();
     }
 

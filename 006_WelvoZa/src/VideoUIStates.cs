@@ -165,15 +165,8 @@ public class NeedVipUIState : VideoUIStateBase
 }
 
 /// <summary>
-/// 播放结束: 控制界面隐藏，由播完菜单接管
+/// 播放结束: 由播完菜单接管（它已隐藏控制菜单，留下标题与返回）
 /// </summary>
 public class PlayEndVideoUIState : VideoUIStateBase
 {
-    protected override void OnVideoWindowEnter(VideoWindowManager videoWindow)
-    {
-        if (videoWindow.CurrentUIManager != null)
-        {
-            videoWindow.CurrentUIManager.Hide();
-        }
-    }
 }

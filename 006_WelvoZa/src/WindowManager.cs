@@ -149,6 +149,7 @@ public class WindowManager : Singleton<WindowManager>
         windowNameDic[PageID.ALL_VIDEO] = "AllVideoWindow";
         windowNameDic[PageID.APPOINTMENT] = "AppointmentDetailsWindow";
         windowNameDic[PageID.LIVE_BROADCAST] = "LiveBroadcastWindow";
+        windowNameDic[PageID.THEATRE] = "TheatreWindowEntry";
 
         // 返回键先交给栈顶页面处理
         InputManager.Instance.RegistKeyLisetner(KeyCode.Escape, OnBackKey);
