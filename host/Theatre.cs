@@ -32,7 +32,7 @@ public static partial class StartScene
     }
 
     /// <summary>TheatreWindow's prefab content: its six screen meshes (flat, sphere, half sphere, 8K, fisheye, TV), the
-    /// screens' renderers, its canvas, and the light beam over the posters (its logo, point and mark).</summary>
+    /// screens' renderers, its canvas, the live page's channel list, and the light beam over the posters (its logo, point and mark).</summary>
     private static void TheatreWindowPrefab(TheatreWindow prefab)
     {
         for (int i = 0; i < 6; i++) prefab.mediaPlayerMeshList.Add(Part("mesh" + i, prefab.playerMeshContainer.transform));
@@ -52,6 +52,10 @@ public static partial class StartScene
         // The live page's tabs (matches, live shows).
         LivingMatchAndShowGroup liveTabs = prefab.livingMatchAndShowPage.livingMatchAndShowGroup;
         liveTabs.groupBtns = Slots<LivingMatchAndShowItem>(liveTabs.transform, 2);
+        // The live page's channel list: its rows build channel items.
+        LivingChannelVerticalMarqueeCell channels = Resources.Load<LivingChannelVerticalMarqueeCell>("LivingChannelVerticalMarqueeCell");
+        channels.itemPrefab = Resources.Load<LivingChannelItem>("LivingChannelItem").gameObject;
+        SetCell(prefab.livingChangeChannelPage.marqueeGroup, channels);
         Transform beam = Part("lightbeamRoot", prefab.Posters.transform).transform;
         Part("lightbeamLogo", beam, typeof(MeshRenderer));
         Part("Point", beam);

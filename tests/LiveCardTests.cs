@@ -42,7 +42,8 @@ namespace Tests
             }
         }
 
-        /// <summary>The README's start to VR直播's 热门直播, whose TV channel item plays in THEATRE.</summary>
+        /// <summary>The README's start to VR直播's 热门直播, whose TV channel item plays in THEATRE; back on the channel
+        /// page, a card plays in the phone's player again.</summary>
         [Fact]
         public void TvChannelItemOfTheAppsLivePageEntersTheTheatreAndPlays()
         {
@@ -65,10 +66,11 @@ namespace Tests
                 $"{Page}raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#2/buttonOb;frames 60;" +
                 $"{Page}jumpChanelWindow/scroller/Content/JumpChanelWindowCell(Clone)#2/JumpChanelWindowItem(Clone)#2/itemButton;frames 60;" +
                 $"{Page}TempRoot/Cell_3_VR直播/link/ChanelWindow_DetailsItem(Clone)#1/PlayButton;frames 120;" +
-                "click UICanvas/LiveBroadcastWindow(Clone)/lormeroTVSubWindow/TVcontener/ItemTemplate(Clone)/BtnShowTv;frames 150;show", log: log);
+                "click UICanvas/LiveBroadcastWindow(Clone)/lormeroTVSubWindow/TVcontener/ItemTemplate(Clone)/BtnShowTv;frames 150;show;" +
+                $"click TheatreWindow/videoControllerBar/backButton;frames 60;key Escape;frames 60;{Page}TempRoot/Cell_3_VR直播/link/ChanelWindow_DetailsItem(Clone)#3/PlayButton;frames 200", log: log);
 
             Assert.Contains("TheatreWindowEntry(Clone)", shown);
-            Assert.Contains("State Enter PlayingPlayState", log.ToString());
+            Assert.Matches("(?s)State Enter PlayingPlayState.*ControlMenu_OnPlayerStateChangeCallback. OnPlayerStateChangeCallback play state: Playing", log.ToString());
         }
     }
 }

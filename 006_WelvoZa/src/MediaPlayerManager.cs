@@ -16,6 +16,8 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
     public const int LoadStateStalled = 4;
 
     public JalreLiaPlayer mediaPlayer;
+    // 手机播放的播放器; THEATRE 共用 JalreLiaPlayer 并换上它自己的
+    private IMediaPlayer phonePlayer;
     [Tooltip("播放网格, 按 PlayModeEnum 顺序: 普通、360、180、8K、鱼眼、立方体")]
     public List<GameObject> mediaPlayerMeshList = new List<GameObject>();
     public GameObject playerMeshContainer;
@@ -84,20 +86,15 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
                 mediaPlayer = gameObject.AddComponent<JalreLiaPlayer>();
             }
         }
-        if (mediaPlayer.GetCurrentMediaPlayer() == null)
+        // 手机播放使用 Easy Movie Texture 渲染; 场景中没有它的 MediaPlayerCtrl 时加在本物体上.
+        // JalreLiaPlayer 里可能还是 THEATRE 留下的播放器, 所以总是换上手机的
+        mediaPlayerCtrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
+        if (mediaPlayerCtrl == null)
         {
-            // 手机播放使用 Easy Movie Texture 渲染; 场景中没有它的 MediaPlayerCtrl 时加在本物体上
-            mediaPlayerCtrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
-            if (mediaPlayerCtrl == null)
-            {
-                mediaPlayerCtrl = gameObject.AddComponent<MediaPlayerCtrl>();
-            }
-            mediaPlayer.Init(new EasyMoviePlayer());
+            mediaPlayerCtrl = gameObject.AddComponent<MediaPlayerCtrl>();
         }
-        else
-        {
-            mediaPlayerCtrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
-        }
+        phonePlayer = new EasyMoviePlayer();
+        mediaPlayer.Init(phonePlayer);
         mediaPlayer.RegistOnPreareEvent(OnPlayerPrepare);
         mediaPlayer.RegistOnEndEvent(OnPlayerEnd);
         mediaPlayer.RegistOnVideoErrorEvent(OnPlayerError);
@@ -168,6 +165,11 @@ public class MediaPlayerManager : SingletonMono<MediaPlayerManager>
         if (playerMeshContainer != null)
         {
             playerMeshContainer.SetActive(true);
+        }
+        // THEATRE 换上过它自己的播放器时, 先换回手机的
+        if (mediaPlayer.GetCurrentMediaPlayer() != phonePlayer)
+        {
+            mediaPlayer.Init(phonePlayer);
         }
         mediaPlayer.Load(url);
         SetLoadState(LoadStateStalled);
