@@ -41,7 +41,7 @@ public static partial class StartScene
     /// <summary>The headset page's screen-size menu with its four sizes.</summary>
     public static CardboardScreenSetMenu ScreenSizes(CardboardScreenSetMenu menu)
     {
-        for (int i = 0; i < 4; i++) menu.screenSetItems.Add(Object.Instantiate(Resources.Load<ScreenSetItem>("ScreenSetItem"), menu.transform));
+        menu.screenSetItems.AddRange(Slots<ScreenSetItem>(menu.transform, 4));
         return menu;
     }
 

@@ -37,7 +37,7 @@ public static partial class StartScene
         foreach (AbstractVideoPlayPage page in prefab.LivePlayUIManager.GetComponentsInChildren<AbstractVideoPlayPage>(true))
         {
             Object.DestroyImmediate(page.controlMenu.gameObject, true);
-            page.controlMenu = Item<LiveControlMenu>(page);
+            page.controlMenu = Slots<LiveControlMenu>(page.transform, 1)[0];
         }
         foreach (AbstractVideoPlayPage page in prefab.GetComponentsInChildren<AbstractVideoPlayPage>(true))
         {
@@ -47,17 +47,17 @@ public static partial class StartScene
         }
         VideoPlayPageHorizontal horizontal = prefab.NormalPlayUIManager.pageHorizontal;
         Object.DestroyImmediate(horizontal.WatchEndMenu.gameObject, true);
-        horizontal.WatchEndMenu = Item<WatchEndMenuHorizontal>(horizontal);
+        horizontal.WatchEndMenu = Slots<WatchEndMenuHorizontal>(horizontal.transform, 1)[0];
         foreach (ResolutionMenu menu in prefab.GetComponentsInChildren<ResolutionMenu>(true))
-            menu.ResolutionItems.Add(Item<RateSetItem>(menu));
+            menu.ResolutionItems.AddRange(Slots<RateSetItem>(menu.transform, 1));
         foreach (BaseVideoSetMenu menu in prefab.GetComponentsInChildren<BaseVideoSetMenu>(true))
         {
-            for (int i = 0; i < 4; i++) menu.PictureSetItems.Add(Item<PictureSetItem>(menu));
-            for (int i = 0; i < 3; i++) menu.PlayTypeItems.Add(Item<VideoPlayTypeSelectItem>(menu));
-            for (int i = 0; i < 4; i++) menu.PlaySpeedItems.Add(Item<VideoPlaySpeedItem>(menu));
+            menu.PictureSetItems.AddRange(Slots<PictureSetItem>(menu.transform, 4));
+            menu.PlayTypeItems.AddRange(Slots<VideoPlayTypeSelectItem>(menu.transform, 3));
+            menu.PlaySpeedItems.AddRange(Slots<VideoPlaySpeedItem>(menu.transform, 4));
         }
         DramaCardRow row = Resources.Load<DramaCardRow>("DramaCardRow");
-        for (int i = 0; i < 5; i++) row.DramaCards.Add(Item<DramaCard>(row));
+        row.DramaCards.AddRange(Slots<DramaCard>(row.transform, 5));
         foreach (DramaSeriesMenu menu in prefab.GetComponentsInChildren<DramaSeriesMenu>(true))
         {
             Object.DestroyImmediate(menu.cellViewPrefab.gameObject, true);
@@ -69,7 +69,4 @@ public static partial class StartScene
             menu.cellViewPrefab = Resources.Load<ActorCard>("ActorCard");
         }
     }
-
-    private static T Item<T>(Component parent) where T : Component =>
-        Object.Instantiate(Resources.Load<T>(typeof(T).Name), parent.transform);
 }
