@@ -106,16 +106,23 @@ namespace Tests
         public void SeriesDetailOfTheSavedVideoSetsItToTheFirstEpisode()
         {
             string ep = "{'pID':'t1-e#','name':'第#集','duration':'60','detail':'d','pics':{'lowResolutionH':'h','highResolutionH':'H','lowResolutionV':'v','highResolutionV':'V'}}";
-            World.Serve("program/v1/cont/content-info/t1-s", App.Ok("{'data':{'assetID':'t1-a','name':'海底','detail':'d','stat':{'episode':2,'series_num':2},'playing':{'pID':'t1-e1'},'datas':[" +
-                ep.Replace("#", "1") + "," + ep.Replace("#", "2") + "]}}"));
-            VideoSourceAdapter.Create().SetContId("t1-s").SetAssetId("t1-a").SetSourceEnum(PlaySourceEnum.Movie).Save();
+            string episodes = "'playing':{'pID':'t1-e1'},'datas':[" + ep.Replace("#", "1") + "," + ep.Replace("#", "2") + "]}}";
+            World.Serve("program/v1/cont/content-info/t1-s", App.Ok("{'data':{'assetID':'t1-a','name':'海底','detail':'d','stat':{'episode':2,'series_num':2}," + episodes));
+            World.Serve("program/v1/cont/content-info/t1-n", App.Ok("{'data':{'assetID':'t1-a','name':'冰川','detail':'d'," + episodes));
             var theatre = World.Business<TheatreBusiness>(BusinessName.TheatreBusiness);
-            ContentInfoData got = null;
-            Action<ContentInfoData> listener = c => got = c;
-            theatre.OnGetContentInfoData += listener;
-            theatre.GetContentInfoData();
-            World.RunUntil(() => got != null);
-            theatre.OnGetContentInfoData -= listener;
+            ContentInfoData Detail(string contId)
+            {
+                VideoSourceAdapter.Create().SetContId(contId).SetAssetId("t1-a").SetSourceEnum(PlaySourceEnum.Movie).Save();
+                ContentInfoData info = null;
+                Action<ContentInfoData> listener = c => info = c;
+                theatre.OnGetContentInfoData += listener;
+                theatre.GetContentInfoData();
+                World.RunUntil(() => info != null);
+                theatre.OnGetContentInfoData -= listener;
+                return info;
+            }
+            Assert.Equal("冰川", Detail("t1-n").name); // an answer without the optional `stat` gives its detail too
+            ContentInfoData got = Detail("t1-s");
             Assert.Equal("海底", got.name);
             Assert.Equal(new[] { "t1-e1", "t1-e2" }, got.seriesDatas.ConvertAll(s => s.contId));
             VideoSource video = VideoSourceAdapter.GetCurrentVideo();

@@ -850,7 +850,7 @@ public class HTTPController
                     score = !body["data"].Keys.Contains("score") ? "" : (string) body["data"]["score"],
                  
                     publishTime = !body["data"].Keys.Contains("year") ? "" : (string)body["data"]["year"],
-                    stat = JsonMapper.ToObject<ContentInfoData.ContentStat>(body["data"]["stat"].ToJson()),
+                    stat = !body["data"].Keys.Contains("stat") ? new ContentInfoData.ContentStat() : JsonMapper.ToObject<ContentInfoData.ContentStat>(body["data"]["stat"].ToJson()),
                     seriesDatas = new List<SeriesData>()
                 };
 
