@@ -23,11 +23,11 @@ namespace ZalteRia
                 if (field.Name[0] == '<')
                 {
                     stringBuilder.Append(field.Name.Substring(1).Replace(">k__BackingField", "") + "=" +
-                                         field.GetValue(baseRequest) + "&");
+                                         Uri.EscapeDataString(Convert.ToString(field.GetValue(baseRequest))) + "&");
                 }
                 else
                 {
-                    stringBuilder.Append(field.Name + "=" + field.GetValue(baseRequest) + "&");
+                    stringBuilder.Append(field.Name + "=" + Uri.EscapeDataString(Convert.ToString(field.GetValue(baseRequest))) + "&");
                 }
             }
 
