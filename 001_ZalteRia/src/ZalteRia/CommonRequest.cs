@@ -191,7 +191,7 @@ namespace ZalteRia
                 else
                 {
                     yield return SendToWebServer();
-                    if (ResponseJson != null)
+                    if (ResponseJson != null && Error == null)
                     {
                         cache.SetObject(key, ResponseJson, MGPDataType.MGS_DATAORIGIN);
                     }
