@@ -22,8 +22,8 @@ namespace ZalteRia
         {
             Logger.LogInfo($"[Send]: Start to send request to get local resource of path '{Path}'");
 
-            // In the Windows editor only the path is rewritten, with .mp3 audio mapped to a .wav
-            // sibling. Nothing is loaded, so Success stays false and Response stays null.
+            // In the Windows editor the path is first rewritten, with .mp3 audio mapped to a .wav
+            // sibling. The resource is then loaded from the resulting path.
             if (Application.platform == RuntimePlatform.WindowsEditor)
             {
                 var type = typeof(T);
@@ -35,13 +35,13 @@ namespace ZalteRia
                     {
                         if (System.IO.File.Exists(Singleton<LocalClient>.Instance.GetFormattedPath(mp3FormattedPath)))
                         {
-                            wavFormattedPath = Singleton<LocalClient>.Instance.AppendFilePrefix(wavFormattedPath);
+                            wavFormattedPath = mp3FormattedPath;
                         }
                     }
                     Path = Singleton<LocalClient>.Instance.AppendFilePrefix(wavFormattedPath);
                 }
             }
-            else
+
             {
                 using (var www = new WWW(Path))
                 {
