@@ -61,7 +61,7 @@ namespace ZalteRia
                 return true;
             }
 
-            if ((DateTime.Now - begin).Seconds >= timeoutMS)
+            if ((DateTime.Now - begin).TotalMilliseconds >= timeoutMS)
             {
                 IsTimeout = true;
                 return true;
