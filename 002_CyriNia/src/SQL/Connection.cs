@@ -21,8 +21,8 @@ namespace CyriNia.SQL
                 if (_SqlConnection == null)
                 {
                     Logger.LogInfo("------database------ path: " + GetDataPath());
-                    // On other platforms GetDataPath returns null and the connection gets a null
-                    // connection string.
+                    // GetDataPath returns a connection string on every platform, so the
+                    // connection string is never null.
                     _SqlConnection = new SqliteConnection(GetDataPath());
                 }
                 return _SqlConnection;
@@ -44,8 +44,8 @@ namespace CyriNia.SQL
             {
                 return "URI=file:" + Application.persistentDataPath + "/" + PATH_DATABASE;
             }
-            // Standalone players and every other platform get no path.
-            return null;
+            // Standalone players and every other platform use the "data source=" form.
+            return "data source=" + Application.persistentDataPath + "/" + PATH_DATABASE;
         }
     }
 }
