@@ -66,6 +66,20 @@ namespace Tests
         }
 
         [Fact]
+        public void DeletedDiskCacheIsMadeAgainAndOtherTablesKeepWorking()
+        {
+            var other = new DiskCache(NewName("other"));
+            string name = NewName("deleted");
+            new DiskCache(name).DeleteCache();
+            other.SetObject("o", "still", IXTALORDataType.String); // the shared connection stays open
+            Assert.Equal("still", other.GetObject("o", IXTALORDataType.String));
+
+            var again = new DiskCache(name); // the same name makes the table again
+            again.SetObject("k", "new", IXTALORDataType.String);
+            Assert.Equal("new", again.GetObject("k", IXTALORDataType.String));
+        }
+
+        [Fact]
         public void CacheFindsDiskEntryAndCopiesItBackIntoMemory()
         {
             string name = NewName("cache");

@@ -33,9 +33,10 @@ namespace CyriNia.SQL {
         public void DeleteTable(string name) {
             lock (_locker) {
                 if (sqlDatas.TryGetValue(name, out var data)) {
-                    // The entry stays in sqlDatas after the table is deleted, so a later
-                    // CreateTable with this name will not add a new one.
+                    // The entry is removed after the table is deleted, so a later
+                    // CreateTable with this name adds a new one.
                     data.SQL_DeleteTable(data.tableName);
+                    sqlDatas.Remove(name);
                 }
             }
         }
