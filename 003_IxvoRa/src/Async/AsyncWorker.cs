@@ -40,6 +40,10 @@ namespace IxvoRa.Async
         /// </summary>
         private void bgw_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Logger.LogError(e.Error.ToString());
+            }
             onMainComplete?.Invoke();
         }
 
