@@ -30,7 +30,7 @@ namespace IxvoRa.Json
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            writer.WriteRawValue(value == null ? null : value.ToString());
+            writer.WriteValue(value);
         }
 
         public object ChangeType(object value, Type objectType)
@@ -45,7 +45,12 @@ namespace IxvoRa.Json
                 {
                     // The reader supplies integers as long and reals as double, so this narrows
                     // them to the target type, e.g. long 5 to int 5.
-                    return Convert.ChangeType(value, objectType);
+                    var targetType = Nullable.GetUnderlyingType(objectType) ?? objectType;
+                    if (targetType.IsEnum)
+                    {
+                        return value is string name ? Enum.Parse(targetType, name) : Enum.ToObject(targetType, value);
+                    }
+                    return Convert.ChangeType(value, targetType);
                 }
                 catch (Exception)
                 {
