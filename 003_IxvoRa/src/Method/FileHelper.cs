@@ -102,7 +102,7 @@ namespace IxvoRa.Method
             catch (Exception e)
             {
                 Logger.LogError(e.ToString());
-                return e.ToString();
+                throw;
             }
         }
 
@@ -130,7 +130,7 @@ namespace IxvoRa.Method
             catch (Exception e)
             {
                 Logger.LogError(e.ToString());
-                return e.ToString();
+                throw;
             }
         }
 
