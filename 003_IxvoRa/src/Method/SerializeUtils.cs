@@ -19,7 +19,7 @@ namespace IxvoRa.Method {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Serialize(ms, obj);
 			ms.Position = 0;
-			byte[] bytes = ms.GetBuffer();
+			byte[] bytes = new byte[ms.Length];
 			ms.Read(bytes, 0, bytes.Length);
 			ms.Close();
 			return bytes;
