@@ -190,6 +190,8 @@ namespace LorroLin
             {
                 Debug.Log("ClearLogFiles at path: " + m_sDirPath);
 
+                CloseLogFile();
+
                 // Every file in the directory is deleted, not only files this manager created.
                 DirectoryInfo dir = new DirectoryInfo(m_sDirPath);
                 if (dir != null)
@@ -225,9 +227,9 @@ namespace LorroLin
 
             if (m_pFileStream == null)
             {
-                // OpenOrCreate writes from the start of an existing file without truncating it, so
-                // a reused name overwrites old bytes and can leave stale tail data.
-                m_pFileStream = new FileStream(fullPath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                // Append writes after the end of an existing file, so a reused name keeps its
+                // earlier lines.
+                m_pFileStream = new FileStream(fullPath, FileMode.Append, FileAccess.Write);
                 if (m_pFileStream == null)
                 {
                     Debug.LogErrorFormat("Create log file {0} failed!", fullPath);
@@ -238,7 +240,7 @@ namespace LorroLin
             // Creation time and size reset here drive the next rotation check in WriteToLogFile.
             m_pCurCreateTime = now;
             m_iCurFileSize = 0;
-            m_iFileIndex++;
+            m_iFileIndex = (m_iFileIndex + 1) % m_iAmountSize;
 
             return 0;
         }
@@ -312,6 +314,7 @@ namespace LorroLin
                         }
 
                         //策略需求是按时间
+                        FileStream curStream = m_pFileStream;
                         foreach (FileInfo info in fileInfos)
                         {
                             DateTime creationTime = info.CreationTime;
@@ -321,7 +324,7 @@ namespace LorroLin
                                 //相差时间
                                 int gap = GetSubHours(creationTime);
                                 //假如文件的创建时间相差间隔已经超过
-                                if (gap > m_iOutTime && fullPath != null)
+                                if (gap > m_iOutTime && fullPath != null && (curStream == null || Path.GetFullPath(fullPath) != Path.GetFullPath(curStream.Name)))
                                 {
                                     File.Delete(fullPath);
                                 }
