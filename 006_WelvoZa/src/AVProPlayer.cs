@@ -1,12 +1,14 @@
 using RenderHeads.Media.AVProVideo;
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 /// <summary>
 /// Drives the AVPro MediaPlayer found in the scene through IMediaPlayer. Times are in milliseconds.
 /// </summary>
 public class AVProPlayer : IMediaPlayer
 {
     public RenderHeads.Media.AVProVideo.MediaPlayer mediaPlayer;
+    private UnityAction<MediaPlayer, MediaPlayerEvent.EventType, ErrorCode> mediaCallback;
     public AVProPlayer()
     {
         // mediaPlayer has not been assigned yet here, so it is always looked up in the scene. If
@@ -17,11 +19,12 @@ public class AVProPlayer : IMediaPlayer
         }
         // The listener links AVPro events to OnPrepare and OnEnd. OnVideoError is never raised by
         // this class.
-        mediaPlayer.Events.AddListener(OnMediaCallback);
+        mediaCallback = CreateWeakCallback(this);
+        mediaPlayer.Events.AddListener(mediaCallback);
     }
     ~AVProPlayer()
     {
-        mediaPlayer.Events.RemoveListener(OnMediaCallback);
+        mediaPlayer.Events.RemoveListener(mediaCallback);
         mediaPlayer = null;
     }
 
@@ -107,6 +110,16 @@ public class AVProPlayer : IMediaPlayer
     public bool NeedToSetTextureOffSet()
     {
         return true;
+    }
+    private static UnityAction<MediaPlayer, MediaPlayerEvent.EventType, ErrorCode> CreateWeakCallback(AVProPlayer target)
+    {
+        var weak = new WeakReference<AVProPlayer>(target);
+        return (p, et, e) =>
+        {
+            AVProPlayer t;
+            if (weak.TryGetTarget(out t))
+                t.OnMediaCallback(p, et, e);
+        };
     }
     private void OnMediaCallback(MediaPlayer player, MediaPlayerEvent.EventType et, ErrorCode errorCode)
     {

@@ -9,23 +9,13 @@ namespace RenderHeads.Media.AVProVideo
 {
     public enum ErrorCode { None = 0, LoadFailed = 100, DecodeFailed = 200 }
 
-    public class MediaPlayerEvent
+    public class MediaPlayerEvent : UnityEngine.Events.UnityEvent<MediaPlayer, MediaPlayerEvent.EventType, ErrorCode>
     {
         public enum EventType
         {
             MetaDataReady, ReadyToPlay, Started, FirstFrameReady, FinishedPlaying, Closing, Error, SubtitleChange,
             Stalled, Unstalled, ResolutionChanged, StartedSeeking, FinishedSeeking, StartedBuffering, FinishedBuffering,
             PropertiesChanged, PlaylistItemChanged, PlaylistFinished
-        }
-
-        private readonly List<Action<MediaPlayer, EventType, ErrorCode>> listeners = new List<Action<MediaPlayer, EventType, ErrorCode>>();
-        public void AddListener(Action<MediaPlayer, EventType, ErrorCode> call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(Action<MediaPlayer, EventType, ErrorCode> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
-        public bool HasListeners() => listeners.Count > 0;
-        public void Invoke(MediaPlayer player, EventType type, ErrorCode code)
-        {
-            foreach (var l in listeners.ToArray()) l(player, type, code);
         }
     }
 
