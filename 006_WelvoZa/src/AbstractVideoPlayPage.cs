@@ -141,7 +141,7 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
         direction.onClick.RemoveListener(new UnityAction(OnDirectionButtonClick));
         videoInfoMenu.Release();
         lockViewButton.button.onClick.RemoveListener(OnLockViewButtonClick);
-        if (VideoWindowManager.Instance != null)
+        if (VideoWindowManager.Instance != null && BarrageOn != null && BarrageOff != null)
         {
 
             // Removal builds a new delegate for the same method and target, which UnityEvent
@@ -149,7 +149,8 @@ public abstract class AbstractVideoPlayPage : MonoBehaviour, IVideoPlayPage
             BarrageOn.onClick.RemoveListener(new UnityAction(VideoWindowManager.Instance.CurrentUIManager.BarrageOnClick));
             BarrageOff.onClick.RemoveListener(new UnityAction(VideoWindowManager.Instance.CurrentUIManager.BarrageOffClick));
         }
-        BarrageLable.onClick.RemoveListener(new UnityAction(BarrageLableClick));
+        if (BarrageLable != null)
+            BarrageLable.onClick.RemoveListener(new UnityAction(BarrageLableClick));
 
         MediaPlayerManager.Instance.mediaPlayer.PlayVideoTimeChangeAction -= OnPlayTimeChange;
         NotificationCenter sNotificationCenter = SingletonSuperMono<NotificationCenter>.Instance;
