@@ -32,9 +32,9 @@ public class ActionSheetDialog : DialogBase
 
     public override void ReleaseDialog()
     {
-        FirstActionButton.onClick.AddListener(OnFirstAction);
-        SecondActionButton.onClick.AddListener(OnSecondAction);
-        CancelButton.onClick.AddListener(OnCancelAction);
+        FirstActionButton.onClick.RemoveListener(OnFirstAction);
+        SecondActionButton.onClick.RemoveListener(OnSecondAction);
+        CancelButton.onClick.RemoveListener(OnCancelAction);
     }
 
     protected override void OnDialogShow()
