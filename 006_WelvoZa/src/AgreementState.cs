@@ -42,9 +42,9 @@ public class AgreementMarqueeCell : MarqueeCellBase
         }
         else
         {
-            // The wait ends once the last stored page differs from the remaining text, meaning the
-            // previous page has already been split off.
-            while (loginBusiness.AgreementCellString.Count == 0 || loginBusiness.AgreementCellString[loginBusiness.AgreementCellString.Count - 1].Equals(loginBusiness.AgreementCellStringTemp))
+            // The wait ends once the previous page has been stored, meaning it has already been
+            // split off.
+            while (loginBusiness.AgreementCellString.Count < m_index)
             {
                 yield return new WaitForEndOfFrame();
             }
