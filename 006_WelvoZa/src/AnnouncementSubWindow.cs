@@ -89,12 +89,14 @@ public class AnnouncementSubWindow : MonoBehaviour
             }
 
 
-            // With fewer events than columns, the return leaves the extra card created or reused
-            // in this pass with whatever it held.
+            // With fewer events than columns, the extra card created or reused
+            // in this pass is hidden.
             if (i >= data.Count)
             {
-                return;
+                item.gameObject.SetActive(false);
+                continue;
             }
+            item.gameObject.SetActive(true);
 
 
             if (data[i] == null)
