@@ -35,6 +35,7 @@ public class AppManagerBusiness : BusinessBase
     public NewRecoder currentOperApp;
 
     private AppStoreBusiness appBus;
+    private List<Record> typePageRecords;
     public override void Init()
     {
         base.Init();
@@ -64,7 +65,15 @@ public class AppManagerBusiness : BusinessBase
     {
         LogUtils.Log("MZK appInfoCallback : "+JsonData);
         m_LocalDataBusiness.OnGetAppInfo -= OnGetLocalAppInfoCallback;
-        // The whole list is replaced, not merged, so apps that were uninstalled drop out.
+        // The whole list is replaced, not merged, so apps that were uninstalled drop out. The old
+        // list's icons are destroyed first.
+        foreach (var oldApp in LocalAppData)
+        {
+            if (oldApp.icon != null)
+            {
+                UnityEngine.Object.Destroy(oldApp.icon);
+            }
+        }
         LocalAppData = JsonMapper.ToObject<List<LocalApp>>(JsonData);
         
         foreach (var localApp in LocalAppData)
@@ -154,6 +163,8 @@ public class AppManagerBusiness : BusinessBase
     {
         Debug.Log("HDX GetAppStoreTypeListCallBack");
         var list = JsonMapper.ToObject<List<AppStoreGetTypeListResponse>>(jsonData.ToJson());
+        var typeRecords = new List<Record>();
+        int pending = list.Count;
         for (var i = 0; i < list.Count; i++)
         {
             AppStorePagelistRequest appRequest = new AppStorePagelistRequest();
@@ -164,13 +175,23 @@ public class AppManagerBusiness : BusinessBase
             HTTPController.Instance.GetAppPageList(appRequest,(JsonData data) =>
             {
                 AppStorePagelistResponse appStorePageList = JsonMapper.ToObject<AppStorePagelistResponse>(data.ToJson());
-                // Each type's reply overwrites the same field, so the version check that follows
-                // uses only the reply that arrived most recently.
+                // Each type's records are collected, and the version check runs once every type
+                // has replied.
                 this.appStorePageList = appStorePageList;
-                AppStoreGetAppVersionInfo();
+                typeRecords.AddRange(appStorePageList.records);
+                if (--pending == 0)
+                {
+                    typePageRecords = typeRecords;
+                    AppStoreGetAppVersionInfo();
+                }
             },go=>
             {
                 Debug.Log(string.Format("获取失败:{0}",go));
+                if (--pending == 0)
+                {
+                    typePageRecords = typeRecords;
+                    AppStoreGetAppVersionInfo();
+                }
             });
         }
     }
@@ -185,6 +206,7 @@ public class AppManagerBusiness : BusinessBase
         {
             AppStorePagelistResponse appStorePageList = JsonMapper.ToObject<AppStorePagelistResponse>(data.ToJson());
             this.appStorePageList = appStorePageList;
+            typePageRecords = null;
             AppStoreGetAppVersionInfo();
         },go=>
         {
@@ -213,7 +235,14 @@ public class AppManagerBusiness : BusinessBase
     {
         // 查找升级的APP 从遍历所有的APP
         List<Record> list = new List<Record>();
-        list.AddRange(appStorePageList.records);
+        if (typePageRecords != null)
+        {
+            list.AddRange(typePageRecords);
+        }
+        else
+        {
+            list.AddRange(appStorePageList.records);
+        }
         AppStoreGetAppNewVersionInfoRequest appStoreGetAppNewVersionInfoRequest = new AppStoreGetAppNewVersionInfoRequest();
         appStoreGetAppNewVersionInfoRequest.appIds =  new List<string>();
         for (int i = 0; i < list.Count; i++)
@@ -282,7 +311,7 @@ public class AppManagerBusiness : BusinessBase
 
             if (leftPre && rightPre)//都为预安装APP
             {
-                return -1;
+                return 0;
             }
             //如何左边的APP在预安装列表内
             if (leftPre && !rightPre)
