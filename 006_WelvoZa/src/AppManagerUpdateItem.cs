@@ -74,6 +74,8 @@ public class AppManagerUpdateItem : ItemBase<NewRecoder>, IPointerDownHandler, I
         continueBtn.onClick.AddListener(OnPause);
 
         //添加文件下载监听
+        FileDownloadManager.Instance.TaskProcessChangedEvent -= TaskProcessChangedEvent;
+        FileDownloadManager.Instance.OnApkDownloadComplete -= OnApkDownloadComplete;
         FileDownloadManager.Instance.TaskProcessChangedEvent += TaskProcessChangedEvent;
         FileDownloadManager.Instance.OnApkDownloadComplete += OnApkDownloadComplete;
         HTTPController.Instance.GetPicture(data.icon, (Texture2D texture) =>
@@ -191,9 +193,8 @@ public class AppManagerUpdateItem : ItemBase<NewRecoder>, IPointerDownHandler, I
                 newAppSrickListRequest.createTime = m_jsonData[i].Keys.Contains("createTime") ? (long)m_jsonData[i]["createTime"] : 0;
                 newAppSrickListRequest.printSize = m_jsonData[i].Keys.Contains("printSize") ? (string)m_jsonData[i]["printSize"] : string.Empty;
                 newAppSrickListRequest.fileName = m_jsonData[i].Keys.Contains("fileName") ? (string)m_jsonData[i]["fileName"] : string.Empty;
-                // The indexer runs before the Keys check here, so a missing key is reached first
-                // through the indexer.
-                if (m_jsonData[i]["updateIntro"] != null)
+                // The Keys check runs before the indexer, so a missing key leaves updateIntro unset.
+                if (m_jsonData[i].Keys.Contains("updateIntro") && m_jsonData[i]["updateIntro"] != null)
                 {
                     newAppSrickListRequest.updateIntro = m_jsonData[i].Keys.Contains("updateIntro") && m_jsonData[i]["updateIntro"].IsString ? (string)m_jsonData[i]["updateIntro"] : string.Empty;
                 }
@@ -212,7 +213,7 @@ public class AppManagerUpdateItem : ItemBase<NewRecoder>, IPointerDownHandler, I
                 newAppSrickListRequest.shortIntro = m_jsonData[i].Keys.Contains("shortIntro") ? (string)m_jsonData[i]["shortIntro"] : string.Empty;
                 newAppSrickListRequest.icon = m_jsonData[i].Keys.Contains("icon") ? (string)m_jsonData[i]["icon"] : string.Empty;
                 newAppSrickListRequest.screenShots = m_jsonData[i].Keys.Contains("screenShots") ? (string)m_jsonData[i]["screenShots"] : string.Empty;
-                if (m_jsonData[i]["video"] != null)
+                if (m_jsonData[i].Keys.Contains("video") && m_jsonData[i]["video"] != null)
                 {
                     newAppSrickListRequest.video = m_jsonData[i].Keys.Contains("video") && m_jsonData[i]["video"].IsString ? (string)m_jsonData[i]["video"] : string.Empty;
                 }
@@ -368,11 +369,12 @@ public class AppManagerUpdateItem : ItemBase<NewRecoder>, IPointerDownHandler, I
         }
 
         Debug.LogFormat("下载完成 路径 ：------- {0}", apkPath);
-        // Any APK finishing resets this row below, not only a path matching this task.
-        if (m_downLoadTask.videoPath.Equals(apkPath))
+        // Only an APK whose path matches this task resets this row below.
+        if (!m_downLoadTask.videoPath.Equals(apkPath))
         {
-            Debug.Log("下载安装完成");
+            return;
         }
+        Debug.Log("下载安装完成");
 
         //取消按钮
         if (removeAbleObj[0] != null && removeAbleObj[1] != null)
@@ -382,6 +384,12 @@ public class AppManagerUpdateItem : ItemBase<NewRecoder>, IPointerDownHandler, I
         }
 
 
+    }
+
+    private void OnDestroy()
+    {
+        FileDownloadManager.Instance.TaskProcessChangedEvent -= TaskProcessChangedEvent;
+        FileDownloadManager.Instance.OnApkDownloadComplete -= OnApkDownloadComplete;
     }
 
     public void OnPointerUp(PointerEventData eventData)
