@@ -92,6 +92,28 @@ public class StoreSearchStatisticsTests : IDisposable
     }
 
     [Fact]
+    public void ARelatedAppWithoutAPriceStillReachesTheDetailPage()
+    {
+        // A free app's newest-version record carries no price.
+        World.Serve(new Uri(HTTPController.AppStoreGetAppVersionInfoUri).AbsolutePath,
+            "{\"code\":\"200\",\"body\":[{\"appId\":9,\"name\":\"Sky Free\",\"feeType\":\"FREE\",\"packageId\":31}]}");
+        cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest.Record related = null;
+        Action<cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest.Record> onRelated = r => related = r;
+        Store.SetRelatedRecord += onRelated;
+        try
+        {
+            var request = new AppStoreGetAppNewVersionInfoRequest { appIds = new List<string> { "9" }, deviceName = CommonUtils.GetDeviceName() };
+            HTTPController.Instance.AppStoreGetAppVersionInfo(request, Store.GetNewestApp);
+            World.RunUntilAnswered(() => related != null);
+        }
+        finally
+        {
+            Store.SetRelatedRecord -= onRelated;
+        }
+        Assert.Equal(("Sky Free", 31, 0m), (related.name, related.packageId, related.price));
+    }
+
+    [Fact]
     public void FirstChannelPageExposesItsGroupAndCardsOnceNotOnEverySetData()
     {
         LorroLin.MGPLogger.SetLogLevel(LorroLin.IXTALORLogLevel.Info);

@@ -112,7 +112,11 @@ public class AppStoreBusiness : BusinessBase
 
     public void GetAppPageListCellCallBack(AppStorePagelistRequest request,Action<LitJson.JsonData> callback,Action faile)
     {
-        HTTPController.Instance.GetAppPageList(request,callback,FailCallBack);
+        HTTPController.Instance.GetAppPageList(request,callback,s =>
+        {
+            FailCallBack(s);
+            if (faile != null) faile();
+        });
     }
     
     //获取最新的app
@@ -138,8 +142,8 @@ public class AppStoreBusiness : BusinessBase
         record.packageId = newRecoder.packageId;
         record.icon = newRecoder.icon;
         record.feeType = newRecoder.feeType;
-        // price.Value throws if the record has no price.
-        record.price =(decimal)newRecoder.price.Value;
+        // A record with no price is taken as zero.
+        record.price =(decimal)newRecoder.price.GetValueOrDefault();
         record.version = newRecoder.version;
         record.createTime = newRecoder.createTime;
         record.printSize =newRecoder.printSize;
