@@ -23,9 +23,8 @@ public class AppStoreCategoryItem : UI_GroupButtonItem<AppSotreLevelTwoPageData>
         }
 
         tb = Singleton<BusinessManager>.Instance.GetBusiness<TextBussiness>(BusinessName.TextBusiness);
-        // Measures the text the item already shows, which may be the previous label, since the new
-        // name is only written later by HideHighLightBtn.
-        float tagWidth = tb.CalculateLengthOfText(itemNameText.text, itemNameText);
+        // Measures the new name, which is written to the label later by HideHighLightBtn.
+        float tagWidth = tb.CalculateLengthOfText(data.name, itemNameText);
         // The width is twice the measured text width and the height is a fixed 45. For example,
         // text 60 wide gives a 120×45 background.
         itemImage.rectTransform.sizeDelta = new Vector2(tagWidth*2, 45);
