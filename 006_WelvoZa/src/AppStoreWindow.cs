@@ -236,8 +236,9 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
         selectpageRecord.icon = data.icon;
         selectpageRecord.name = data.name;
         selectpageRecord.packageId = data.packageId;
-        // The featured record's price is cast to decimal to fit the Record field.
-        selectpageRecord.price = (decimal)data.price;
+        // The featured record's price is cast to decimal to fit the Record field; a record with no
+        // price is taken as zero.
+        selectpageRecord.price = (decimal)data.price.GetValueOrDefault();
         selectpageRecord.printSize = data.printSize;
         selectpageRecord.subType = data.subType;
         selectpageRecord.type = data.type;
@@ -534,13 +535,16 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
         if (SelectPageSetDone && TypeListSetDone)
         {
             Debug.Log("typeParent 的子节点有多少：" + typeParent.childCount);
-            // curTypeListNum indexes typeList and must stay below its count. The featured failure
-            // path sets it to 1, which points at the second toggle.
-            if (typeList.Count > 0 && typeList[curTypeListNum] != null)
+            // curTypeListNum names a category; its toggle is found by name, else by position. The
+            // featured failure path sets it to 1, which points at the second toggle.
+            string[] headNames = { "AppStoreSelectPageHeadCategoryItem", "AppStoreApplyHeadCategoryItem", "AppStoreGameHeadCategoryItem", "AppStoreEductionHeadCategoryItem" };
+            int index = typeList.FindIndex(t => t != null && t.gameObject.name == headNames[curTypeListNum]);
+            if (index < 0) index = Mathf.Min(curTypeListNum, typeList.Count - 1);
+            if (typeList.Count > 0 && typeList[index] != null)
             {
-                OnButtonClick(typeList[curTypeListNum].gameObject);
-                typeList[curTypeListNum].isOn = true;
-                AppStoreHeadCategoryItem appStoreHeadCategoryItem = typeList[curTypeListNum].GetComponent<AppStoreHeadCategoryItem>();
+                OnButtonClick(typeList[index].gameObject);
+                typeList[index].isOn = true;
+                AppStoreHeadCategoryItem appStoreHeadCategoryItem = typeList[index].GetComponent<AppStoreHeadCategoryItem>();
                 appStoreHeadCategoryItem.ActiveType.SetActive(true);
                 appStoreHeadCategoryItem.UnActiveType.SetActive(false);
 
@@ -629,9 +633,9 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
                     appStoreBusiness.ChooseAppType(typeNum);
                     appType = typeNum;
                     //遍历子标签;
-                    if (appStoreGetTypeListResponses[0] != null)
+                    if (appStoreGetTypeListResponses[typeNum] != null)
                     {
-                        if (appStoreGetTypeListResponses[0].subTypes.Count == 0)
+                        if (appStoreGetTypeListResponses[typeNum].subTypes.Count == 0)
                         {
                             if (!marqueeGroup.isEmpty())
                             {
@@ -651,11 +655,11 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
                             appSotreLevelTwoPageData.serialNum = 0;
                             appSotreLevelTwoPageData.subtypeId = -1;
                             asltpd.Add(appSotreLevelTwoPageData);
-                            for (int i = 0; i < appStoreGetTypeListResponses[0].subTypes.Count; i++)
+                            for (int i = 0; i < appStoreGetTypeListResponses[typeNum].subTypes.Count; i++)
                             {
                                 appSotreLevelTwoPageData = new AppSotreLevelTwoPageData();
                                 appSotreLevelTwoPageData.serialNum = i + 1;
-                                appSotreLevelTwoPageData.name = appStoreGetTypeListResponses[0].subTypes[i];
+                                appSotreLevelTwoPageData.name = appStoreGetTypeListResponses[typeNum].subTypes[i];
                                 appSotreLevelTwoPageData.subtypeId = i;
                                 asltpd.Add(appSotreLevelTwoPageData);
                             }
@@ -699,9 +703,9 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
                     appStoreBusiness.ChooseAppType(typeNum);
                     appType = typeNum;
                     //遍历子标签;
-                    if (appStoreGetTypeListResponses[1] != null)
+                    if (appStoreGetTypeListResponses[typeNum] != null)
                     {
-                        if (appStoreGetTypeListResponses[1].subTypes.Count == 0)
+                        if (appStoreGetTypeListResponses[typeNum].subTypes.Count == 0)
                         {
                             if (!marqueeGroup.isEmpty())
                             {
@@ -718,11 +722,11 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
                             appSotreLevelTwoPageData.serialNum = 0;
                             appSotreLevelTwoPageData.subtypeId = -1;
                             asltpd.Add(appSotreLevelTwoPageData);
-                            for (int i = 0; i < appStoreGetTypeListResponses[1].subTypes.Count; i++)
+                            for (int i = 0; i < appStoreGetTypeListResponses[typeNum].subTypes.Count; i++)
                             {
                                 appSotreLevelTwoPageData = new AppSotreLevelTwoPageData();
                                 appSotreLevelTwoPageData.serialNum = i + 1;
-                                appSotreLevelTwoPageData.name = appStoreGetTypeListResponses[1].subTypes[i];
+                                appSotreLevelTwoPageData.name = appStoreGetTypeListResponses[typeNum].subTypes[i];
                                 appSotreLevelTwoPageData.subtypeId = i;
                                 asltpd.Add(appSotreLevelTwoPageData);
                             }
@@ -766,9 +770,9 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
                     appStoreBusiness.ChooseAppType(typeNum);
                     appType = typeNum;
                     //遍历子标签;
-                    if (appStoreGetTypeListResponses[2] != null)
+                    if (appStoreGetTypeListResponses[typeNum] != null)
                     {
-                        if (appStoreGetTypeListResponses[2].subTypes.Count == 0)
+                        if (appStoreGetTypeListResponses[typeNum].subTypes.Count == 0)
                         {
                             if (!marqueeGroup.isEmpty())
                             {
@@ -785,11 +789,11 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
                             appSotreLevelTwoPageData.serialNum = 0;
                             appSotreLevelTwoPageData.subtypeId = -1;
                             asltpd.Add(appSotreLevelTwoPageData);
-                            for (int i = 0; i < appStoreGetTypeListResponses[2].subTypes.Count; i++)
+                            for (int i = 0; i < appStoreGetTypeListResponses[typeNum].subTypes.Count; i++)
                             {
                                 appSotreLevelTwoPageData = new AppSotreLevelTwoPageData();
                                 appSotreLevelTwoPageData.serialNum = i + 1;
-                                appSotreLevelTwoPageData.name = appStoreGetTypeListResponses[2].subTypes[i];
+                                appSotreLevelTwoPageData.name = appStoreGetTypeListResponses[typeNum].subTypes[i];
                                 appSotreLevelTwoPageData.subtypeId = i;
                                 asltpd.Add(appSotreLevelTwoPageData);
                             }
@@ -860,7 +864,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
         // The reply goes through the business object and raises OnGetAppsPages, which lands in
         // NewCell with the total page count.
         HTTPController.Instance.GetAppPageList(currentCondition,
-            appStoreBusiness.GetAppPageListCallBack, this.FailCallBack);
+            appStoreBusiness.GetAppPageListCallBack, (string s) => ShowNoneApp(true));
     }
 
     void OnWifiChange(bool isConnect)
@@ -893,22 +897,25 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
 
     /// <summary>
     /// When the featured data cannot be loaded, the featured toggle is hidden and the second toggle
-    /// is shown as active. Both flags get set so the first selection can go ahead. At least two
-    /// toggles must already exist.
+    /// is shown as active. Both flags get set so the first selection can go ahead. If the toggles
+    /// do not exist yet, the later first selection marks the chosen toggle.
     /// </summary>
     void NoAppStoreSelectPageStaticBackFailed()
     {
         curTypeListNum = 1;
-        if (typeList[0] != null)
+        if (typeList.Count > 0 && typeList[0] != null)
         {
             typeList[0].gameObject.SetActive(false);
         }
         SelectPageCellGroup.gameObject.SetActive(false);
         marqueeGroup.gameObject.SetActive(true);
 
-        AppStoreHeadCategoryItem appStoreHeadCategoryItem = typeList[1].GetComponent<AppStoreHeadCategoryItem>();
-        appStoreHeadCategoryItem.ActiveType.SetActive(true);
-        appStoreHeadCategoryItem.UnActiveType.SetActive(false);
+        if (typeList.Count > 1)
+        {
+            AppStoreHeadCategoryItem appStoreHeadCategoryItem = typeList[1].GetComponent<AppStoreHeadCategoryItem>();
+            appStoreHeadCategoryItem.ActiveType.SetActive(true);
+            appStoreHeadCategoryItem.UnActiveType.SetActive(false);
+        }
 
         SelectPageSetDone = true;
         InitSelectType();
