@@ -51,6 +51,7 @@ public class AppointmentDetailsDialog : DialogBase
     
     public GameObject videoSdkPrefab;
     GameObject menuBackObj;
+    GameObject m_videoSdk;
 
 
     LiveBroadcastWindow liveBroadcastWindow
@@ -265,12 +266,17 @@ public class AppointmentDetailsDialog : DialogBase
 
     protected override void OnDialogShow()
     {
-        // The template stays inactive and a scaled copy is made under the same parent, so each
-        // showing adds a new player instance.
+        // The template stays inactive and a scaled copy is made under the same parent; the copy
+        // from an earlier showing is destroyed first.
         if (videoSdkPrefab != null)
         {
             videoSdkPrefab.SetActive(false);
+            if (m_videoSdk != null)
+            {
+                Destroy(m_videoSdk);
+            }
             var videoSdk = GameObject.Instantiate( videoSdkPrefab, videoSdkPrefab.transform.parent);
+            m_videoSdk = videoSdk;
             videoSdk.SetActive( true);
             videoSdk.transform.localScale = Vector3.one * 10.5f;
 
@@ -302,6 +308,11 @@ public class AppointmentDetailsDialog : DialogBase
         }
         appointmentImage.texture = null;
         appointmentImage.gameObject.SetActive(false);
+        if (m_videoSdk != null)
+        {
+            Destroy(m_videoSdk);
+            m_videoSdk = null;
+        }
     }
 
  
