@@ -17,12 +17,14 @@ public class BarrageItem3D : BarrageItem
     private float positionX = -135f;
     private float barrage3dMoveSpeed = 0.5f;
     private SearchBarrageItem searchBarrageItem;
+    private bool isFadingOut;
     /// <summary>
     /// 为弹幕设置数据
     /// </summary>
     public override void SetData(SearchBarrageItem searchbarrageItem)
     {
         searchBarrageItem = searchbarrageItem;
+        isFadingOut = false;
 
         //更改文本初始坐标
         transform.localPosition = firstPosition;
@@ -56,10 +58,10 @@ public class BarrageItem3D : BarrageItem
     {
         transform.Translate(Vector3.left * Time.deltaTime * BarrageManager.Instance.BarrageMoveSpeed * barrage3dMoveSpeed * MediaPlayerManager.Instance.mediaPlayer.Speed);
         // This test uses the anchored position, not the world position. It stays true on every
-        // frame after the threshold, so a new fade-out tween starts on each frame until the object
-        // is released.
-        if (transform.GetComponent<RectTransform>().anchoredPosition.x < positionX + TextWidth)
+        // frame after the threshold, so the fade-out tween is started only once per display.
+        if (!isFadingOut && transform.GetComponent<RectTransform>().anchoredPosition.x < positionX + TextWidth)
         {
+            isFadingOut = true;
             gameObject.GetComponent<CanvasGroup>().DOFade(0, 1).OnComplete(() =>
             {
                 gameObject.GetComponent<CanvasGroup>().alpha = 0;
