@@ -38,6 +38,8 @@ public class BarrageSender : MonoBehaviour,IPointerEnterHandler,IPointerExitHand
     private float originHeight = 96;
     //指针是否停留在弹幕输入界面上
     private bool isPointerIn;
+    //输入界面是否已经关闭
+    private bool isDismissed;
     private ScreenOrientation orientation;
     private bool isPortrait;
 
@@ -178,6 +180,11 @@ public class BarrageSender : MonoBehaviour,IPointerEnterHandler,IPointerExitHand
     /// 关闭弹幕输入界面
     /// </summary>
     public void Dismiss() {
+        if (isDismissed)
+        {
+            return;
+        }
+        isDismissed = true;
         LorroLin.MGPLogger.LogInfo("BarrageSender--Dismiss");
         // The callback receives the current text before the input field is destroyed.
         onDismissEvent?.Invoke(inputField.Text);
