@@ -61,13 +61,14 @@ public class CancelableProgressDialog : ProgressDialog
         tmp.x = progressImg.rectTransform.sizeDelta.x;
         tmp.y = progressImg.rectTransform.sizeDelta.y;//tmp由ProgressImg的宽高组成，由于ProgressImg的Anchor方式为十字形，因此宽高互不影响
         // Bar width is in proportion to a full 480 units, with a floor of 18 so it stays visible;
-        // e.g. 0.3 of 1 gives 144. A target of 0 divides by zero.
-        tmp.x = 480f * currentProgress / targetProgress;
+        // e.g. 0.3 of 1 gives 144. A target of 0 shows an empty bar.
+        var ratio = targetProgress > 0 ? currentProgress / targetProgress : 0;
+        tmp.x = 480f * ratio;
         if (tmp.x < 18f)
             tmp.x = 18f;
         progressImg.rectTransform.sizeDelta = tmp;       
         if (progressMsg == null) progressMsg = "";
         // The percent is truncated, e.g. 0.999 of 1 shows 99%.
-        progressText.text = string.Format("{0}{1}%", progressMsg, (int)((currentProgress / targetProgress) * 100));
+        progressText.text = string.Format("{0}{1}%", progressMsg, (int)(ratio * 100));
     }
 }
