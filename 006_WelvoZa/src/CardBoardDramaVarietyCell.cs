@@ -74,12 +74,12 @@ public class CardBoardDramaVarietyCell : BaseSelect
 
         RequestCenter.GetTexture(data.Pics.lowResolutionH, (texture) =>
         {
-            programIcon.texture = texture;
+            if (videoContentData == data) programIcon.texture = texture;
         }, (error) =>
         {
             LorroLin.MGPLogger.LogError("CardboardDramCardCell GetTexture error:" + error);
             // On failure the default sprite's texture is shown.
-            programIcon.texture = DefaultSprite.texture;
+            if (videoContentData == data) programIcon.texture = DefaultSprite.texture;
 
         }, true);
 
