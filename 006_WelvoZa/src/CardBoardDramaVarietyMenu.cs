@@ -210,12 +210,17 @@ public class CardBoardDramaVarietyMenu : BaseMenu, IEnhancedScrollerDelegate
             {
                 var len = videoContent.VideoContontDatasInData.Count;
                 // Page count rounds up; 12 episodes give 12 / 5 + 1 = 3 pages. With a null or
-                // empty list totalPage and videoContentDatas keep their previous values.
+                // empty list totalPage and videoContentDatas are cleared.
                 totalPage = (len / rowsCount) + (len % rowsCount > 0 ? 1 : 0);
                 if (videoContent.VideoContontDatasInData != null && videoContent.VideoContontDatasInData.Count > 0)
                 {
                     videoContentDatas = videoContent.VideoContontDatasInData;
                 }
+            }
+            else
+            {
+                totalPage = 0;
+                videoContentDatas = null;
             }
         }
     }
