@@ -52,7 +52,7 @@ public class CardBoardExplanationMenu : MonoBehaviour, IEnhancedScrollerDelegate
     public void GetExplationAndReplayData(WelvoZa.LivingRecommendModel livingRecommendModel)
     {
         _LivingRecommendModel = livingRecommendModel;
-        currentDataModels.Clear();
+        currentDataModels = new List<WelvoZa.LivingRecommendDataModel>();
 
         List<string> navNames = new List<string>();
         navNames.Clear();
@@ -89,8 +89,7 @@ public class CardBoardExplanationMenu : MonoBehaviour, IEnhancedScrollerDelegate
         {
             case "多视角":
                 // The list is referenced, not copied, so currentDataModels shares the model's
-                // list, and the Clear at the start of the next load empties that list inside the
-                // old model.
+                // list, and the next load replaces the reference rather than emptying that list.
                 currentDataModels = _LivingRecommendModel.explanationList;
                 currentType = 0;
                 break;
