@@ -68,6 +68,7 @@ public class CardBoardRateSetMenu : BaseMenu
             if (i < mediaFiles.Count)
             {
                 var item = rateSetItems[i];
+                item.gameObject.SetActive(true);
                 // Button i matches mediaFiles[i] in descending RateType order.
                 item.Value = (ResolutionType)mediaFiles[i].RateType;
                 item.Name.text = Helper.GetResolutionName(item.Value);
