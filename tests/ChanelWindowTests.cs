@@ -45,5 +45,29 @@ namespace Tests
             Assert.Equal("VR旅行", Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$")[1].Groups[1].Value);
             Assert.Contains("------groupExpose------", log.ToString());
         }
+
+        [Fact]
+        public void AGroupAnsweredWithoutBodyLeavesTheOtherGroupsPages()
+        {
+            string served = ServedCopy();
+            File.WriteAllText(Path.Combine(served, "display/v3/static/channel-navigation/nav-vr-live.json"), "{'code':200,'message':'OK'}");
+            using StubServer server = StartTests.Serve(out int port, served);
+            string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-nobody-").FullName, port, StartTests.ToChannelPage + ";show");
+
+            Assert.Equal(new[] { "VR专区", "VR影院", "VR旅行" }, Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$").Select(m => m.Groups[1].Value));
+        }
+
+        /// <summary>A copy of the server stand-in's data, to change for one test.</summary>
+        private static string ServedCopy()
+        {
+            string data = Path.Combine(StartTests.Root, "stubs/Server/data"), served = Directory.CreateTempSubdirectory("game-served-").FullName;
+            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(served, Path.GetRelativePath(data, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            return served;
+        }
     }
 }

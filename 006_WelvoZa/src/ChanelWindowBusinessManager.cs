@@ -156,6 +156,10 @@ public class ChanelWindowBusinessManager : Singleton<ChanelWindowBusinessManager
         MobileRequest.GetGroupData(GlobalConstant.PageID_Navigation, path, (GroupModel model) => {
             if (model == null) {
                 MGPLogger.LogInfo("GetNavigationCompData 没有相应body");
+                GetItemsDics.Remove(path);
+                if (GetItemsDics.Count == 0) {
+                    GroupdatasCallBack?.Invoke(AnalyzeData(Groupdatas));
+                }
                 return;
             }
 
@@ -344,7 +348,7 @@ public class ChanelWindowBusinessManager : Singleton<ChanelWindowBusinessManager
                         if (groupmodel.components[i].id == componentID) {
                             // Only the first data item of the matching component is used for the
                             // pop-up.
-                            popWindowData = groupmodel.components[i].data?[0];
+                            popWindowData = groupmodel.components[i].data?.Count > 0 ? groupmodel.components[i].data[0] : null;
                             break;
                         }
                     }
