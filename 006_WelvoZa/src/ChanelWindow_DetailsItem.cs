@@ -118,9 +118,14 @@ public class ChanelWindow_DetailsItem : ItemBase<ComponentDataModel>, IDragHandl
     /// </summary>
     IEnumerator ReadySetTexture(string itemPic)
     {
+        ComponentDataModel requestData = Data;
         yield return new WaitForSeconds(.1f);
         RequestCenter.GetTexture(itemPic, (texture) =>
         {
+            if (!ReferenceEquals(requestData, Data))
+            {
+                return;
+            }
             ShowUi(texture);
         });
     }
