@@ -35,6 +35,7 @@ public class ChanelWindow_DetailsPage : MonoBehaviour
     List<RectTransform> childRts = new List<RectTransform>();
     private List<ComponentDataModel> components;
     string groupname = string.Empty;
+    private List<string> activeKeys;
     /// <summary>
     /// Only the first key of Items is used, so Items must hold at least one group with at least one
     /// entry, or indexing throws.
@@ -49,6 +50,7 @@ public class ChanelWindow_DetailsPage : MonoBehaviour
         }
 
         List<string> keys = new List<string>(Items.Keys);
+        activeKeys = keys;
         groupname = keys[0];
         components = Items[keys[0]];
 
@@ -86,6 +88,10 @@ public class ChanelWindow_DetailsPage : MonoBehaviour
     IEnumerator ReadySetDate(List<string> keys, Dictionary<string, List<ComponentDataModel>> Items, int times, int totalTimes)
     {
         yield return new WaitForSeconds(.1f);
+        if (keys != activeKeys)
+        {
+            yield break;
+        }
         // A null entry stops the chain, so later cards in the group are never built.
         if (Items[keys[0]][totalTimes - times] == null)
         {
