@@ -57,6 +57,26 @@ namespace Tests
             Assert.Equal(new[] { "VR专区", "VR影院", "VR旅行" }, Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$").Select(m => m.Groups[1].Value));
         }
 
+        [Fact]
+        public void ChannelListOfTwoChannelsMovesThePageToTheSecond()
+        {
+            string served = ServedCopy(), navigation = Path.Combine(served, "display/v3/static/channel-navigation.json");
+            var page = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(navigation));
+            var groups = (Newtonsoft.Json.Linq.JArray)page["body"]["groups"];
+            while (groups.Count > 2) groups.RemoveAt(2); // VR影院 and VR旅行, a page each
+            File.WriteAllText(navigation, page.ToString());
+            using StubServer server = StartTests.Serve(out int port, served);
+            const string W = "click UICanvas/ChanelWindow(Clone)/";
+            string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-two-").FullName, port, StartTests.ToChannelPage + ";" +
+                W + "popChanelWindow/closePopChanelWindowButton;" + W + "raldaVioManager/RaldavioEvent/xijaingButton;frames 60;" +
+                W + "raldavioBtnPanel/RaldavioBtnPanel/RaldavioButtonItem(Clone)#2/buttonOb;frames 60;show;" +
+                W + "jumpChanelWindow/scroller/Content/JumpChanelWindowCell(Clone)#1/JumpChanelWindowItem(Clone)#2/itemButton;frames 60;show");
+
+            // Two pages, two views: the current one is the second; the jump brings VR旅行 there.
+            string[] pages = Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "VR旅行", "VR影院", "VR影院", "VR旅行" }, pages);
+        }
+
         /// <summary>A copy of the server stand-in's data, to change for one test.</summary>
         private static string ServedCopy()
         {

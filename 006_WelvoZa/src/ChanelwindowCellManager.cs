@@ -207,7 +207,7 @@ public class ChanelwindowCellManager : MonoBehaviour
         // view shows.
         splitString = chanelwindow.TempRoot.GetChild(0).name.Split('_');
         int prev = int.Parse(splitString[1]);
-        splitString = chanelwindow.TempRoot.GetChild(2).name.Split('_');
+        splitString = chanelwindow.TempRoot.GetChild(chanelwindow.TempRoot.childCount - 1).name.Split('_');
         int next = int.Parse(splitString[1]);
         int distancePrev = Mathf.Abs(index - prev);
         int distanceNext = Mathf.Abs(index - next);
