@@ -25,6 +25,14 @@ public class CloudOnSchoolMarqueeCell : MarqueeCellBase
     public void SetData(List<ContentData> dataList)
     {
         // Clears the build progress so a new data set is built from its first item.
+        if (null != cStart)
+        {
+            StopCoroutine(cStart);
+        }
+        if (null != cEnable)
+        {
+            StopCoroutine(cEnable);
+        }
         itemCount = 0;
         dataLists = dataList;
         cStart = StartCoroutine(CloneData(dataList, 0.08f));
@@ -65,7 +73,7 @@ public class CloudOnSchoolMarqueeCell : MarqueeCellBase
     }
     void OnEnable()
     {
-        if(itemCount == 0)
+        if(null == cStart)
         {
             return;
         }
