@@ -19,6 +19,7 @@ public class CommonComp : CompPresenterMarqueeCell<CommonMarqueeItem, ContentDat
     public bool IsSimpleView;
     private List<ContentData> dataList;
     private bool databinding = false;
+    private Coroutine bindCoroutine;
 
     /// <summary>
     /// Skips the base pre-step, so old children are not recycled, and null or empty data still
@@ -42,7 +43,12 @@ public class CommonComp : CompPresenterMarqueeCell<CommonMarqueeItem, ContentDat
         this.dataList = dataList;
         if (gameObject.activeInHierarchy)
         {
-            StartCoroutine(BindDataCro(dataList));
+            if (bindCoroutine != null)
+            {
+                StopCoroutine(bindCoroutine);
+            }
+
+            bindCoroutine = StartCoroutine(BindDataCro(dataList));
         }
         else
         {
@@ -63,6 +69,11 @@ public class CommonComp : CompPresenterMarqueeCell<CommonMarqueeItem, ContentDat
             // GetDisplayCount reads dataLists, which the base class set just before this call. It
             // is at most itemArray.Length.
             int showCount = GetDisplayCount();
+            for (int i = showCount; i < itemArray.Length; i++)
+            {
+                itemArray[i].gameObject.SetActive(false);
+            }
+
             WaitForSeconds delayTime = new WaitForSeconds(0.02f);
             // Each card is bound 0.02 s after the previous one.
             for (int i = 0; i < showCount; i++)
@@ -151,8 +162,13 @@ public class CommonComp : CompPresenterMarqueeCell<CommonMarqueeItem, ContentDat
         databinding = true;
         if (dataList != null)
         {
-            // Unlike the coroutine path, this sets neither Index nor CompData on the cards.
+            // Like the coroutine path, this sets Index and CompData on the cards.
             int count = dataList.Count > itemArray.Length ? itemArray.Length : dataList.Count;
+            for (int i = count; i < itemArray.Length; i++)
+            {
+                itemArray[i].gameObject.SetActive(false);
+            }
+
             for (int i = 0; i < count; i++)
             {
                 itemArray[i].isSimpleView = IsSimpleView;
@@ -163,6 +179,8 @@ public class CommonComp : CompPresenterMarqueeCell<CommonMarqueeItem, ContentDat
                 }
 
                 itemArray[i].SetData(dataList[i]);
+                itemArray[i].Index = i;
+                itemArray[i].CompData = CompData;
                 if (HasBackgroundItem && i == 0)
                 {
                     itemArray[i].OnItemClick = null;
