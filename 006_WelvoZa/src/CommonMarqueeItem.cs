@@ -35,12 +35,14 @@ public class CommonMarqueeItem : CompMarqueeItem<ContentData>, IPointerDownHandl
         if (tipImg != null) tipImg.gameObject.SetActive(false);
         gameObject.SetActive(true);
         BindView();
-        // A listener is added on every SetData call and is never removed. Each rebind therefore
-        // adds another click handler.
-        btnPlay?.onClick.AddListener(delegate
-        {
-            OnItemClick?.Invoke(this, Data);
-        });
+        // The click handler is removed before it is added, so each rebind keeps a single handler.
+        btnPlay?.onClick.RemoveListener(OnPlayClick);
+        btnPlay?.onClick.AddListener(OnPlayClick);
+    }
+
+    private void OnPlayClick()
+    {
+        OnItemClick?.Invoke(this, Data);
     }
 
     protected void BindView()
