@@ -79,8 +79,13 @@ public class CommonUtils {
 
         // A cache hit calls onGetIP right away on the caller's thread, unlike the miss path, which
         // goes through the message queue.
-        if (hostIpDic.ContainsKey(uri.Host)) {
-            onGetIP?.Invoke(hostIpDic[uri.Host]);
+        string cachedIp;
+        bool isCached;
+        lock (hostIpDic) {
+            isCached = hostIpDic.TryGetValue(uri.Host, out cachedIp);
+        }
+        if (isCached) {
+            onGetIP?.Invoke(cachedIp);
             return;
         }
 
@@ -92,7 +97,9 @@ public class CommonUtils {
 
                 // Only the first address is kept, and later calls for this host reuse it without
                 // another lookup.
-                hostIpDic[uri.Host] = ips.AddressList[0]?.ToString();
+                lock (hostIpDic) {
+                    hostIpDic[uri.Host] = ips.AddressList[0]?.ToString();
+                }
 
                 MessageCenter.Instance.DispatchMessage(new GetHostIpMessage(ips.AddressList[0]?.ToString(), onGetIP), DispatchMessageType.Queued);
             }
