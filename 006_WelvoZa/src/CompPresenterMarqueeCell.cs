@@ -210,7 +210,8 @@ public abstract class CompPresenterMarqueeCell<T, D> : MultiItemMarqueeCell<T, D
         // Only the POMS_NODE source is fetched. Any other source leaves the panel empty.
         if ("POMS_NODE".Equals(this.CompData.dataSource))
         {
-            HomeWindowBusinessManger.Instance.legoApiHander.GetCompData(this.CompData.location, (resp) =>
+            var requested = this.CompData;
+            HomeWindowBusinessManger.Instance.legoApiHander.GetCompData(requested.location, (resp) =>
             {
                 List<D> datalist = HomeWindowBusinessManger.Convert<D>(resp);
                 if (datalist != null)
@@ -225,9 +226,12 @@ public abstract class CompPresenterMarqueeCell<T, D> : MultiItemMarqueeCell<T, D
 
                     // The converted rows are written back to CompData.data so that a later
                     // SetCompData call skips the fetch.
-                    CompData.data =
+                    requested.data =
                         dataModellist;
-                    SetData(datalist);
+                    if (object.ReferenceEquals(requested, this.CompData))
+                    {
+                        SetData(datalist);
+                    }
                 }
             });
         }
