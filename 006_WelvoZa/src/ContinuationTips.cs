@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -32,11 +33,11 @@ public class ContinuationTips : MonoBehaviour
 	private void CreateTip(string tips, float time, Action onContinuation = null, Action onDismiss = null)
     {
 		ContinuationTipsText tipsText = GameObject.Instantiate(Tips);
-		// Dismissing pops the top of the stack, not necessarily the tip being dismissed. With a
-		// stack, the most recent tip is removed first.
+		// Dismissing removes the dismissed tip, and the older tips nested under it, from the stack.
 		onDismiss += () =>
 		{
-			GameObject.Destroy(TipQueue.Pop().gameObject);
+			TipQueue = new Stack<ContinuationTipsText>(TipQueue.Where(item => item != null && !item.transform.IsChildOf(tipsText.transform)).Reverse());
+			GameObject.Destroy(tipsText.gameObject);
 		};
 		tipsText.Initialized(tips, time, onContinuation, onDismiss);
 		if (TipQueue.Count > 0)
