@@ -30,8 +30,8 @@ public class DatePickerDialog : DialogBase
 
     public override void ReleaseDialog()
     {
-        ConfirmActionButton.onClick.AddListener(OnConfirmAction);
-        CancelButton.onClick.AddListener(OnCancelAction);
+        ConfirmActionButton.onClick.RemoveListener(OnConfirmAction);
+        CancelButton.onClick.RemoveListener(OnCancelAction);
     }
 
     protected override void OnDialogShow()
