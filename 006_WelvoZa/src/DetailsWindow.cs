@@ -343,7 +343,7 @@ public class DetailsWindow : WindowBase
             // 4, 0 and 1 are shown and 2 is stored.
             if (refreshTypeApps.Count > 3)
             {
-                int showNum = appStoreBusiness.endRelatedNum;
+                int showNum = appStoreBusiness.endRelatedNum < refreshTypeApps.Count ? appStoreBusiness.endRelatedNum : 0;
                 for (int i = 0; i < 3; i++)
                 {
                     GameObject typeItem = GameObject.Instantiate(RecommendPerfab, RecommendParent);
@@ -1477,6 +1477,10 @@ public class DetailsWindow : WindowBase
         if (CurShowAppResponse == null)
         {
             Debug.Log("当前查询详情的APP不存在");
+            return;
+        }
+        if (apkPath != Path.Combine(Application.persistentDataPath, CurShowAppResponse.name + ".apk"))
+        {
             return;
         }
 
