@@ -31,8 +31,8 @@ public class DialogWindow : MonoBehaviour
             noTex.text = noString;
             yesTex.text = yesString;
             // Only a non-default yes label adds the go-home listener. Release undoes it using the
-            // no label, so callers who change one label should change the other too.
-            if(yesString != "是") 
+            // yes label.
+            if(yesString != "是" && disBtn != null) 
             {
                 disBtn.onClick.RemoveAllListeners();
                 disBtn.onClick.AddListener(OnDisClick);
@@ -55,7 +55,7 @@ public class DialogWindow : MonoBehaviour
         {
             disBtn.onClick.RemoveListener(DisClick);
         }
-        if(noTex != null && noTex.text != "否")
+        if(noTex != null && disBtn != null && yesTex.text != "是")
         {
             disBtn.onClick.RemoveListener(OnDisClick);
         }
