@@ -74,13 +74,13 @@ public class DownloadSerialVideoMarqueeItem : DownLoadVideoItemBase, IPointerUpH
     /// </summary>
     public override void SetData(DownLoadVideoItem data)
     {
-        Data = data;
-
-        if (Data == null)
+        if (data == null)
         {
             gameObject.SetActive(false);
+            Data = data;
             return;
         }
+        Data = data;
         gameObject.SetActive(true);
 
         // ---------下载视频图片（第一张）------------
