@@ -79,10 +79,12 @@ public class DramCardCell : BaseSelect
         // rebinding to another item.
         RequestCenter.GetTexture(data.Pics.lowResolutionH, (texture) =>
         {
-            programIcon.texture = texture;
+            if (videoContentData.PID == data.PID)
+                programIcon.texture = texture;
         }, (error) =>
         {
-            programIcon.texture = defaulIcon.texture;
+            if (videoContentData.PID == data.PID)
+                programIcon.texture = defaulIcon.texture;
             MGPLogger.LogError("DramCardCell GetTexture error:" + error);
         });
         if (dramaSeries.videoContent.VideoContontPlayingData.PID == data.PID)
