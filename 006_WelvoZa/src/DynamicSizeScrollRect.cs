@@ -232,7 +232,7 @@ public class DynamicSizeScrollRect : MonoBehaviour
 		}
 		else
 		{
-			_container.anchoredPosition = new Vector2(contentPosition, _container.anchoredPosition.y);
+			_container.anchoredPosition = new Vector2(-contentPosition, _container.anchoredPosition.y);
 		}
 		jumpComplete?.Invoke();
 	}
