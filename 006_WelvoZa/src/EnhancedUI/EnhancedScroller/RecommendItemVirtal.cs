@@ -37,10 +37,10 @@ namespace EnhancedUI.EnhancedScroller
                 MGPLogger.LogError("RecommenderV SetTextWithEllipsis error:" + data?.pID + "\n" + e.Message);
             }
 
-            // The placeholder texture shows until the download finishes. A reused cell may still
-            // get a late texture meant for its previous item.
+            // The placeholder texture shows until the download finishes. A late texture meant for
+            // a previous item of a reused cell is ignored.
             poster.texture = siteMap;
-            RequestCenter.GetTexture(data.h5pics.lowResolutionH, (tex) => { poster.texture = tex; }, null, true);
+            RequestCenter.GetTexture(data.h5pics.lowResolutionH, (tex) => { if (ReferenceEquals(this.Data, data)) poster.texture = tex; }, null, true);
             // Cells are recycled by the scroller, so old listeners are cleared before one is added
             // to avoid double-firing.
             thisBtn.onClick.RemoveAllListeners();
