@@ -123,6 +123,34 @@ public class HistoryDownloadTests
     }
 
     [Fact]
+    public void DeletingAFinishedDownloadLowersTheDownloadingCountOnce()
+    {
+        string name = NewId("film");
+        World.Serve("covers/" + name + ".jpg", "COVER");
+        World.Serve("videos/" + name + ".mp4", "MOVIE");
+        int downloading = 0;
+        var states = new List<FileDownloadState>();
+        Action<int> onCount = n => downloading += n;
+        Action<FileDownloadTask> onState = t => { if (t.name == name) states.Add(t.state); };
+        Downloads.GetDowningNum += onCount;
+        Downloads.TaskStateChangedEvent += onState;
+        try
+        {
+            Downloads.DownloadVideoFile(name, Cdn + "videos/" + name + ".mp4", Cdn + "covers/" + name + ".jpg", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c3");
+            FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
+            World.RunUntilAnswered(() => task.picPath != "" && states.Contains(FileDownloadState.loaded));
+            Downloads.DeleteDownload(task);
+            World.RunUntil(() => states.Contains(FileDownloadState.deleted));
+        }
+        finally
+        {
+            Downloads.GetDowningNum -= onCount;
+            Downloads.TaskStateChangedEvent -= onState;
+        }
+        Assert.Equal(0, downloading); // +1 at the start, -1 when it finished, nothing more at the delete
+    }
+
+    [Fact]
     public void DownloadOfAMissingFileFailsTheTask()
     {
         string name = NewId("film");

@@ -129,7 +129,10 @@ public class FileDownloadManager : Singleton<FileDownloadManager>
         {
             WindowManager.Instance.ShowToast(apkName + " 已经下载成功或已存在于下载列表中!", 3f);
             Debug.Log("DEV this url already downloaded or to be downlaod " + downloadUrl);
-            ResumeDownload(task);
+            if (task.state != FileDownloadState.loading)
+            {
+                ResumeDownload(task);
+            }
             return;
         }
 
@@ -187,6 +190,7 @@ public class FileDownloadManager : Singleton<FileDownloadManager>
         Debug.Log("CreateDownload : " + task.name + task.state);
         new HTTPRequest(new Uri(picUrl), (req, resp) =>
         {
+            if (resp == null) return;
             List<byte[]> fragments = resp.GetStreamedFragments();
             string picPath = Path.Combine(persistentFilePath, name + picUrl.Substring(picUrl.LastIndexOf('.'), picUrl.Length - picUrl.LastIndexOf('.')));
             using (FileStream fs = new FileStream(picPath, FileMode.Append))
@@ -230,6 +234,7 @@ public class FileDownloadManager : Singleton<FileDownloadManager>
             Debug.LogError("want to delete download fail,json dont exist:" + task.name);
             return;
         }
+        bool wasLoaded = task.state == FileDownloadState.loaded;
         task.state = FileDownloadState.deleted;
         if (Mp4Downloaders == null)
         {
@@ -249,7 +254,7 @@ public class FileDownloadManager : Singleton<FileDownloadManager>
         {
             File.Delete(task.picPath);
         }
-        if (task.fileType == FileType.VideoFile)
+        if (task.fileType == FileType.VideoFile && !wasLoaded)
         {
             MessageCenter.Instance.DispatchMessage(new DownloadNumChangeMessage(-1), DispatchMessageType.Queued);
         }
