@@ -126,6 +126,7 @@ public class FirstPageBtnThreeState:MonoBehaviour, IPointerEnterHandler, IPointe
             bgImage.SetActive(false);
         }
         // Snapped back without a tween so re-enabling starts at rest.
+        DOTween.Kill(MoveTarget);
         MoveTarget.localScale = localscale;
         if (isMove)
         {
