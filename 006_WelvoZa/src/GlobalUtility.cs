@@ -29,7 +29,7 @@ public class GlobalUtility : Singleton<GlobalUtility>
         // obj's type must be serializable, or Serialize throws.
         iFormatter.Serialize(ms, obj);
 
-        byte[] byteData = ms.GetBuffer();
+        byte[] byteData = ms.ToArray();
         ms.Close();
 
         return byteData;
