@@ -33,7 +33,10 @@ public class GroupCompMarqueeCell : VerticalMarqueeCellBase<ExposableItem<IExpos
             (presenter as ICompPresenter<D>).SetData(dataList);
         }
 
-        presenter.OnItemClick = OnItemClick;
+        if (presenter != null)
+        {
+            presenter.OnItemClick = OnItemClick;
+        }
 
         currCompPresenter = presenter;
     }
