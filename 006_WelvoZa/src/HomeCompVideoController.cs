@@ -82,10 +82,13 @@ public class HomeCompVideoController : MonoBehaviour
     private void GetVideoPlayUrlModeSuccess(VideoPlayUrlModel model, VideoPlayUrlResponseType type, string str)
     {
         IXTALORLogger.LogInfo("Comp起播页获取起播信息【成功】-->contId:{0}  contName:{1}", model?.Content?.ContId, model?.Content?.ContName);
-        if (model != null)
+        if (model != null && model.UrlInfo != null)
         {
             videoModel = model;
-            InitPlayer();
+            if (isActiveAndEnabled)
+            {
+                InitPlayer();
+            }
             return;
         }
 
