@@ -16,6 +16,7 @@ public class HotPointMarqueeCell : MarqueeCellBase
     public HotPointMarqueeItem[] itemArray_FourPlusFour;
 
     private HotPointMarqueeItem[] currentItem;
+    private List<ContentDataBase> currentList;
 
     public Action<ContentDataBase> OnItemClick { get; set; }
 
@@ -61,13 +62,14 @@ public class HotPointMarqueeCell : MarqueeCellBase
         titleBackGround.sizeDelta = new Vector2(textTransform.sizeDelta.x + 60.0f, titleBackGround.sizeDelta.y);
 
         List<ContentDataBase> list = data.list;
+        currentList = list;
         for(int i = 0;i < list.Count; i++)
         {
             // Extra items beyond the layout's slots are dropped, but the picture chain still
             // starts.
             if(i + 1 > currentItem.Length)
             {
-                currentItem[0].SetPicture(NextPicture);
+                StartPictureFrom(0);
                 return;
             }
             else
@@ -79,17 +81,27 @@ public class HotPointMarqueeCell : MarqueeCellBase
         }
         // Pictures load one slot at a time: each finished slot calls NextPicture to start the
         // following one.
-        currentItem[0].SetPicture(NextPicture);
+        StartPictureFrom(0);
+    }
+
+    private void StartPictureFrom(int start)
+    {
+        int limit = Math.Min(currentItem.Length, currentList.Count);
+        for (int j = start; j < limit; j++)
+        {
+            if (currentList[j] != null)
+            {
+                currentItem[j].SetPicture(NextPicture);
+                return;
+            }
+        }
     }
 
     //实现海报轮动效果
     public void NextPicture(int index)
     {
         // The chain ends at the last slot of the layout.
-        if(index + 1 < currentItem.Length)
-        {
-            currentItem[index+1].SetPicture(NextPicture);
-        }
+        StartPictureFrom(index + 1);
     }
 
     private void OnItemClickCallback(ContentDataBase data)
