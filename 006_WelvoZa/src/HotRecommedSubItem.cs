@@ -198,6 +198,7 @@ public class HotRecommedSubItem : LiveBroadcastItemBase
                 return;
             }
             GetStatePicture(ref TypeLogo, mgdb_data.startTime, mgdb_data.endTime);
+            mgdbInfo = mgdb_data;
             if (isNotStart)
             {
                 LiveBroadcastWindow liveBroadcast = WindowManager.Instance.GetWindowFromPageID(PageID.LIVE_BROADCAST) as LiveBroadcastWindow;
