@@ -58,10 +58,10 @@ public class ISceneManager : SingletonSuperMono<ISceneManager>
         if (SceneStack.Count < 2)
             return;
         
-        // Pops the current scene and only peeks the previous one, because LoadScene pushes it
+        // Pops the current scene and the previous one, because LoadScene pushes it
         // again.
         SceneStack.Pop();
-        SceneName sceneName = SceneStack.Peek();
+        SceneName sceneName = SceneStack.Pop();
         LoadScene(sceneName, LoadModel.single, args);
     }
 
@@ -110,17 +110,20 @@ public class ISceneManager : SingletonSuperMono<ISceneManager>
         }
 
         if (async == null)
+        {
+            OnSecenLoaded?.Invoke();
             yield break;
+        }
 
         // Makes the new scene active once loading finishes, which matters for additive loads.
         async.completed += (CloseWindow) =>
         {
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(strLevelName));
             SingletonSuperMono<NotificationCenter>.Instance.PostNotification(new HideSceneObjMessage(false));
-        };
 
-        //加载完成后尽快通知资源加载,触发UI加载,加载预发生的广告，如果放在future的话，影响体验
-        OnSecenLoaded?.Invoke();
+            //加载完成后尽快通知资源加载,触发UI加载,加载预发生的广告，如果放在future的话，影响体验
+            OnSecenLoaded?.Invoke();
+        };
 
         yield break;
     }
