@@ -137,7 +137,7 @@ public class InfoTextItem : MonoBehaviour
                 }
             }
 
-            text.Replace(" ", "\u3000");
+            text = text.Replace(" ", "\u3000");
             if (text.Length > 0)
             {
                 text = text.Remove(text.Length - 1);
@@ -172,7 +172,10 @@ public class InfoTextItem : MonoBehaviour
                     count1 = CalculateLengthOfText(text, infoText, 2 * GetComponent<RectTransform>().rect.size.x - tipWidth - marginGap);
                     // count1 is where the measured width first reaches the limit; three characters
                     // are given up for the "...".
-                    text = text.Substring(0, count1 - 3) + "...";
+                    if (count1 >= 3)
+                    {
+                        text = text.Substring(0, count1 - 3) + "...";
+                    }
                     tip.GetComponent<RectTransform>().anchoredPosition = new Vector2(infoText.GetComponent<RectTransform>().rect.size.x - tipWidth, -tipHeight / 2);
                 }
                 else
@@ -207,7 +210,10 @@ public class InfoTextItem : MonoBehaviour
                         {
                             int count1 = 0;
                             count1 = CalculateLengthOfText(str1, infoText, 2 * GetComponent<RectTransform>().rect.size.x - tipWidth - marginGap);
-                            text = text.Substring(0, count1 - 1) + "...";
+                            if (count1 >= 1)
+                            {
+                                text = text.Substring(0, count1 - 1) + "...";
+                            }
                             tip.GetComponent<RectTransform>().anchoredPosition = new Vector2(infoText.GetComponent<RectTransform>().rect.size.x - tipWidth, -tipHeight / 2);
                         }
                     }
