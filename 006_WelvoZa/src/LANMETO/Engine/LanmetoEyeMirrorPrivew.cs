@@ -128,12 +128,14 @@ namespace LANMETO.Engine
 		{
 			if (LanmetoSdkConfig.sdkUseMode == LanmetoSdkConfig.SDK_MODE.LANMETO_UNITY_CLIENT_MODE && LanmetoSdkConfig.LANMETO_PLATFORM == LanmetoSdkConfig.PLATFORM.LANMETO_UNITY_ANDROID)
 			{
-				// With a null destination nothing is copied.
+				// A null destination is handled below, which draws to the screen.
 				if (null != destTexture)
 				{
 					Graphics.Blit(sourceTexture, destTexture);
+					return;
 				}
 			}
+			Graphics.Blit(sourceTexture, destTexture);
 		}
 	}
 }
