@@ -77,10 +77,13 @@ public class LANMETOGazeHelper : MonoBehaviour
     public static void ShowGaze(bool isShow)
     {
 
-        // Does nothing unless both the ring image and its canvas are found; once the canvas is
-        // inactive, Find cannot reach either object again.
-        GameObject gazeImg= GameObject.Find("LanmetoManager/Head/Canvas/GUiRing/Image");
-        GameObject gazeEmpty = GameObject.Find("LanmetoManager/Head/Canvas");
+        // Does nothing unless both the ring image and its canvas are found; they are looked up
+        // under the head transform so an inactive canvas can still be reached.
+        GameObject gazeHead = GameObject.Find("LanmetoManager/Head");
+        Transform gazeCanvasT = gazeHead != null ? gazeHead.transform.Find("Canvas") : null;
+        Transform gazeImgT = gazeCanvasT != null ? gazeCanvasT.Find("GUiRing/Image") : null;
+        GameObject gazeImg = gazeImgT != null ? gazeImgT.gameObject : null;
+        GameObject gazeEmpty = gazeCanvasT != null ? gazeCanvasT.gameObject : null;
         if (gazeImg!=null && gazeEmpty!=null)
         {
             if (isShow)
