@@ -19,7 +19,11 @@ public class LivingExplainationVerticalMarqueeCellItem : VerticalMarqueeCellBase
         {
             itemList = new List<LivingExplainationItem>();
         }
-        // Only the tracking list is emptied here; earlier item objects are not destroyed.
+        // Earlier item objects are destroyed before the tracking list is emptied.
+        for (int i = 0; i < itemList.Count; i++)
+        {
+            UnityEngine.Object.Destroy(itemList[i].gameObject);
+        }
         itemList.Clear();
 
         for (int i = 0; i < dataList.Count; i++)
