@@ -171,11 +171,15 @@ public class LivingMatchItem : ItemBase<MgdbIdInfo>, IPointerDownHandler, IPoint
     }
 
     /// <summary>
-    /// The click always fires, but the tile is highlighted only when the item has started. Upcoming
-    /// items stay unselected.
+    /// Once the info has arrived the click always fires, but the tile is highlighted only when the
+    /// item has started. Upcoming items stay unselected.
     /// </summary>
     public void OnPointerUp(PointerEventData eventData)
     {
+        if (Data == null)
+        {
+            return;
+        }
         onItemClick?.Invoke(Data);
         long nowstamp = CommonUtils.GetTimeStampMiliseconds();
         if (Data.startTime <= nowstamp)
