@@ -115,6 +115,13 @@ public class LocalAppWindow : WindowBase, IMarqueeDelegate
         {
             appList = new List<LocalApp>();
         }
+        foreach (LocalApp oldApp in appList)
+        {
+            if (oldApp.icon != null && oldApp.icon != storeIconTexture && oldApp.icon != defaultIconTexture)
+            {
+                UnityEngine.Object.Destroy(oldApp.icon);
+            }
+        }
         appList.Clear();
         Debug.Log(dataJson);
         List<LocalApp> list = JsonMapper.ToObject<List<LocalApp>>(dataJson);
