@@ -27,6 +27,34 @@ namespace Tests
         }
 
         [Fact]
+        public void BackAfterTheExitTipsTimeStillClosesAWindowOpenedMeanwhile()
+        {
+            World.StartApp(); // the input environment LormeroInputManager polls
+            var input = new UnityEngine.GameObject("LormeroInputManager").AddComponent<LormeroInputManager>();
+            LormeroInputManager manager = LormeroInputManager.Instance; // as the scene's object is found
+            try
+            {
+                bool exited = false, windowClosed = false;
+                manager.ExitAction = () => exited = true;
+                manager.ExitTipAction = manager.CheckExitTipTimer; // as AppVersionEnvironment.ExitTip, without the toast
+                manager.ClearBackKey();
+                manager.HandleBackKey(); // back on the home page: the exit tip
+                manager.RegistBackKey(BackKeyCode.Back, () => windowClosed = true); // a window opened within the tip's time
+                World.RunUntil(() => manager.backKeyItemStack.Count == 3); // the tip's time is over: the exit pair is back
+                manager.HandleBackKey();
+                Assert.True(windowClosed); // back closes the window, not the exit tip
+                Assert.False(exited);
+            }
+            finally
+            {
+                manager.StopCheckTimer();
+                manager.backKeyItemStack.Clear();
+                UnityEngine.Object.Destroy(input.gameObject);
+                UnityEngine.EngineLoop.Frame();
+            }
+        }
+
+        [Fact]
         public void TheatreDownloadOfATileFetchesTheFileAndUserVideoListsIt()
         {
             using StubServer server = StartTests.Serve(out int port);

@@ -51,13 +51,25 @@ public class LormeroInputManager : SingletonMono<LormeroInputManager>
 
         timer.ReSet();
 
+        Stack<BackKeyItem> aboveItems = new Stack<BackKeyItem>();
         if (backKeyItemStack != null && backKeyItemStack.Count > 0)
         {
-            backKeyItemStack.Pop();
+            while (backKeyItemStack.Count > 0 && backKeyItemStack.Peek().onClickCallback != ExitAction)
+            {
+                aboveItems.Push(backKeyItemStack.Pop());
+            }
+            if (backKeyItemStack.Count > 0)
+            {
+                backKeyItemStack.Pop();
+            }
         }
         // Order matters: ExitTipAction is pushed last so it is popped first.
         RegistBackKey(BackKeyCode.Back, ExitAction);
         RegistBackKey(BackKeyCode.Back, ExitTipAction);
+        while (backKeyItemStack != null && aboveItems.Count > 0)
+        {
+            backKeyItemStack.Push(aboveItems.Pop());
+        }
 
 
     }
