@@ -24,6 +24,7 @@ public class MGPVRLegoApiHandler : MonoBehaviour {
 		// Cleared per call, so overlapping calls on one handler mix their results.
 		legoCompDic.Clear();
 		legoCompList.Clear();
+		groupNum = 0;
 		MobileRequest.GetPageData(pageId, delegate(PageModel pageModel) {
 			for (int index = 0; index < pageModel.groups.Count; index++) {
 				var group = pageModel.groups[index];
@@ -58,8 +59,8 @@ public class MGPVRLegoApiHandler : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Never reset here; a failed group request leaves it above zero, so later calls never report
-	/// success.
+	/// Reset at the start of each page load; a failed group request leaves it above zero until the
+	/// next load.
 	/// </summary>
 	private int groupNum = 0;
 
@@ -68,7 +69,7 @@ public class MGPVRLegoApiHandler : MonoBehaviour {
 		MobileRequest.GetGroupData(pageId, groupId, delegate(GroupModel groupModel) {
 			groupNum--;
 
-			foreach (ComponentModel component in groupModel.components) {
+			foreach (ComponentModel component in groupModel?.components ?? new List<ComponentModel>()) {
 				if (component.id != null && legoCompDic.ContainsKey(component.id)) {
 					ComponentModel legoComponent = legoCompDic[component.id];
 					// Only non-empty data replaces the layout's own, so an empty group reply keeps
