@@ -64,7 +64,7 @@ public class MainScenceModeManager : SingletonSuperMono<MainScenceModeManager>
             if(LanmetoManager.SDK.IsVRMode)
             {
                 this.SwitchMode(true);
-                if (Singleton<WindowManager>.Instance.windowStack.Peek() == PageID.ChanelWindow||!Singleton<WindowManager>.Instance.windowStack.Contains(PageID.HomeWindow))
+                if (Singleton<WindowManager>.Instance.windowStack.Count == 0 || Singleton<WindowManager>.Instance.windowStack.Peek() == PageID.ChanelWindow||!Singleton<WindowManager>.Instance.windowStack.Contains(PageID.HomeWindow))
                 {
                     Singleton<WindowManager>.Instance.ShowPage(PageID.HomeWindow, null, null);
                 }
@@ -203,14 +203,14 @@ public class MainScenceModeManager : SingletonSuperMono<MainScenceModeManager>
 
     private void OnDestroy()
     {
-        // All three unsubscriptions sit inside this check, so they are skipped when the
+        // Only the notification unsubscription sits inside this check, so it is skipped when the
         // notification centre no longer exists.
         if (NotificationCenter.Instance)
         {
             NotificationCenter.Instance.RemoveObsever("hide_mainScene_object", HideGamobjectCallBack);
-            MGCardBoardNative.OnExitVRmodeAction -= OnNativeLANMETOCallBack;
-            SceneManager.activeSceneChanged -= OnSceneChange;
         }
+        MGCardBoardNative.OnExitVRmodeAction -= OnNativeLANMETOCallBack;
+        SceneManager.activeSceneChanged -= OnSceneChange;
     }
 
     #region 2D和3D切换
