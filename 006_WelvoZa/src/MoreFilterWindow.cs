@@ -244,18 +244,19 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
         if (isRanked) {
             // The stored rank key is shifted by one before it is used as the preselected rank id,
             // so it must hold an integer string.
+            string rankId = rankType;
             if(rankType!=null && !string.IsNullOrEmpty(rankType))
             {
-                rankType = (int.Parse(rankType) + 1).ToString();
+                rankId = (int.Parse(rankType) + 1).ToString();
             }
-            moreFilterCategoryContainer.rankCategoryID = rankType;
+            moreFilterCategoryContainer.rankCategoryID = rankId;
             moreFilterCategoryContainer.rankCategeryGroup.gameObject.SetActive(true);
             moreFilterBusiness.GetLeftTypeData(dataList[0].id, "排序类型",OnGetRankCategoryData);
         }
         else {
             moreFilterCategoryContainer.rankCategeryGroup.gameObject.SetActive(false);
         }
-        moreFilterBusiness.GetFirstLevelPageContent(dataList[0].id, currentChannel, currentVideoType, currentVideoArea, currentVideoYear, moreFilterBusiness.currentPackId,moreFilterBusiness.currentMediaShape,moreFilterBusiness.currentMediaChu,null,"1");
+        moreFilterBusiness.GetFirstLevelPageContent(dataList[0].id, currentChannel, moreFilterBusiness.currentVideoType, moreFilterBusiness.currentVideoArea, moreFilterBusiness.currentVideoYear, moreFilterBusiness.currentPackId,moreFilterBusiness.currentMediaShape,moreFilterBusiness.currentMediaChu,moreFilterBusiness.currentRankType,"1");
     }
 
     private void OnChannelCategoryChange(MoreWonderfulLevelOnePageData data){
@@ -413,7 +414,7 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
     /// </summary>
     List<MoreFilterHeadPageData> GetPageName(List<string> name) {
         List<MoreFilterHeadPageData> dataList = new List<MoreFilterHeadPageData>();
-        for (int i = 0; i < name.Count; i++) {
+        for (int i = 0; name != null && i < name.Count; i++) {
             if (name[i] != null)
             {
                 MoreFilterHeadPageData temp = new MoreFilterHeadPageData();
@@ -494,7 +495,7 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
         }
     }
     /// <summary>
-    /// Any 频道 entry in the list makes the result the channel count, whatever name was asked for.
+    /// For 频道 the result is the channel count; other names return their stored selection.
     /// </summary>
     string GetChannelData(string name)
     {
@@ -505,7 +506,7 @@ public class MoreFilterWindow : WindowBase, IMarqueeDelegate {
             {
                 temp = channelItemList[i].Id;
             }
-            if (channelItemList[i].leftName == "频道")
+            if (channelItemList[i].leftName == "频道" && name == "频道")
             {
                 temp = channelCount;
             }
