@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using IxvoRa.Class;
 using UnityEngine;
 using WelvoZa;
@@ -83,6 +84,24 @@ namespace Tests
                 Assert.Equal(0, channel.totalpageNum);
             }
             finally { channel.GroupdatasCallBack -= listener; }
+        }
+
+        [Fact]
+        public void GuessYouLikeCountsItsPartialLastPage()
+        {
+            string item = "{'pID':'t1-g','name':'g','assetID':'a','h5pics':{'highResolutionH':'','lowResolutionH':'','highResolutionV':'','lowResolutionV':''}}";
+            World.Serve("recommend/search/v1/guess-you-like", App.Ok("{'data':[" + string.Join(",", new string[10].Select(_ => item)) + "]}"));
+            var movies = World.Business<MovieDataBusiness>(BusinessName.MovieDataBusiness);
+            int pages = -1;
+            Action<int> listener = n => pages = n;
+            movies.OnGetPageCount += listener;
+            try
+            {
+                movies.GetGuessYouLikeData();
+                World.RunUntil(() => pages >= 0);
+                Assert.Equal(2, pages); // ten items at eight a page: the last two on a page of their own
+            }
+            finally { movies.OnGetPageCount -= listener; }
         }
     }
 

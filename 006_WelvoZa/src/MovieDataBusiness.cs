@@ -181,9 +181,9 @@ public class MovieDataBusiness : BusinessBase
         // Shares the first-level cache, so paging with CategoryType.FirstLevel then serves these
         // items.
         firstLevelContentData = dataList;
-        // Integer division drops a partial page (15 items at 10 per page gives 1). Invoked without
+        // Rounds up so a partial page counts (15 items at 10 per page gives 2). Invoked without
         // a null check, unlike the other handlers.
-        OnGetPageCount(dataList.Count / CountEachPage);
+        OnGetPageCount(Mathf.CeilToInt(dataList.Count / (float)CountEachPage));
     }
     #endregion
 }
