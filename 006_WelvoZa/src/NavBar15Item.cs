@@ -15,7 +15,8 @@ public class NavBar15Item : CompMarqueeItem<ContentData> {
             return;
         }
 
-        OnDeseleted();
+        liveName.text = "<color=#a2b9d2>" + Data?.name + "</color>";
+        foucusImg.SetActive(false);
     }
 
     protected override void OnDeseleted() {
