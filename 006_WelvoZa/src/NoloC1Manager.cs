@@ -76,8 +76,8 @@ public class NoloC1Manager : MonoBehaviour
     Vector3 RightHandPos = new Vector3(0.3f, -0.5f, 1.5f);
     Vector3 leftHandPos = new Vector3(-0.3f, -0.5f, 1.5f);
     /// <summary>
-    /// A second instance destroys its own GameObject but still runs the lookups below, so it must
-    /// not be relied on after Awake.
+    /// A second instance destroys its own GameObject and returns before the lookups below, so it
+    /// must not be relied on after Awake.
     /// </summary>
     private void Awake()
     {
@@ -89,6 +89,7 @@ public class NoloC1Manager : MonoBehaviour
         else
         {
             Destroy(this.gameObject);
+            return;
         }
 
         eventSystem = FindObjectOfType<EventSystem>();
