@@ -15,9 +15,9 @@ public class OnPointerClickEvent : MonoBehaviour, IPointerClickHandler, IPointer
     {
         // Stays None for a middle-button click that does not match the first test.
         ClickType clickType = ClickType.None;
-        // This test runs first, so a single click from pointer 0 is reported as DoubleClick before
+        // This test runs first, so a double click from pointer 0 is reported as DoubleClick before
         // the button checks.
-        if (eventData.pointerId == 0 && eventData.clickCount == 1)
+        if (eventData.pointerId == 0 && eventData.clickCount == 2)
         {
             clickType = ClickType.DoubleClick;
         }
