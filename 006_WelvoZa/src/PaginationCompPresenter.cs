@@ -201,14 +201,13 @@ public abstract class PaginationCompPresenter<T, D> : CompPresenterMarqueeCell<T
     }
 
     /// <summary>
-    /// 根据数据下标得到其所在的页数，故从1开始计数
+    /// 根据数据下标得到其所在的页数，从0开始计数
     /// </summary>
     /// <param name="index"></param>
     /// <returns></returns>
     public int GetPageIndexByDataIndex(int index)
     {
-        int yu = index % GetPageSize();
-        return index / GetPageSize() + (yu > 0 ? 1 : 0);
+        return index / GetPageSize();
     }
 
     /// <summary>
