@@ -350,7 +350,7 @@ public class PaymentBusiness : BusinessBase
         JsonData bidJsonData = new JsonData();
         bidJsonData["amount"] = Bids[selectId][0].amount;
         bidJsonData["paymentCode"] = Bids[selectId][0].paymentCode;
-        bidJsonData["extInfo"] = JsonMapper.ToObject(Bids[selectId][0].extInfo);
+        bidJsonData["extInfo"] = Bids[selectId][0].extInfo != null ? JsonMapper.ToObject(Bids[selectId][0].extInfo) : null;
         jsonData.Add(bidJsonData);
         requestData["bids"] = jsonData;
 
