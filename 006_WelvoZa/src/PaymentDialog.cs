@@ -91,6 +91,7 @@ public class PaymentDialog : DialogBase
         // order success would run ShowMsgDialog several times.
         PaymentBusiness.OnOrderCreateSuccess -= ShowMsgDialog;
         PaymentBusiness.OnOrderCreateFailed -= RecoverCreatOrderBtn;
+        isOrderCreating = false;
 
         BtnSend.onClick.RemoveListener(CreateOrderAndSend);
         BtnCancle.onClick.RemoveListener(Cancle);
