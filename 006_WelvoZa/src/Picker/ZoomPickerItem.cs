@@ -115,12 +115,11 @@ namespace Picker
             }
 
             /// <summary>
-            /// Takes down both halves of the pair: the effect on the source graphic and the copy's
-            /// whole GameObject.
+            /// Takes down the copy's whole GameObject. The effect on the source graphic stays, and
+            /// the next Setup reuses it for the new copy.
             /// </summary>
             public void Destroy()
             {
-                Util.DestroyObject(zoomItemEffect);
                 Util.DestroyObject(graphic.gameObject);
             }
         }
