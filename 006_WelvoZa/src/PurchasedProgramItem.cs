@@ -32,9 +32,10 @@ public class PurchasedProgramItem : EnhancedScrollerCellView
     public void SetData(PurchasedProgramModel Data)
     {
         // The cell is recycled by the scroller, so every field below is overwritten for the new
-        // row; the mgdb lookup runs asynchronously and PendantProgram may still hold the previous
-        // row's value until it returns.
+        // row; the mgdb lookup runs asynchronously and PendantProgram stays empty until this row's
+        // lookup returns.
         currentData = Data;
+        PendantProgram = null;
 
         if (!string.IsNullOrEmpty(currentData.mgdbId))
         {
@@ -44,6 +45,8 @@ public class PurchasedProgramItem : EnhancedScrollerCellView
             }
             liveBusiness.GetMgdbIdInfoData(currentData.mgdbId, (PendantProgramModel mgdb_data) =>
             {
+                if (!ReferenceEquals(currentData, Data))
+                    return;
                 PendantProgram = mgdb_data;
                 // When the lookup returns no pId, the purchased programId stands in so the play
                 // source still has a content id.
