@@ -152,8 +152,8 @@ public class RaldaVioAnimation : MonoBehaviour
     public IEnumerator PlayRaldaVioAnimation()
     {
         // Steps every 0.04 s for 1.16 s, which is 29 steps: forward goes from frame 0 to 29, and
-        // reverse from 29 back to 0. Float rounding can add a step, so the index can go past
-        // either end.
+        // reverse from 29 back to 0. Float rounding can add a step, so the index is kept
+        // within either end.
         while (CurrentTime < Totaltime)
         {
             yield return new WaitForSeconds(0.04f);
@@ -169,6 +169,7 @@ public class RaldaVioAnimation : MonoBehaviour
                     break;
             }
 
+            IndexSpeite = Mathf.Clamp(IndexSpeite, 0, 29);
             RaldaVioImage.sprite = sprites[IndexSpeite];
         }
 
