@@ -106,6 +106,7 @@ public class RaldavioButtonPanel : MonoBehaviour
             sequence = null;
         }
 
+        sequence = DOTween.Sequence();
         for (int i = 0; i < itemCount; i++)
         {
             // Slide-in time grows with the index: button 0 takes 0.25s, button 2 takes 0.55s and
@@ -136,6 +137,7 @@ public class RaldavioButtonPanel : MonoBehaviour
         }
 
         //从左到右依次滑入
+        sequence = DOTween.Sequence();
         for (int i = 0; i < itemCount; i++)
         {
             // Exit durations are 0, 0.1, 0.2 and so on, so the first button jumps straight to x
@@ -155,6 +157,7 @@ public class RaldavioButtonPanel : MonoBehaviour
         }
 
         //从左到右依次滑入
+        sequence = DOTween.Sequence();
         for (int i = 0; i < itemCount; i++)
         {
             // Each button gets only 0.01s and is deactivated at once, so the reset is not seen.
