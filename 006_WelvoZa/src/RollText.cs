@@ -39,8 +39,8 @@ public class RollText : MonoBehaviour
         }
         else
         {
-            // Resets only when the text is off its resting x of zero, and keeps the current y.
-            if (text.rectTransform.anchoredPosition3D != new Vector3(0, text.rectTransform.anchoredPosition3D.y, 0))
+            // Resets whenever a roll is running, and keeps the current y.
+            if (co != null)
                 Reset(new Vector2(0, text.rectTransform.anchoredPosition3D.y));
         }
     }
