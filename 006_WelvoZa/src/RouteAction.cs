@@ -121,9 +121,9 @@ public class RouteAction : Singleton<RouteAction>
             splitParam = strSplit.Split('=');
             if (splitParam.Length > 1)
             {
-                // Dictionary.Add throws on a repeated key, so a query such as "a=1&a=2" throws
-                // here.
-                list.Add(splitParam[0], splitParam[1]);
+                // A repeated key keeps its last value, so a query such as "a=1&a=2" stores a as
+                // "2".
+                list[splitParam[0]] = splitParam[1];
             }
             else
             {
@@ -131,7 +131,7 @@ public class RouteAction : Singleton<RouteAction>
                 // maps to an empty string.
                 if (splitParam[0] != "")
                 {
-                    list.Add(splitParam[0], "");
+                    list[splitParam[0]] = "";
                 }
             }
         }
