@@ -17,6 +17,8 @@ public class SceneTransition : SingletonSuperMono<SceneTransition>
 
     private string _scene = "";
 
+    private bool _awaitingScene = false;
+
     private TransitionManager _transManager = null;
 
     #region MonoBehaviour Method
@@ -35,11 +37,13 @@ public class SceneTransition : SingletonSuperMono<SceneTransition>
     }
 
     /// <summary>
-    /// Fires for every scene load, including ones not started by StartTransition, so each load runs
-    /// the onLoaded callback again and starts a fade-out.
+    /// Fires for every scene load, but only the load requested by StartTransition runs the onLoaded
+    /// callback and starts a fade-out.
     /// </summary>
     void OnLoaded(Scene scene, LoadSceneMode mode)
     {
+        if (!_awaitingScene) return;
+        _awaitingScene = false;
         Resources.UnloadUnusedAssets();
         if (_onSceneLoaded != null)
         {
@@ -54,6 +58,8 @@ public class SceneTransition : SingletonSuperMono<SceneTransition>
     /// </summary>
     void OnUnLoaded(Scene scene)
     {
+        if (!_awaitingScene) return;
+        _awaitingScene = false;
         Resources.UnloadUnusedAssets();
         if (_onSceneLoaded != null)
         {
@@ -121,6 +127,7 @@ public class SceneTransition : SingletonSuperMono<SceneTransition>
         // The start callback runs after the screen reaches the curve's value at 0 and before the
         // load or unload is requested.
         if (_onStartLoadAnimation != null) _onStartLoadAnimation.Invoke();
+        _awaitingScene = true;
         if (Load)
         {
             AsyncOperation asy = SceneManager.LoadSceneAsync(_scene, LoadSceneMode.Additive);
