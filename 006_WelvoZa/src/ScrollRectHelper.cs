@@ -52,6 +52,8 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     private int waitnowindex = 0;
     //存储图片
     private Dictionary<int, Texture2D> texture2Ds = new Dictionary<int, Texture2D>(); 
+    //当前图片组的加载批次
+    private int loadGeneration = 0;
     /// <summary>
     /// Rebuilds the pager for a new set of screenshot URLs. Handlers are removed before they are
     /// added again, so calling this more than once leaves one subscription of each, not several.
@@ -62,6 +64,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         sRect.enabled = true;
         RawImageList.Clear();
         texture2Ds.Clear();
+        loadGeneration++;
 
         listPageValue = new List<float>() {0};
         waitnowindex =0;
@@ -162,6 +165,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     /// </summary>
     IEnumerator GetTexture(int index, List<string> picsList,bool isdown)
     {
+        int generation = loadGeneration;
         if (picsList.Count <= index)
         {
             yield break;
@@ -169,6 +173,10 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         yield return new WaitForSeconds(0.1f);
         RequestCenter.GetTexture(picsList[index], (Texture2D texture) =>
             {
+                if (generation != loadGeneration)
+                {
+                    return;
+                }
                 if (texture != null)
                 {
                     //递归同步获取，减小压力
