@@ -1,6 +1,7 @@
 using System.Linq;
 using IxvoRa.Class;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests;
@@ -29,5 +30,18 @@ public class SearchTests
         window.SearchInputField.onEndEdit.Invoke("nothing");
         World.RunUntilAnswered(() => window.searchNoResultState.gameObject.activeSelf);
         Assert.False(window.searchResultState.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ASuggestionShorterThanTheTypedTextIsShownWithItsMatchColoured()
+    {
+        GameObject go = new GameObject("Guess", typeof(RectTransform), typeof(Button));
+        SearchGuessResultItem item = go.AddComponent<SearchGuessResultItem>();
+        item.text = new GameObject("Text", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        item.text.transform.SetParent(go.transform, false);
+        item.text.rectTransform.sizeDelta = new Vector2(2000, 60);
+        item.SetData("deep", null, "deep sea");
+        Assert.Equal("<color=#22AAF7>deep</color>", item.text.text);
+        Object.DestroyImmediate(go);
     }
 }

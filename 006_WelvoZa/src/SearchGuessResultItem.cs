@@ -36,10 +36,9 @@ public class SearchGuessResultItem : MonoBehaviour
         if (textWithEllipis[0] == searchInputText[0])
         {
             int lastSameChar = 0;
-            for (int i = 0; i < searchInputText.Length; i++)
+            for (int i = 0; i < searchInputText.Length && i < textWithEllipis.Length; i++)
             {
-                // The loop runs over the input length, so a suggestion shorter than the input
-                // throws once i passes its end.
+                // The loop stops at the end of the shorter of the input and the suggestion.
                 if (textWithEllipis[i] != searchInputText[i])
                     break;
                 else
