@@ -29,6 +29,9 @@ public class SearchResultItem : EnhancedScrollerCellView
 
     private Coroutine coroutine;
 
+    /// <summary> 当前海报请求序号 </summary>
+    private int posterRequestId;
+
     /// <summary> 是否激活 </summary>
     private bool IsActive;
     public int CellIndex;
@@ -77,8 +80,13 @@ public class SearchResultItem : EnhancedScrollerCellView
         }
         UnityTextHelper.SetTextWithEllipsis(SearchResultInfiText, data.shortMediaAsset.name);
 
+        int requestId = ++posterRequestId;
         RequestCenter.GetTexture(data.shortMediaAsset.pics.lowResolutionH, (Texture2D tex) =>
         {
+            if (requestId != posterRequestId)
+            {
+                return;
+            }
             // If the cell was destroyed or hidden while the poster was loading, the placeholder is
             // set instead of the downloaded texture.
             if (!SearchResultImg || !SearchResultImg.gameObject.activeSelf)
@@ -89,6 +97,10 @@ public class SearchResultItem : EnhancedScrollerCellView
             Helper.SetImageUV(tex, SearchResultImg, true);
         }, (err) =>
         {
+            if (requestId != posterRequestId)
+            {
+                return;
+            }
             SearchResultImg.texture = resultState.PlaceholderFigure;
         }, false);
 
