@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using IxbeTiaNet.Log.UITools.Search.GetReqTest;
 using DG.Tweening;
 using LitJson;
@@ -650,7 +651,7 @@ public class SearchResourceState: IState<SearchWindow>, IMarqueeDelegate{
         // page 1. The cell is returned empty and filled later when the page response arrives.
         int ix = index + 1;
 
-        SearchWordPerPage(searchResponse.highLightList?[0],
+        SearchWordPerPage(searchResponse.highLightList?.FirstOrDefault(),
             ix, (response) =>
             {                
                 var jsondata = LitJson.JsonMapper.ToObject(response);
@@ -669,7 +670,7 @@ public class SearchResourceState: IState<SearchWindow>, IMarqueeDelegate{
     {
         // The count shows 0 when there is no content list, even if totalCount holds a value.
         StateReference.ResourceSearchCount.text = (searchResponse.contentInfoList != null ? searchResponse.totalCount : 0).ToString() + "条";
-        string searchstr=searchResponse.highLightList?[0];
+        string searchstr=searchResponse.highLightList?.FirstOrDefault() ?? "";
         // Uses the same truncation as the history items. A highlight longer than 7 characters is
         // cut to its first 8 plus "...".
         searchstr=searchstr.Length>7?searchstr.Substring(0,8) +"...":searchstr;
@@ -689,7 +690,7 @@ public class SearchResourceState: IState<SearchWindow>, IMarqueeDelegate{
         {
             searchBusiness.SearchResponse = searchResponse;
             this.searchResponse = searchResponse;         
-            currentSearchStr = searchResponse.highLightList?[0];
+            currentSearchStr = searchResponse.highLightList?.FirstOrDefault();
             StateReference.ResourcemarqueeGroup.ClearMarquee();
 
             if (searchResponse.contentInfoList != null)
@@ -818,9 +819,9 @@ public class SearchResourceState: IState<SearchWindow>, IMarqueeDelegate{
         // shown. Re-entering after the same search keeps the pages already built.
         if (searchBusiness.SearchResponse != null)
         {
-            if (currentSearchStr != searchBusiness.SearchResponse.highLightList?[0])
+            if (currentSearchStr != searchBusiness.SearchResponse.highLightList?.FirstOrDefault())
             {
-                currentSearchStr = searchBusiness.SearchResponse.highLightList?[0];
+                currentSearchStr = searchBusiness.SearchResponse.highLightList?.FirstOrDefault();
                 searchResponse = searchBusiness.SearchResponse;
                 totalPage = searchBusiness.SearchResponse.totalPage;
                 OnGetPageCount(totalPage);
