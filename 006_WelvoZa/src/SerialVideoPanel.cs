@@ -203,7 +203,10 @@ public class SerialVideoPanel : MonoBehaviour, IMarqueeDelegate
     {
         if (isSelect)
         {
-            deleteFileDownloadTasks.Add(data);
+            if (!deleteFileDownloadTasks.Contains(data))
+            {
+                deleteFileDownloadTasks.Add(data);
+            }
         }
         else
         {
@@ -276,7 +279,10 @@ public class SerialVideoPanel : MonoBehaviour, IMarqueeDelegate
         this.UnSelect.gameObject.SetActive(true);
         foreach (var file in DownLoadVideoItem.VideoDownloadTasks)
         {
-            deleteFileDownloadTasks.Add(file);
+            if (!deleteFileDownloadTasks.Contains(file))
+            {
+                deleteFileDownloadTasks.Add(file);
+            }
         }
     }
 
