@@ -61,15 +61,15 @@ public class SpecialSubjectWindow : WindowBase, IEnhancedScrollerDelegate, IPull
         if (VerificationUtils.IsNullOrEmpty(pageID))
             return null;
 
-        // The list is cleared before the request comes back, so the scroller must not be asked for
-        // rows before ReloadData runs.
-        components.Clear();
+        // The list is cleared only when the reply comes back with groups, just before it is
+        // rebuilt and ReloadData runs.
         // The returned coroutine lets RefreshData wait until the request is done. The callback
         // rebuilds components from the first group only.
         return Singleton<HomeWindowBusinessManger>.Instance.GetHomePageData(pageID, delegate (PageModel pageData)
         {
             if (pageData.groups != null && pageData.groups.Count > 0)
             {
+                components.Clear();
                 pageData.groups[0].name = title.text;
                 ComponentModel tile = null;
                 for (int i = 0; i < pageData.groups[0].components.Count; i++)
@@ -109,12 +109,13 @@ public class SpecialSubjectWindow : WindowBase, IEnhancedScrollerDelegate, IPull
                             tile = null;
                         }
 
-                        // Components with no data are left out, so every entry in components has
-                        // at least one item.
+                        // Components with fewer items than their display count are left out, so
+                        // every entry in components has at least one row.
                         if (componentModelShow.componentModel.data != null && componentModelShow.componentModel.data.Count != 0)
                         {
                             componentModelShow.configBean = Singleton<CompConfig>.Instance.GetCompConfig(componentModel.compType, componentModel.compStyle, WindowType.COMMON);
-                            components.Add(componentModelShow);
+                            if (componentModelShow.componentModel.data.Count >= GetDisplayCount(componentModelShow.configBean))
+                                components.Add(componentModelShow);
                         }
                     }
                 }
@@ -123,13 +124,13 @@ public class SpecialSubjectWindow : WindowBase, IEnhancedScrollerDelegate, IPull
                 {
                     Scroller.ReloadData();
                 }
+            }
 
-                // The refresh spinner is closed only after data arrives. If the page has no
-                // groups, a pull refresh never completes here.
-                if (pullDownState == PullDownRefreshState.PULLREFRESH)
-                {
-                    PullRefreshView.RefreshComplete();
-                }
+            // The refresh spinner is closed once the reply arrives, whether or not the page has
+            // groups.
+            if (pullDownState == PullDownRefreshState.PULLREFRESH)
+            {
+                PullRefreshView.RefreshComplete();
             }
         });
     }
