@@ -106,7 +106,7 @@ public class SplashAnimation : MonoBehaviour
     {
         //强制关闭vr模式
         PlayerPrefs.SetInt(VRmodeOpen, 0);
-        // Consent stays false until this object is destroyed; OnDestroy sets it back to true.
+        // Consent stays false until this object is destroyed; OnDestroy sets it to true once ProtocolInti is recorded.
         MGVRAndroidRouter.SetAgreeProtocol(false);
 
         EnterButton.onClick.AddListener(EnterScence);
@@ -318,10 +318,13 @@ public class SplashAnimation : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Runs for every way this object is destroyed, so consent is always reported as given once
-        // the splash is gone.
-        MGVRAndroidRouter.SetAgreeProtocol(true);
-        MGVRAndroidRouter.SetAgentEngine();
+        // Runs for every way this object is destroyed; consent is reported as given only when
+        // ProtocolInti has been recorded.
+        if (PlayerPrefs.HasKey(ProtocolInti))
+        {
+            MGVRAndroidRouter.SetAgreeProtocol(true);
+            MGVRAndroidRouter.SetAgentEngine();
+        }
         if (LogoDone != null)
         {
             LogoDone();
