@@ -703,9 +703,9 @@ public partial class SplashMovieLogicManager : MonoBehaviour, IEnhancedScrollerD
 					return;
 				}
 
-				// Only the first component's data drives the scroller, but picture URLs are
-				// gathered from every component, so the two lists must line up.
-				Components = model.components[0].data;
+				// Data and picture URLs are both gathered from every component, so the two lists
+				// line up.
+				Components = model.components[0].data != null ? model.components.SelectMany(c => c.data).ToList() : null;
 				scroller.ClearAll();
 				if (Components == null) return;
 				scroller.ReloadData();
