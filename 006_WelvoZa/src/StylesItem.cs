@@ -20,6 +20,7 @@ public class StylesItem : EnhancedScrollerCellView
     private ComponentModel _title;
     [HideInInspector]
     public int titleheight;
+    private int setDataVersion;
 
 
     private void Start()
@@ -36,6 +37,7 @@ public class StylesItem : EnhancedScrollerCellView
     {
         _title = title;
         configBean = _configBean;
+        setDataVersion++;
         StaticCoroutine.StartCoroutine(_SetData(data, needoffset, setoffsetCallback, scroller));
     }
 
@@ -45,8 +47,10 @@ public class StylesItem : EnhancedScrollerCellView
     /// </summary>
     IEnumerator _SetData(List<ComponentDataModel> data, bool needOffset, Action<Vector2, Vector2, int, GameObject> setoffsetCallback, EnhancedScroller scroller)
     {
+        int version = setDataVersion;
         // Waits until this cell is active before measuring text.
         yield return new WaitUntil(() => gameObject.activeSelf);
+        if (version != setDataVersion) yield break;
         if (_title != null)
         {
             label.SetData(_title);
@@ -61,6 +65,7 @@ public class StylesItem : EnhancedScrollerCellView
                     UnityTextHelper.SetTextHeightControl(label.MainTitle, label.MainTitle.text, 60, new Vector2(620, 88),
                         (line) =>
                         {
+                            if (version != setDataVersion) return;
                             if (line)
                             {
                                 titleheight = 144;
@@ -71,6 +76,7 @@ public class StylesItem : EnhancedScrollerCellView
                             }
                         })
                     );
+                    if (version != setDataVersion) yield break;
                 }
             }
             // The secondary button shows only when a second label entry exists and carries an
@@ -120,6 +126,7 @@ public class StylesItem : EnhancedScrollerCellView
             // Blocks until the card has measured its title; a card whose name is empty never sets
             // this flag, so the coroutine waits here.
             yield return new WaitUntil(() => items[i].isSetTextHight);
+            if (version != setDataVersion) yield break;
             if (needOffset)
             {
                 SetOffset(items[i], i, countOffset);
