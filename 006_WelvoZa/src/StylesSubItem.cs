@@ -83,9 +83,10 @@ public class StylesSubItem : EnhancedScrollerCellView
 
         if (currentData.pics != null && !string.IsNullOrEmpty(highResolution))
         {
+            ComponentDataModel requestedData = currentData;
             RequestCenter.GetTexture(highResolution, (texture) =>
             {
-                if (ItemRawImage != null)
+                if (ItemRawImage != null && requestedData == currentData)
                 {
                     ItemRawImage.gameObject.SetActive(true);
                     ItemRawImage.texture = texture;
@@ -205,39 +206,39 @@ public class StylesSubItem : EnhancedScrollerCellView
         switch (configBean.compStyle)
         {
             case "ONE_PLUS_FIVE":
-                highResolution = data.pics.lowResolutionH;
+                highResolution = data.pics?.lowResolutionH;
                 sizevideoName = new Vector2(386, 84);
                 isMultiLines = true;
                 break;
             case "ONE_PLUS_FOUR":
-                highResolution = data.pics.lowResolutionV;
+                highResolution = data.pics?.lowResolutionV;
                 sizevideoName = new Vector2(295, 84);
                 sizebg = new Vector2(-145, -103);
                 isMultiLines = true;
                 break;
             case "ONE_PLUS_THREE":
-                highResolution = data.pics.lowResolutionH;
+                highResolution = data.pics?.lowResolutionH;
                 sizevideoName = new Vector2(638, 84);
                 isMultiLines = false;
                 break;
             case "TWO_MULTI_TWO":
-                highResolution = data.pics.lowResolutionH;
+                highResolution = data.pics?.lowResolutionH;
                 sizevideoName = new Vector2(638, 84);
                 isMultiLines = false;
                 break;
             case "TWO_MULTI_THREE":
-                highResolution = data.pics.lowResolutionH;
+                highResolution = data.pics?.lowResolutionH;
                 sizevideoName = new Vector2(295, 84);
                 isMultiLines = true;
                 break;
             case "TWO_MULTI_FOUR":
-                highResolution = data.pics.lowResolutionV;
+                highResolution = data.pics?.lowResolutionV;
                 sizevideoName = new Vector2(295, 84);
                 sizebg = new Vector2(-140, -98);
                 isMultiLines = true;
                 break;
             default:
-                highResolution = data.pics.lowResolutionV;
+                highResolution = data.pics?.lowResolutionV;
                 sizevideoName = new Vector2(295, 84);
                 sizebg = new Vector2(-140, -98);
                 isMultiLines = true;
