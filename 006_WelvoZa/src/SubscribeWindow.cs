@@ -330,7 +330,8 @@ public class SubscribeWindow : WindowBase
             // running that could both open the player.
             StopCoroutine(m_timeCor);
         }
-        m_timeCor = StartCoroutine(SetTimeFromNow(SubscribeWindowBusinessManager.Instance.CurSubscribeProgram != null ? SubscribeWindowBusinessManager.Instance.CurSubscribeProgram.startTime : 0));
+        if (SubscribeWindowBusinessManager.Instance.CurSubscribeProgram != null)
+            m_timeCor = StartCoroutine(SetTimeFromNow(SubscribeWindowBusinessManager.Instance.CurSubscribeProgram != null ? SubscribeWindowBusinessManager.Instance.CurSubscribeProgram.startTime : 0));
         
         
         //发送订阅状态请求
