@@ -116,22 +116,28 @@ public class TabNavBar : MonoBehaviour
 		_btnPageDown.gameObject.SetActive(b);
 		// The buttons follow whether the first and last items are visible. OnActive keeps this up
 		// to date when a page changes.
-		_btnPageUp.interactable = !_items[0].gameObject.activeSelf;
-		_btnPageDown.interactable = !_items[_items.Count - 1].gameObject.activeSelf;
+		if (_items.Count > 0)
+		{
+			_btnPageUp.interactable = !_items[0].gameObject.activeSelf;
+			_btnPageDown.interactable = !_items[_items.Count - 1].gameObject.activeSelf;
 
-		_items[0].OnActive.AddListener((active) =>
-		{
-			_btnPageUp.interactable = !active;
-		});
-		_items[_items.Count - 1].OnActive.AddListener((active) =>
-		{
-			_btnPageDown.interactable = !active;
-		});
+			_items[0].OnActive.AddListener((active) =>
+			{
+				_btnPageUp.interactable = !active;
+			});
+			_items[_items.Count - 1].OnActive.AddListener((active) =>
+			{
+				_btnPageDown.interactable = !active;
+			});
+		}
 
 		float pageHeight = GetComponent<RectTransform>().sizeDelta.y - height;
 		float pageWidth = GetComponent<RectTransform>().sizeDelta.x;
 		_page.GetComponent<RectTransform>().sizeDelta = new Vector2(pageWidth, pageHeight);
-		SelectIndex = _defaultIndex;
+		if (_items.Count > 0)
+		{
+			SelectIndex = _defaultIndex;
+		}
 	}
 
 	public void SetDefaultIndex(int index)
