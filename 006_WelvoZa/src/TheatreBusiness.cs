@@ -154,6 +154,7 @@ public class TheatreBusiness : BusinessBase
 
         // This throws if no content details have loaded yet.
         string nameAll = CurrentContentInfoData.name;//用于推荐数据
+        var contentInfo = CurrentContentInfoData;
         var isTv = this.CheckIsTV();
 
         // Episode entries hold a 0-based index, so this is 1-based. Example: index 4 gives 5. Zero
@@ -188,18 +189,18 @@ public class TheatreBusiness : BusinessBase
             // For a series this sets TotalEps to 0 here, and the series branch below sets it
             // again.
             if (!isTv)
-                play.TotalEps = CurrentContentInfoData.stat.episode;
+                play.TotalEps = contentInfo.stat.episode;
             else
             {
                 play.TotalEps = 0;
-                play.SyncEps = CurrentContentInfoData.stat.series_num;
+                play.SyncEps = contentInfo.stat.series_num;
                 play.IsSerial = true;
             }
             if (isTv)
             {
                 // For a series the final total is the number of loaded episode entries, not the
                 // stat value. play.index goes back to 0-based.
-                play.TotalEps = CurrentContentInfoData.seriesDatas.Count;
+                play.TotalEps = contentInfo.seriesDatas.Count;
                 play.index = index - 1;
                 statisticBusiness.SetStatisticSeriesLoadEvent(playType == PlayTypeEnum.ThreeD);
                 __Download(play, name, assetId, index);
@@ -684,12 +685,12 @@ public class TheatreBusiness : BusinessBase
             string contId = video.contId;
 
             // Both the contId and the userId must exist somewhere in the playMode table.
-            // Enum.Parse throws if the stored text is not a PlayModeEnum name.
+            // A result that is not a PlayModeEnum name leaves the mode as Normal.
             bool isExistContId = SingletonMono<SQLManager>.Instance.IsExistField("playMode", "contId", "playMode", contId);
             bool isExistUserId = SingletonMono<SQLManager>.Instance.IsExistField("playMode", "userID", "playMode", userId);
-            if (isExistContId && isExistUserId)
+            if (isExistContId && isExistUserId && Enum.TryParse(historyBusiness.SeletSqlData(userId, "contId", contId, "playMode", "playMode", "playMode"), out PlayModeEnum storedMode))
             {
-                playMode = (PlayModeEnum)Enum.Parse(typeof(PlayModeEnum), historyBusiness.SeletSqlData(userId, "contId", contId, "playMode", "playMode", "playMode"));
+                playMode = storedMode;
             }
         }
 
@@ -713,9 +714,9 @@ public class TheatreBusiness : BusinessBase
             // a logged-out user gives 2D.
             bool isExistContId = SingletonMono<SQLManager>.Instance.IsExistField("playMode", "contId", "playMode", contId);
             bool isExistUserId = SingletonMono<SQLManager>.Instance.IsExistField("playMode", "userID", "playMode", userId);
-            if (isExistContId && isExistUserId)
+            if (isExistContId && isExistUserId && Enum.TryParse(historyBusiness.SeletSqlData(userId, "contId", contId, "playType", "playType", "playMode"), out PlayTypeEnum storedType))
             {
-                playType = (PlayTypeEnum)Enum.Parse(typeof(PlayTypeEnum), historyBusiness.SeletSqlData(userId, "contId", contId, "playType", "playType", "playMode"));
+                playType = storedType;
             }
         }
 
