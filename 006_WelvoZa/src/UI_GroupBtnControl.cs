@@ -17,7 +17,7 @@ public class UI_GroupBtnControl<T, Y> : MonoBehaviour where T : UI_GroupButtonIt
     public virtual void Init(List<Y> dataList, Action<Y> onGroupButtonClick)
     {
         OnGroupButtonClick = onGroupButtonClick;
-        for (int i = 0; i < groupBtns.Length; i++)
+        for (int i = 0; i < groupBtns.Length && i < dataList.Count; i++)
         {
             groupBtns[i].OnGroupButtonItemClick = OnGroupButtonClickHandler;
             groupBtns[i].Init(dataList[i], i);
