@@ -607,7 +607,7 @@ public class VideoControllerBar : MonoBehaviour
         // The local x is shifted by half the slider width so the left edge maps to 0 and the right
         // edge to the width. For example with width 600, a local x of -150 relative to the slider
         // gives 150, and dividing by 600 yields 0.25.
-        var posOffset = pointPos.x - SliderObj.transform.position.x + SliderObj.GetComponent<RectTransform>().sizeDelta.x / 2;
+        var posOffset = pointPos.x + SliderObj.GetComponent<RectTransform>().sizeDelta.x / 2;
         var sliderValue = posOffset / SliderObj.GetComponent<RectTransform>().sizeDelta.x;
         // Pointer positions past either end would give values below 0 or above 1, so the value is
         // held to the 0..1 range used by the seek bar and the time lookup.
