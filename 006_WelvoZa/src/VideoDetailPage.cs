@@ -157,6 +157,7 @@ public class VideoDetailPage : MonoBehaviour
     {
         ResetDetailPage();
         videoDetailMenuGroup.SelectDefaultButton(1);
+        videoEpisodeRangeGroup.ClearGroup();
         List<EpisodeRangeData> dataList = theatreBusiness.GetEpisodeRangeData();
         videoEpisodeRangeGroup.InitGroup(dataList, OnClickDownEpisodeRangeItem);
     }
