@@ -32,9 +32,8 @@ public class VideoDownloadRateItem : UI_GroupButtonItem<SeriesDownRateData>
     {
         base.ShowHightLightButton();
         this.GetComponent<Image>().overrideSprite = chooseIma;
-        // This wraps the current text, so each further call adds another layer of tags around the
-        // description.
-        rateDec.text = "<color=#45B6D8>" + rateDec.text + "</color>";
+        // This wraps the plain description, so each call replaces any earlier colour tags.
+        rateDec.text = "<color=#45B6D8>" + this.data.rateDesc.ToString() + "</color>";
     }
 
     // Token: 0x06000C34 RID: 3124 RVA: 0x0005122B File Offset: 0x0004F42B
@@ -42,6 +41,6 @@ public class VideoDownloadRateItem : UI_GroupButtonItem<SeriesDownRateData>
     {
         base.HideHighLightBtn();
         this.GetComponent<Image>().overrideSprite = noChooseIma;
-        rateDec.text = "<color=#FFFFFF>" + rateDec.text + "</color>";
+        rateDec.text = "<color=#FFFFFF>" + this.data.rateDesc.ToString() + "</color>";
     }
 }
