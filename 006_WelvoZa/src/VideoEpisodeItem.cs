@@ -52,8 +52,11 @@ public class VideoEpisodeItem : UI_GroupButtonItem<IndexSeriesData>, IPointerEnt
         // Index is zero based, so the first episode shows as 1.
         this.episodeText.text = (data.index + 1).ToString();
         string tip_code = data.seriesData.tip_code;
-        // Only the badge matching tip_code is switched on; none are switched off here, so an item
-        // given new data can keep an old badge.
+        // Every badge is switched off first, then only the badge matching tip_code is switched on.
+        this.vipIcon.gameObject.SetActive(false);
+        this.freeLimitIcon.gameObject.SetActive(false);
+        this.useTicketIcon.gameObject.SetActive(false);
+        this.prevueImg.gameObject.SetActive(false);
         if (tip_code != null)
         {
             switch (tip_code)
@@ -73,10 +76,12 @@ public class VideoEpisodeItem : UI_GroupButtonItem<IndexSeriesData>, IPointerEnt
             }
         }
 
-        // These subscriptions are added on every SetData call, so each reuse of the item adds
-        // another handler; OnDestroy removes only one of them.
+        // Each subscription is removed before it is added, so a reused item keeps only one handler.
+        theatreBusiness.IsDown -= SetToggle;
         theatreBusiness.IsDown += SetToggle;
+        ItemBtn.onClick.RemoveListener(OnItemClick);
         ItemBtn.onClick.AddListener(OnItemClick);
+        FileDownloadManager.Instance.TaskStateChangedEvent -= OnDownloadstate;
         FileDownloadManager.Instance.TaskStateChangedEvent += OnDownloadstate;
     }
 
@@ -148,12 +153,14 @@ public class VideoEpisodeItem : UI_GroupButtonItem<IndexSeriesData>, IPointerEnt
         {
             case FileDownloadState.loaded:
                 downedIma.gameObject.SetActive(true);
+                if (!downingToggle) break;
                 // Once loaded, the toggle is unticked and locked so it cannot be picked for
                 // download again.
                 downingToggle.interactable = false;
                 downingToggle.isOn = false;
                 break;
             case FileDownloadState.deleted:
+                if (!downingToggle) break;
                 downingToggle.isOn = false;
                 break;
             default:
