@@ -110,6 +110,10 @@ public class VideoInfoMenu : BaseMenu, IEnhancedScrollerDelegate
             instructText = videoContent.Detail;
         }
         nameText = videoContent.Name;
+        if (isActiveAndEnabled)
+        {
+            StartCoroutine(UpdateText());
+        }
 
         if (!string.IsNullOrEmpty(videoContent.Director))
         {
