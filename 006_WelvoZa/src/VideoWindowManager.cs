@@ -452,6 +452,13 @@ public class VideoWindowManager : MonoBehaviour
         CameraController.SwitchLockGyroControl(false);
         CameraController.needTouch = false;
 
+        MediaPlayerManager.Instance.OnPlaybackDidFinish -= OnVideoPlayEnd;
+        MediaPlayerManager.Instance.OnLoadStateDidChange -= ChangePlayLoadingState;
+        MediaPlayerManager.Instance.OnFirstVideoFrameRendered -= OnOnFirstVideoFrameRendered;
+        MediaPlayerManager.Instance.OnChangeQualityFinish -= OnChangeQualityFinish;
+        MediaPlayerManager.Instance.OnChangeQualityFailed -= OnChangeQualityFailed;
+        MediaPlayerManager.Instance.OnNaturalSizeDidChange -= OnNaturalSizeDidChange;
+        MediaPlayerManager.Instance.OnPreparedToPlayDidChange -= OnVideoPrepared;
         MediaPlayerManager.Instance.OnPreparedToPlayDidChange -= VideoPrepareHandler.OnVideoPrepared;
         instance = null;
         // Clearing the asset id stops the next player from matching against this program.
