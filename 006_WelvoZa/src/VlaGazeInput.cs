@@ -49,6 +49,11 @@ public class VlaGazeInput : MonoBehaviour
 			uiObject?.SetActive(false);
 	}
 
+	private void OnDestroy()
+	{
+		LanmetoManager.SDK.OnVrModeChangeDelegate -= SDK_OnVrModeChangeDelegate;
+	}
+
 	public void Update()
 	{
 		if(!isStartGazeTimer)
