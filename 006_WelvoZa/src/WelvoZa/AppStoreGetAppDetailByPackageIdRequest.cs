@@ -13,8 +13,8 @@ namespace WelvoZa
         public List<int> packageIds;
 
         /// <summary>
-        /// Emits each ID as "?packageIds=N&amp;" and then drops only the final '&amp;'. For [3, 7]
-        /// this gives "?packageIds=3&amp;?packageIds=7"; null or empty list gives "".
+        /// Emits each ID as "packageIds=N&amp;", with a leading '?' before the first, and then drops only the final '&amp;'. For [3, 7]
+        /// this gives "?packageIds=3&amp;packageIds=7"; null or empty list gives "".
         /// </summary>
         public override string ToString()
         {
@@ -23,7 +23,7 @@ namespace WelvoZa
             {
                 foreach(var packageId in packageIds)
                 {
-                    temp += "?packageIds=" + packageId + "&";
+                    temp += (temp.Length == 0 ? "?" : "") + "packageIds=" + packageId + "&";
                 }
             }
 
