@@ -20,7 +20,7 @@ namespace cool.jalrenor.vrplayer.Jalrizo.Network.GetReqTest
             {
                 foreach (int packageId in packageIds)
                 {
-                    tempUrl += "?packageIds=" + packageId + "&";
+                    tempUrl += (tempUrl.Length == 0 ? "?" : "") + "packageIds=" + packageId + "&";
                 }
             }
             if (tempUrl.Length == 0)
