@@ -133,6 +133,7 @@ public class movieRecommendItem : ItemBase<PortalContentVO>
         HTTPController.Instance.GetPicture(data.pics.lowResolutionH, (Texture2D texture)  //加载电影海报
           =>
         {
+            if (this == null || !ReferenceEquals(Data, data)) return;
             poster.texture = texture;
             poster.GetComponent<RectTransform>().sizeDelta = new Vector3(320, 320 * (texture.texelSize.x / texture.texelSize.y));
         });
