@@ -28,7 +28,7 @@ public class testWbepFunc : MonoBehaviour
         // obj's type must be serializable, or Serialize throws.
         iFormatter.Serialize(ms, obj);
 
-        byte[] byteData = ms.GetBuffer();
+        byte[] byteData = ms.ToArray();
         ms.Close();
 
         return byteData;
