@@ -251,9 +251,15 @@ namespace IxvoRa.Method
                 hostIpDic = new Dictionary<string, string>();
             }
 
-            if (hostIpDic.ContainsKey(uri.Host))
+            string cachedIp;
+            bool isCached;
+            lock (hostIpDic)
             {
-                onGetIP?.Invoke(hostIpDic[uri.Host]);
+                isCached = hostIpDic.TryGetValue(uri.Host, out cachedIp);
+            }
+            if (isCached)
+            {
+                onGetIP?.Invoke(cachedIp);
             }
             else
             Async.AsyncWorker.Dispatch_async(() =>
@@ -261,16 +267,23 @@ namespace IxvoRa.Method
                 try
                 {
                     var ips = System.Net.Dns.GetHostEntry(uri.Host);
-                    hostIpDic[uri.Host] = ips.AddressList[0]?.ToString();
+                    lock (hostIpDic)
+                    {
+                        hostIpDic[uri.Host] = ips.AddressList[0]?.ToString();
+                    }
                 }
                 catch (Exception e)
                 {
                     Logger.LogError("------GetHostIp------ exception: " + e.ToString());
                 }
             }, () => {
-                if (hostIpDic.ContainsKey(uri.Host))
+                lock (hostIpDic)
                 {
-                    onGetIP?.Invoke(hostIpDic[uri.Host]);
+                    isCached = hostIpDic.TryGetValue(uri.Host, out cachedIp);
+                }
+                if (isCached)
+                {
+                    onGetIP?.Invoke(cachedIp);
                 }
                 else
                 {
