@@ -92,19 +92,20 @@ public class ProgressDialog: DialogBase
         if (style == ProgressBarStyle.Progress)
         {
             // Clamps overshoot so fillAmount never exceeds 1 and the text never passes 100%. A
-            // totalProgress of 0 divides by zero here.
+            // totalProgress of 0 shows an empty bar.
             if(currentProgress >= targetProgress)
             {
                 currentProgress = targetProgress;
             }
-            progressImg.fillAmount = currentProgress/targetProgress;
+            float ratio = targetProgress > 0 ? currentProgress / targetProgress : 0;
+            progressImg.fillAmount = ratio;
             if(progressMsg == null)
             {
                 progressMsg = "";
             }
             // Example: progressMsg "下载中", 37.9 of 100 gives "下载中37%", since the cast to int
             // truncates.
-            progressText.text = string.Format("{0}{1}%", progressMsg, (int)(currentProgress / targetProgress *100f ));
+            progressText.text = string.Format("{0}{1}%", progressMsg, (int)(ratio *100f ));
         }
     }
     
