@@ -32,11 +32,11 @@ public class CardBoardExplanationItem : EnhancedScrollerCellView
 
         RequestCenter.GetTexture(data.h5pic?.lowResolutionH, (texture) =>
         {
-            poster.texture = texture;
+            if (this.data == data) poster.texture = texture;
         }, (error) =>
         {
             LorroLin.MGPLogger.LogError("CardBoardExplanationItem GetTexture error:" + error);
-            poster.texture = defaultTexture;
+            if (this.data == data) poster.texture = defaultTexture;
         }, true);
 
         // A reused cell reports only to the latest data.
