@@ -14,8 +14,8 @@ public class LivingMatchVerticalMarqueeCell : VerticalMarqueeCellBase
     public Action<MgdbIdInfo> OnItemClick { get; set; }
     private List<LivingMatchItem> itemList;
     /// <summary>
-    /// Builds one item per entry. The item list is cleared, but the item objects already under
-    /// itemContainer are not removed here.
+    /// Builds one item per entry. The item objects of the previous call are destroyed before the
+    /// item list is cleared.
     /// </summary>
     public void SetData(List<MgdbIdInfo> dataList)
     {
@@ -24,6 +24,10 @@ public class LivingMatchVerticalMarqueeCell : VerticalMarqueeCellBase
             itemList = new List<LivingMatchItem>();
         }
 
+        for (int i = 0; i < itemList.Count; i++)
+        {
+            GameObject.Destroy(itemList[i].gameObject);
+        }
         itemList.Clear();
         for (int i = 0; i < dataList.Count; i++)
         {
