@@ -1259,16 +1259,16 @@ public class ChanelWindow : WindowBase
             i = strSplit.Split('=');
             if (i.Length > 1)
             {
-                // A duplicate parameter name makes Add throw. Only the first '=' separates the
+                // A duplicate parameter name keeps its last value. Only the first '=' separates the
                 // name, and any text after a second '=' is dropped.
-                dicParams.Add(i[0], i[1]);
+                dicParams[i[0]] = i[1];
             }
             else
             {
                 // An empty fragment, such as one from "&&", is skipped. A bare name is stored with
                 // an empty value.
                 if (i[0] != "")
-                    dicParams.Add(i[0], "");
+                    dicParams[i[0]] = "";
             }
         }
         return dicParams;
