@@ -179,7 +179,10 @@ public class DownloadVideoState : IState<UserVideoWindow>, IMarqueeDelegate
             {
                 // Selecting a series adds all of its episodes, so one toggle can select several
                 // tasks.
-                deleteFileDownloadTasks.Add(download);
+                if (!deleteFileDownloadTasks.Contains(download))
+                {
+                    deleteFileDownloadTasks.Add(download);
+                }
             }
         }
         else
