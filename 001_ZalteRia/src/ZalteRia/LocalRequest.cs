@@ -42,23 +42,21 @@ namespace ZalteRia
                 }
             }
 
+            using (var www = new WWW(Path))
             {
-                using (var www = new WWW(Path))
-                {
-                    yield return www;
+                yield return www;
 
-                    // Success requires a finished load, no error and a non-empty body, so an empty
-                    // file counts as a failure.
-                    Success = www == null ? false : www.isDone && www.error == null && www.bytes.Length > 0;
-                    Error = www == null ? string.Empty : www.error;
-                    if (!Success)
-                    {
-                        Logger.LogError($"[Send]: Get local resource error, www.IsDone={www.isDone}, www.Error={www.error}");
-                    }
-                    else
-                    {
-                        Response = BuildResponse(www);
-                    }
+                // Success requires a finished load, no error and a non-empty body, so an empty
+                // file counts as a failure.
+                Success = www == null ? false : www.isDone && www.error == null && www.bytes.Length > 0;
+                Error = www == null ? string.Empty : www.error;
+                if (!Success)
+                {
+                    Logger.LogError($"[Send]: Get local resource error, www.IsDone={www.isDone}, www.Error={www.error}");
+                }
+                else
+                {
+                    Response = BuildResponse(www);
                 }
             }
         }
