@@ -45,7 +45,7 @@ public class AppStoreCategoryItem : UI_GroupButtonItem<AppSotreLevelTwoPageData>
     {
         if (needBg)
         {
-            itemImage.color = new Color32((byte)59, (byte)142, (byte)191, (byte)255);
+            itemImage.color = new Color32(59, 142, 191, 255);
         }
         itemNameText.text = "<color=#45B6D8>" + data.name + "</color>";
         img_Choosen.gameObject.SetActive (false);
@@ -55,7 +55,7 @@ public class AppStoreCategoryItem : UI_GroupButtonItem<AppSotreLevelTwoPageData>
     {
         if (needBg)
         {
-            itemImage.color = new Color32((byte)56, (byte)82, (byte)100, (byte)178);
+            itemImage.color = new Color32(56, 82, 100, 178);
         }
         itemNameText.text = "<color=#FFFFFF>" + data.name + "</color>";
         img_Choosen.gameObject.SetActive (false);

@@ -438,7 +438,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
             // is always at index 0, and the others follow only if the server sends that type. Each
             // toggle's typeNum is its index in the response list, not its place in typeList. The
             // featured toggle uses typeNum -1.
-            typeObj = GameObject.Instantiate(AppStoreSelectPageHeadCategoryItem.gameObject, typeParent) as GameObject;
+            typeObj = GameObject.Instantiate(AppStoreSelectPageHeadCategoryItem.gameObject, typeParent);
             UiTools.InitGameObject(typeParent.gameObject, typeObj);
             AppStoreHeadCategoryItem selectpageHeadCategoryItem = typeObj.GetComponent<AppStoreHeadCategoryItem>();
             selectpageHeadCategoryItem.typeNum = -1;
@@ -458,7 +458,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
             {
                 if (appStoreGetTypeListResponses[i].type.Equals("SOFTWARE"))
                 {
-                    typeObj = GameObject.Instantiate(AppStoreApplyHeadCategoryItem.gameObject, typeParent) as GameObject;
+                    typeObj = GameObject.Instantiate(AppStoreApplyHeadCategoryItem.gameObject, typeParent);
                     UiTools.InitGameObject(typeParent.gameObject, typeObj);
                     AppStoreHeadCategoryItem asetHeadCategoryItem = typeObj.GetComponent<AppStoreHeadCategoryItem>();
 
@@ -480,7 +480,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
             {
                 if (appStoreGetTypeListResponses[i].type.Equals("GAME"))
                 {
-                    typeObj = GameObject.Instantiate(AppStoreGameHeadCategoryItem.gameObject, typeParent) as GameObject;
+                    typeObj = GameObject.Instantiate(AppStoreGameHeadCategoryItem.gameObject, typeParent);
                     UiTools.InitGameObject(typeParent.gameObject, typeObj);
                     AppStoreHeadCategoryItem appStoreheadCategoryItem = typeObj.GetComponent<AppStoreHeadCategoryItem>();
 
@@ -502,7 +502,7 @@ public class AppStoreWindow : WindowBase,IMarqueeDelegate
             {
                 if (appStoreGetTypeListResponses[i].type.Equals("EDUCATION"))
                 {
-                    typeObj = GameObject.Instantiate(AppStoreEductionHeadCategoryItem.gameObject, typeParent) as GameObject;
+                    typeObj = GameObject.Instantiate(AppStoreEductionHeadCategoryItem.gameObject, typeParent);
                     UiTools.InitGameObject(typeParent.gameObject, typeObj);
                     AppStoreHeadCategoryItem appHeadCategoryItem = typeObj.GetComponent<AppStoreHeadCategoryItem>();
 

@@ -157,7 +157,7 @@ public class AppointmentDetailsWindow : WindowBase
 
             // Days has no upper bound; hours, minutes and seconds are the remainders, e.g.
             // 90061000 ms shows 1天1时1分1秒.
-            BeginFromNow.text = string.Format("{0}天{1}时{2}分{3}秒", (int)diffTimeCost.Days, (int)diffTimeCost.Hours, (int)diffTimeCost.Minutes, (int)diffTimeCost.Seconds);
+            BeginFromNow.text = string.Format("{0}天{1}时{2}分{3}秒", diffTimeCost.Days, diffTimeCost.Hours, diffTimeCost.Minutes, diffTimeCost.Seconds);
             yield return new WaitForSeconds(1f);
         }
     }

@@ -222,7 +222,7 @@ public class CameraTouchController
         if (offset == 0) return;
 
         // Zoom acts on the scene object named "Camera", looked up on every call.
-        Camera m_Camera = GameObject.Find("Camera").GetComponent<Camera>() as Camera;
+        Camera m_Camera = GameObject.Find("Camera").GetComponent<Camera>();
 
         //获取视角值
         float fieldOfView = m_Camera.fieldOfView;

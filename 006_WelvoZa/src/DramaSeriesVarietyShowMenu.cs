@@ -69,7 +69,7 @@ public class DramaSeriesVarietyShowMenu : BaseMenu, IEnhancedScrollerDelegate
         // On first open, the backdrop starts transparent and fades in only after the jump to the
         // playing episode. This hides the visible scroll.
         var first = videoPlayPage.IsFirstEnter;
-        ((RawImage)scroller.transform.parent.GetComponent<RawImage>()).color = first ? alphaToZero : alphaToOne;
+        scroller.transform.parent.GetComponent<RawImage>().color = first ? alphaToZero : alphaToOne;
         base.Show();
         if (first)
         {
@@ -208,12 +208,12 @@ public class DramaSeriesVarietyShowMenu : BaseMenu, IEnhancedScrollerDelegate
         if (dataIndex * (scroller.spacing + 108) > scrollPosition)
         {
             scroller.ScrollPosition = scrollPosition;
-            ((RawImage)scroller.transform.parent.GetComponent<RawImage>()).DOFade(1, 2);
+            scroller.transform.parent.GetComponent<RawImage>().DOFade(1, 2);
             yield break;
         }
         scroller.JumpToDataIndex(dataIndex, 0, 0, false, EnhancedScroller.TweenType.immediate, 0f, () =>
         {
-            ((RawImage)scroller.transform.parent.GetComponent<RawImage>()).DOFade(1, 2);
+            scroller.transform.parent.GetComponent<RawImage>().DOFade(1, 2);
         });
     }
 

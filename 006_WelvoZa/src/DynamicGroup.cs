@@ -26,7 +26,7 @@ public class DynamicGroup<T, Y> : UI_GroupBtnControl<T, Y> where T : UI_GroupBut
         item.gameObject.SetActive(true);
         for (int i = 0; i < dataList.Count; i++)
         {
-            GameObject go = GameObject.Instantiate(item.gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(item.gameObject);
             T newItem = go.GetComponent<T>();
             newItem.transform.SetParent(itemContainer);
             newItem.transform.localPosition = Vector3.zero;

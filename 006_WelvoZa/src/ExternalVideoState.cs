@@ -133,7 +133,7 @@ public class ExternalVideoState : IState<UserVideoWindow>, IMarqueeDelegate
             string json = (message as LocalMovieMessage).json;
             // Replacing the list and reloading from page 0 also refreshes totalCount through
             // GetMarqueeListCount.
-            mLocalVideoList = (List<LocalVideo>)JsonMapper.ToObject<List<LocalVideo>>(json);
+            mLocalVideoList = JsonMapper.ToObject<List<LocalVideo>>(json);
             marqueeGroup.ReloadMarquee(0);
         }
     }

@@ -30,7 +30,7 @@ public class GroupCompMarqueeCell : VerticalMarqueeCellBase<ExposableItem<IExpos
         }
         if (presenter != null)
         {
-            (presenter as ICompPresenter<D>).SetData(dataList);
+            presenter.SetData(dataList);
         }
 
         if (presenter != null)

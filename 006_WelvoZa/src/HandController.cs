@@ -116,8 +116,8 @@ public class HandController : MonoBehaviour
             // 触玄板按下事件，设备特殊处理
             if (IsTouchPadDown())
             {
-                float x = (float)(NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().x);
-                float y = (float)(NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().y);
+                float x = NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().x;
+                float y = NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().y;
                 // Keep the first touch point of a gesture. It is cleared only on release.
                 if (touchStart == null)
                 {
@@ -127,8 +127,8 @@ public class HandController : MonoBehaviour
             
             // Updated every pressed frame, so at release it holds the last touched position.
             if(NoloVR_Controller.GetInstance.GetNoloC1TouchPressed()){
-                float x = (float)(NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().x);
-                float y = (float)(NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().y);
+                float x = NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().x;
+                float y = NoloVR_Controller.GetInstance.GetNoloC1TouchpadAxis().y;
                 touchEnd = new Vector2(x,y);
             }
             

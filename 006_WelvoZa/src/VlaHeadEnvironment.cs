@@ -78,7 +78,7 @@ public class VlaHeadEnvironment : IHeadEnvironment
     {
         Camera cam = GetCamera();
         // Throws if no VlaStandaloneInputModule is active in the scene.
-        VlaStandaloneInputModule vlastandalone = GameObject.FindObjectOfType<VlaStandaloneInputModule>() as VlaStandaloneInputModule ;
+        VlaStandaloneInputModule vlastandalone = GameObject.FindObjectOfType<VlaStandaloneInputModule>();
         GameObject CurrentFocusObject = vlastandalone.GetCurrentFocusedGameObject();
         Vector2 mousePosition = new Vector2(vlastandalone.MousePosition.x, vlastandalone.MousePosition.y);
         // With nothing focused, the pointer is placed 1 unit in front of the camera.
