@@ -49,7 +49,7 @@ namespace Tests
         [Fact]
         public void AGroupAnsweredWithoutBodyLeavesTheOtherGroupsPages()
         {
-            string served = ServedCopy();
+            string served = StartTests.ServedCopy();
             File.WriteAllText(Path.Combine(served, "display/v3/static/channel-navigation/nav-vr-live.json"), "{'code':200,'message':'OK'}");
             using StubServer server = StartTests.Serve(out int port, served);
             string output = StartTests.RunHost(Directory.CreateTempSubdirectory("game-nobody-").FullName, port, StartTests.ToChannelPage + ";show");
@@ -60,7 +60,7 @@ namespace Tests
         [Fact]
         public void ChannelListOfTwoChannelsMovesThePageToTheSecond()
         {
-            string served = ServedCopy(), navigation = Path.Combine(served, "display/v3/static/channel-navigation.json");
+            string served = StartTests.ServedCopy(), navigation = Path.Combine(served, "display/v3/static/channel-navigation.json");
             var page = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(navigation));
             var groups = (Newtonsoft.Json.Linq.JArray)page["body"]["groups"];
             while (groups.Count > 2) groups.RemoveAt(2); // VR影院 and VR旅行, a page each
@@ -75,19 +75,6 @@ namespace Tests
             // Two pages, two views: the current one is the second; the jump brings VR旅行 there.
             string[] pages = Regex.Matches(output, "(?m)^      Cell_\\d+_(.*)$").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "VR旅行", "VR影院", "VR影院", "VR旅行" }, pages);
-        }
-
-        /// <summary>A copy of the server stand-in's data, to change for one test.</summary>
-        private static string ServedCopy()
-        {
-            string data = Path.Combine(StartTests.Root, "stubs/Server/data"), served = Directory.CreateTempSubdirectory("game-served-").FullName;
-            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(served, Path.GetRelativePath(data, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-            return served;
         }
     }
 }

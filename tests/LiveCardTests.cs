@@ -48,13 +48,7 @@ namespace Tests
         public void TvChannelItemOfTheAppsLivePageEntersTheTheatreAndPlays()
         {
             // The server's data, with the channel's programme list of today (the request names the day) on air now.
-            string data = Path.Combine(StartTests.Root, "stubs/Server/data"), served = Directory.CreateTempSubdirectory("game-tv-").FullName;
-            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(served, Path.GetRelativePath(data, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string served = StartTests.ServedCopy();
             long now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
             File.WriteAllText(Path.Combine(served, $"live/v2/tv-programs-data/700000402/{DateTime.Now:yyyyMMdd}.json"),
                 App.Ok($"{{'content':[{{'pID':'700000402','startTime':{now - 3600000},'endTime':{now + 3600000}}}]}}"));

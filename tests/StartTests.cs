@@ -35,6 +35,19 @@ namespace Tests
             return server;
         }
 
+        /// <summary>A copy of the server stand-in's data, to change for one test.</summary>
+        internal static string ServedCopy()
+        {
+            string data = Path.Combine(Root, "stubs/Server/data"), served = Directory.CreateTempSubdirectory("game-served-").FullName;
+            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(served, Path.GetRelativePath(data, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            return served;
+        }
+
         internal static string RunHost(string dataDir, int port, string commands, string args = "", StringBuilder log = null)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + args)
