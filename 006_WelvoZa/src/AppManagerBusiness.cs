@@ -35,7 +35,6 @@ public class AppManagerBusiness : BusinessBase
     public NewRecoder currentOperApp;
 
     private AppStoreBusiness appBus;
-    private List<Record> typePageRecords;
     public override void Init()
     {
         base.Init();
@@ -165,6 +164,14 @@ public class AppManagerBusiness : BusinessBase
         var list = JsonMapper.ToObject<List<AppStoreGetTypeListResponse>>(jsonData.ToJson());
         var typeRecords = new List<Record>();
         int pending = list.Count;
+        // The version check runs once every type has replied, with the records of them all.
+        Action typeAnswered = () =>
+        {
+            if (--pending == 0)
+            {
+                AppStoreGetAppVersionInfo(typeRecords);
+            }
+        };
         for (var i = 0; i < list.Count; i++)
         {
             AppStorePagelistRequest appRequest = new AppStorePagelistRequest();
@@ -175,23 +182,13 @@ public class AppManagerBusiness : BusinessBase
             HTTPController.Instance.GetAppPageList(appRequest,(JsonData data) =>
             {
                 AppStorePagelistResponse appStorePageList = JsonMapper.ToObject<AppStorePagelistResponse>(data.ToJson());
-                // Each type's records are collected, and the version check runs once every type
-                // has replied.
                 this.appStorePageList = appStorePageList;
                 typeRecords.AddRange(appStorePageList.records);
-                if (--pending == 0)
-                {
-                    typePageRecords = typeRecords;
-                    AppStoreGetAppVersionInfo();
-                }
+                typeAnswered();
             },go=>
             {
                 Debug.Log(string.Format("获取失败:{0}",go));
-                if (--pending == 0)
-                {
-                    typePageRecords = typeRecords;
-                    AppStoreGetAppVersionInfo();
-                }
+                typeAnswered();
             });
         }
     }
@@ -206,8 +203,7 @@ public class AppManagerBusiness : BusinessBase
         {
             AppStorePagelistResponse appStorePageList = JsonMapper.ToObject<AppStorePagelistResponse>(data.ToJson());
             this.appStorePageList = appStorePageList;
-            typePageRecords = null;
-            AppStoreGetAppVersionInfo();
+            AppStoreGetAppVersionInfo(appStorePageList.records);
         },go=>
         {
             Debug.Log(string.Format("获取失败:{0}",go));
@@ -231,18 +227,11 @@ public class AppManagerBusiness : BusinessBase
         }
     }
     
-    private void AppStoreGetAppVersionInfo()
+    private void AppStoreGetAppVersionInfo(List<Record> records)
     {
         // 查找升级的APP 从遍历所有的APP
         List<Record> list = new List<Record>();
-        if (typePageRecords != null)
-        {
-            list.AddRange(typePageRecords);
-        }
-        else
-        {
-            list.AddRange(appStorePageList.records);
-        }
+        list.AddRange(records);
         AppStoreGetAppNewVersionInfoRequest appStoreGetAppNewVersionInfoRequest = new AppStoreGetAppNewVersionInfoRequest();
         appStoreGetAppNewVersionInfoRequest.appIds =  new List<string>();
         for (int i = 0; i < list.Count; i++)
