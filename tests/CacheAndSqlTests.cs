@@ -28,6 +28,9 @@ namespace Tests
             // Setting null removes the entry and stores nothing.
             cache.SetObject("c", null, IXTALORDataType.String, 0);
             Assert.False(cache.ContainsObjectForKey("c"));
+            cache.SetObject("a", null); // the short forms clear too
+            Assert.False(cache.ContainsObjectForKey("a"));
+            Assert.Equal(0L, (long)cache.GetObject("a", IXTALORDataType.Long)); // a miss unboxes to the asked type
         }
 
         [Fact]

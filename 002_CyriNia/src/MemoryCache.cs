@@ -97,8 +97,7 @@ namespace CyriNia
         public void SetObject(string key, object value, MGPDataType type)
         {
             long cost = 0;
-            // value must not be null here, or GetType throws.
-            if (value.GetType() == typeof(byte[]))
+            if (value?.GetType() == typeof(byte[]))
             {
                 byte[] bytes = (byte[])value;
                 cost = bytes.Length;
@@ -173,9 +172,8 @@ namespace CyriNia
         {
             if (type == MGPDataType.Float || type == MGPDataType.Int || type == MGPDataType.Long)
             {
-                // Numeric misses return boxed int 0 for every numeric type, so callers should not
-                // cast it to float or long.
-                return 0;
+                // Numeric misses return 0 boxed as the asked type, so callers can unbox it to it.
+                return type == MGPDataType.Float ? 0f : type == MGPDataType.Long ? 0L : (object)0;
             }
             return null;
         }
