@@ -41,7 +41,7 @@ namespace Tests
         public void JsonSerializerRoundTripsUnixDateUrlAndNullableInt()
         {
             var json = Singleton<JsonObjectSerializer>.Instance;
-            var sent = new Payload { Expires = MyUnixDateTimeConverter.startTime.AddSeconds(1000), value = 5, videoUrl = "http://cdn.test/a b.mp4" };
+            var sent = new Payload { Expires = MyUnixDateTimeConverter.startTime.AddSeconds(1000), value = 5, videoUrl = "http://cdn.test/a b%20c.mp4" };
             string text = json.Serialize(sent);
             Assert.Contains("\"expires\":1000000", text); // camelCase, milliseconds since the epoch
 

@@ -34,7 +34,7 @@ namespace IxvoRa.Json
             else
             {
                 string v = value.ToString();
-                writer.WriteValue(Uri.UnescapeDataString(v));
+                writer.WriteValue(Uri.EscapeDataString(v));
             }
         }
     }
