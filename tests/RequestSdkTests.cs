@@ -67,5 +67,17 @@ namespace Tests
             World.RunUntil(() => second != null);
             Assert.Equal("first", second.Name);
         }
+
+        [Fact]
+        public void FailedPostAndDeleteOfTheAppReachTheirErrorCallbacksOnly()
+        {
+            World.StartApp(); // the message centre that brings the answers back to the main thread
+            string posted = null, deleted = null, postFailed = null, deleteFailed = null;
+            HTTPController.Instance.PostRequest("https://example.invalid/api/none", null, "{}", r => posted = r, e => postFailed = e);
+            HTTPController.Instance.DeleteRequest("https://example.invalid/api/none", null, "", r => deleted = r, e => deleteFailed = e);
+            World.RunUntilAnswered(() => postFailed != null && deleteFailed != null);
+            Assert.Equal((null, null), (posted, deleted));
+            Assert.Contains("404", postFailed);
+        }
     }
 }

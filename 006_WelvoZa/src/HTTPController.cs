@@ -2594,7 +2594,9 @@ public class HTTPController
         {
             //------功能代码----------
             PostResult postResult = NetHelper.PostUrl(url, headerDic, body);
-            SingletonMono<MessageCenter>.Instance.AddMessage(new PostResponseMessage(postResult.GetResult(), resultCallback, null));
+            SingletonMono<MessageCenter>.Instance.AddMessage(postResult.error == null
+                ? new PostResponseMessage(postResult.GetResult(), resultCallback, null)
+                : new PostResponseMessage(postResult.error, null, errorCallback));
         }).Start();//线程要调用执行Start方法
     }
 
@@ -2605,7 +2607,9 @@ public class HTTPController
         {
             //------功能代码----------
             DeleteResult deleteResult = NetHelper.DeleteUrl(url,body, headerDic);
-            SingletonMono<MessageCenter>.Instance.AddMessage(new PostResponseMessage(deleteResult.GetResult(), resultCallback, null));
+            SingletonMono<MessageCenter>.Instance.AddMessage(deleteResult.error == null
+                ? new PostResponseMessage(deleteResult.GetResult(), resultCallback, null)
+                : new PostResponseMessage(deleteResult.error, null, errorCallback));
         }).Start();//线程要调用执行Start方法
     }
     
@@ -2622,6 +2626,7 @@ public class HTTPController
             string result = postResponseMessage.result;
             var onSuccess = postResponseMessage.onSuccess;
             onSuccess?.Invoke(result);
+            postResponseMessage.onError?.Invoke(result);
         }
 
     }
