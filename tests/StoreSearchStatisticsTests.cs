@@ -147,4 +147,15 @@ public class StoreSearchStatisticsTests : IDisposable
             action = new WelvoZa.ActionModel { @params = new WelvoZa.ActionParamModel { contentID = id, index = index, location = "nav#" + group } }
         };
     }
+
+    [Fact]
+    public void FeaturedStorePageKeepsItsPageCountBesideItsItemCount()
+    {
+        World.Serve(new Uri(HTTPController.AppStoreGetFocusStatic + HTTPController.AppstoreHotRecommendedNavID + "/g1/c1").AbsolutePath,
+            "{\"code\":\"200\",\"body\":{\"totalPage\":\"3\",\"totalCount\":\"25\",\"data\":[{\"name\":\"Ocean VR\",\"extraData\":{\"url\":\"appid=7\"}}]}}");
+        BranchMarkPage page = null;
+        HTTPController.Instance.GetAppStoreSelectPageData(new FocusDataRequest { groupId = "g1", compId = "c1" }, p => page = p);
+        World.RunUntilAnswered(() => page != null);
+        Assert.Equal((3, 25, "7"), (page.totalPage, page.totalCount, Assert.Single(page.branchMarkItems).appid));
+    }
 }

@@ -2023,7 +2023,7 @@ public class HTTPController
             {
                 BranchMarkPage branchMarkPage = new BranchMarkPage();
                 branchMarkPage.totalPage = json.Keys.Contains("totalPage") ? int.Parse((string)json["totalPage"]) : 0;
-                branchMarkPage.totalPage = json.Keys.Contains("totalCount") ? int.Parse((string)json["totalCount"]) : 0;
+                branchMarkPage.totalCount = json.Keys.Contains("totalCount") ? int.Parse((string)json["totalCount"]) : 0;
                 if (!json.Keys.Contains("data"))
                 {
                     return;
