@@ -69,5 +69,16 @@ namespace Tests
             Assert.StartsWith("HILL-MP4", File.ReadAllText(Path.Combine(data, "雪山日出.mp4"))); // the server's videos/hill.mp4
             Assert.Contains("downloadText: \"<color=#A8A8A8>下载完成  100%</color>\"", output);
         }
+
+        [Fact]
+        public void TVChannelRequestAsksTheServersTVData()
+        {
+            World.StartApp();
+            World.Serve("live/v2/tv-data/v1", "{\"code\":200,\"body\":{\"nowVomsId\":\"v1\",\"liveList\":[{\"name\":\"News\",\"vomsID\":\"v1\"}]}}");
+            WelvoZa.TVStationChannelModel channel = null;
+            WelvoZa.LauncherRequest.GetTVChannelData(new WelvoZa.TVStationChannelRequest { vomsId = "v1" }, m => channel = m, null);
+            World.RunUntilAnswered(() => channel != null);
+            Assert.Equal(("v1", "News"), (channel.nowVomsId, channel.liveList[0].name));
+        }
     }
 }

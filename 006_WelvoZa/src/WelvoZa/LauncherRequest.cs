@@ -744,7 +744,7 @@ namespace WelvoZa
             Action<RestException> failed,
             RequestConfig config = null)
         {
-            return GetTVChannelData(tvStationChannelRequest, success, failed, config);
+            return VRRequest.GetTVChannelData(tvStationChannelRequest, success, failed, config);
         }
 
         public static Coroutine GetProgramListData(TVStationProgramListRequest tvStationProgramListRequest,
