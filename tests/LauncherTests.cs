@@ -80,5 +80,17 @@ namespace Tests
             World.RunUntilAnswered(() => channel != null);
             Assert.Equal(("v1", "News"), (channel.nowVomsId, channel.liveList[0].name));
         }
+
+        [Fact]
+        public void AppVersionRequestGivesTheServersNewestVersionRecords()
+        {
+            World.StartApp();
+            World.Serve("vr-appstore/appBaseInfo/batchSearch", "{\"code\":\"200\",\"body\":[{\"appId\":9,\"name\":\"Sky\",\"versionCode\":3}]}");
+            System.Collections.Generic.List<WelvoZa.NewRecoderModel> records = null;
+            var request = new WelvoZa.AppStoreGetAppNewVersionInfoRequest { appIds = new System.Collections.Generic.List<string> { "9" } };
+            WelvoZa.LauncherRequest.AppStoreGetAppVersionInfo(request, r => records = r, null);
+            World.RunUntilAnswered(() => records != null);
+            Assert.Equal(("Sky", 3), (records[0].name, records[0].versionCode));
+        }
     }
 }

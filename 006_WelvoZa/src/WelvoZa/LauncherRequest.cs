@@ -603,7 +603,7 @@ namespace WelvoZa
             // A '?' is added here, so the request's ToString must return only the query pairs,
             // without its own '?'.
             string AppMarket = Singleton<ClassFactory>.Instance.dataSetting.GetAppMarketServerUrl() +
-                               "vr-appstore/appFile/getAddress" + "?" + appStoreGetAppNewVersionInfoRequest.ToString();
+                               "vr-appstore/appBaseInfo/batchSearch" + "?" + appStoreGetAppNewVersionInfoRequest.ToString();
             config = config == null ? RequestConfig.DefaultConfig() : config;
             var post = (CommonRequest<string, BaseResponseEntity<List<NewRecoderModel>>>)Singleton<ClassFactory>.Instance.restClient.BuildRequest<BaseResponseEntity<List<NewRecoderModel>>>(RestMethod.Get, AppMarket, config);
             post.Send((body) =>
