@@ -158,4 +158,14 @@ public class StoreSearchStatisticsTests : IDisposable
         World.RunUntilAnswered(() => page != null);
         Assert.Equal((3, 25, "7"), (page.totalPage, page.totalCount, Assert.Single(page.branchMarkItems).appid));
     }
+
+    [Fact]
+    public void AnAnswerWithAFailureCodeAndABodyOnlyFails()
+    {
+        World.Serve("search/hotword", "{\"code\":\"500\",\"body\":{\"hotwordList\":[\"sea\"]}}");
+        string failed = null, words = null;
+        HTTPController.Instance.SearchHotWord(new HotwordRequest(), r => words = r, e => failed = e);
+        World.RunUntilAnswered(() => failed != null);
+        Assert.Equal(("500", null), (failed, words));
+    }
 }
