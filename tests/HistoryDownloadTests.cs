@@ -175,4 +175,33 @@ public class HistoryDownloadTests
         local.SelectLocalVideoFromDatabase(path, ref time, ref mode, ref type);
         Assert.Equal((240, PlayModeEnum.Panorama, PlayTypeEnum.ThreeD), (time, mode, type));
     }
+
+    static void SignIn(string user) => PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", JsonUtility.ToJson(
+        new LoginInfo { userId = user, userToken = "t", sign = "s", mobile = "1", areaId = "a", clientCityId = "c" }));
+
+    [Fact]
+    public void TwoUsersOnOneDeviceKeepTheirOwnProgressAndPlayMode()
+    {
+        string a = NewId("u"), b = NewId("u"), mId = NewId("m"), contId = NewId("c");
+        Serve("private/uic_new/add-user-play-history", "{'body':{'resultCode':'0000'}}");
+        try
+        {
+            SignIn(a);
+            History.UpdateHistory(contId, "Sea", mId, "60", "600");
+            History.UpdatePlayMode(contId, "Sea", mId, "Panorama", "ThreeD");
+            SignIn(b);
+            History.UpdateHistory("c0", "Hill", NewId("m"), "10", "600"); // b already has a row of another video
+            History.UpdatePlayMode("c0", "Hill", "m0", "Normal", "TwoD");
+            History.UpdateHistory(contId, "Sea", mId, "90", "600");
+            History.UpdatePlayMode(contId, "Sea", mId, "Normal", "TwoD");
+            Assert.Equal(("60", "90"), (History.SeletDataSql(a, "mId", mId), History.SeletDataSql(b, "mId", mId)));
+            Assert.Equal(("Panorama", "Normal"), (History.SeletSqlData(a, "contId", contId, "playMode", null, "playMode"),
+                History.SeletSqlData(b, "contId", contId, "playMode", null, "playMode")));
+        }
+        finally
+        {
+            PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
+            _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData;
+        }
+    }
 }

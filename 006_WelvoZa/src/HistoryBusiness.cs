@@ -253,27 +253,28 @@ public class HistoryBusiness : BusinessBase
     {
         try
         {
-            if (SQLManager.Instance.IsExistField(tableName, field, "currentTime", fieldVaule) &&
-                SQLManager.Instance.IsExistField(tableName, "userID", "currentTime", userId))
+            // Only this user's row with the key is read and rewritten.
+            string[] keys = { field, "userID" }, keyValues = { fieldVaule, userId };
+            if (SQLManager.Instance.IsExistFieldAND(tableName, keys, "currentTime", keyValues))
             {
-                string currTimeValue = SQLManager.Instance.GetFieldValue(tableName, field, "currentTime", fieldVaule);//数据库中对应的currentTime
-                string contIdValue = SQLManager.Instance.GetFieldValue(tableName, field, "contId", fieldVaule);//数据库中对应的contId
-                string nameValue = SQLManager.Instance.GetFieldValue(tableName, field, "name", fieldVaule);//数据库中对应的name
+                string currTimeValue = SQLManager.Instance.GetFieldValueAND(tableName, keys, "currentTime", keyValues);//数据库中对应的currentTime
+                string contIdValue = SQLManager.Instance.GetFieldValueAND(tableName, keys, "contId", keyValues);//数据库中对应的contId
+                string nameValue = SQLManager.Instance.GetFieldValueAND(tableName, keys, "name", keyValues);//数据库中对应的name
                 if (currTime != currTimeValue)
                 {
-                    SQLManager.Instance.UpdateValues(tableName, new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, field, "=", ToSqlValue(fieldVaule));
+                    SQLManager.Instance.UpdateValuesAND(tableName, new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, keys, new string[] { ToSqlValue(fieldVaule), ToSqlValue(userId) });
                 }
                 if (contId != contIdValue)
                 {
                     // contId is rewritten only in the history table, matched by mId.
                     if (tableName == "history")
                     {
-                        SQLManager.Instance.UpdateValues(tableName, new string[] { "contId" }, new string[] { ToSqlValue(contId) }, "mId", "=", ToSqlValue(mId));
+                        SQLManager.Instance.UpdateValuesAND(tableName, new string[] { "contId" }, new string[] { ToSqlValue(contId) }, new string[] { "mId", "userID" }, new string[] { ToSqlValue(mId), ToSqlValue(userId) });
                     }
                 }
                 if (name != nameValue)
                 {
-                    SQLManager.Instance.UpdateValues(tableName, new string[] { "name" }, new string[] { ToSqlValue(name) }, "mId", "=", ToSqlValue(mId));
+                    SQLManager.Instance.UpdateValuesAND(tableName, new string[] { "name" }, new string[] { ToSqlValue(name) }, new string[] { "mId", "userID" }, new string[] { ToSqlValue(mId), ToSqlValue(userId) });
                 }
             }
             else
@@ -295,11 +296,10 @@ public class HistoryBusiness : BusinessBase
     /// </summary>
     public void UpdateDownLoadHistorySql(string userId, string name, string contId, string mId, string currTime, string playMode, string playType)
     {
-        if (SQLManager.Instance.IsExistField("download", "contId", "currentTime", contId) &&
-               SQLManager.Instance.IsExistField("download", "userID", "currentTime", userId))
+        if (SQLManager.Instance.IsExistFieldAND("download", new string[] { "contId", "userID" }, "currentTime", new string[] { contId, userId }))
         {
-            SQLManager.Instance.UpdateValues("download", new string[] { "currentTime", "playMode", "playType" },
-                new string[] { ToSqlValue(currTime), ToSqlValue(playMode), ToSqlValue(playType) }, "contId", "=", ToSqlValue(contId));
+            SQLManager.Instance.UpdateValuesAND("download", new string[] { "currentTime", "playMode", "playType" },
+                new string[] { ToSqlValue(currTime), ToSqlValue(playMode), ToSqlValue(playType) }, new string[] { "contId", "userID" }, new string[] { ToSqlValue(contId), ToSqlValue(userId) });
 
         }
         else
@@ -322,10 +322,9 @@ public class HistoryBusiness : BusinessBase
     /// </summary>
     public string SeletDataSql(string userId, string field, string fieldVaule, string tableName = "history")
     {
-        if (SQLManager.Instance.IsExistField(tableName, field, "currentTime", fieldVaule) &&
-                SQLManager.Instance.IsExistField(tableName, "userID", "currentTime", userId))
+        if (SQLManager.Instance.IsExistFieldAND(tableName, new string[] { field, "userID" }, "currentTime", new string[] { fieldVaule, userId }))
         {
-            string value = SQLManager.Instance.GetFieldValue(tableName, field, "currentTime", fieldVaule);
+            string value = SQLManager.Instance.GetFieldValueAND(tableName, new string[] { field, "userID" }, "currentTime", new string[] { fieldVaule, userId });
             return value;
         }
         return null;
@@ -341,10 +340,9 @@ public class HistoryBusiness : BusinessBase
     public string GetFileValueForKey(string filedname,string returnFiledName, string filedValue, string useid )
     {
         string value = "";
-        if (SQLManager.Instance.IsExistField("download", filedname, returnFiledName, filedValue) &&
-                SQLManager.Instance.IsExistField("download", "userID", returnFiledName, useid))
+        if (SQLManager.Instance.IsExistFieldAND("download", new string[] { filedname, "userID" }, returnFiledName, new string[] { filedValue, useid }))
         {
-            value = SQLManager.Instance.GetFieldValue("download", filedname, returnFiledName, filedValue);
+            value = SQLManager.Instance.GetFieldValueAND("download", new string[] { filedname, "userID" }, returnFiledName, new string[] { filedValue, useid });
         }
         return value;
     }
@@ -353,10 +351,9 @@ public class HistoryBusiness : BusinessBase
     /// </summary>
     public string SeletEpisodeSql(string userId, string field, string fieldVaule, string tableName = "history")
     {
-        if (SQLManager.Instance.IsExistField(tableName, field, "contId", fieldVaule) &&
-               SQLManager.Instance.IsExistField(tableName, "userID", "contId", userId))
+        if (SQLManager.Instance.IsExistFieldAND(tableName, new string[] { field, "userID" }, "contId", new string[] { fieldVaule, userId }))
         {
-            string value = SQLManager.Instance.GetFieldValue(tableName, field, "contId", fieldVaule);
+            string value = SQLManager.Instance.GetFieldValueAND(tableName, new string[] { field, "userID" }, "contId", new string[] { fieldVaule, userId });
             return value;
         }
         return null;
@@ -366,15 +363,13 @@ public class HistoryBusiness : BusinessBase
     /// </summary>
     public void OnVideoEnd(string userId, string fieldVaule, string currTime = "0")
     {
-        if (SQLManager.Instance.IsExistField("history", "mId", "currentTime", fieldVaule) &&
-            SQLManager.Instance.IsExistField("history", "userID", "currentTime", userId))
+        if (SQLManager.Instance.IsExistFieldAND("history", new string[] { "mId", "userID" }, "currentTime", new string[] { fieldVaule, userId }))
         {
-            SQLManager.Instance.UpdateValues("history", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, "mId", "=", ToSqlValue(fieldVaule));
+            SQLManager.Instance.UpdateValuesAND("history", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, new string[] { "mId", "userID" }, new string[] { ToSqlValue(fieldVaule), ToSqlValue(userId) });
         }
-        else if (SQLManager.Instance.IsExistField("download", "contId", "currentTime", fieldVaule)&&
-          SQLManager.Instance.IsExistField("download", "userID", "currentTime", userId))
+        else if (SQLManager.Instance.IsExistFieldAND("download", new string[] { "contId", "userID" }, "currentTime", new string[] { fieldVaule, userId }))
         {
-            SQLManager.Instance.UpdateValues("download", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, "contId", "=", ToSqlValue(fieldVaule));
+            SQLManager.Instance.UpdateValuesAND("download", new string[] { "currentTime" }, new string[] { ToSqlValue(currTime) }, new string[] { "contId", "userID" }, new string[] { ToSqlValue(fieldVaule), ToSqlValue(userId) });
         }
         else if(SQLManager.Instance.IsExistField("localmovie", "path", "currentTime", fieldVaule))
         {
@@ -388,10 +383,9 @@ public class HistoryBusiness : BusinessBase
     /// </summary>
     public string SeletSqlData(string userId, string field, string fieldVaule, string key,string value, string tableName = "history")
     {
-        if (SQLManager.Instance.IsExistField(tableName, field, "contId", fieldVaule) &&
-               SQLManager.Instance.IsExistField(tableName, "userID", "contId", userId))
+        if (SQLManager.Instance.IsExistFieldAND(tableName, new string[] { field, "userID" }, "contId", new string[] { fieldVaule, userId }))
         {
-            value = SQLManager.Instance.GetFieldValue(tableName, field, key, fieldVaule);
+            value = SQLManager.Instance.GetFieldValueAND(tableName, new string[] { field, "userID" }, key, new string[] { fieldVaule, userId });
             return value;
         }
         return null;
@@ -403,16 +397,16 @@ public class HistoryBusiness : BusinessBase
     /// </summary>
     public void GetPlayModeSql(string userId, string name, string contId, string mId, string playMode,string playType, string field, string fieldVaule, string tableName = "playMode")
     {
-        if (SQLManager.Instance.IsExistField(tableName, field, "playMode", fieldVaule) &&
-                SQLManager.Instance.IsExistField(tableName, "userID", "playMode", userId))
+        string[] keys = { field, "userID" }, keyValues = { fieldVaule, userId };
+        if (SQLManager.Instance.IsExistFieldAND(tableName, keys, "playMode", keyValues))
         {
 
-                string playModeValue = SQLManager.Instance.GetFieldValue(tableName, field, "playMode", fieldVaule);//数据库中对应的playMode
-                string playTypeValue = SQLManager.Instance.GetFieldValue(tableName, field, "playType", fieldVaule);//数据库中对应的playType
+                string playModeValue = SQLManager.Instance.GetFieldValueAND(tableName, keys, "playMode", keyValues);//数据库中对应的playMode
+                string playTypeValue = SQLManager.Instance.GetFieldValueAND(tableName, keys, "playType", keyValues);//数据库中对应的playType
             if (playMode != playModeValue || playType != playTypeValue)
             {
-                SQLManager.Instance.UpdateValues(tableName, new string[] { "playMode" }, new string[] { ToSqlValue(playMode) }, field, "=", ToSqlValue(fieldVaule));
-                SQLManager.Instance.UpdateValues(tableName, new string[] { "playType" }, new string[] { ToSqlValue(playType) }, field, "=", ToSqlValue(fieldVaule));
+                SQLManager.Instance.UpdateValuesAND(tableName, new string[] { "playMode" }, new string[] { ToSqlValue(playMode) }, keys, new string[] { ToSqlValue(fieldVaule), ToSqlValue(userId) });
+                SQLManager.Instance.UpdateValuesAND(tableName, new string[] { "playType" }, new string[] { ToSqlValue(playType) }, keys, new string[] { ToSqlValue(fieldVaule), ToSqlValue(userId) });
             }
         }
         else

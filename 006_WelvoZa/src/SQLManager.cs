@@ -132,6 +132,24 @@ public class SQLManager : SingletonMono<SQLManager>
         sql.DeleteValuesAND(tableName,colNames,operations,colValues);
     }
 
+    //判断各列同时为对应值的行是否存在
+    public bool IsExistFieldAND(string tableName, string[] fieldNames, string needReturnFieldName, string[] values)
+    {
+        return sql.GetFieldValueAND(tableName, fieldNames, needReturnFieldName, values) != null;
+    }
+
+    //查询数据，获取各列同时为对应值的行的needReturnFieldName
+    public string GetFieldValueAND(string tableName, string[] fieldNames, string needReturnFieldName, string[] values)
+    {
+        return sql.GetFieldValueAND(tableName, fieldNames, needReturnFieldName, values);
+    }
+
+    //更新各列同时为对应值的行
+    public void UpdateValuesAND(string tableName, string[] colNames, string[] colValues, string[] keys, string[] keyValues)
+    {
+        sql.UpdateValuesAND(tableName, colNames, colValues, keys, keyValues);
+    }
+
     //关闭游戏时，要关闭sql连接
     void OnDestroy()
     {

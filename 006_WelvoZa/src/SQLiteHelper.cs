@@ -5,8 +5,8 @@ using Mono.Data.Sqlite;
 
 /// <summary>
 /// SQLManager 用的 SQLite 帮助类：打开一个连接，按表名、列名组织语句。
-/// 查询条件的值（IsExistField、GetFieldValue）按原文传入；写入的值（InsertValues、UpdateValues、
-/// DeleteValuesAND）按调用方写成 SQL 文本的形式传入，如 'abc'（单引号加倍转义）。
+/// 查询条件的值（IsExistField、GetFieldValue、GetFieldValueAND）按原文传入；写入的值（InsertValues、UpdateValues、
+/// UpdateValuesAND、DeleteValuesAND）按调用方写成 SQL 文本的形式传入，如 'abc'（单引号加倍转义）。
 /// 所有的值都作为参数交给 SQLite，不拼进语句。
 /// </summary>
 public class SQLiteHelper
@@ -152,6 +152,46 @@ public class SQLiteHelper
         for (int i = 0; i < colNames.Length; i++)
         {
             sql.Append(i > 0 ? " AND " : "").Append(colNames[i]).Append(" ").Append(operations[i]).Append(" ").Append(AddParameter(parameters, FromSqlText(colValues[i])));
+        }
+        ExecuteNonQuery(sql.ToString(), parameters);
+    }
+
+    /// <summary>
+    /// 各列（fieldNames）同时等于对应值（values，按原文）的第一行的 needReturnFieldName 列；没有这一行时为 null
+    /// </summary>
+    public string GetFieldValueAND(string tableName, string[] fieldNames, string needReturnFieldName, string[] values)
+    {
+        List<object> parameters = new List<object>();
+        StringBuilder sql = new StringBuilder("SELECT " + needReturnFieldName + " FROM " + tableName + " WHERE ");
+        for (int i = 0; i < fieldNames.Length; i++)
+        {
+            sql.Append(i > 0 ? " AND " : "").Append(fieldNames[i]).Append(" = ").Append(AddParameter(parameters, values[i]));
+        }
+        using (SqliteCommand command = CreateCommand(sql.ToString(), parameters))
+        using (SqliteDataReader reader = command.ExecuteReader())
+        {
+            if (!reader.Read())
+            {
+                return null;
+            }
+            return reader.IsDBNull(0) ? string.Empty : Convert.ToString(reader.GetValue(0));
+        }
+    }
+
+    /// <summary>
+    /// 更新各列（keys）同时等于对应值（keyValues）的行，值同 UpdateValues 按 SQL 文本传入
+    /// </summary>
+    public void UpdateValuesAND(string tableName, string[] colNames, string[] colValues, string[] keys, string[] keyValues)
+    {
+        List<object> parameters = new List<object>();
+        StringBuilder sql = new StringBuilder("UPDATE " + tableName + " SET ");
+        for (int i = 0; i < colNames.Length; i++)
+        {
+            sql.Append(i > 0 ? ", " : "").Append(colNames[i]).Append(" = ").Append(AddParameter(parameters, FromSqlText(colValues[i])));
+        }
+        for (int i = 0; i < keys.Length; i++)
+        {
+            sql.Append(i > 0 ? " AND " : " WHERE ").Append(keys[i]).Append(" = ").Append(AddParameter(parameters, FromSqlText(keyValues[i])));
         }
         ExecuteNonQuery(sql.ToString(), parameters);
     }
