@@ -204,4 +204,32 @@ public class HistoryDownloadTests
             _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData;
         }
     }
+
+    [Fact]
+    public void TwoAccountsOnOneDeviceKeepTheirOwnPlayerProgressAndPlayMode()
+    {
+        var history = SingletonSuperMono<HistoryManager>.Instance;
+        string a = NewId("u"), b = NewId("u"), mId = NewId("m"), contId = NewId("c");
+        Serve("private/uic_new/add-user-play-history", "{'body':{'resultCode':'0000'}}");
+        VideoSourceAdapter.Create().SetSourceEnum(PlaySourceEnum.Movie).Save();
+        try
+        {
+            SignIn(a);
+            history.UpdateHistory(contId, "Sea", mId, mId, "60", "600");
+            history.UpdatePlayMode(contId, "Sea", mId, "Panorama", "ThreeD");
+            SignIn(b);
+            history.UpdateHistory("c0", "Hill", "m0", "m0", "10", "600"); // b already has a row of another video
+            history.UpdatePlayMode("c0", "Hill", "m0", "Normal", "TwoD");
+            history.UpdateHistory(contId, "Sea", mId, mId, "90", "600");
+            history.UpdatePlayMode(contId, "Sea", mId, "Normal", "TwoD");
+            Assert.Equal(("60", "90"), (history.SeletDataSql(a, "mId", mId), history.SeletDataSql(b, "mId", mId)));
+            Assert.Equal(("Panorama", "Normal"), (history.SeletSqlData(a, "contId", contId, "playMode", null, "playMode"),
+                history.SeletSqlData(b, "contId", contId, "playMode", null, "playMode")));
+        }
+        finally
+        {
+            PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
+            _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData;
+        }
+    }
 }

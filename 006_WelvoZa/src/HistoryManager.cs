@@ -98,28 +98,29 @@ public class HistoryManager : IxvoRa.Class.SingletonSuperMono<HistoryManager>
     {
         try
         {
-            // The key match and the user match are two separate existence checks, not one combined
-            // condition. A row for another user with the same key still takes the update path.
-            if (SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, field, "currentTime", fieldVaule) && SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, "userID", "currentTime", userId))
+            // The key and the user are matched together: another user's row with the same key is
+            // neither read nor rewritten, and this user gets a row of their own.
+            string[] keys = { field, "userID" }, keyValues = { fieldVaule, userId };
+            if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND(tableName, keys, "currentTime", keyValues))
             {
-                var time = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "currentTime", fieldVaule);
-                var contIdTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "contId", fieldVaule);
-                var nameTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "name", fieldVaule);
+                var time = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, keys, "currentTime", keyValues);
+                var contIdTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, keys, "contId", keyValues);
+                var nameTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, keys, "name", keyValues);
                 if (currTime != time)
                 {
                     // Only this update filters on the caller's field. The contId and name updates
-                    // below always filter on mId.
-                    SingletonSuperMono<SQLManager>.Instance.UpdateValues(tableName, new string[] { "currentTime" }, new string[] { SqlQuote(currTime) }, field, "=", SqlQuote(fieldVaule));
+                    // below always filter on mId (and the user).
+                    SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND(tableName, new string[] { "currentTime" }, new string[] { SqlQuote(currTime) }, keys, new string[] { SqlQuote(fieldVaule), SqlQuote(userId) });
                 }
                 // contId is rewritten only in the history table. In other tables this branch is
                 // skipped even when the value differs.
                 if (contId != contIdTemp && tableName == "history")
                 {
-                    SingletonSuperMono<SQLManager>.Instance.UpdateValues(tableName, new string[] { "contId" }, new string[] { SqlQuote(contId) }, "mId", "=", SqlQuote(mId));
+                    SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND(tableName, new string[] { "contId" }, new string[] { SqlQuote(contId) }, new string[] { "mId", "userID" }, new string[] { SqlQuote(mId), SqlQuote(userId) });
                 }
                 if (name != nameTemp)
                 {
-                    SingletonSuperMono<SQLManager>.Instance.UpdateValues(tableName, new string[] { "name" }, new string[] { SqlQuote(name) }, "mId", "=", SqlQuote(mId));
+                    SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND(tableName, new string[] { "name" }, new string[] { SqlQuote(name) }, new string[] { "mId", "userID" }, new string[] { SqlQuote(mId), SqlQuote(userId) });
                 }
                 return;
             }
@@ -134,17 +135,18 @@ public class HistoryManager : IxvoRa.Class.SingletonSuperMono<HistoryManager>
     }
     public void GetPlayModeSql(string userId, string name, string contId,string mId, string playMode, string playType, string field, string fieldVaule, string tableName = "playMode")
     {
-        // Same two-check upsert as GetDataSql, but with no try/catch, so database errors reach the
+        // Same upsert as GetDataSql (key and user matched together), but with no try/catch, so database errors reach the
         // caller.
-        if (SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, field, "playMode", fieldVaule)&& SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, "userID", "playMode", userId))
+        string[] keys = { field, "userID" }, keyValues = { fieldVaule, userId };
+        if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND(tableName, keys, "playMode", keyValues))
         {
-            var playModeTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "playMode", fieldVaule);
-            var playTypeTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "playType", fieldVaule);
+            var playModeTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, keys, "playMode", keyValues);
+            var playTypeTemp = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, keys, "playType", keyValues);
             // If either value differs, both columns are written, in two separate statements.
             if (playMode != playModeTemp|| playType!= playTypeTemp)
             {
-                SingletonSuperMono<SQLManager>.Instance.UpdateValues(tableName, new string[] { "playMode" }, new string[] { SqlQuote(playMode) }, field, "=", SqlQuote(fieldVaule));
-                SingletonSuperMono<SQLManager>.Instance.UpdateValues(tableName, new string[] { "playType" }, new string[] { SqlQuote(playType) }, field, "=", SqlQuote(fieldVaule));
+                SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND(tableName, new string[] { "playMode" }, new string[] { SqlQuote(playMode) }, keys, new string[] { SqlQuote(fieldVaule), SqlQuote(userId) });
+                SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND(tableName, new string[] { "playType" }, new string[] { SqlQuote(playType) }, keys, new string[] { SqlQuote(fieldVaule), SqlQuote(userId) });
             }
             return;
         }
@@ -167,9 +169,9 @@ public class HistoryManager : IxvoRa.Class.SingletonSuperMono<HistoryManager>
     /// <returns></returns>
     public string SeletDataSql(string userId, string field, string fieldVaule, string tableName = "history")
     {
-        if (SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, field, "currentTime", fieldVaule) && SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, "userID", "currentTime", userId))
+        if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND(tableName, new string[] { field, "userID" }, "currentTime", new string[] { fieldVaule, userId }))
         {
-            var time = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "currentTime", fieldVaule);
+            var time = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, new string[] { field, "userID" }, "currentTime", new string[] { fieldVaule, userId });
             return time;
         }
         // Returns null when there is no row, rather than an empty string.
@@ -187,17 +189,17 @@ public class HistoryManager : IxvoRa.Class.SingletonSuperMono<HistoryManager>
     {
         // Returns an empty string, not null, when no download row matches.
         string value = "";
-        if (SingletonSuperMono<SQLManager>.Instance.IsExistField("download", filedname, returnFiledName, filedValue) && SingletonSuperMono<SQLManager>.Instance.IsExistField("download", "userID", returnFiledName, useid))
+        if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND("download", new string[] { filedname, "userID" }, returnFiledName, new string[] { filedValue, useid }))
         {
-            value = SingletonSuperMono<SQLManager>.Instance.GetFieldValue("download", filedname, returnFiledName, filedValue);
+            value = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND("download", new string[] { filedname, "userID" }, returnFiledName, new string[] { filedValue, useid });
         }
         return value;
     }
     public string SeletEpisodeSql(string userId, string field, string fieldVaule, string tableName = "history")
     {
-        if (SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, field, "contId", fieldVaule) && SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, "userID", "contId", userId))
+        if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND(tableName, new string[] { field, "userID" }, "contId", new string[] { fieldVaule, userId }))
         {
-            var time = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, "contId", fieldVaule);
+            var time = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, new string[] { field, "userID" }, "contId", new string[] { fieldVaule, userId });
             return time;
         }
         return null;
@@ -208,12 +210,12 @@ public class HistoryManager : IxvoRa.Class.SingletonSuperMono<HistoryManager>
     /// </summary>
     public void OnVideoEnd(string userId, string fieldVaule, string currTime="0")
     {
-        if (SingletonSuperMono<SQLManager>.Instance.IsExistField("history", "mId", "currentTime", fieldVaule) && SingletonSuperMono<SQLManager>.Instance.IsExistField("history", "userID", "currentTime", userId)) {
-            SingletonSuperMono<SQLManager>.Instance.UpdateValues("history", new string[] { "currentTime" }, new string[] { SqlQuote(currTime) }, "mId", "=", SqlQuote(fieldVaule));
+        if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND("history", new string[] { "mId", "userID" }, "currentTime", new string[] { fieldVaule, userId })) {
+            SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND("history", new string[] { "currentTime" }, new string[] { SqlQuote(currTime) }, new string[] { "mId", "userID" }, new string[] { SqlQuote(fieldVaule), SqlQuote(userId) });
         }
-        else if (SingletonSuperMono<SQLManager>.Instance.IsExistField("download", "contId", "currentTime", fieldVaule) && SingletonSuperMono<SQLManager>.Instance.IsExistField("download", "userID", "currentTime", userId))
+        else if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND("download", new string[] { "contId", "userID" }, "currentTime", new string[] { fieldVaule, userId }))
         {
-            SingletonSuperMono<SQLManager>.Instance.UpdateValues("download", new string[] { "currentTime" }, new string[] { SqlQuote(currTime) }, "contId", "=", SqlQuote(fieldVaule));
+            SingletonSuperMono<SQLManager>.Instance.UpdateValuesAND("download", new string[] { "currentTime" }, new string[] { SqlQuote(currTime) }, new string[] { "contId", "userID" }, new string[] { SqlQuote(fieldVaule), SqlQuote(userId) });
         }
         else if (SingletonSuperMono<SQLManager>.Instance.IsExistField("localmovie", "path", "currentTime", fieldVaule)) //本地视频格式
         {
@@ -226,9 +228,9 @@ public class HistoryManager : IxvoRa.Class.SingletonSuperMono<HistoryManager>
     /// </summary>
     public string SeletSqlData(string userId, string field, string fieldVaule,string key,string value, string tableName = "history")
     {
-        if (SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, field, "contId", fieldVaule) && SingletonSuperMono<SQLManager>.Instance.IsExistField(tableName, "userID", "contId", userId))
+        if (SingletonSuperMono<SQLManager>.Instance.IsExistFieldAND(tableName, new string[] { field, "userID" }, "contId", new string[] { fieldVaule, userId }))
         {
-            value = SingletonSuperMono<SQLManager>.Instance.GetFieldValue(tableName, field, key, fieldVaule);
+            value = SingletonSuperMono<SQLManager>.Instance.GetFieldValueAND(tableName, new string[] { field, "userID" }, key, new string[] { fieldVaule, userId });
             return value;
         }
         return null;
