@@ -232,4 +232,32 @@ public class HistoryDownloadTests
             _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData;
         }
     }
+
+    [Fact]
+    public void ClearingOneUsersPlayHistoryKeepsTheOtherUsersRows()
+    {
+        string a = NewId("u"), b = NewId("u"), mId = NewId("m");
+        Serve("private/uic_new/add-user-play-history", "{'body':{'resultCode':'0000'}}");
+        Serve(Played, "{'body':{'resultCode':'0000'}}");
+        try
+        {
+            SignIn(a);
+            History.UpdateHistory("c1", "Sea", mId, "60", "600");
+            SignIn(b);
+            History.UpdateHistory("c1", "Sea", mId, "90", "600");
+            History.DeleteAllHistory("c1", "Sea", mId, null); // the launcher's history cell
+            Assert.Equal(("60", null), (History.SeletDataSql(a, "mId", mId), History.SeletDataSql(b, "mId", mId)));
+
+            History.UpdateHistory("c1", "Sea", mId, "90", "600");
+            bool? cleared = null;
+            History.DeleteAllPlayHistory(ok => cleared = ok); // the phone's play history window
+            World.RunUntilAnswered(() => cleared != null);
+            Assert.Equal((true, "60", null), (cleared.Value, History.SeletDataSql(a, "mId", mId), History.SeletDataSql(b, "mId", mId)));
+        }
+        finally
+        {
+            PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
+            _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData;
+        }
+    }
 }

@@ -196,8 +196,9 @@ public class HistoryBusiness : BusinessBase
     public void DeleteAllHistory(string contId, string name, string assetId, Action action)
     {
         HTTPController.Instance.DeleteHistory(contId, name, assetId, "1", action);//清空所有播放历史记录的请求
-        // Empties the whole local history table, including rows that belong to other users.
-        SQLManager.Instance.DeleteTableData("history");//清空数据库中的所有数据
+        // Empties this user's rows of the local history table; other users' rows are kept.
+        string userId = loginBusiness?.SecondaryToken?.userInfo?.userId;//用户ID
+        SQLManager.Instance.DeleteValuesAND("history", new string[] { "userID" }, new string[] { "=" }, new string[] { ToSqlValue(userId) });//清空数据库中该用户的数据
     }
 
 
@@ -526,7 +527,7 @@ public class HistoryBusiness : BusinessBase
     {
         HTTPController.Instance.DeleteHistory(string.Empty, string.Empty, string.Empty, "1", () =>
         {
-            SQLManager.Instance.DeleteTableData("history");
+            SQLManager.Instance.DeleteValuesAND("history", new string[] { "userID" }, new string[] { "=" }, new string[] { ToSqlValue(loginBusiness?.SecondaryToken?.userInfo?.userId) });
             callback?.Invoke(true);
         }, (error) =>
         {
