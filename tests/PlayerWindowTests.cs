@@ -22,5 +22,46 @@ namespace Tests
             Assert.Contains("[VideoWindowManager_PlayVideo] https://vr.video-service.example/play/starship_4.m3u8", log.ToString());
             Assert.Contains("play state: Playing", log.ToString());
         }
+
+        [Fact]
+        public void VerticalSwipeFiresEitherTheFullGestureOrTheNotReachedOneNeverBoth()
+        {
+            World.StartApp();
+            if (UnityEngine.Object.FindObjectOfType<UnityEngine.EventSystems.EventSystem>() == null)
+                new UnityEngine.GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+            var input = IxvoRa.Class.SingletonSuperMono<InputAdaptor>.Instance;
+            var fired = new StringBuilder();
+            InputAdaptor.OnUpGesture up = () => fired.Append("up ");
+            InputAdaptor.OnDownGesture down = () => fired.Append("down ");
+            InputAdaptor.OnUpGesturenNotReached upShort = () => fired.Append("up-short ");
+            InputAdaptor.OnDownGestureNotReached downShort = () => fired.Append("down-short ");
+            input.OnUpGestureEvent += up; input.OnDownGestureEvent += down;
+            input.OnUpGesturenNotReachedEvent += upShort; input.OnDownGestureNotReachedEvent += downShort;
+            string Swipe(float dy)
+            {
+                fired.Clear();
+                foreach (var (phase, y) in new[] { (UnityEngine.TouchPhase.Began, 500f), (UnityEngine.TouchPhase.Moved, 500f + dy), (UnityEngine.TouchPhase.Ended, 500f + dy) })
+                {
+                    UnityEngine.Input.SetTouches(new UnityEngine.Touch { position = new UnityEngine.Vector2(600f, y), phase = phase });
+                    UnityEngine.EngineLoop.Frame();
+                }
+                UnityEngine.Input.SetTouches();
+                UnityEngine.EngineLoop.Frame();
+                return fired.ToString().Trim();
+            }
+            try
+            {
+                Assert.Equal("up", Swipe(300f)); // 300 pixels up: past the 216 of a full swipe
+                Assert.Equal("down", Swipe(-300f));
+                Assert.Equal("up-short", Swipe(100f));
+                Assert.Equal("down-short", Swipe(-100f));
+                Assert.Equal("up-short", Swipe(0f)); // a tap: one of the two, as the editor's mouse gesture gives it
+            }
+            finally
+            {
+                input.OnUpGestureEvent -= up; input.OnDownGestureEvent -= down;
+                input.OnUpGesturenNotReachedEvent -= upShort; input.OnDownGestureNotReachedEvent -= downShort;
+            }
+        }
     }
 }

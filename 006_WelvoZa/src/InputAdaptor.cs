@@ -232,7 +232,7 @@ public class InputAdaptor : SingletonSuperMono<InputAdaptor>
 
     public static float TouchDistance_X
     {
-        // Offset is start minus current, so a finger moving left or up gives a positive value;
+        // Offset is start minus current, so a finger moving left or down gives a positive value;
         // dividing by 25.6 means a 128 pixel drag gives 5, the swipe threshold.
         get { return !IsTouching ? 0 : (InputAdaptor.TouchBeginPos - InputAdaptor.TouchPos).x / 25.6f; }
     }
@@ -266,15 +266,15 @@ public class InputAdaptor : SingletonSuperMono<InputAdaptor>
     //上滑不释放
     public static bool TouchGestureUpNotReached
     {
-        // Also true at exactly zero movement, so a tap with no drag fires both the up and down
-        // variants.
-        get { return (TouchDistance_Y >= -30f) && ((TouchDistance_Y <= 0f) && TouchEnd); }
+        // Short of the full up swipe; a tap with no drag counts here, as in the editor's mouse
+        // gesture.
+        get { return (TouchDistance_Y > -15f) && ((TouchDistance_Y <= 0f) && TouchEnd); }
     }
 
     //下滑不释放
     public static bool TouchGestureDownNotReached
     {
-        get { return (TouchDistance_Y <= 30) && ((TouchDistance_Y >= 0f) && TouchEnd); }
+        get { return (TouchDistance_Y < 15f) && ((TouchDistance_Y > 0f) && TouchEnd); }
     }
 
     /// <summary>
