@@ -103,6 +103,29 @@ namespace Tests
             }
             finally { movies.OnGetPageCount -= listener; }
         }
+
+        [Fact]
+        public void CloudMoviePageOfAServerCategoryComesFromTheServer()
+        {
+            // The movie channel's filter data, then a page of a category that is not the cached first level.
+            World.Serve("display/v3/static/" + HTTPController.MovieID, App.Ok("{'groups':[{'components':[{'extraData':{'mediaArea':[],'mediaType':[],'mediaYear':[],'payType':[],'rankingType':[]}}]}," +
+                "{'components':[{'searchCondition':{'packId':'p','contDisplayType':'c'}}]}]}"));
+            World.Serve("search/vr/category", App.Ok("{'totalPage':2,'data':[{'pID':'t6-1','name':'云片','h5pics':{'highResolutionH':'','lowResolutionH':'','highResolutionV':'','lowResolutionV':''}}]}"));
+            bool ready = false;
+            HTTPController.Instance.InitializeChannelCategory(ChannelType.Movie, _ => ready = true);
+            World.RunUntil(() => ready);
+            var cloud = World.Business<CloudMovieDataBusiness>(BusinessName.CloudMovieDataBusiness);
+            ChannelPageData page = null;
+            cloud.currentCategoryType = CategoryType.SecondLevel;
+            try
+            {
+                cloud.GetCategoryDataForPage(new ChannelSearchCondition { pageStart = 2 }, p => page = p);
+                World.RunUntil(() => page != null);
+                Assert.Equal(2, page.index);
+                Assert.Equal("云片", page.contentDatas[0].name);
+            }
+            finally { cloud.currentCategoryType = CategoryType.FirstLevel; }
+        }
     }
 
     public class PlayerTests

@@ -89,6 +89,8 @@ public class CloudMovieDataBusiness : BusinessBase
                 callback(pageData);
             return;
         }
+        // Any other category asks the server for the page.
+        HTTPController.Instance.SearchChannelContent(currentChannelType, channelSearchCondition, OnChannelPageCountReceived, callback);
     }
     
     private void OnChannelPageCountReceived(int pageCount)
