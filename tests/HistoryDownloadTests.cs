@@ -260,4 +260,33 @@ public class HistoryDownloadTests
             _ = SingletonSuperMono<AccountManager>.Instance.secondTokenData;
         }
     }
+
+    [Fact]
+    public void DownOnlineSourcePlaysTheDownloadedFileInTheTheatre()
+    {
+        string name = NewId("film");
+        World.Serve("covers/" + name + ".jpg", "COVER");
+        World.Serve("videos/" + name + ".mp4", "MOVIE");
+        Downloads.DownloadVideoFile(name, Cdn + "videos/" + name + ".mp4", Cdn + "covers/" + name + ".jpg", PlayModeEnum.Normal, PlayTypeEnum.TwoD, "c4");
+        FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
+        World.RunUntilAnswered(() => task.picPath != "" && task.state == FileDownloadState.loaded);
+
+        if (SingletonMono<GlobalSceneManager>.Instance == null) StartScene.TheatreStart(); // what THEATRE finds, as the start gives it
+        VideoSourceAdapter.Create().SetName(name).SetSourceEnum(PlaySourceEnum.DownOnline).SetSeekTime(-1).Save();
+        var windows = Singleton<WindowManager>.Instance;
+        windows.ShowPage(PageID.THEATRE);
+        try
+        {
+            World.RunUntil(() => SingletonMono<JalreLiaPlayer>.Instance.mCurrentPlayUrl == task.videoPath, 300);
+            Assert.Equal(PlaySourceEnum.DownOnlineMovie, VideoSourceAdapter.currentVideo.sourceEnum); // handed on to the downloaded film's source
+        }
+        finally
+        {
+            WindowBase window = windows.GetCurrentWindow();
+            window.HideWindow(); // leaves the theatre scene
+            window.OnWindowDestory();
+            windows.windowStack.Pop();
+            EngineLoop.Frame();
+        }
+    }
 }

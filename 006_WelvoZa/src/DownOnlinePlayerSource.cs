@@ -31,7 +31,7 @@ public class DownOnlinePlayerSource : AbstractPlayerSource
         FileDownloadTask downloadTask = TheatreBusiness.OnCheckVideoExist(videoSource.name);
         // When no download task matches the name, the error source is used and the URL is set to
         // null.
-        PlaySourceEnum source = downloadTask == null ? PlaySourceEnum.ErrorVideo : PlaySourceEnum.DownOnline;
+        PlaySourceEnum source = downloadTask == null ? PlaySourceEnum.ErrorVideo : PlaySourceEnum.DownOnlineMovie;
         string url = downloadTask == null ? null : downloadTask.videoPath;
         // The URL and source are written onto the VideoSource before the switch, so the next
         // source reads the resolved file path.
