@@ -271,15 +271,24 @@ public class HistoryDownloadTests
         FileDownloadTask task = Downloads.GetVideoDownloadFile().Find(t => t.name == name);
         World.RunUntilAnswered(() => task.picPath != "" && task.state == FileDownloadState.loaded);
 
-        if (SingletonMono<GlobalSceneManager>.Instance == null) StartScene.TheatreStart(); // what THEATRE finds, as the start gives it
         VideoSourceAdapter.Create().SetName(name).SetSourceEnum(PlaySourceEnum.DownOnline).SetSeekTime(-1).Save();
-        var windows = Singleton<WindowManager>.Instance;
-        windows.ShowPage(PageID.THEATRE);
-        try
+        InTheatre(() =>
         {
             World.RunUntil(() => SingletonMono<JalreLiaPlayer>.Instance.mCurrentPlayUrl == task.videoPath, 300);
             Assert.Equal(PlaySourceEnum.DownOnlineMovie, VideoSourceAdapter.currentVideo.sourceEnum); // handed on to the downloaded film's source
-        }
+        });
+    }
+
+    /// <summary>Shows THEATRE (what it finds, as the start gives it) for the current video, runs PLAY and leaves it.</summary>
+    internal static void InTheatre(Action play)
+    {
+        if (SingletonMono<GlobalSceneManager>.Instance == null) StartScene.TheatreStart();
+        // A phone player made by an earlier test brings a player without the screen materials the start's has.
+        JalreLiaPlayer player = SingletonMono<JalreLiaPlayer>.Instance, prefab = Resources.Load<JalreLiaPlayer>("JalreLiaPlayer");
+        if (player.leftMaterial == null) (player.centerMaterial, player.leftMaterial, player.rightMaterial) = (prefab.centerMaterial, prefab.leftMaterial, prefab.rightMaterial);
+        var windows = Singleton<WindowManager>.Instance;
+        windows.ShowPage(PageID.THEATRE);
+        try { play(); }
         finally
         {
             WindowBase window = windows.GetCurrentWindow();

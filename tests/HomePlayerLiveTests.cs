@@ -241,6 +241,28 @@ namespace Tests
                 player.OnChangeQualityFinish -= onQuality;
             }
         }
+
+        [Fact]
+        public void EightKPanoramaAfterA3DVideoInTheTheatrePlaysIn2DOnThePanoramaMesh()
+        {
+            void Play(string url, PlayTypeEnum type) => VideoSourceAdapter.Create().SetName(url).SetMode(PlayModeEnum._8K_Panorama)
+                .SetPlayType(type).SetSourceEnum(PlaySourceEnum._8K).SetSeekTime(-1).SetUrl(url).Save();
+            Play("http://cdn.example/t1-8k-3d.mp4", PlayTypeEnum.ThreeD_LeftRight);
+            HistoryDownloadTests.InTheatre(() =>
+            {
+                World.RunUntil(() => SingletonMono<JalreLiaPlayer>.Instance.mCurrentPlayUrl == "http://cdn.example/t1-8k-3d.mp4", 300);
+                TheatreWindow theatre = SingletonMono<TheatreWindow>.Instance;
+                Assert.Equal(new Vector2(0.5f, 1), theatre._8kLeft.GetComponent<MeshRenderer>().material.GetTextureScale("_MainTex"));
+
+                Play("http://cdn.example/t1-8k-2d.mp4", PlayTypeEnum.TwoD); // the next video, in the same theatre
+                theatre.AnalizeVideo();
+                World.RunUntil(() => SingletonMono<JalreLiaPlayer>.Instance.mCurrentPlayUrl == "http://cdn.example/t1-8k-2d.mp4");
+                Assert.Equal(PlayTypeEnum.TwoD, World.Business<TheatreBusiness>(BusinessName.TheatreBusiness).CurrentPlayType);
+                Assert.Equal(Vector2.one, theatre._8kLeft.GetComponent<MeshRenderer>().material.GetTextureScale("_MainTex"));
+                Assert.True(theatre.mediaPlayerMeshList[3].activeSelf); // the 8K mesh, alone
+                Assert.False(theatre.mediaPlayerMeshList[0].activeSelf);
+            });
+        }
     }
 
     public class LiveTests

@@ -31,13 +31,10 @@ public class HRPlayerSource : AbstractPlayerSource
         // The mode is always forced to the panorama mode, whatever mode the source carries.
         Reference.ChangePlayMode(PlayModeEnum._8K_Panorama);
         VideoSource videoSource = VideoSourceAdapter.GetCurrentVideo();
-        // The type and mesh are changed only when the source differs from the 2D panorama default,
-        // so the usual case keeps the current type and mesh.
-        if (videoSource.mode != PlayModeEnum._8K_Panorama || videoSource.playType != PlayTypeEnum.TwoD)
-        {
-            Reference.ChangePlayType(videoSource.playType);
-            Reference.ApplyPlayMesh();
-        }
+        // The source's type and the panorama mesh are applied for every video, so nothing stays
+        // from the one before.
+        Reference.ChangePlayType(videoSource.playType);
+        Reference.ApplyPlayMesh();
 
         string url = videoSource.url;
         Reference.PlayVideo(url);
