@@ -263,6 +263,42 @@ namespace Tests
                 Assert.False(theatre.mediaPlayerMeshList[0].activeSelf);
             });
         }
+
+        [Fact]
+        public void UnmutedTilePreviewAfterAMutedOneOnTheSharedPlayerHasSound()
+        {
+            var player = Player();
+            var ctrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
+            World.Serve("playurl-vr/v1/play/playurl", App.Ok("{'content':{'contId':'t1-c','contName':'海','duration':'10'}," +
+                "'urlInfo':{'url':'http://cdn.example/t1-c.m3u8','rateType':4},'urlInfos':[{'url':'http://cdn.example/t1-c.m3u8','rateType':4}]}"));
+            VideoSourceAdapter.Create().SetSourceEnum(PlaySourceEnum.Movie).Save(); // a video seen before (the preview's m3u8 info reads it)
+            HomeCompVideoController Preview(HomeCompVideoItem cell)
+            {
+                var tile = UnityEngine.Object.Instantiate(Resources.Load<HomeCompVideoController>("HomeCompVideoController"));
+                tile.gameObject.SetActive(false);
+                tile.SetContentData(cell, new ContentData { name = "海", pID = "t1-c", programTypeV2 = "MOVIE" });
+                tile.SetActive(true);
+                World.RunUntil(() => tile.videoScreen.gameObject.activeSelf, 200); // prepared, the video shown
+                return tile;
+            }
+            var cellObject = new GameObject("t1-cell");
+            cellObject.SetActive(false);
+            HomeCompVideoController muted = Preview(cellObject.AddComponent<HomeCompVideoItem>()), loud = null; // a tile without its component's "mute":"1" plays muted
+            try
+            {
+                Assert.Equal(0f, ctrl.GetVolume());
+                muted.SetActive(false);
+                loud = Preview(null); // no tile to ask: with sound
+                Assert.Equal(1f, ctrl.GetVolume());
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(muted.gameObject);
+                if (loud != null) UnityEngine.Object.Destroy(loud.gameObject);
+                UnityEngine.Object.Destroy(cellObject);
+                EngineLoop.Frame();
+            }
+        }
     }
 
     public class LiveTests

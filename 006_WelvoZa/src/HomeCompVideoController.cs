@@ -156,12 +156,8 @@ public class HomeCompVideoController : MonoBehaviour
     {
         bool mute = compCell != null ? compCell.IsPlayMute() : false;
         IXTALORLogger.LogInfo("Comp起播页 静音播放?=" + mute.ToString());
-        // Volume is only ever forced to zero here. When unmuted, the player keeps whatever volume
-        // it already had.
-        if (mute)
-        {
-            MediaPlayerManager.Instance.SetPlaybackVolume(0f);
-        }
+        // The player is shared, so an unmuted preview sets full volume again after a muted one.
+        MediaPlayerManager.Instance.SetPlaybackVolume(mute ? 0f : 1f);
     }
 
     private void PreparedPlaySetMaterial(int i)
