@@ -7,6 +7,8 @@ using UnityEngine;
 public class Svr8kPlayer : IMediaPlayer
 {
     private SvrVideoPlayer svrVideoPlayer;
+    private Action readyCallback;
+    private Action endCallback;
 
     public Action OnPrepare { get; set; }
     public Action OnEnd { get; set; }
@@ -21,16 +23,18 @@ public class Svr8kPlayer : IMediaPlayer
             // callbacks are subscribed.
             svrVideoPlayer.CreatVideoPlayer();
         }
-        svrVideoPlayer.OnReady += OnReadyCallback;
-        svrVideoPlayer.OnEnd += OnEndCallback;
+        readyCallback = CreateWeakCallback(this, p => p.OnReadyCallback());
+        endCallback = CreateWeakCallback(this, p => p.OnEndCallback());
+        svrVideoPlayer.OnReady += readyCallback;
+        svrVideoPlayer.OnEnd += endCallback;
     }
 
     ~Svr8kPlayer()
     {
         // The finalizer releases the native player before unsubscribing the callbacks.
         svrVideoPlayer.Release();
-        svrVideoPlayer.OnReady -= OnReadyCallback;
-        svrVideoPlayer.OnEnd -= OnEndCallback;
+        svrVideoPlayer.OnReady -= readyCallback;
+        svrVideoPlayer.OnEnd -= endCallback;
         svrVideoPlayer = null;
     }
 
@@ -103,6 +107,16 @@ public class Svr8kPlayer : IMediaPlayer
     public bool NeedToSetTextureOffSet()
     {
         return false;
+    }
+    private static Action CreateWeakCallback(Svr8kPlayer target, Action<Svr8kPlayer> callback)
+    {
+        var weak = new WeakReference<Svr8kPlayer>(target);
+        return () =>
+        {
+            Svr8kPlayer t;
+            if (weak.TryGetTarget(out t))
+                callback(t);
+        };
     }
     /// <summary>
     /// OnPrepare is raised when the player reports it is ready.
