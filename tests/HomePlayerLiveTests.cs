@@ -299,6 +299,22 @@ namespace Tests
                 EngineLoop.Frame();
             }
         }
+
+        [Fact]
+        public void TheatresLeftKeepNoPlayerOnThePhonesPlayer()
+        {
+            Player();
+            var ctrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>(); // the phone's, which the theatre's player finds too
+            for (int i = 0; i < 3; i++)
+            {
+                string url = "file:///t1-local" + i + ".mp4";
+                VideoSourceAdapter.Create().SetSourceEnum(PlaySourceEnum.Local).SetSeekTime(-1).SetUrl(url).Save();
+                HistoryDownloadTests.InTheatre(() => World.RunUntil(() => SingletonMono<JalreLiaPlayer>.Instance.mCurrentPlayUrl == url, 200));
+            }
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.InRange(ctrl.OnEnd.GetInvocationList().Length, 1, 2); // the phone's own and at most the last theatre's
+        }
     }
 
     public class LiveTests

@@ -8,6 +8,9 @@ using UnityEngine;
 public class EasyMoviePlayer : IMediaPlayer
 {
     private MediaPlayerCtrl mediaPlayerCtrl;
+    private MediaPlayerCtrl.VideoFirstFrameReady prepareCallback;
+    private MediaPlayerCtrl.VideoEnd endCallback;
+    private MediaPlayerCtrl.VideoError errorCallback;
 
     public Action OnPrepare { get; set; }
     public Action OnEnd { get; set; }
@@ -20,16 +23,21 @@ public class EasyMoviePlayer : IMediaPlayer
             // The field is always null here, so the scene lookup always runs.
             mediaPlayerCtrl = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
         }
-        mediaPlayerCtrl.OnVideoFirstFrameReady += OnPrepareCallback;
-        mediaPlayerCtrl.OnEnd += OnEndCallback;
-        mediaPlayerCtrl.OnVideoError += OnVideoErrorCallback;
+        // The scene's player holds this wrapper only weakly, so a dropped wrapper is finalized.
+        var weak = new WeakReference<EasyMoviePlayer>(this);
+        prepareCallback = () => { if (weak.TryGetTarget(out var p)) p.OnPrepareCallback(); };
+        endCallback = () => { if (weak.TryGetTarget(out var p)) p.OnEndCallback(); };
+        errorCallback = (e, x) => { if (weak.TryGetTarget(out var p)) p.OnVideoErrorCallback(e, x); };
+        mediaPlayerCtrl.OnVideoFirstFrameReady += prepareCallback;
+        mediaPlayerCtrl.OnEnd += endCallback;
+        mediaPlayerCtrl.OnVideoError += errorCallback;
     }
 
     ~EasyMoviePlayer()
     {
-        mediaPlayerCtrl.OnVideoFirstFrameReady -= OnPrepareCallback;
-        mediaPlayerCtrl.OnEnd -= OnEndCallback;
-        mediaPlayerCtrl.OnVideoError -= OnVideoErrorCallback;
+        mediaPlayerCtrl.OnVideoFirstFrameReady -= prepareCallback;
+        mediaPlayerCtrl.OnEnd -= endCallback;
+        mediaPlayerCtrl.OnVideoError -= errorCallback;
         mediaPlayerCtrl = null;
     }
 
