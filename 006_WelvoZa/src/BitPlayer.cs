@@ -9,6 +9,9 @@ using VRVIU.BitVRPlayer.BitVideo;
 public class BitPlayer : IMediaPlayer
 {
     private BitVideoPlayer bitPlayer;
+    private Action readyCallback;
+    private Action prepareCallback;
+    private Action endCallback;
 
     public Action OnPrepare { get; set; }
     public Action OnEnd { get; set; }
@@ -23,16 +26,21 @@ public class BitPlayer : IMediaPlayer
             bitPlayer = UnityEngine.Object.FindObjectOfType<BitVideoPlayer>();
         }
         // Ready starts playback. OnPrepare is raised only when the first frame is ready.
-        bitPlayer.OnVideoReady += OnVideoReady;
-        bitPlayer.OnVideoFirstFrameReady += OnPrepareCallback;
-        bitPlayer.OnVideoEnd += OnEndCallback;
+        // The scene's player holds this wrapper only weakly, so a dropped wrapper is finalized.
+        var weak = new WeakReference<BitPlayer>(this);
+        readyCallback = () => { if (weak.TryGetTarget(out var p)) p.OnVideoReady(); };
+        prepareCallback = () => { if (weak.TryGetTarget(out var p)) p.OnPrepareCallback(); };
+        endCallback = () => { if (weak.TryGetTarget(out var p)) p.OnEndCallback(); };
+        bitPlayer.OnVideoReady += readyCallback;
+        bitPlayer.OnVideoFirstFrameReady += prepareCallback;
+        bitPlayer.OnVideoEnd += endCallback;
 
     }
     ~BitPlayer()
     {
-        bitPlayer.OnVideoReady -= OnVideoReady;
-        bitPlayer.OnVideoFirstFrameReady -= OnPrepareCallback;
-        bitPlayer.OnVideoEnd -= OnEndCallback;
+        bitPlayer.OnVideoReady -= readyCallback;
+        bitPlayer.OnVideoFirstFrameReady -= prepareCallback;
+        bitPlayer.OnVideoEnd -= endCallback;
         bitPlayer = null;
     }
 
