@@ -354,5 +354,41 @@ namespace Tests
             World.RunUntil(() => answered && failed);
             Assert.Null(notStarted);
         }
+
+        /// <summary>The info panel of a programme to come, as the cardboard player makes it, given its data a second
+        /// time: a tap on its next-page button turns one page.</summary>
+        [Fact]
+        public void InfoPanelOfAProgrammeToComeGivenItsDataAgainTurnsOnePageATap()
+        {
+            if (MediaPlayerManager.Instance == null) UnityEngine.Object.Instantiate(Resources.Load<MediaPlayerManager>("MediaPlayerManager"));
+            VideoWindowManager prefab = Resources.Load<VideoWindowManager>("VideoWindowManager");
+            prefab.CardBoardUIManager.gameObject.SetActive(false);
+            VideoWindowManager player = UnityEngine.Object.Instantiate(prefab);
+            // The panel's prefab content: a page of 600, a description that wraps past the first page.
+            LivingUnStartInfoUIController content = Resources.Load<LivingUnStartInfoUIManager>("Prefab/LivingUnStartPage").livingUnStartInfoUIController;
+            content.pageSize.sizeDelta = content.dynamicSizeScrollRect.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 600);
+            content.livingUnStartTop.TopSizeTransforms = new[] { content.livingUnStartTop.titleText.infoText.rectTransform };
+            content.livingUnStartBotom.BotomSizeTransforms = new[] { content.livingUnStartBotom.detailText.rectTransform, content.livingUnStartBotom.detailext2.rectTransform };
+            content.livingUnStartBotom.titleRec.sizeDelta = new Vector2(550, 40);
+            content.livingUnStartBotom.detailText.verticalOverflow = VerticalWrapMode.Truncate;
+            content.pageNumberBar.scrollbar = content.pageNumberBar.gameObject.AddComponent<UnityEngine.UI.Scrollbar>();
+            LivingUnStartInfoUIManager panel = UnityEngine.Object.Instantiate(Resources.Load<LivingUnStartInfoUIManager>("Prefab/LivingUnStartPage"));
+            var data = new PendantProgramModel { title = "跨年晚会", description = string.Join("\n", Enumerable.Repeat("节目介绍", 200)) };
+            try
+            {
+                panel.Data = data;
+                panel.Data = data;
+                PageNumber pages = panel.livingUnStartInfoUIController.pageNumber;
+                Assert.Equal("1 / 6", pages.PageTip.text);
+                pages.PageDownButton.Press();
+                Assert.Equal("2 / 6", pages.PageTip.text);
+            }
+            finally
+            {
+                VideoSourceAdapter.Create().Save();
+                UnityEngine.Object.DestroyImmediate(panel.gameObject);
+                UnityEngine.Object.DestroyImmediate(player.gameObject);
+            }
+        }
     }
 }

@@ -46,10 +46,13 @@ public class LivingUnStartInfoUIController : MonoBehaviour, IDynamicSizeScrollRe
 
     public void Init()
     {
+        // Each listener is removed before it is added, so a later call keeps one of each.
+        pageNumber?.PageUpButton?.onClick.RemoveListener(OnTurnPagePrevious);
         pageNumber?.PageUpButton?.onClick.AddListener(OnTurnPagePrevious);
+        pageNumber?.PageDownButton?.onClick.RemoveListener(OnTurnPageNext);
         pageNumber?.PageDownButton?.onClick.AddListener(OnTurnPageNext);
 
-        // Call once only; each call adds the listeners again.
+        pageNumber.OnPageNumChanged -= pageNumberBar.UpdateProgressBar;
         pageNumber.OnPageNumChanged += pageNumberBar.UpdateProgressBar;
     }
 
