@@ -44,4 +44,39 @@ public class SearchTests
         Assert.Equal("<color=#22AAF7>deep</color>", item.text.text);
         Object.DestroyImmediate(go);
     }
+
+    /// <summary>The headset's search window, covered by another window and shown again: a tap on its input field
+    /// opens the keyboard once.</summary>
+    [Fact]
+    public void HeadsetSearchWindowShownAgainOpensTheKeyboardOnceATap()
+    {
+        World.StartApp();
+        // The prefab's content: its panels know the window, the history shows chips in a row of 600, the voice panel starts hidden.
+        SearchWindowManagerCB prefab = Resources.Load<SearchWindowManagerCB>("Window/SearchWindowManagerCB");
+        MultilineLayoutGroup history = prefab.SearchInputState.HistoryGroup;
+        history.itemPrefab = Resources.Load<SearchHistoryItemCB>("SearchHistoryItemCB").gameObject;
+        history.transforms = new[] { history.transform, history.transform };
+        ((RectTransform)history.transform).sizeDelta = new Vector2(600, 100);
+        prefab.SearchInputState.SearchWindowManager = prefab.SearchResultState.SearchManager = prefab;
+        prefab.SearchResultState.progressBar.scrollbar = prefab.SearchResultState.progressBar.gameObject.AddComponent<Scrollbar>();
+        prefab.VoicePanel.gameObject.SetActive(false);
+        WindowManager windows = Singleton<WindowManager>.Instance;
+        try
+        {
+            windows.ShowPage(PageID.CardBoardSearchWindow);
+            var window = (SearchWindowManagerCB)windows.GetCurrentWindow();
+            windows.ShowPage(PageID.SettingWindow);
+            windows.ReturnToPrevious();
+            Assert.Same(window, windows.GetCurrentWindow());
+            int shown = 0;
+            window.Keyboard.onKeyboardShow += show => shown += show ? 1 : 0;
+            window.InputFieldBtn.Press();
+            Assert.Equal(1, shown);
+        }
+        finally
+        {
+            while (windows.windowStack.Count > 0) windows.GetWindowFromPageID(windows.windowStack.Pop())?.OnWindowDestory();
+            EngineLoop.Frame();
+        }
+    }
 }

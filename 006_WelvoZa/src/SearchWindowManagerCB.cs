@@ -41,8 +41,7 @@ public class SearchWindowManagerCB : WindowBase
 		if (InputFieldBtn != null)
 		{
 			InputFieldBtn.Select();
-			// A lambda listener cannot be removed by reference, and OnWindowHide does not remove
-			// this one. A new listener is added each time the window is shown.
+			// OnWindowHide removes this listener, so each show adds it once.
 			InputFieldBtn.onClick.AddListener(() =>
 			{
 				InputField.OnClick();
@@ -254,6 +253,8 @@ public class SearchWindowManagerCB : WindowBase
 		VoicePanel.ReleaseComponent();
 		ClearSearchBtn.onClick.RemoveAllListeners();
 		BackBtn.onClick.RemoveAllListeners();
+		InputFieldBtn?.onClick.RemoveAllListeners();
+		GuessPanelButton.onClick.RemoveListener(CloseSearchGuessWordPanel);
 		if (VoicePanel.gameObject.activeSelf)
 		{
 			VoicePanel.Hide();
