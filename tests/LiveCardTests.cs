@@ -4,6 +4,8 @@ using System.Text;
 using IxvoRa.Class;
 using Server;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using WelvoZa;
 using Xunit;
 
@@ -65,6 +67,42 @@ namespace Tests
 
             Assert.Contains("TheatreWindowEntry(Clone)", shown);
             Assert.Matches("(?s)State Enter PlayingPlayState.*ControlMenu_OnPlayerStateChangeCallback. OnPlayerStateChangeCallback play state: Playing", log.ToString());
+        }
+
+        /// <summary>The splash page's video cell given its data a second time, as the scroller does with a reused cell:
+        /// a tap on like likes the video once.</summary>
+        [Fact]
+        public void SplashVideoCellGivenItsDataAgainActsOnceATap()
+        {
+            World.StartApp();
+            if (UnityEngine.Object.FindObjectOfType<EventSystem>() == null) new GameObject("EventSystem", typeof(EventSystem));
+            if (MediaPlayerManager.Instance == null) UnityEngine.Object.Instantiate(Resources.Load<MediaPlayerManager>("MediaPlayerManager"));
+            // The splash page as the start scene holds it: the headset page and the logo hidden, the picture pager a scroll view.
+            SplashMovieLogicManager prefab = Resources.Load<SplashMovieLogicManager>("SplashMovieLogicManager");
+            prefab.CardboardPage.transform.SetParent(prefab.CardboardCanvas.transform, false);
+            prefab.CardboardCanvas.gameObject.SetActive(false);
+            prefab.splashAni.gameObject.SetActive(false);
+            if (prefab.scrollRectHelper.GetComponent<ScrollRect>() == null) prefab.scrollRectHelper.gameObject.AddComponent<ScrollRect>();
+            SplashMovieLogicManager page = UnityEngine.Object.Instantiate(prefab);
+            SplashVideoItem cell = UnityEngine.Object.Instantiate(Resources.Load<SplashVideoItem>("SplashVideoItem"));
+            EngineLoop.Frame();
+            PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", "{\"userId\":\"u7\",\"userToken\":\"t\"}");
+            try
+            {
+                var clip = new ComponentDataModel { name = "极地冰川", pID = "t7-s", pics = new PicsModel() };
+                cell.SetData(clip, page);
+                cell.SetData(clip, page);
+                VideoSourceAdapter.Create().SetContId("t7-s").SetSourceEnum(PlaySourceEnum.Splash).Save();
+                cell.LikeItem.button.Press();
+                Assert.True(cell.LikeItem.IsSelected);
+            }
+            finally
+            {
+                PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
+                UnityEngine.Object.Destroy(cell.gameObject);
+                UnityEngine.Object.Destroy(page.gameObject);
+                EngineLoop.Frame();
+            }
         }
     }
 }

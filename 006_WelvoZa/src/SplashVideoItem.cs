@@ -73,17 +73,27 @@ public class SplashVideoItem : EnhancedScrollerCellView
         if (_component != null)
         {
             NameText.text = _component.name;
-            // onClick listeners are added without removing earlier ones, so reusing this cell adds
-            // more listener copies.
+            // Each onClick listener is removed before it is added, so a reused cell keeps one of
+            // each.
+            Set_Button.onClick.RemoveListener(ShowShareMenu);
             Set_Button.onClick.AddListener(ShowShareMenu);
+            Play_Button.onClick.RemoveListener(OnPlayButtonClick);
             Play_Button.onClick.AddListener(OnPlayButtonClick);
+            LikeItem.button.onClick.RemoveListener(OnLikeItemClick);
             LikeItem.button.onClick.AddListener(OnLikeItemClick);
+            ShareMenu.WechatFriend_Button.onClick.RemoveListener(OnWechatFriendButtonClick);
             ShareMenu.WechatFriend_Button.onClick.AddListener(OnWechatFriendButtonClick);
+            ShareMenu.WechatPengyouquan_Button.onClick.RemoveListener(OnWechatPengyouquanButtonClick);
             ShareMenu.WechatPengyouquan_Button.onClick.AddListener(OnWechatPengyouquanButtonClick);
+            ShareMenu.WeiBo_Button.onClick.RemoveListener(OnWeiBoButtonClick);
             ShareMenu.WeiBo_Button.onClick.AddListener(OnWeiBoButtonClick);
+            ShareMenu.QQ_Button.onClick.RemoveListener(OnQQButtonClick);
             ShareMenu.QQ_Button.onClick.AddListener(OnQQButtonClick);
+            ShareMenu.Qzone_Button.onClick.RemoveListener(OnQzoneButtonClick);
             ShareMenu.Qzone_Button.onClick.AddListener(OnQzoneButtonClick);
+            ShareMenu.CopyUrl_Button.onClick.RemoveListener(OnCopyUrlButtonClick);
             ShareMenu.CopyUrl_Button.onClick.AddListener(OnCopyUrlButtonClick);
+            CardBoardButton.onClick.RemoveListener(OnCardBoardButtonClick);
             CardBoardButton.onClick.AddListener(OnCardBoardButtonClick);
             ControlMenu.Init();
             ControlMenu.splashManager = _splashMovieLogic;
@@ -107,6 +117,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
             MediaPlayerManager.Instance.OnPlaybackStateDidChange += OnPlayerStateChangeCallback;
             SingletonSuperMono<InputAdaptor>.Instance.OnDoubleClick += OnDoubleClickEmpty;
             cameraController = FindObjectOfType<CameraController>();
+            direction.onClick.RemoveListener(resetDirectionAction);
             direction.onClick.AddListener(resetDirectionAction);
             cameraController.AddListenerCarmeraRotateTransform(direction.transform);
             cameraController.OpenCameraUpdate();
