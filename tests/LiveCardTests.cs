@@ -70,7 +70,7 @@ namespace Tests
         }
 
         /// <summary>The splash page's video cell given its data a second time, as the scroller does with a reused cell:
-        /// a tap on like likes the video once.</summary>
+        /// a tap on like likes the video once, a double tap on the screen pauses the playing clip.</summary>
         [Fact]
         public void SplashVideoCellGivenItsDataAgainActsOnceATap()
         {
@@ -95,9 +95,24 @@ namespace Tests
                 VideoSourceAdapter.Create().SetContId("t7-s").SetSourceEnum(PlaySourceEnum.Splash).Save();
                 cell.LikeItem.button.Press();
                 Assert.True(cell.LikeItem.IsSelected);
+
+                VideoSourceAdapter.Create().SetSourceEnum(PlaySourceEnum.Movie).SetUrl("http://cdn.example/t7-s.m3u8").Save();
+                MediaPlayerManager.Instance.SetShouldAutoplay(true);
+                MediaPlayerManager.Instance.AnalizeVideo();
+                World.RunUntil(() => MediaPlayerManager.Instance.GetPlayState() == (int)MediaPlayerPlayState.Playing, 10);
+                for (int tap = 0; tap < 2; tap++)
+                {
+                    Input.SetMouseButton(0, true);
+                    EngineLoop.Frame();
+                    Input.SetMouseButton(0, false);
+                    EngineLoop.Frame();
+                }
+                Assert.Equal((int)MediaPlayerPlayState.Paused, MediaPlayerManager.Instance.GetPlayState());
+                Assert.True(cell.Play_Button.gameObject.activeSelf);
             }
             finally
             {
+                MediaPlayerManager.Instance.Stop();
                 PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
                 UnityEngine.Object.Destroy(cell.gameObject);
                 UnityEngine.Object.Destroy(page.gameObject);

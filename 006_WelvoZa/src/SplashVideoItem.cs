@@ -100,21 +100,32 @@ public class SplashVideoItem : EnhancedScrollerCellView
             ControlMenu.OnSliderDragAction = OnSliderDrag;
             ControlMenu.OnSliderEndDragAction = OnSliderEndDrag;
             ControlMenu.OnSliderStartDragAction = OnSliderStartDrag;
-            SingletonSuperMono<NotificationCenter>.Instance.AddObsever(
+            // The observers and the player and input handlers are removed before they are added,
+            // so a reused cell holds one of each and OnDestroy removes them all.
+            SingletonSuperMono<NotificationCenter>.Instance.RemoveObsever(
                 "pause_player_show_agreement_dialog", ShowAgreementDialogCallback);
             SingletonSuperMono<NotificationCenter>.Instance.AddObsever(
+                "pause_player_show_agreement_dialog", ShowAgreementDialogCallback);
+            SingletonSuperMono<NotificationCenter>.Instance.RemoveObsever(
                 "pause_player_before_share", SharePrepare);
             SingletonSuperMono<NotificationCenter>.Instance.AddObsever(
+                "pause_player_before_share", SharePrepare);
+            SingletonSuperMono<NotificationCenter>.Instance.RemoveObsever(
                 "share_callback_result", OnShareCallback);
-            // These player and input handlers are subscribed each time SetData is called with a
-            // component, and OnDestroy removes each only once. Repeated SetData on a reused cell
-            // stacks handlers, and each event then fires them more than once.
+            SingletonSuperMono<NotificationCenter>.Instance.AddObsever(
+                "share_callback_result", OnShareCallback);
+            MediaPlayerManager.Instance.OnLoadStateDidChange -= ChangePlayLoadingState;
             MediaPlayerManager.Instance.OnLoadStateDidChange += ChangePlayLoadingState;
+            MediaPlayerManager.Instance.mediaPlayer.PlayVideoTimeChangeAction -= OnVideoTimeChange;
             MediaPlayerManager.Instance.mediaPlayer.PlayVideoTimeChangeAction += OnVideoTimeChange;
+            MediaPlayerManager.Instance.mediaPlayer.PlayVideoTimeChangeAction -= OnPlayTimeChange;
             MediaPlayerManager.Instance.mediaPlayer.PlayVideoTimeChangeAction += OnPlayTimeChange;
             MediaPlayerManager.Instance.OnLoadingState = ChangeLoadingState;
+            MediaPlayerManager.Instance.OnPreparedToPlayDidChange -= OnVideoPrepared;
             MediaPlayerManager.Instance.OnPreparedToPlayDidChange += OnVideoPrepared;
+            MediaPlayerManager.Instance.OnPlaybackStateDidChange -= OnPlayerStateChangeCallback;
             MediaPlayerManager.Instance.OnPlaybackStateDidChange += OnPlayerStateChangeCallback;
+            SingletonSuperMono<InputAdaptor>.Instance.OnDoubleClick -= OnDoubleClickEmpty;
             SingletonSuperMono<InputAdaptor>.Instance.OnDoubleClick += OnDoubleClickEmpty;
             cameraController = FindObjectOfType<CameraController>();
             direction.onClick.RemoveListener(resetDirectionAction);
