@@ -117,6 +117,10 @@ public static partial class StartScene
         downloads.itemPrefab = Resources.Load<DownloadMarqueeItem>("DownloadMarqueeItem").gameObject;
         downloads.SerialItemPrefab = Resources.Load<DownloadSerialVideoMarqueeItem>("DownloadSerialVideoMarqueeItem").gameObject;
         SetCell(userVideo.downloadMarqueeGroup, downloads);
+        // Its history list: the cell builds an item per record.
+        HistoryMarqueeCell history = Resources.Load<HistoryMarqueeCell>("HistoryMarqueeCell");
+        history.itemPrefab = Resources.Load<HistoryMarqueeItem>("HistoryMarqueeItem").gameObject;
+        SetCell(userVideo.historyMarqueeGroup, history);
         // SEARCH (the headset layout): a hot word's two rank looks (rose, fell); the history chips (search history
         // items) in two rows; the results carousel's cell builds result tiles.
         SearchWindow search = Resources.Load<SearchWindow>("Window/SearchWindow");

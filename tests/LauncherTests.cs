@@ -64,10 +64,11 @@ namespace Tests
             string output = StartTests.RunHost(data, port, "frames 120;click UICanvas/HotPointWindow(Clone)/marqueeGroup/HotPointMarqueeCell(Clone)/HotPointMarqueeItem(Clone);" +
                 "frames 150;" + page + "downloadButton;frames 30;" + page + "videoEpisodeRangeGroup/itemContainer/item(Clone);" + page + "videoDownloadRateGroup/itemContainer/item(Clone)#2;" +
                 page + "videoEpisodeGroup/itemContainer/item(Clone)/downingToggle;frames 150;click TheatreWindow/videoControllerBar/backButton;frames 120;" +
-                "click UICanvas/topBarBehaviour/DownloadInfoButton;frames 60;show", " launcher");
+                "click UICanvas/topBarBehaviour/DownloadInfoButton;frames 60;show;click UICanvas/UserVideoWindow(Clone)/recordGroup/RecordGroupItem(Clone)#2;frames 90;show", " launcher");
 
             Assert.StartsWith("HILL-MP4", File.ReadAllText(Path.Combine(data, "雪山日出.mp4"))); // the server's videos/hill.mp4
             Assert.Contains("downloadText: \"<color=#A8A8A8>下载完成  100%</color>\"", output);
+            Assert.Contains("videoUpdateTimeTxt: \"2026/12/10 21:00\"", output); // the history tab lists the server's records
         }
 
         [Fact]
