@@ -88,7 +88,8 @@ namespace Tests
             World.StartApp();
             World.Serve("vr-appstore/appBaseInfo/batchSearch", "{\"code\":\"200\",\"body\":[{\"appId\":9,\"name\":\"Sky\",\"versionCode\":3}]}");
             System.Collections.Generic.List<WelvoZa.NewRecoderModel> records = null;
-            var request = new WelvoZa.AppStoreGetAppNewVersionInfoRequest { appIds = new System.Collections.Generic.List<string> { "9" } };
+            var request = new WelvoZa.AppStoreGetAppNewVersionInfoRequest { appIds = new System.Collections.Generic.List<string> { "9" }, deviceName = "X" };
+            Assert.Equal("appIds=9&deviceName=X", request.ToString()); // the query the request sends
             WelvoZa.LauncherRequest.AppStoreGetAppVersionInfo(request, r => records = r, null);
             World.RunUntilAnswered(() => records != null);
             Assert.Equal(("Sky", 3), (records[0].name, records[0].versionCode));

@@ -17,8 +17,8 @@ namespace WelvoZa
         public string deviceName;
 
         /// <summary>
-        /// Throws NullReferenceException when appIds is null; the loop adds nothing, so the result
-        /// is always an empty string.
+        /// The query pairs appIds=ID for each app, then deviceName, without a leading '?'; throws
+        /// NullReferenceException when appIds is null.
         /// </summary>
         public override string ToString()
         {
@@ -28,9 +28,10 @@ namespace WelvoZa
             string temp = "";
             foreach(var id in appIds)
             {
+                temp += "appIds=" + id + "&";
             }
 
-            return temp;
+            return temp + "deviceName=" + deviceName;
         }
     }
 }
