@@ -96,11 +96,7 @@ public class SQLiteHelper
     /// </summary>
     public bool IsExistField(string tableName, string fieldName, string needReturnFieldName, string value)
     {
-        using (SqliteCommand command = CreateCommand("SELECT " + needReturnFieldName + " FROM " + tableName + " WHERE " + fieldName + " = @p0", new List<object> { value }))
-        using (SqliteDataReader reader = command.ExecuteReader())
-        {
-            return reader.Read();
-        }
+        return GetFieldValue(tableName, fieldName, needReturnFieldName, value) != null;
     }
 
     /// <summary>
@@ -108,15 +104,7 @@ public class SQLiteHelper
     /// </summary>
     public string GetFieldValue(string tableName, string fieldName, string needReturnFieldName, string value)
     {
-        using (SqliteCommand command = CreateCommand("SELECT " + needReturnFieldName + " FROM " + tableName + " WHERE " + fieldName + " = @p0", new List<object> { value }))
-        using (SqliteDataReader reader = command.ExecuteReader())
-        {
-            if (!reader.Read())
-            {
-                return null;
-            }
-            return reader.IsDBNull(0) ? string.Empty : Convert.ToString(reader.GetValue(0));
-        }
+        return GetFieldValueAND(tableName, new string[] { fieldName }, needReturnFieldName, new string[] { value });
     }
 
     /// <summary>
