@@ -23,8 +23,10 @@ public class Svr8kPlayer : IMediaPlayer
             // callbacks are subscribed.
             svrVideoPlayer.CreatVideoPlayer();
         }
-        readyCallback = CreateWeakCallback(this, p => p.OnReadyCallback());
-        endCallback = CreateWeakCallback(this, p => p.OnEndCallback());
+        // The scene's player holds this wrapper only weakly, so a dropped wrapper is finalized.
+        var weak = new WeakReference<Svr8kPlayer>(this);
+        readyCallback = () => { if (weak.TryGetTarget(out var p)) p.OnReadyCallback(); };
+        endCallback = () => { if (weak.TryGetTarget(out var p)) p.OnEndCallback(); };
         svrVideoPlayer.OnReady += readyCallback;
         svrVideoPlayer.OnEnd += endCallback;
     }
@@ -107,16 +109,6 @@ public class Svr8kPlayer : IMediaPlayer
     public bool NeedToSetTextureOffSet()
     {
         return false;
-    }
-    private static Action CreateWeakCallback(Svr8kPlayer target, Action<Svr8kPlayer> callback)
-    {
-        var weak = new WeakReference<Svr8kPlayer>(target);
-        return () =>
-        {
-            Svr8kPlayer t;
-            if (weak.TryGetTarget(out t))
-                callback(t);
-        };
     }
     /// <summary>
     /// OnPrepare is raised when the player reports it is ready.
