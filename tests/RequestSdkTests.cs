@@ -69,7 +69,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FailedPostAndDeleteOfTheAppReachTheirErrorCallbacksOnly()
+        public void FailedRequestsOfTheAppReachTheirErrorCallbacksOnly()
         {
             World.StartApp(); // the message centre that brings the answers back to the main thread
             string posted = null, deleted = null, postFailed = null, deleteFailed = null;
@@ -78,6 +78,20 @@ namespace Tests
             World.RunUntilAnswered(() => postFailed != null && deleteFailed != null);
             Assert.Equal((null, null), (posted, deleted));
             Assert.Contains("404", postFailed);
+
+            // GETs that the server does not answer: the membership of a signed-in user.
+            UnityEngine.PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", "{\"userId\":\"u-get\",\"userToken\":\"t\"}");
+            string member = null, memberFailed = null;
+            try
+            {
+                HTTPController.Instance.GetMemberInfo(r => member = r, e => memberFailed = e);
+                World.RunUntilAnswered(() => memberFailed != null);
+                Assert.Equal((null, "Not Found"), (member, memberFailed));
+            }
+            finally
+            {
+                UnityEngine.PlayerPrefs.DeleteKey("SECONDARY_TOKEN_KEY");
+            }
         }
     }
 }

@@ -1544,7 +1544,7 @@ public class HTTPController
         (body) =>
         {
             successCallback?.Invoke(body, index);
-        });
+        }, failCallback);
     }
 
     public void SendHistory(string contentID, string contentName, string assetId, string startTime = "", string endTime = "",string currentTime = "", string totalTime = "", Action<string> failCallback = null)
@@ -1709,7 +1709,7 @@ public class HTTPController
         GetRequest("GetMemberInfo",url, HeaderDic, (result) =>
         {
             successCallback?.Invoke(result);
-        });
+        }, failCallback);
     }
 
     public void GetUserInfo(Action<string> successCallback, Action<string> failCallback = null)
@@ -1745,7 +1745,7 @@ public class HTTPController
         GetRequest("GetUserInfo",url, HeaderDic, (result) =>
         {
             successCallback?.Invoke(result);
-        });
+        }, failCallback);
     }
 
     #region 更新应用
@@ -2558,7 +2558,7 @@ public class HTTPController
         request.Send();
     }
 
-    private void GetRequest(string tag, string uri, Dictionary<string, string> headerDic, Action<string> json)
+    private void GetRequest(string tag, string uri, Dictionary<string, string> headerDic, Action<string> json, Action<string> failCallback = null)
     {
         Debug.LogFormat("{0} request:{1}", tag, uri);
 
@@ -2572,6 +2572,7 @@ public class HTTPController
             else
             {
                 Debug.LogErrorFormat("{0} response fail:[{1}]{2}", tag, p.StatusCode, p.Message);
+                failCallback?.Invoke(p.Message);
             }
         });
 
