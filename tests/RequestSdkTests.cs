@@ -79,13 +79,14 @@ namespace Tests
             Assert.Equal((null, null), (posted, deleted));
             Assert.Contains("404", postFailed);
 
-            // GETs that the server does not answer: the membership of a signed-in user.
+            // GETs that the server does not answer: the membership of a signed-in user and a content's info.
             UnityEngine.PlayerPrefs.SetString("SECONDARY_TOKEN_KEY", "{\"userId\":\"u-get\",\"userToken\":\"t\"}");
-            string member = null, memberFailed = null;
+            string member = null, memberFailed = null, infoFailed = null;
             try
             {
                 HTTPController.Instance.GetMemberInfo(r => member = r, e => memberFailed = e);
-                World.RunUntilAnswered(() => memberFailed != null);
+                HTTPController.Instance.GetContentInfo("no-such-content", e => infoFailed = e);
+                World.RunUntilAnswered(() => memberFailed != null && infoFailed != null);
                 Assert.Equal((null, "Not Found"), (member, memberFailed));
             }
             finally

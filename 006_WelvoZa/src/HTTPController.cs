@@ -917,7 +917,7 @@ public class HTTPController
                             ContentID = contentID,
                             result = errorCode
                         });
-                
+                failCallback?.Invoke(errorCode);
             });
             
     }
