@@ -109,6 +109,19 @@ namespace Tests
                 }
                 Assert.Equal((int)MediaPlayerPlayState.Paused, MediaPlayerManager.Instance.GetPlayState());
                 Assert.True(cell.Play_Button.gameObject.activeSelf);
+
+                // Shared while paused, the clip stays paused on the return from the share app; shared while playing, it
+                // pauses for the share and plays again.
+                foreach (var state in new[] { MediaPlayerPlayState.Paused, MediaPlayerPlayState.Playing })
+                {
+                    if (state == MediaPlayerPlayState.Playing) cell.Play_Button.Press();
+                    SingletonSuperMono<NotificationCenter>.Instance.PostNotification(new PausePlayerBeforShareMessage());
+                    Assert.Equal((int)MediaPlayerPlayState.Paused, MediaPlayerManager.Instance.GetPlayState());
+                    MGVRAndroidRouter.ShareResult("1", "wechat");
+                    float back = Time.time + 1;
+                    World.RunUntil(() => Time.time > back);
+                    Assert.Equal((int)state, MediaPlayerManager.Instance.GetPlayState());
+                }
             }
             finally
             {

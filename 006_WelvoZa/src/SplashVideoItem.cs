@@ -592,7 +592,7 @@ public class SplashVideoItem : EnhancedScrollerCellView
                         LocalizationTextManager.GetInstance().Get(platformType)),
                     3f), PostMessageType.Async);
             }
-            // Wait before toggling playback so the return from the share app does not flicker, as
+            // Wait before resuming playback so the return from the share app does not flicker, as
             // the summary below notes.
             StartCoroutine(WaitShareBack());
             LorroLin.MGPLogger.LogInfo("ShareManager.Instance.PlayerStatuBeforeSharing:" +
@@ -610,10 +610,10 @@ public class SplashVideoItem : EnhancedScrollerCellView
         // screen flash.
         yield return new WaitForSeconds(0.5f);
 
-        if (SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect)
+        // Only a clip that SharePrepare paused (it was playing, state 1) resumes; a clip paused by
+        // the user stays paused.
+        if (SingletonSuperMono<NetWorkManager>.Instance.IsNetConnect && ShareManager.Instance.PlayerStatuBeforeSharing == 1)
         {
-            // Toggles rather than resuming unconditionally. If the video was playing when the
-            // share returns, this pauses it.
             OnDoubleClickEmpty();
         }
 
