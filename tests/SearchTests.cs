@@ -1,5 +1,6 @@
 using System.Linq;
 using IxvoRa.Class;
+using LANMETO.Engine;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -46,9 +47,10 @@ public class SearchTests
     }
 
     /// <summary>The headset's search window, covered by another window and shown again: a tap on its input field
-    /// opens the keyboard once.</summary>
+    /// opens the keyboard once. Shown offline, it shows its panel again on the first reconnect only, so later
+    /// reconnects add no listeners.</summary>
     [Fact]
-    public void HeadsetSearchWindowShownAgainOpensTheKeyboardOnceATap()
+    public void HeadsetSearchWindowShownAgainOrBackOnlineListensOnce()
     {
         World.StartApp();
         // The prefab's content: its panels know the window, the history shows chips in a row of 600, the voice panel starts hidden.
@@ -72,11 +74,30 @@ public class SearchTests
             window.Keyboard.onKeyboardShow += show => shown += show ? 1 : 0;
             window.InputFieldBtn.Press();
             Assert.Equal(1, shown);
+
+            LanmetoManager.SDK.SwitchMode(true); // the headset's search answers its results panel
+            Online(false);
+            windows.ShowPage(PageID.SettingWindow);
+            windows.ReturnToPrevious();
+            window.OnSearchWord("海", false);
+            Online(true);
+            int listeners = Singleton<SearchBusinessManager>.Instance.SearchCallbackAction.GetInvocationList().Length;
+            Online(false);
+            Online(true);
+            Assert.Equal(listeners, Singleton<SearchBusinessManager>.Instance.SearchCallbackAction.GetInvocationList().Length);
         }
         finally
         {
+            Online(true);
+            LanmetoManager.SDK.SwitchMode(false);
             while (windows.windowStack.Count > 0) windows.GetWindowFromPageID(windows.windowStack.Pop())?.OnWindowDestory();
             EngineLoop.Frame();
         }
+    }
+
+    static void Online(bool online)
+    {
+        Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+        World.RunUntil(() => SingletonSuperMono<WelvoZa.NetWork.NetWorkManager>.Instance.IsNetConnect == online);
     }
 }

@@ -220,11 +220,12 @@ public class SearchWindowManagerCB : WindowBase
 				{
 					NoWifiPanel.SetActive(false);
 				}
-				// C_NetState is read once, when the window is shown. If it was notconnect then, the
-				// state was never fully shown, so Show() runs now instead of only reactivating the
-				// object.
+				// C_NetState is read when the window is shown. If it was notconnect then, the
+				// state was never fully shown, so Show() runs now, on the first reconnect only,
+				// instead of only reactivating the object.
 				if (C_NetState == NetState.notconnect)
 				{
+					C_NetState = (NetState)newMessage.value;
 					CurrentState.Show();
 				}
 				else
